@@ -1,0 +1,16 @@
+using Assets.GameError.Scripts;
+using DG.Tweening;
+using SysUILib;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// MonoBehaviour, so it runs only when attached to a GameObject.
+/// </summary>
+public class UIGuessGetStar : MonoBehaviour
+{
+    private void CallShakeScreen()
+    {
+    }
+}

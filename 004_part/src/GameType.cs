@@ -1,0 +1,11 @@
+public enum GameType
+{
+    /// <summary>
+    /// The negative value keeps this mode apart from the numbered ones.
+    /// </summary>
+    捕鱼赛 = -1,
+    兑换券入口 = 0,
+    话费赛 = 1,
+    红包赛 = 2,
+    普通比赛 = 3
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds one key and its translated text as public fields.
+/// </summary>
+public class LanguageVO {
+	public string key;
+	public string value;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IConfigContent{
+	void init();
+	string getID();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IShootLockEnemy {
+    void LockEnemy(LockedEnemyItem enemy);
+    void UnLockEnemy(LockedEnemyItem enemy);
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No overrides; everything comes from the generic base factory.
+/// </summary>
+public class StandAttackEnemyVOFactory : DefaultDataSerializableFactory <StandAttackEnemyVO>
+{
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Howin;
+
+[System.Serializable]
+public class BossBulletEffectVO {
+	[HowinInspectorLabel("属性")]
+	public WeaponBulletType bulletType;
+    [HowinInspectorLabel("特效")]
+    public GameObject effectObj;
+}

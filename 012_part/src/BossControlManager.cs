@@ -1,0 +1,11 @@
+using UnityEngine;
+using Howin;
+
+public class BossControlManager : MonoBehaviour {
+	public static BossControlManager instance;
+	void Awake()
+	{
+		// The last instance to wake becomes the static reference.
+		instance = this;
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using GameUserData;
+using MissionSystem;
+using CommDataSystem;
+using GameClass;
+
+public class CharacterUseMagnetEvent : GameEvent
+{
+    public const string Name="CHARACTER_US_MANET_EVT";
+
+    /// <summary>
+    /// When no duration is given, the magnet lasts 10 seconds.
+    /// </summary>
+    public CharacterUseMagnetEvent(float duration = 10f)
+        : base(Name)
+    {
+        this.duration = duration;
+    }
+
+    public float duration;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ExitRainbowRoad : MonoBehaviour
+{
+    void OnTriggerEnter(Collider other)
+    {
+        // Relies on RainbowManger.instance already existing when the trigger fires.
+        RainbowManger.instance.ExitRainbowRoad();
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections;
+using UnityEngine;
+
+public class PropMatchCameraEventReceiver : MonoBehaviour {
+	CameraClearFlags camFlags = CameraClearFlags.SolidColor;
+
+	public void playScreenFlash(){
+		StartCoroutine("doScreenFlash");
+	}
+	IEnumerator doScreenFlash(){
+		// The current clear flags are saved so they can be restored once the 0.3 second black
+		// flash ends.
+		camFlags = Camera.main.clearFlags;
+		Camera.main.clearFlags = CameraClearFlags.SolidColor;
+		Camera.main.backgroundColor = Color.black;
+		yield return new WaitForSeconds(0.3f);
+		Camera.main.clearFlags = camFlags;
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain data record for a shop item; price is stored as text.
+/// </summary>
+public class StoreItemModel
+{
+    public int ID;
+
+    public string bigspriteName; //大图片数据
+    public string smallspriteName;
+
+    public string price;
+
+    public string title;
+
+    public string description;
+    //强化按钮图片名称
+    public string buttonspriteName;
+}

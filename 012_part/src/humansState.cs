@@ -1,0 +1,10 @@
+public enum humansState
+{
+    /// <summary>
+    /// CG is zero, so a fresh state value starts there.
+    /// </summary>
+    CG,
+    Game,
+    Over,
+    RideShark
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How much detail a response should carry.
+/// </summary>
+internal enum DetailLevel
+{
+	Minimal,
+	Detailed,
+	ContextOnly
+}

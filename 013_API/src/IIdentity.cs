@@ -1,0 +1,9 @@
+/// <summary>
+/// An identifier together with its authentication state.
+/// </summary>
+internal interface IIdentity
+{
+	string GetIdentifier();
+
+	bool IsAuthenticated();
+}

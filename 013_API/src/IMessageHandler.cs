@@ -1,0 +1,7 @@
+/// <summary>
+/// Handles one message against a command session.
+/// </summary>
+internal interface IMessageHandler
+{
+	void Handle(ICommandSession session);
+}

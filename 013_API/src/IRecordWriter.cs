@@ -1,0 +1,7 @@
+/// <summary>
+/// Its only member is Write, which works against a given ICommandSession.
+/// </summary>
+internal interface IRecordWriter
+{
+    void Write(ICommandSession session);
+}

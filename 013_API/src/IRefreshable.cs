@@ -1,0 +1,7 @@
+/// <summary>
+/// Single refresh entry point.
+/// </summary>
+internal interface IRefreshable
+{
+	void Refresh();
+}

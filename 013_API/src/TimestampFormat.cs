@@ -1,0 +1,10 @@
+/// <summary>
+/// Default is 0, so an unset field means Default.
+/// </summary>
+internal enum TimestampFormat
+{
+	Default,
+	UnixEpochSeconds,
+	UnixEpochMilliseconds,
+	Ticks
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Zero is an unset field's value; numbers are fixed explicitly.
+/// </summary>
+public enum MonthGiftTypeEnum
+{
+	无 = 0,
+	电信 = 1,
+	联通 = 2
+}

@@ -1,0 +1,9 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// The counts give how many group members are entering, leaving, shown and hidden.
+/// </summary>
+public delegate void OnAnimaGroupEvent(LTAnimation target, bool intentToShow, int intros, int outros, int show, int hide); 
+
+public delegate void OnSliderEvent(bool toRight);
