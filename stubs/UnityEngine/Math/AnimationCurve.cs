@@ -1,0 +1,104 @@
+// Stand-in for UnityEngine's AnimationCurve (engine stand-in): cubic Hermite between keys, wrap modes outside them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class AnimationCurve
+    {
+        List<Keyframe> m_Keys = new List<Keyframe>();
+
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public AnimationCurve() { }
+
+        public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
+        public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
+
+        // Keys are kept sorted by time; setting replaces them all.
+        public Keyframe[] keys
+        {
+            get { return m_Keys.ToArray(); }
+            set
+            {
+                m_Keys = new List<Keyframe>(value ?? new Keyframe[0]);
+                m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
+            }
+        }
+        public int length => m_Keys.Count;
+        public Keyframe this[int index] => m_Keys[index];
+
+        public int AddKey(Keyframe key)
+        {
+            for (int i = 0; i < m_Keys.Count; i++)
+            {
+                if (m_Keys[i].time == key.time) return -1;
+                if (m_Keys[i].time > key.time) { m_Keys.Insert(i, key); return i; }
+            }
+            m_Keys.Add(key);
+            return m_Keys.Count - 1;
+        }
+        // The new key gets smooth tangents from its neighbours.
+        public int AddKey(float time, float value)
+        {
+            int index = AddKey(new Keyframe(time, value));
+            if (index >= 0) SmoothTangents(index, 0f);
+            return index;
+        }
+        public void SmoothTangents(int index, float weight)
+        {
+            Keyframe k = m_Keys[index];
+            float slope = 0f;
+            if (index > 0 && index < m_Keys.Count - 1)
+            {
+                Keyframe p = m_Keys[index - 1], n = m_Keys[index + 1];
+                float dp = k.time - p.time, dn = n.time - k.time;
+                float sp = (k.value - p.value) / dp, sn = (n.value - k.value) / dn;
+                slope = (sp * dn + sn * dp) / (dp + dn);
+            }
+            else if (m_Keys.Count > 1)
+            {
+                Keyframe o = m_Keys[index == 0 ? 1 : index - 1];
+                slope = (o.value - k.value) / (o.time - k.time);
+            }
+            k.inTangent = slope; k.outTangent = slope;
+            m_Keys[index] = k;
+        }
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
+            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
+        }
+
+        public float Evaluate(float time)
+        {
+            int n = m_Keys.Count;
+            if (n == 0) return 0f;
+            if (n == 1) return m_Keys[0].value;
+            float start = m_Keys[0].time, end = m_Keys[n - 1].time, span = end - start;
+            if (time < start) time = Wrap(time, start, span, preWrapMode);
+            else if (time > end) time = Wrap(time, start, span, postWrapMode);
+            if (time <= start) return m_Keys[0].value;
+            if (time >= end) return m_Keys[n - 1].value;
+            int i = 1;
+            while (m_Keys[i].time < time) i++;
+            Keyframe k0 = m_Keys[i - 1], k1 = m_Keys[i];
+            float dt = k1.time - k0.time;
+            if (dt <= 0f) return k1.value;
+            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
+            float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
+            float m0 = k0.outTangent * dt, m1 = k1.inTangent * dt;
+            return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * m0 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * m1;
+        }
+
+        static float Wrap(float time, float start, float span, WrapMode mode)
+        {
+            if (span <= 0f) return start;
+            if (mode == WrapMode.Loop) return start + Mathf.Repeat(time - start, span);
+            if (mode == WrapMode.PingPong) return start + Mathf.PingPong(time - start, span);
+            return time;
+        }
+    }
+}
