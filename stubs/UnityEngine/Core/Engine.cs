@@ -29,6 +29,8 @@ namespace UnityEngine.StandIn
         public static string ResourcesRoot { get; set; }
         /// <summary>Called once a frame after the behaviours' Update; plug-in stand-ins (tweens, animations) run here.</summary>
         public static event Action Updated;
+        /// <summary>Raised first thing in Reset; plug-in stand-ins with their own state (tweens, pools) forget it here.</summary>
+        public static event Action Resetting;
         /// <summary>Every error and exception that the game logged, for the start and tests to see.</summary>
         public static readonly List<string> Errors = new List<string>();
 
@@ -37,6 +39,7 @@ namespace UnityEngine.StandIn
         /// <summary>Forgets every object, scene and value: a new player process, saving data under dataPath.</summary>
         public static void Reset(string persistentDataPath, string resourcesRoot)
         {
+            Resetting?.Invoke();
             objects.Clear(); pending.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); loads.Clear();
             keysDown.Clear(); keysHeld.Clear(); keysUp.Clear(); Errors.Clear();
             buildDepth = 0; BuildingAsset = false; CurrentSceneHandle = 0; LoadedScene = -1; QuitRequested = false;
@@ -46,7 +49,6 @@ namespace UnityEngine.StandIn
             ResourcesRoot = resourcesRoot;
             PlayerPrefs.Load();
             Resources.Clear();
-            Updated = null;
         }
 
         // ---- objects ----
