@@ -509,7 +509,7 @@ public class DataController : MonoBehaviour, UIInf
         BRAREDORInterface.instance.SelectRole(attr.itemID);
     }
 
-    public void OnItmeAdded(object sender, ValbeVo.FF.GameEvent evt)
+    public void OnItmeAdded(object sender, GameEvent evt)
     {
         // The cast throws if this listener gets any event other than ItemCountChangeEvent.
         ItemCountChangeEvent countEvt = (ItemCountChangeEvent) evt;
