@@ -14,52 +14,6 @@ public class DoubelPushBox
     public int showCount;
 }
 
-public enum PushUIDesPos
-{
-    None = 0,
-    /// <summary>
-    /// 活动相关：右下角活动入口
-    /// </summary>
-    RightBottomAct = 1,
-
-    /// <summary>
-    /// 活动相关：右上角福利入口
-    /// </summary>
-    RightTop,
-
-    /// <summary>
-    /// 活动相关：太阳东升西落
-    /// </summary>
-    Sun,
-
-    /// <summary>
-    /// 活动相关：冒险
-    /// </summary>
-    KeyAct,
-
-    /// <summary>
-    /// 活动相关：闪电战二期
-    /// </summary>
-    Electricity,
-
-    /// <summary>
-    /// 活动相关：蛋
-    /// </summary>
-    Tank,
-
-
-    /// <summary>
-    /// 福利相关：福利界面
-    /// </summary>
-    Gift,
-
-    PopBoxWhenUpLevel,
-
-    TekeTowerInEnd,
-
-    StartViewTimeEnd
-}
-
 public class DoublePushManager : MonoBehaviour {
 
     public static DoublePushManager instance;

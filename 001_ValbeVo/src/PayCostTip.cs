@@ -80,6 +80,18 @@ public enum ChargeIDCustom : int
 	MMY_3 = 1016,
 	MMY_4 = 1017,
 	MMY_5 = 1018,
+	None,
+	LevelSuccessUIRole,
+	LevelSuccessUIRider,
+	LevelSuccessUIPet,
+	LevelSuccessUIWeapon,
+	升级角色,
+	升级宠物,
+	升级坐骑,
+	升级武器,
+	SHOP_PET_FULLEXP_UPGRADE,
+	SHOP_RIDER_FULLEXP_UPGRADE,
+	SHOP_WP_FULLEXP_UPGRADE,
 }
 
 /// <summary>

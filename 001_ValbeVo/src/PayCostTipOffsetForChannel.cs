@@ -6,6 +6,7 @@ public enum ChannelForPayCostTip
 {
 	小米专版   = 0,
 	移动MM    = 1,
+	长乐    = 2,
 }
 
 /// <summary>

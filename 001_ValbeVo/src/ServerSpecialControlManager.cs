@@ -538,5 +538,6 @@ public enum ServerSpecialControlType
     礼包,
     声音,
     其他,
-    坐骑
+    坐骑,
+    传送门动画
 }

@@ -5,32 +5,6 @@ using System.Collections.Generic;
 
 using DG.Tweening;
 
-public class ShopMission
-{
-    public int MissionId;
-    public bool MissionStaus;
-    public string MissionName;
-    public string MissionIconName;
-
-    public string MissionDesc;            // PERMANENT("永久"),  DAILY("每日") ONCE("一次性")
-    public string MissionFinishCondition;
-    public string MissionPrize;
-    public  ShopMission(int _MissionId, string _MissionName, string _MissionIconName, string _MissionDesc, string _MissionFinishCondition, string _MissionPrize,bool _MissionStaus = false)
-    {
-        this.MissionId = _MissionId;
-        this.MissionName = _MissionName;
-        this.MissionIconName = _MissionIconName;
-        this.MissionDesc = _MissionDesc;
-        this.MissionFinishCondition = _MissionFinishCondition;
-        this.MissionPrize = _MissionPrize;
-        this.MissionStaus = _MissionStaus;
-    }
-    public void init()
-    {
-	
-    }
-}
-
 /// <summary>
 /// Loads shop missions from configuration at Awake and reloads when that configuration file reports
 /// an update.

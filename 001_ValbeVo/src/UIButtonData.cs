@@ -100,12 +100,6 @@ public enum BuyDiamondType
 
 public delegate UIMainBottomButtonData Callback_UIMainBottomButtonDta_V();
 
-public enum ChannelForPayCostTip
-{
-    小米专版,
-    移动MM,
-}
-
 public enum ChannelIcon
 {
     /// <summary>
@@ -198,12 +192,6 @@ public enum EquipType
     坐骑,
     装备,
     飞行器,
-}
-
-public enum EquipedRolesComponetsFunction
-{
-    返回界面选择,
-    出现列表选择,
 }
 
 public enum FightUIShowType

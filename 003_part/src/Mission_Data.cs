@@ -152,12 +152,3 @@ public struct Privilege  //翻倍状态
     public Int32 doubleCoinNum;
 }
 
-/// <summary>
-/// No explicit values: reordering members renumbers them, with None as 0.
-/// </summary>
-enum RewardType
-{
-    None,
-    Weapon,
-    Normal,
-}

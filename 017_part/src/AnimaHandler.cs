@@ -5,5 +5,3 @@ using UnityEngine;
 /// The counts give how many group members are entering, leaving, shown and hidden.
 /// </summary>
 public delegate void OnAnimaGroupEvent(LTAnimation target, bool intentToShow, int intros, int outros, int show, int hide); 
-
-public delegate void OnSliderEvent(bool toRight);
