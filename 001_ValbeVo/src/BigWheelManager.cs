@@ -4,6 +4,7 @@ using UnityEngine;
 using System.Xml.Serialization;
 using System.Text;
 using QTFramework;
+using ValbeVo;
 
 /// <summary>
 /// Singleton that loads the wheel and bonus-reward configs, builds the shown reward list, draws

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using ValbeVo;
 
 /// <summary>
 /// Prize-wheel panel: spins a 12-slot highlight ring onto the chosen reward, then grants one or ten

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using ValbeVo.FF;
+using ValbeVo;
 
 public class EquipIcon : MonoBehaviour
 {

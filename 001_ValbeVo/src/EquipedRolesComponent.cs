@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
 using DG;
+using ValbeVo;
 
 public enum EquipedRolesComponetsFunction
 {

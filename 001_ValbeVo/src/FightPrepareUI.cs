@@ -7,6 +7,7 @@ using SimpleJSON;
 using System;
 using com.aldenia;
 using ValbeVo.FF;
+using ValbeVo;
 /// <summary>
 /// 战斗前的准备界面
 /// </summary>

@@ -7,6 +7,7 @@ using VelreNixSDK;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using ValbeVo;
 
 public class GameUI : IptvPanel
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 
 using System.Collections;
+using ValbeVo;
 
 public class LevelChooseUI : IptvPanel {
   static public string FromPage = "";    

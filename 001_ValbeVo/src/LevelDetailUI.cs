@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
 using CommLib;
+using ValbeVo;
 
 public class LevelDetailUI : MonoBehaviour
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
+using ValbeVo;
 
 public class LevelSuccessUI : IptvPanel
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using MiniJSON;
 using System.Collections.Generic;
+using ValbeVo;
 
 public class MissionOrderLogic : MonoBehaviour
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;
+using ValbeVo;
 
 /// <summary>
 /// 连点复活界面

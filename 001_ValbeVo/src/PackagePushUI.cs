@@ -4,6 +4,7 @@ using Performance.PartedData;
 using UnityEngine;
 using UnityEngine.UI;
 using UserAgent;
+using ValbeVo;
 
 /// <summary>
 /// Pop-up offering one package; the static fields carry the request from showPackagePushUI into the

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using ValbeVo;
 [System.Serializable]
 public class PushMessage {
     public int id = 0;

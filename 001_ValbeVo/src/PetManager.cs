@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using ValbeVo;
 
 public class OnPetEquipChangeEvent : UnityEvent<int, int>
 {

@@ -12,6 +12,7 @@ using System.Linq;
 using ValbeVo.FF;
 using CommLib.Logic;
 using DG.Tweening;
+using ValbeVo;
 
 /// <summary>
 /// Pet screen panel. Index 0 is the gift-pack page and indexes MinIndex..PetCount are pets. Static

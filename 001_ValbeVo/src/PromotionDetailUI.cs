@@ -1,4 +1,5 @@
 using CoMg;
+using ValbeVo;
 
 
 public class PromotionDetailUI : IptvPanel

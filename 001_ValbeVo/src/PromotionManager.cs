@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using ValbeVo;
 
 /// <summary>
 /// Loads cross-promotion adverts, downloads their images and hands out one at random. It survives

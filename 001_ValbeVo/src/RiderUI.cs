@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using tutorial_enum;
 using ValbeVo.FF;
+using ValbeVo;
 
 public class RiderUI : IptvPanel
 {

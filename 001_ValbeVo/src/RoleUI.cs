@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
 using ValbeVo.FF;
+using ValbeVo;
 
 public class RoleUI : IptvPanel
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using GameHelper;
 using HotelHero;
 using System;
+using ValbeVo;
 
 public class SevenDayRewardUI : IptvPanel
 {

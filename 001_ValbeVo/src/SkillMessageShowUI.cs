@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using MiniJSON;
+using ValbeVo;
 
 /// <summary>
 /// Panel that shows one pet, mount or weapon skill beside its animated preview and offers buy,

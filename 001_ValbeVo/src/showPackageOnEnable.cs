@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using ValbeVo;
 
 /// <summary>
 /// 用于界面显示时检测，显示礼包弹出

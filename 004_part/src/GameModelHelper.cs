@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using UnityEngine;
+using Spine.Unity;
 
 /// <summary>
 /// 加载游戏模型：本地资源、缓存或下载的资源包；

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Per-obstacle component record holding the parameters of every obstacle kind. Each field is

@@ -1,3 +1,4 @@
+using Data;
 public class Segment : IDataSerializable
 {
 	public SegmentType type;

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Hands out a fixed list of chunks in order. Each Init decides once whether the whole sequence is

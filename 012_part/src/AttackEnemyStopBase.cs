@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Data;
 
 /// <summary>
 /// 玩家停止式防守

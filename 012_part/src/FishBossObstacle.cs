@@ -8,6 +8,7 @@ using RebirthRoad;
 using RecoderSpace;
 using IndiGames.GameplayMechanicsDesigner;
 using SimpleJSON;
+using Data;
 
 /// <summary>
 /// GetBaseData hands out the same bossData instance each time. CreatBaseData builds a new, unlinked
