@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ValbeVo.FF;
-using GameHelper;
 using MissionSystem;
 using UILib;
 using UnityEngine;

@@ -340,21 +340,21 @@ public class FightPrepareUI : IptvPanel
                     {
                         if (equipType == EquipType.宠物)
                         {
-                            GameHelper.dealPay(cur_PetAttr.m_Config, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, () =>
+                            GameHelper.dealPay(cur_PetAttr.m_Config, default(DealReason), PayPosCustom.PUSH_item_upgrade, () =>
                             {
                                 OnStartGame();
                             });
                         }
                         else if (equipType == EquipType.坐骑)
                         {
-                            GameHelper.dealPay(cur_RiderAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, () =>
+                            GameHelper.dealPay(cur_RiderAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, () =>
                             {
                                 OnStartGame();
                             });
                         }
                         else if (equipType == EquipType.飞行器)
                         {
-                            GameHelper.dealPay(cur_FlyAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, () =>
+                            GameHelper.dealPay(cur_FlyAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, () =>
                             {
                                 OnStartGame();
                             });
@@ -403,7 +403,7 @@ public class FightPrepareUI : IptvPanel
                 // Only the role callback refreshes the page directly. Pets, riders and fly
                 // equipment rely on the item events and the feed listener registered in Awake to
                 // update the screen.
-                GameHelper.dealPay(cur_RoleAttr, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_RoleAttr, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     RefreshPage(false);
                     UIManager.instance.showAlertTip("购买一键满级成功！");
@@ -415,7 +415,7 @@ public class FightPrepareUI : IptvPanel
                     Debug.LogError("wrong");
                 }
 
-                GameHelper.dealPay(cur_PetAttr.m_Config, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_PetAttr.m_Config, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     UIManager.instance.showAlertTip("购买一键满级成功！");
                 });
@@ -425,7 +425,7 @@ public class FightPrepareUI : IptvPanel
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_RiderAttr, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_RiderAttr, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     UIManager.instance.showAlertTip("购买一键满级成功！");
                 });
@@ -435,7 +435,7 @@ public class FightPrepareUI : IptvPanel
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_FlyAttr, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_FlyAttr, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     UIManager.instance.showAlertTip("购买一键满级成功！");
                 });
@@ -456,17 +456,17 @@ public class FightPrepareUI : IptvPanel
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_PetAttr.m_Config, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, null);
+                GameHelper.dealPay(cur_PetAttr.m_Config, default(DealReason), PayPosCustom.PUSH_item_upgrade, null);
                 break;
             case "rider":
                 if (cur_RiderAttr == null)
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_RiderAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, null);
+                GameHelper.dealPay(cur_RiderAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, null);
                 break;
             case "flyequipment":
-                GameHelper.dealPay(cur_FlyAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, null);
+                GameHelper.dealPay(cur_FlyAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, null);
                 break;
             default:
                 break;

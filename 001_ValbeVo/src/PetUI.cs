@@ -1,4 +1,3 @@
-using GameHelper;
 using CommLib;
 using Spine.Unity;
 using System;

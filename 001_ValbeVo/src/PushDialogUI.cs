@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameHelper;
 
 public class PushDialogUI : IptvPanel
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameHelper;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using UIHelp;
 using TGDStringTable;
 
 

@@ -8,7 +8,6 @@ using UnityEngine.EventSystems;
 using System.Linq;
 using DG.Tweening;
 using UnityEngine.UI;
-using UIHelp;
 using TGDStringTable;
 
 
