@@ -1,7 +1,5 @@
 using UnityEngine;
-using ClientServiceStub;
 using ValbeVo.FF;
-using MissionSystem;
 
 //活动类型
 public enum Activity_LotteryType

@@ -1,6 +1,4 @@
-using Com.Duoku.Platform.Unity.Demo;
 using ValbeVo.FF;
-using MissionSystem;
 
 //抽卡的下注类型
 public enum BetType

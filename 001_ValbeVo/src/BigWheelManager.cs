@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Serialization;
 using System.Text;
-using QTFramework;
 using ValbeVo;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CommLib;
 
 public class DialogUI_NoCharge : IptvPanel
 {

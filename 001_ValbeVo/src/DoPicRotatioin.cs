@@ -1,4 +1,3 @@
-using CommLib;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;

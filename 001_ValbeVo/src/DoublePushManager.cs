@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Common;
 
 /// <summary>
 /// One push offer parsed from "type_pos_rate_showCount".

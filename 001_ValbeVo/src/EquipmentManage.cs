@@ -1,4 +1,3 @@
-using lanbeVexEnum;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

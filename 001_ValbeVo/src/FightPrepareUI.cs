@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using libx;
 using SimpleJSON;
 using System;
 using com.aldenia;

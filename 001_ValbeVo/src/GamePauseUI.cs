@@ -1,4 +1,3 @@
-using GameEvents;
 using UnityEngine.Events;
 
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using com.LT.Pay;
-using com.LT.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using ValbeVo;
 using UnityEngine.UI;
-using LanbeVexData.FF;
 using ValbeVo.FF;
 
 public class GameUI_BossWar : MonoBehaviour

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MissionSystem;
-using VIP;
 
 /// <summary>
 /// First-play aiming hint: after a delay, eases Time.timeScale down to zero, shows GuidArea and

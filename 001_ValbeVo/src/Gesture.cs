@@ -1,6 +1,4 @@
 using UnityEngine;
-using MissionSystem;
-using COMM;
 
 public enum Gesture
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using CommLib;
 
 public class ImageFadeInOut : MonoBehaviour {
     public Image pic;

@@ -1,5 +1,4 @@
 using ValbeVo.FF;
-using App.GameAsset;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LTBullet;
 
 using System.Collections.Generic;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
-using CommLib;
 using ValbeVo;
 
 public class LevelDetailUI : MonoBehaviour

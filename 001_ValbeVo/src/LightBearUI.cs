@@ -1,5 +1,3 @@
-using CommLib;
-using UILib;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

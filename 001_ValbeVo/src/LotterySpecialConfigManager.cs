@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ValbeVo.FF;
-using App.GameAsset;
 using UnityEngine;
 
 /// <summary>

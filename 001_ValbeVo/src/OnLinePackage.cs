@@ -1,7 +1,5 @@
 using System;
 using ValbeVo.FF;
-using GameAsset;
-using App.GameAsset;
 using UnityEngine;
 using UnityEngine.UI;
 

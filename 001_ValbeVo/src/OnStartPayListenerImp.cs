@@ -1,11 +1,8 @@
 using System;
 using UnityEngine;
-using CommLib;
 using Aldenia.SDK.Payment;
-using UITableViewWidget;
 using Aldenia.Statistics;
 using System.Linq;
-using ItemScrollType = CommLib.ItemScrollLayout.ItemScrollType;
 using DG.Tweening;
 using Aldenia.SDK.Payment.Google.Talbetix;
 

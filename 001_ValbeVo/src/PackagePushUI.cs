@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Performance.PartedData;
 using UnityEngine;
 using UnityEngine.UI;
 using UserAgent;

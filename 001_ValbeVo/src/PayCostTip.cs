@@ -1,12 +1,7 @@
-using App;
 using ValbeVo.FF;
-using ChargeSystem;
 using DG.Tweening;
-using Egame.Security;
-using UIModel;
 using UnityEngine;
 using UnityEngine.UI;
-using VIP;
 
 /// <summary>
 /// Several names share a value (unlockAll and TimeLimitedVipGift are both 17; CommonSoonChanceGift

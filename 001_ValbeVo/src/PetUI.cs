@@ -1,4 +1,3 @@
-using CommLib;
 using Spine.Unity;
 using System;
 using System.Collections;
@@ -9,7 +8,6 @@ using UnityEngine.Serialization;
 using UnityEngine.UI;
 using System.Linq;
 using ValbeVo.FF;
-using CommLib.Logic;
 using DG.Tweening;
 using ValbeVo;
 

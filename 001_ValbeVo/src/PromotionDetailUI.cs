@@ -1,4 +1,3 @@
-using CoMg;
 using ValbeVo;
 
 

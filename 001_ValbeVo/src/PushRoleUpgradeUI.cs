@@ -5,7 +5,6 @@
 ///</summary>
 using UnityEngine;
 using UnityEngine.UI;
-using Effect;
 
 /// <summary>
 /// Panel that offers the current role's next upgrade and instant maximum level. The left column

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using psdk;
 
 /// <summary>
 /// Shown after the player dies. It offers a paid revive, an in-game upgrade of the current role, or

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Howin;
 
 /// <summary>
 /// One row of the strengthen screen, showing one strength track's level, bonus text and coin cost,

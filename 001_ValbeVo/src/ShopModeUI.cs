@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using ValbeVo.FF;
-using ValbeVo.FF.Xml;
 /// <summary>
 /// Shop panel: it refreshes every mission card when enabled and plays the shopkeeper's dialog once
 /// when it wakes.

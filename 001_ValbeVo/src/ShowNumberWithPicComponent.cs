@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommLib;
 using UnityEngine.UI;
 
 public class ShowNumberWithPicComponent : MonoBehaviour {

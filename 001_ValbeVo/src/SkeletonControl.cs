@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ValbeVo.FF;
-using GameAsset;
 using Spine.Unity;
 using Spine;
 using UnityEngine;

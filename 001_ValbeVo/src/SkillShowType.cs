@@ -1,6 +1,4 @@
 using System.Security.Cryptography;
-using CSProtocol;
-using GameFramework;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 using ValbeVo.FF;
-using GameAsset;
-using ChargeSystem;
-using App.GameAsset;
 using UnityEngine.UI;
 
 /// <summary>

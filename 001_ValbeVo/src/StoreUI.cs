@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
-using psdk;
-using UILib;
-using SDKClient;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using UILib;
 using Spine.Unity;
 using DG.Tweening;
 

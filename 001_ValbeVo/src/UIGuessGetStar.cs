@@ -1,6 +1,4 @@
-using Assets.GameError.Scripts;
 using DG.Tweening;
-using SysUILib;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using DrarevexUI.Refine;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Utils;
 
 /// <summary>
 /// Menus drive gameplay through this contract; adding a member forces every implementing class to

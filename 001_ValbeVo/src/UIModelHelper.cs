@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
-using HowbinCSharpSdk;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using LT.Restart;
 using Object = UnityEngine.Object;
 
 public class UIModelHelper : MonoBehaviour {

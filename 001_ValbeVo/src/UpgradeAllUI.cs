@@ -2,7 +2,6 @@ using ValbeVo.FF;
 
 using DG.Tweening;
 
-using FormulaBase;
 
 using LitJson;
 

@@ -1,6 +1,5 @@
 using ValbeVo.FF;
 
-using FormulaBase;
 
 using System;
 using System.Collections.Generic;

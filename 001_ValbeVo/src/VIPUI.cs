@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using Spine;
 using AnimationState = Spine.AnimationState;
 using DG.Tweening;
-using GMGSDK;
-using FF;
 
 #if DORTANOR_USE_MUNION
 using MUNION;

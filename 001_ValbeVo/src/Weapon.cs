@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ValbeVo.FF;
-using MissionSystem;
 
 /// <summary>
 /// Config row for one weapon. Ownership and level come from the Item with the same itemId.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using MissionSystem;
 using ValbeVo.FF;
 using System;
 

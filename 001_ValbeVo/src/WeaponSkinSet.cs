@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ClientServiceStub;
-using MissionSystem;
 
 /// <summary>
 /// Switches between skin/effect one and two for WeaponId.

@@ -1,5 +1,3 @@
-using Graphic.UI;
-using Graphic.UI.Effect;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using VIPSystem;
 
 /// <summary>
 /// Result panel shown after a level. The static Show, ShowFail and ShowAfterBuy methods fill the

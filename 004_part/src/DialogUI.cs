@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UILib;
 using UnityEngine;
 using UnityEngine.UI;
 

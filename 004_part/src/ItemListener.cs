@@ -1,4 +1,3 @@
-using DDGame;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

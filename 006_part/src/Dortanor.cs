@@ -1,11 +1,9 @@
 using System;
 using System.Xml.Serialization;
-using XmlHelp;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using TGDStringTable;
 
 
 /// <summary>

@@ -1,11 +1,9 @@
 using System.Xml;
 using System.Xml.Serialization;
-using XmlHelp;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using TGDStringTable;
 
 public class DortanorSoundPropVO : DortanorXMLItemInfo
 {

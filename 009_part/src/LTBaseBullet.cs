@@ -1,4 +1,3 @@
-using ZalviVia;
 using UnityEngine;
 
 /// <summary>

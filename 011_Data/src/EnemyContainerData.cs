@@ -1,5 +1,4 @@
 using UnityEngine;
-using Howin;
 
 public class EnemyContainerData : IDataSerializable
 {

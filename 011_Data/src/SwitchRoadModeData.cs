@@ -1,4 +1,3 @@
-using Howin;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Howin;
 using UnityEngine;
 
 public class ActiveTrigger : MonoBehaviour {

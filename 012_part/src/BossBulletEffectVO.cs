@@ -1,5 +1,4 @@
 using UnityEngine;
-using Howin;
 
 [System.Serializable]
 public class BossBulletEffectVO {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Howin;
 
 public class BossControlManager : MonoBehaviour {
 	public static BossControlManager instance;

@@ -1,8 +1,4 @@
 using UnityEngine;
-using GameUserData;
-using MissionSystem;
-using CommDataSystem;
-using GameClass;
 
 public class CharacterUseMagnetEvent : GameEvent
 {

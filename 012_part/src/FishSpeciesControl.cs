@@ -1,5 +1,4 @@
 using UnityEngine;
-using HowinUtils;
 
 public class FishSpeciesControl : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Howin;
 using UnityEngine;
 
 /// <summary>

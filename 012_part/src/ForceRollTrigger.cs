@@ -1,4 +1,3 @@
-using GameLogic;
 using UnityEngine;
 
 public class ForceRollTrigger : MonoBehaviour

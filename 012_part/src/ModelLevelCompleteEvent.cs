@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventSys;
 
 public class ModelLevelCompleteEvent : GameEvent {
 

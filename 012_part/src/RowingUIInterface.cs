@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Howin;
 using DG.Tweening;
 
 /// <summary>

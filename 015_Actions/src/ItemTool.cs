@@ -1,5 +1,4 @@
 using UnityEngine;
-using sGame;
 
 public class ItemTool:MonoBehaviour
 {

@@ -1,5 +1,3 @@
-using ConfigData;
-using Ixterio.Tools;
 using UnityEngine;
 
 /// <summary>

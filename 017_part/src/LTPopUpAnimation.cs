@@ -1,6 +1,4 @@
 using System;
-using ConfigData;
-using Ixterio.Tools;
 using UnityEngine;
 using Random = UnityEngine.Random;
 /// <summary>

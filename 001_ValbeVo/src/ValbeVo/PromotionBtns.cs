@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Howin;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

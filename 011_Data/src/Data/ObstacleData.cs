@@ -1,6 +1,5 @@
 using UnityEngine;
 using Data;
-using DataSerialize;
 
 namespace Data
 {
