@@ -105,7 +105,7 @@ public class GameUI_Shoot : MonoBehaviour,IShootLockEnemy {
 
 	IEnumerator TryGetPlayerInputManager(){
 		while (this.playerShootInputManager == null) {
-			this.playerShootInputManager = LTBulletManager.getInputManager (playerInputName);
+			this.playerShootInputManager = ZalviViaManager.getInputManager (playerInputName);
 			if(this.playerShootInputManager!=null){
 				this.playerShootInputManager.lockEnemyUIInf = this;
 				// The original offset is saved so SwitchMode can restore it after mode 3 zeroes
@@ -127,7 +127,7 @@ public class GameUI_Shoot : MonoBehaviour,IShootLockEnemy {
 	}
 
 	public void Start(){
-		LTBulletManager.instance.EnemyHurtEvent.AddListener (OnEnemyHurt);
+		ZalviViaManager.instance.EnemyHurtEvent.AddListener (OnEnemyHurt);
         //========获取初始化值======
         ModelLevelMessage levelMessage = ModelLevelManager.instance.getModelLevelMessage();
         int[] starCondition = levelMessage.getStarCondition();

@@ -43,14 +43,14 @@ public class LTFollowBullet : LTBaseBullet
             // Each frame the heading moves a random 1/2 to 1/20 of the way toward the target, so
             // the turn is smoothed and slightly jittery rather than an instant snap.
             currentDirect = (((followTransform.position - transform.position).normalized - currentDirect) / UnityEngine.Random.Range(2f, 20f) + currentDirect).normalized;
-            transform.position = transform.position + currentDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+            transform.position = transform.position + currentDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
         }
         else
         {
             // With no live target it steers the same way toward endPos, which lies twice
             // destoryDistance ahead of the launch point along the launch direction.
             currentDirect = (((endPos - transform.position).normalized - currentDirect) / UnityEngine.Random.Range(2f, 20f) + currentDirect).normalized;
-            transform.position = transform.position + currentDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+            transform.position = transform.position + currentDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
         }
     }
 
@@ -75,7 +75,7 @@ public class LTFollowBullet : LTBaseBullet
         // time starts at 0.5, so the first search runs on the first frame past the follow delay.
         if (time > 0.5f)
         {
-            followTransform = LTBulletManager.instance.getNearestEnemy(transform);
+            followTransform = ZalviViaManager.instance.getNearestEnemy(transform);
             time = 0;
         }
     }

@@ -79,7 +79,7 @@ public class LTLightBullet : LTBaseBullet
     {
         // Each chained enemy gets its own cloned beam and hit effect, both parented to this
         // bullet.
-        List<BulletReceiver> brs = LTBulletManager.instance.getEnmemysInRange(m_info.targetPos, m_info.lightPrismNum, m_info.lightPrismRange, preReceiver);
+        List<BulletReceiver> brs = ZalviViaManager.instance.getEnmemysInRange(m_info.targetPos, m_info.lightPrismNum, m_info.lightPrismRange, preReceiver);
         for(int i = 0;i<brs.Count;i++)
         {
             GameObject go = Instantiate(bulletRender.gameObject) as GameObject;

@@ -9,7 +9,7 @@ public class LTMultiShootBullet : LTBaseBullet
     public override void positionTick()
     {
         if (!needMove) return;
-        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
     }
 
     public override void hitTick()
@@ -56,7 +56,7 @@ public class LTMultiShootBullet : LTBaseBullet
         for (int i = 0; i < nextCount; i++)
         {
             GameObject go = Instantiate(gameObject) as GameObject;
-            go.transform.parent = LTBulletManager.instance.transform;
+            go.transform.parent = ZalviViaManager.instance.transform;
             //新子弹的信息对象
             BulletInfo newInfo = go.GetComponent<BulletInfo>();
             // The offsets are from 0 to multiRange on each axis, so the scatter only leans toward

@@ -25,7 +25,7 @@ public class LTRiseBullet : LTBaseBullet
         if (nowRiseDistance < m_info.riseDistance)
         {
             //如果还未达到特殊运动距离的话就只升高
-            transform.position = transform.position + riseDirec * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.riseSpeed;
+            transform.position = transform.position + riseDirec * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.riseSpeed;
             nowRiseDistance = Vector3.Distance(transform.position, m_info.startPos);
             // Direction is aimed at the target only once, at the end of the climb; after that the
             // bullet flies straight without tracking.
@@ -40,7 +40,7 @@ public class LTRiseBullet : LTBaseBullet
         }
         else
         {
-            transform.position = transform.position + m_info.moveDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+            transform.position = transform.position + m_info.moveDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
         }
     }
 

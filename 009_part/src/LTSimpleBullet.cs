@@ -8,7 +8,7 @@ public class LTSimpleBullet : LTBaseBullet
     public override void positionTick()
     {
         if (!needMove) return;
-        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
     }
 
     public override void hitTick()

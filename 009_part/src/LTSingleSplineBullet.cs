@@ -37,7 +37,7 @@ public class LTSingleSplineBullet : LTBaseBullet
     {
         if (needMove)
         {
-            transform.position = transform.position + m_info.moveDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+            transform.position = transform.position + m_info.moveDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
             if (needFollow)
             {
                 // Adds how far the shooter moved since last frame, keeping the curve relative to
@@ -48,23 +48,23 @@ public class LTSingleSplineBullet : LTBaseBullet
             {
                 // Factor 2*(half - t)/half goes from 2 at launch down to 0 at half time, e.g. with
                 // half = 1 s it is 1 at t = 0.5 s.
-                transform.position = transform.position + splinePerMove * Time.deltaTime * LTBulletManager.bulletSpeedScale * 2 * (hitNeedTime / 2 - nowTime) / (hitNeedTime / 2);
+                transform.position = transform.position + splinePerMove * Time.deltaTime * ZalviViaManager.bulletSpeedScale * 2 * (hitNeedTime / 2 - nowTime) / (hitNeedTime / 2);
             }
             else
             {
                 // The exact half-time value drops through to the last branch for one frame.
                 if (nowTime > hitNeedTime / 2 && nowTime < hitNeedTime)
                 {
-                    transform.position = transform.position + splinePerMove * Time.deltaTime * LTBulletManager.bulletSpeedScale * 2 * (hitNeedTime / 2 - nowTime) / (hitNeedTime / 2);
+                    transform.position = transform.position + splinePerMove * Time.deltaTime * ZalviViaManager.bulletSpeedScale * 2 * (hitNeedTime / 2 - nowTime) / (hitNeedTime / 2);
                 }
                 else
                 {
-                    transform.position = transform.position - (splinePerMove * 2 + splinePerMove * (nowTime - hitNeedTime)) * Time.deltaTime * LTBulletManager.bulletSpeedScale;
+                    transform.position = transform.position - (splinePerMove * 2 + splinePerMove * (nowTime - hitNeedTime)) * Time.deltaTime * ZalviViaManager.bulletSpeedScale;
                 }
             }
             // Curve time runs on scaled time, so the curve keeps its shape when bulletSpeedScale
             // changes.
-            nowTime += Time.deltaTime * LTBulletManager.bulletSpeedScale;
+            nowTime += Time.deltaTime * ZalviViaManager.bulletSpeedScale;
             m_targetPos = m_info.startTrans.position;
         }
     }

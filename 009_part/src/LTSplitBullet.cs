@@ -10,7 +10,7 @@ public class LTSplitBullet : LTBaseBullet
     {
         if (!needMove) return;
         //自己先飞,到达指定距离后需要拆分自己成多个子弹
-        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
         if (Vector3.Distance(transform.position, m_info.startPos) > m_info.splitDistance)
         {
             // Reaching the split distance is handled the same as a hit, so the burst happens
@@ -61,7 +61,7 @@ public class LTSplitBullet : LTBaseBullet
         for (int i = 0; i < num; i++)
         {
             GameObject go = Instantiate(m_info.splitBullet.gameObject) as GameObject;
-            go.transform.parent = LTBulletManager.instance.transform;
+            go.transform.parent = ZalviViaManager.instance.transform;
             go.SetActive(true);
             BulletInfo newInfo = go.GetComponent<BulletInfo>();
 

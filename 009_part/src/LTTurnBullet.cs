@@ -18,9 +18,9 @@ public class LTTurnBullet : LTBaseBullet
     public override void positionTick()
     {
         if (!needMove) return;
-        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+        transform.position = transform.position + m_info.moveDirect * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
         // Sideways drift also scales with speed, so faster shots zig-zag wider.
-        transform.position = transform.position + turnValue * Time.deltaTime * LTBulletManager.bulletSpeedScale * m_info.speed;
+        transform.position = transform.position + turnValue * Time.deltaTime * ZalviViaManager.bulletSpeedScale * m_info.speed;
     }
 
     public override void hitTick()

@@ -143,7 +143,7 @@ public class AttackEnemyStopBase : MonoBehaviour
     {
         // The input manager is looked up once and then cached for later frames.
         if (playerShootInputManager == null)
-            playerShootInputManager = LTBulletManager.getInputManager("PlayerInputManager");
+            playerShootInputManager = ZalviViaManager.getInputManager("PlayerInputManager");
 
         PlayerControl.Instance.characterModelCtrl.aniControl.SetRunStopShot(playerShootInputManager.isTryingShoot);
     }

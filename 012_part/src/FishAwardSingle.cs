@@ -38,7 +38,7 @@ public class FishAwardSingle : MonoBehaviour
 }
 
 [Serializable]
-public class FishAwardSingleData : HowinXMLItemInfo
+public class FishAwardSingleData : DortanorXMLItemInfo
 {
     public Vector3 pos;
     public FishSpeciesData[] fishData;

@@ -270,7 +270,7 @@ public class MoveObstacleAttribute
     }
 
     //反序列化
-    public void Deserialize(ObstacleComponentFieldInfo obsInfo, Transform parent)
+    public void Deserialize(ObstacleComponentFieldInfoData obsInfo, Transform parent)
     {
         spaceType = obsInfo.spaceType;
         pointA = obsInfo.moveStart;
@@ -308,7 +308,7 @@ public class MoveObstacleAttribute
     /// 反序列化
     /// </summary>
     /// <param name="obsInfo"></param>
-    public void Deserialize(ObstacleContainerFieldInfo obsInfo)
+    public void Deserialize(ObstacleContainerFieldInfoData obsInfo)
     {
         pointA = obsInfo.moveStart;
         pointB = obsInfo.moveEnd;

@@ -398,7 +398,7 @@ public class SplineObstacleAttribute
     }
     #endregion
 
-    public void Deserialize(ObstacleComponentFieldInfo obsInfo, Transform trans)
+    public void Deserialize(ObstacleComponentFieldInfoData obsInfo, Transform trans)
     {
         isLoop = obsInfo.isLoop;
         AutoClose = obsInfo.AutoClose;
@@ -452,7 +452,7 @@ public class SplineObstacleAttribute
         }
     }
 
-    public void Deserialize(ObstacleContainerFieldInfo obsInfo, Transform trans)
+    public void Deserialize(ObstacleContainerFieldInfoData obsInfo, Transform trans)
     {
         isLoop = obsInfo.isLoop;
         AutoClose = obsInfo.AutoClose;

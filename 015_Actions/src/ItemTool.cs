@@ -59,7 +59,7 @@ public class ItemTool:MonoBehaviour
         return System.Array.IndexOf(idList, id) >= 0;
     }
 
-    void LoopInfo( ObstacleComponentFieldInfo[] infoList)
+    void LoopInfo( ObstacleComponentFieldInfoData[] infoList)
     {
         for (int i = 0; i < infoList.Length; i++)
         {
@@ -74,7 +74,7 @@ public class ItemTool:MonoBehaviour
     }
 
 
-    void SetPathFly(ObstacleComponentFieldInfo item)
+    void SetPathFly(ObstacleComponentFieldInfoData item)
     {
         if (!isPathFly)
         {
@@ -89,7 +89,7 @@ public class ItemTool:MonoBehaviour
         item.obstacleData.pathFlyTime = pathFlyTime;
     }
 
-    void SetSkillProtect(ObstacleComponentFieldInfo item)
+    void SetSkillProtect(ObstacleComponentFieldInfoData item)
     {
         if (!isSkillProtect)
         {
