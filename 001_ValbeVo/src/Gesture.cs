@@ -21,4 +21,8 @@ public enum Gesture
     None,
     DragonGuid,
     WeaponGetShow,
+    CUT,
+    SLIDE_DOWN,
+    CLICK,
+    SHAKE,
 }

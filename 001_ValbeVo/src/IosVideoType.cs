@@ -22,5 +22,6 @@ public enum IosVideoType
     免费获得30钻石按钮 = -14,           // server is -14
     人物碎片收集界面 = -15,           // server is -15
     大转盘界面 = -16,           // server is -16
+    试玩一次 = -17,
 
 }

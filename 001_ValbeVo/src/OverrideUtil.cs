@@ -25,4 +25,5 @@ public enum PushType
 	RiderGift,//强行建议坐骑礼包
 	WeaponGift,//强行建议武器礼包
 	TimeLimitedGift,//强行建议限时礼包
+	ADS,
 }

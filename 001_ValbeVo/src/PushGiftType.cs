@@ -55,4 +55,5 @@ public enum PushGiftType
     /// 限时礼包
     /// </summary>
     TimeLimitedGift = 9,
+    NULL = 10,
 }

@@ -39,6 +39,10 @@ public enum PlayMusicID
 
     按钮点击 = 2,
     返回按钮 = 3,
+    PLAY_BUTTON_CLICK = 4,
+    PLAY_BACK_BUTTON_CLICK = 5,
+    PLAY_GAT_REWARD = 6,
+    PLAY_CHANGE_PAGE = 7,
 }
 
 public enum levelTypeInUI

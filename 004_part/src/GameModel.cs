@@ -5,5 +5,7 @@ public enum GameModel
 {
     冒险模式,
     解救同伴,
-    无尽模式
+    无尽模式,
+    Train,
+    PartnerBattle,
 }

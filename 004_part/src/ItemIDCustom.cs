@@ -173,4 +173,17 @@ public enum ItemIDCustom
     人物攻击力强化 = 304,
 
     FlyEquipmentStart = 2500,
+    Pet = 3004,
+    Rider = 3005,
+    FlyEquipment = 3006,
+    LightBear = 3007,
+    PET_1 = 3008,
+    飞行器组合礼包 = 3009,
+    全宠物礼包_多个 = 3010,
+    全坐骑礼包_多个 = 3011,
+    全武器礼包_多个 = 3012,
+    Role = 3013,
+    PetStart = 3014,
+    AccessoryStart = 3015,
+    Weapon = 3016,
 }

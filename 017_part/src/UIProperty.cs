@@ -44,7 +44,10 @@ public enum PanelAniType
     /// Explicit values leave gaps; serialized data stores these numbers, so keep them fixed.
     /// </summary>
     Shake_Scale = 13,
-    Shake_Rot = 15
+    Shake_Rot = 15,
+    Break_Shake_Pos,
+    Break_Shake_Scale,
+    Break_Shake_Rot,
 }
 
 internal enum PanelAniOperator
