@@ -2,11 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using libx;
 using SimpleJSON;
 using System;
 using com.aldenia;
 using ValbeVo.FF;
+using ValbeVo;
 /// <summary>
 /// 战斗前的准备界面
 /// </summary>
@@ -339,21 +339,21 @@ public class FightPrepareUI : IptvPanel
                     {
                         if (equipType == EquipType.宠物)
                         {
-                            GameHelper.dealPay(cur_PetAttr.m_Config, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, () =>
+                            GameHelper.dealPay(cur_PetAttr.m_Config, default(DealReason), PayPosCustom.PUSH_item_upgrade, () =>
                             {
                                 OnStartGame();
                             });
                         }
                         else if (equipType == EquipType.坐骑)
                         {
-                            GameHelper.dealPay(cur_RiderAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, () =>
+                            GameHelper.dealPay(cur_RiderAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, () =>
                             {
                                 OnStartGame();
                             });
                         }
                         else if (equipType == EquipType.飞行器)
                         {
-                            GameHelper.dealPay(cur_FlyAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, () =>
+                            GameHelper.dealPay(cur_FlyAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, () =>
                             {
                                 OnStartGame();
                             });
@@ -402,7 +402,7 @@ public class FightPrepareUI : IptvPanel
                 // Only the role callback refreshes the page directly. Pets, riders and fly
                 // equipment rely on the item events and the feed listener registered in Awake to
                 // update the screen.
-                GameHelper.dealPay(cur_RoleAttr, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_RoleAttr, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     RefreshPage(false);
                     UIManager.instance.showAlertTip("购买一键满级成功！");
@@ -414,7 +414,7 @@ public class FightPrepareUI : IptvPanel
                     Debug.LogError("wrong");
                 }
 
-                GameHelper.dealPay(cur_PetAttr.m_Config, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_PetAttr.m_Config, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     UIManager.instance.showAlertTip("购买一键满级成功！");
                 });
@@ -424,7 +424,7 @@ public class FightPrepareUI : IptvPanel
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_RiderAttr, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_RiderAttr, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     UIManager.instance.showAlertTip("购买一键满级成功！");
                 });
@@ -434,7 +434,7 @@ public class FightPrepareUI : IptvPanel
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_FlyAttr, com.aldenia.DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
+                GameHelper.dealPay(cur_FlyAttr, DealReason.gold, PayPosCustom.PUSH_item_upgrade, () =>
                 {
                     UIManager.instance.showAlertTip("购买一键满级成功！");
                 });
@@ -455,17 +455,17 @@ public class FightPrepareUI : IptvPanel
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_PetAttr.m_Config, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, null);
+                GameHelper.dealPay(cur_PetAttr.m_Config, default(DealReason), PayPosCustom.PUSH_item_upgrade, null);
                 break;
             case "rider":
                 if (cur_RiderAttr == null)
                 {
                     Debug.LogError("wrong");
                 }
-                GameHelper.dealPay(cur_RiderAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, null);
+                GameHelper.dealPay(cur_RiderAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, null);
                 break;
             case "flyequipment":
-                GameHelper.dealPay(cur_FlyAttr, default(com.aldenia.DealReason), PayPosCustom.PUSH_item_upgrade, null);
+                GameHelper.dealPay(cur_FlyAttr, default(DealReason), PayPosCustom.PUSH_item_upgrade, null);
                 break;
             default:
                 break;

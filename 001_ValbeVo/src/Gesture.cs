@@ -1,6 +1,4 @@
 using UnityEngine;
-using MissionSystem;
-using COMM;
 
 public enum Gesture
 {
@@ -23,4 +21,8 @@ public enum Gesture
     None,
     DragonGuid,
     WeaponGetShow,
+    CUT,
+    SLIDE_DOWN,
+    CLICK,
+    SHAKE,
 }

@@ -1,5 +1,3 @@
-using GameHelper;
-using CommLib;
 using Spine.Unity;
 using System;
 using System.Collections;
@@ -10,8 +8,8 @@ using UnityEngine.Serialization;
 using UnityEngine.UI;
 using System.Linq;
 using ValbeVo.FF;
-using CommLib.Logic;
 using DG.Tweening;
+using ValbeVo;
 
 /// <summary>
 /// Pet screen panel. Index 0 is the gift-pack page and indexes MinIndex..PetCount are pets. Static

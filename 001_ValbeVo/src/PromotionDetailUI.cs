@@ -1,4 +1,4 @@
-using CoMg;
+using ValbeVo;
 
 
 public class PromotionDetailUI : IptvPanel

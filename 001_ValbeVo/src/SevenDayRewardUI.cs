@@ -1,9 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GameHelper;
-using HotelHero;
 using System;
+using ValbeVo;
 
 public class SevenDayRewardUI : IptvPanel
 {

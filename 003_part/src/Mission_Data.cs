@@ -1,4 +1,3 @@
-using DataTable;
 using System;
 using UnityEngine;
 using ConfigurationType = System.Byte;
@@ -40,6 +39,10 @@ public enum PlayMusicID
 
     按钮点击 = 2,
     返回按钮 = 3,
+    PLAY_BUTTON_CLICK = 4,
+    PLAY_BACK_BUTTON_CLICK = 5,
+    PLAY_GAT_REWARD = 6,
+    PLAY_CHANGE_PAGE = 7,
 }
 
 public enum levelTypeInUI
@@ -152,12 +155,3 @@ public struct Privilege  //翻倍状态
     public Int32 doubleCoinNum;
 }
 
-/// <summary>
-/// No explicit values: reordering members renumbers them, with None as 0.
-/// </summary>
-enum RewardType
-{
-    None,
-    Weapon,
-    Normal,
-}

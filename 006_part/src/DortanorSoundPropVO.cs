@@ -1,12 +1,9 @@
 using System.Xml;
 using System.Xml.Serialization;
-using XmlHelp;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using UIHelp;
-using TGDStringTable;
 
 public class DortanorSoundPropVO : DortanorXMLItemInfo
 {

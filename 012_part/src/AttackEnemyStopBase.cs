@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Data;
 
 /// <summary>
 /// 玩家停止式防守
@@ -142,7 +143,7 @@ public class AttackEnemyStopBase : MonoBehaviour
     {
         // The input manager is looked up once and then cached for later frames.
         if (playerShootInputManager == null)
-            playerShootInputManager = LTBulletManager.getInputManager("PlayerInputManager");
+            playerShootInputManager = ZalviViaManager.getInputManager("PlayerInputManager");
 
         PlayerControl.Instance.characterModelCtrl.aniControl.SetRunStopShot(playerShootInputManager.isTryingShoot);
     }
