@@ -177,7 +177,7 @@ public class PetUpgradeUI : IptvPanel
         this.PetOnekeyUpgradeButton.GetComponent<PayCostTip>().setPayCost(petAttribute.m_Config.getPayConfigIDQuickUpgrade(), false);
         // Sprite index 1 is used only when Iitem.Level is 2. Every other level uses index 0.
         PetUpgradeButton.GetComponent<Image>().sprite = UpgradeButttonSprites[petAttribute.m_Config.Iitem.Level == 2 ? 1 : 0];
-        Addition addition = AdditionManager.instance.GetAddition(petAttribute.m_Config.getAdditionIDByLevel(petAttribute.m_Config.petLevel));
+        AdditionItem addition = AdditionManager.instance.GetAddition(petAttribute.m_Config.getAdditionIDByLevel(petAttribute.m_Config.petLevel));
         // Slots 0 and 1 hold the current level's bonuses and slots 2 and 3 the next level's.
         // AttributesText needs at least four entries. Any missing bonus line shows "无".
         for (int j = 0; j < 2; j++)

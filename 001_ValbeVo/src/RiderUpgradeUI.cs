@@ -203,7 +203,7 @@ public class RiderUpgradeUI : IptvPanel
         // Sprite index 1 is used only when the item level is 2; every other level uses index 0.
         RiderUpgradeButton.GetComponent<Image>().sprite = UpgradeButttonSprites[riderData.Iitem.Level == 2 ? 1 : 0];
 
-        Addition addition = AdditionManager.instance.GetAddition(riderData.getAdditionIDByLevel(riderData.RiderLevel));
+        AdditionItem addition = AdditionManager.instance.GetAddition(riderData.getAdditionIDByLevel(riderData.RiderLevel));
         for (int i = 0; i < 2; i++)
         {
             if (addition.descList.Length > i)
