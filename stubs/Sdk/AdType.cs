@@ -1,0 +1,5 @@
+// Stand-in for the ads SDK's ad type.
+public enum AdType
+{
+    VIDEO = 1,
+}

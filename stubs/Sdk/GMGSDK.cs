@@ -1,0 +1,61 @@
+// Stand-in for the GMG promotion/ads SDK facade (the API that 005_part's Push forwards): videos play blank and are watched to their end; promotion needs the network and finds none.
+using System;
+using System.Collections.Generic;
+using Impy;
+
+public static class GMGSDK
+{
+    private static SDKCallback callback;
+    private static bool isVIP;
+    public static int startGameLogs;
+    public static int videosPlayed;
+    public static readonly List<string> promotionLogs = new List<string>();
+
+    public static SDKCallback gameCallback { get { return callback; } }
+    public static bool vip { get { return isVIP; } }
+
+    public static void Init(SDKCallback _callback)
+    {
+        callback = _callback;
+    }
+
+    public static void SendStartGameLog()
+    {
+        startGameLogs++;
+    }
+
+    /// <summary>No promotion list can be fetched: answers an empty list.</summary>
+    public static void GetGamePromotionData(bool isOnlyOne, int position, Action<List<GameShowData>> onGotDatas)
+    {
+        if (onGotDatas != null) onGotDatas(new List<GameShowData>());
+    }
+
+    public static void SendGamePromotionLog(int position, int adId)
+    {
+        promotionLogs.Add(position + "|" + adId);
+    }
+
+    public static void SetIsVIP(bool _isVIP)
+    {
+        isVIP = _isVIP;
+    }
+
+    /// <summary>Blank ads and videos are always at hand.</summary>
+    public static bool hasAdType(PushType type)
+    {
+        return true;
+    }
+
+    /// <summary>Plays a blank video and reports it watched to its end.</summary>
+    public static void ShowAdAndVideo(int position, Action<bool, PushType, AdPlayResultCode, int> _callback)
+    {
+        videosPlayed++;
+        if (_callback != null) _callback(true, PushType.VIDEO, AdPlayResultCode.Success, 0);
+    }
+
+    /// <summary>The positions where the server puts a video entrance; with no network, none.</summary>
+    public static List<int> getVideoDisplayPosInfo()
+    {
+        return new List<int>();
+    }
+}
