@@ -16,7 +16,7 @@ public static class GMGSDKAssist
 
     public static bool isAdsOpen()
     {
-        return GMGSDK.hasAdType(PushType.ADS);
+        return GMGSDK.hasAdType(Impy.PushType.ADS);
     }
     
     public static void AndroidPlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void _callBack)
@@ -69,7 +69,7 @@ public static class GMGSDKAssist
                     {
                         // Failure tips appear only for the ADS type; other types fail without a
                         // message.
-                        if (_type == PushType.ADS)
+                        if (_type == Impy.PushType.ADS)
                         {
                             switch (_code)
                             {
@@ -136,7 +136,7 @@ public static class GMGSDKAssist
                     }
                     else
                     {
-                        if (_type == PushType.ADS)
+                        if (_type == Impy.PushType.ADS)
                         {
                             switch (_code)
                             {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Spine;
 using AnimationState = Spine.AnimationState;
 using DG.Tweening;
-using GMGSDK;
+using static GMGSDK;
 using FF;
 
 #if DORTANOR_USE_MUNION

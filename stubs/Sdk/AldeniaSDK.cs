@@ -1,6 +1,7 @@
 // Stand-in for the Aldenia SDK's main API (billing, operator/channel, mail, rank, service, CD keys), as on a device with no SIM, no account and no network.
 using System;
 using System.Collections.Generic;
+using Aldenia.SDK.Payment;
 
 public class AldeniaSDK
 {
@@ -8,11 +9,6 @@ public class AldeniaSDK
     /// Billing answers unpaid unless a test sets this. Nothing in the game, Host or data sets it.
     /// </summary>
     public static bool PaysForTests = false;
-
-    /// <summary>Result codes of a billing request.</summary>
-    public const int PAY_SUCCESS = 1;
-    public const int PAY_FAILED = 2;
-    public const int PAY_CANCELLED = 3;
 
     /// <summary>Raised when the server's package list arrives; with no network it never does.</summary>
     public static event Action OnGotPackageListData;
@@ -75,12 +71,12 @@ public class AldeniaSDK
 
     /// <summary>
     /// Asks for a real-money payment of a charge point and answers through onResult(code, chargeId):
-    /// PAY_FAILED (no network, no account) unless a test has set PaysForTests.
+    /// PayResultCode.FAILED (no network, no account) unless a test has set PaysForTests.
     /// </summary>
     public void pay(int chargeId, float money, string desc, Action<int, int> onResult)
     {
         payRequests.Add(chargeId + "|" + money + "|" + desc);
-        int code = PaysForTests ? PAY_SUCCESS : PAY_FAILED;
+        int code = PaysForTests ? PayResultCode.SUCCESS : PayResultCode.FAILED;
         if (onResult != null)
         {
             onResult(code, chargeId);
