@@ -118,7 +118,7 @@ public class Animal : EnemyBaseQH
             AnimationExpend.SafePlayAnim(mAnim, Ani_State_Die, false);
             DropItem();
             // The effect and the return to the pool wait until the die clip has finished.
-            HowinInstanceMono<BackgroundWorker>.Instance.Play(AnimationExpend.GetLength(mAnim, Ani_State_Die), delegate ()
+            DortanorInstanceMono<BackgroundWorker>.Instance.Play(AnimationExpend.GetLength(mAnim, Ani_State_Die), delegate ()
             {
                 SpawnManager.Instance.ShowEffect(effectPath, Trans.position, Trans.rotation);
                 SpawnManager.Instance.PutbackSpawnObject(this.gameObject);

@@ -144,12 +144,12 @@ public class BossControl : MovementBehaviour
     /// ////进入时长
     /// </summary>
     public float bossStartTime = 2f;
-    [Howin.HowinInspectorLabel("游戏时间")]
+    [HowinInspectorLabel("游戏时间")]
     /// <summary>
     /// ////游戏时长
     /// </summary>
     public float bossGameTime = 20f;
-    [Howin.HowinInspectorLabel("死亡时间")]
+    [HowinInspectorLabel("死亡时间")]
     /// <summary>
     /// ////离开时长
     /// </summary>
@@ -180,32 +180,32 @@ public class BossControl : MovementBehaviour
     private WeaponBulletType bulletType = WeaponBulletType.无属性;
 
     [HowinInspectorBoxStart(true)]
-    [Howin.HowinInspectorTag("子弹")]
-    [Howin.HowinInspectorLabel("子弹偏移Y")]
+    [HowinInspectorTag("子弹")]
+    [HowinInspectorLabel("子弹偏移Y")]
     [HowinInspectorBoxEnd]
     /// <summary>
     /// ////子弹 偏移角度
     /// </summary>
     public float bulletYRot = 0f;
 
-    [Howin.HowinInspectorTag("音效")]
-    [Howin.HowinInspectorLabel("进入")]
+    [HowinInspectorTag("音效")]
+    [HowinInspectorLabel("进入")]
     [HowinInspectorBoxStart(true)]
     /// <summary>
     /// ////进入音效
     /// </summary>
     public string sndIn = "BOSS进入";
-    [Howin.HowinInspectorLabel("正常行驶")]
+    [HowinInspectorLabel("正常行驶")]
     /// <summary>
     /// ////正常行驶音效
     /// </summary>
     public string sndNormal = "BOSS正常行驶";
-    [Howin.HowinInspectorLabel("离开")]
+    [HowinInspectorLabel("离开")]
     /// <summary>
     /// ////离开音效
     /// </summary>
     public string sndOut = "BOSS离开";
-    [Howin.HowinInspectorLabel("死亡")]
+    [HowinInspectorLabel("死亡")]
     [HowinInspectorBoxEnd]
     /// <summary>
     /// ////死亡音效

@@ -330,7 +330,7 @@ public class FishAwardLevelManager : MonoBehaviour
 		private void LoadData (FishAwardProbVO[] probList)
 		{
 				string mapName = GetMapName (probList);
-				dataList = HowinInstanceEasy<HowinXMLLoader>.Instance.Load<FishAwardSingleData> (pathStr + mapName);
+				dataList = DortanorInstanceEasy<DortanorXMLLoader>.Instance.Load<FishAwardSingleData> (pathStr + mapName);
 				awardDataInd = 0;
 				awardDataTimeCurr = 0;
 				isRecycle = true;
@@ -466,7 +466,7 @@ public class FishAwardLevelManager : MonoBehaviour
 		{
 				ClearChildTrans ();
 				// In the editor, positions are placed as saved, without the player offset.
-				FishAwardSingleData[] list = HowinInstanceEasy<HowinXMLLoader>.Instance.Load<FishAwardSingleData> (pathStr + mapName);
+				FishAwardSingleData[] list = DortanorInstanceEasy<DortanorXMLLoader>.Instance.Load<FishAwardSingleData> (pathStr + mapName);
 				for (int i = 0; i < list.Length; i++) {
 						Transform mapTran = new GameObject (i.ToString ()).transform;
 						mapTran.parent = transform;
@@ -501,7 +501,7 @@ public class FishAwardLevelManager : MonoBehaviour
 						list [int.Parse (child.name)] = single.GetData ();
 				}
 				listInfo.Items = list;
-				HowinInstanceEasy<HowinXMLLoader>.Instance.Save (listInfo, pathStr + mapName);	
+				DortanorInstanceEasy<DortanorXMLLoader>.Instance.Save (listInfo, pathStr + mapName);	
 				ClearChildTrans ();
 		}
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// HowinLog 的另一个名字
+/// </summary>
+public class DortanorLog : HowinLog
+{
+}

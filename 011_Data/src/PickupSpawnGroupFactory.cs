@@ -1,0 +1,7 @@
+/// <summary>
+/// No overrides; everything comes from the generic base factory.
+/// </summary>
+public class PickupSpawnGroupFactory : DefaultDataSerializableFactory<PickupSpawnGroupData>
+{
+
+}
