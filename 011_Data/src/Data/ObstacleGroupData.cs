@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataSerialize;
 
 namespace Data {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DataSerialize;
 using Data;
 
 namespace Data
