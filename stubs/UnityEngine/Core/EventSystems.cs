@@ -15,6 +15,30 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake() { }
+        protected virtual void OnEnable() { }
+        protected virtual void OnDisable() { }
+        protected virtual void OnDestroy() { }
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+
+    /// <summary>The scene's event system: the first enabled one is current; it keeps the selected object.</summary>
+    public class EventSystem : UIBehaviour
+    {
+        static readonly List<EventSystem> systems = new List<EventSystem>();
+        static EventSystem() { StandIn.Engine.Resetting += systems.Clear; }
+
+        GameObject selected;
+        public static EventSystem current { get { return systems.Count > 0 ? systems[0] : null; } }
+        public GameObject currentSelectedGameObject { get { return selected; } }
+        public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
+
+        protected override void OnEnable() { systems.Add(this); }
+        protected override void OnDisable() { systems.Remove(this); }
+    }
+
     public class BaseEventData
     {
         public GameObject selectedObject { get; set; }
@@ -72,10 +96,14 @@ namespace UnityEngine.EventSystems
         public static readonly Action<IPointerUpHandler, BaseEventData> pointerUpHandler = (h, d) => h.OnPointerUp((PointerEventData)d);
         public static readonly Action<IPointerClickHandler, BaseEventData> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
 
-        /// <summary>A finger's tap on the object: down, up and click, each to the first handler up the hierarchy.</summary>
+        /// <summary>A finger's tap on the object: down, up and click, each to the first handler up the hierarchy.
+        /// As the input module does, a press off the selected control clears the selection first.</summary>
         public static bool Tap(GameObject target)
         {
             if (target == null || !target.activeInHierarchy) return false;
+            EventSystem es = EventSystem.current;
+            if (es != null && es.currentSelectedGameObject != null && target.GetComponentInParent<UI.Selectable>()?.gameObject != es.currentSelectedGameObject)
+                es.SetSelectedGameObject(null);
             var data = new PointerEventData { pointerEnter = target, rawPointerPress = target };
             GameObject down = ExecuteHierarchy(target, data, pointerDownHandler);
             data.pointerPress = down ?? GetEventHandler<IPointerClickHandler>(target);
