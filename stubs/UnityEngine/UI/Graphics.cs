@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI's graphics (engine stand-in): Graphic, Image, RawImage, Text and mesh effects keep their values; nothing is drawn.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine.EventSystems;
 
@@ -21,6 +22,15 @@ namespace UnityEngine.UI
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public virtual Material material { get { return m_Material; } set { m_Material = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
+        /// <summary>Its place in its canvas's drawing order (hierarchy order of the canvas's active graphics), -1 when not drawn.</summary>
+        public int depth
+        {
+            get
+            {
+                Canvas c = isActiveAndEnabled ? GetComponentInParent<Canvas>() : null;
+                return c == null ? -1 : Array.IndexOf(c.GetComponentsInChildren<Graphic>().Where(g => g.enabled).ToArray(), this);
+            }
+        }
 
         /// <summary>The alpha that the canvas renderer draws with: CrossFadeAlpha moves it over time, color is left as it is.</summary>
         internal float rendererAlpha
