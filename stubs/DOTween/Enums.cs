@@ -1,0 +1,34 @@
+// Stand-in for DOTween's enums (Ease, LoopType, RotateMode, PathType, PathMode) and callback delegates.
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+    public delegate void TweenCallback<in T>(T value);
+
+    public enum Ease
+    {
+        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
+        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc, InOutCirc,
+        InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce,
+        Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
+    }
+
+    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum PathType { Linear, CatmullRom }
+    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+}
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+}
+
+namespace DG.Tweening.Plugins.Options
+{
+    public struct FloatOptions { }
+    public struct VectorOptions { }
+    public struct ColorOptions { public bool alphaOnly; }
+    public struct QuaternionOptions { public RotateMode rotateMode; }
+    public struct PathOptions { public PathType pathType; }
+}
