@@ -14,7 +14,7 @@ namespace DG.Tweening
 
         internal Sequence Place(float at, Tween t)
         {
-            if (t == null || !t.active || t == this) return this;
+            if (!active || t == null || !t.active || t == this) return this;
             DOTween.Remove(t);
             t.parent?.items.RemoveAll(i => i.tween == t);
             t.parent = this;
@@ -32,7 +32,7 @@ namespace DG.Tweening
 
         internal Sequence PlaceCallback(float at, TweenCallback callback)
         {
-            if (callback == null) return this;
+            if (!active || callback == null) return this;
             lastInsert = at;
             items.Add(new Item { at = at, callback = callback });
             items.Sort((a, b) => a.at.CompareTo(b.at));
@@ -42,6 +42,7 @@ namespace DG.Tweening
 
         internal Sequence Interval(float interval, bool prepend)
         {
+            if (!active) return this;
             if (prepend) foreach (Item i in items) i.at += interval;
             duration += interval;
             return this;
