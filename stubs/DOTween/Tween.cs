@@ -15,7 +15,7 @@ namespace DG.Tweening
         internal Ease ease = Ease.Unset;
         internal AnimationCurve easeCurve;
         internal bool isRelative, isFrom, autoKill = true, independentUpdate;
-        internal bool active = true, playing = true, valuesReady, started, complete;
+        internal bool active = true, playing = true, valuesReady, started, complete, rewound;
         internal Sequence parent;
         internal TweenCallback onStart, onPlay, onPause, onUpdate, onStepComplete, onComplete, onKill, onRewind;
 
@@ -63,7 +63,8 @@ namespace DG.Tweening
         internal void Goto(float to, bool callbacks = true)
         {
             if (!active) return;
-            bool fresh = !started;
+            bool fresh = !started || rewound;
+            rewound = false;
             Startup();
             float full = FullDuration;
             if (to > full) to = full;
@@ -74,7 +75,7 @@ namespace DG.Tweening
             bool done = to >= full;
             completedLoops = done ? Math.Max(loops, 1) : duration > 0f ? (int)(to / duration) : 0;
             Apply(from, to, fresh);
-            if (!callbacks) { complete = done; return; }
+            if (!callbacks) { complete = done; rewound = to == 0f; return; }
             onUpdate?.Invoke();
             for (int i = before; i < completedLoops && active; i++) onStepComplete?.Invoke();
             if (done && !complete)
