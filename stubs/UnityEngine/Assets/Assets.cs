@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine's asset types (engine stand-in): blank objects that keep their values; nothing is drawn or played.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Texture : Object
@@ -31,14 +33,30 @@ namespace UnityEngine
 
     public class Material : Object
     {
+        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
         public Shader shader { get; set; }
+        public int renderQueue { get; set; } = 2000;
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; name = source.name; }
+        public Material(Material source)
+        {
+            shader = source.shader; name = source.name; renderQueue = source.renderQueue;
+            foreach (var p in source.properties) properties[p.Key] = p.Value;
+        }
+        /// <summary>No shader ships: a property is there once a value was set under its name.</summary>
+        public bool HasProperty(string name) { return properties.ContainsKey(name); }
+        public void SetFloat(string name, float value) { properties[name] = value; }
+        public void SetInt(string name, int value) { properties[name] = value; }
+        public void SetTexture(string name, Texture value) { properties[name] = value; }
+        public Texture mainTexture { get { return properties.TryGetValue("_MainTex", out object t) ? t as Texture : null; } set { SetTexture("_MainTex", value); } }
     }
 
     public sealed class Font : Object { }
-    public sealed class Mesh : Object { }
+    public sealed class Mesh : Object
+    {
+        /// <summary>The stand-in's mesh holds no geometry: a copy takes the name.</summary>
+        internal void CopyFrom(Mesh source) { name = source.name; }
+    }
     public sealed class AudioClip : Object { public float length { get; set; } }
     public sealed class AnimationClip : Object { public float length { get; set; } = 1f; }
     public class RuntimeAnimatorController : Object { }

@@ -47,6 +47,9 @@ namespace UnityEngine
         }
         public Scene scene { get { return new Scene(keepOnLoad ? -1 : sceneHandle); } }
 
+        /// <summary>Unity's old name: reads activeInHierarchy, sets as SetActive.</summary>
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
         public void SetActive(bool value)
         {
             if (activeFlag == value || destroyed) return;

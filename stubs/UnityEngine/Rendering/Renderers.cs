@@ -1,0 +1,37 @@
+// Stand-in for UnityEngine's renderers, mesh filter and text mesh (engine stand-in): they keep their values; nothing is drawn.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public Material material { get; set; }
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public int sortingOrder { get; set; }
+        public bool castShadows { get; set; } = true;
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh { get; set; }
+        /// <summary>Bakes the current pose into mesh: with no animation playing, the pose is the shared mesh.</summary>
+        public void BakeMesh(Mesh mesh) { if (sharedMesh != null && mesh != null) mesh.CopyFrom(sharedMesh); }
+    }
+
+    public sealed class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
+
+    public sealed class LineRenderer : Renderer
+    {
+        Vector3[] positions = new Vector3[0];
+        public bool useWorldSpace { get; set; } = true;
+        public int positionCount { get { return positions.Length; } set { System.Array.Resize(ref positions, value); } }
+        public void SetVertexCount(int count) { positionCount = count; }
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+        public Vector3 GetPosition(int index) { return positions[index]; }
+    }
+
+    public sealed class TrailRenderer : Renderer { public float time { get; set; } = 5f; }
+    public sealed class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get { return mesh; } set { mesh = value; } } }
+    public sealed class TextMesh : Component { public string text { get; set; } = ""; public Color color { get; set; } = Color.white; }
+}
