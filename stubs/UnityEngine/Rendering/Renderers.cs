@@ -8,6 +8,21 @@ namespace UnityEngine
         public Material sharedMaterial { get { return material; } set { material = value; } }
         public int sortingOrder { get; set; }
         public bool castShadows { get; set; } = true;
+        /// <summary>Whether an active camera has the object's position in its view (the stand-in's projection; no bounds).</summary>
+        public bool isVisible
+        {
+            get
+            {
+                if (!enabled || !gameObject.activeInHierarchy) return false;
+                foreach (Camera c in Object.FindObjectsOfType<Camera>())
+                {
+                    if (!c.enabled) continue;
+                    Vector3 v = c.WorldToViewportPoint(transform.position);
+                    if (v.z > 0f && v.z < c.farClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f) return true;
+                }
+                return false;
+            }
+        }
     }
 
     public class MeshRenderer : Renderer { }
