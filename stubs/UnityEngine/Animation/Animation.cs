@@ -50,6 +50,7 @@ namespace UnityEngine
         }
         public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation); }
         public void Stop() { foreach (AnimationState s in states) s.Halt(); }
         public void Stop(string name) { this[name]?.Halt(); }
         /// <summary>Applies the current pose: the stand-in has no pose to apply.</summary>
@@ -57,6 +58,8 @@ namespace UnityEngine
         public bool isPlaying { get { return states.Any(s => s.IsPlaying()); } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.IsPlaying(); }
     }
+
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
     public sealed class AnimationState
     {

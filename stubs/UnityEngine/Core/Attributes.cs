@@ -29,3 +29,14 @@ namespace UnityEngine
     public sealed class ExecuteInEditMode : Attribute { }
     public sealed class DisallowMultipleComponent : Attribute { }
 }
+
+namespace UnityEngine.Serialization
+{
+    // The namespace that PetUI imports: the attribute that keeps a renamed field's saved value.
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute
+    {
+        public readonly string oldName;
+        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+    }
+}
