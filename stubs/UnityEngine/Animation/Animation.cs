@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animation and AnimationState (engine stand-in): clips are kept by name; a played clip runs
+// Stand-in for UnityEngine.Animation and AnimationState (engine stand-in): clips are kept by name (a missing one is blank); a played clip runs
 // on the frame clock for its length (or on, if it loops) and then stops; a queued clip starts when the playing one ends;
 // nothing moves.
 using System.Collections;
@@ -19,13 +19,14 @@ namespace UnityEngine
             get
             {
                 AnimationState s = states.FirstOrDefault(x => x.name == name);
-                if (s == null && clip != null && clip.name == name) states.Add(s = new AnimationState(this, clip, name));
+                if (s != null || name == null) return s;
+                // The prefab's clip list does not ship: a clip asked for by name is the default clip or a blank one of that name.
+                AnimationClip c = clip != null && clip.name == name ? clip : new AnimationClip { name = name };
+                states.Add(s = new AnimationState(this, c, name));
                 return s;
             }
         }
-        public void AddClip(AnimationClip clip, string newName) { states.RemoveAll(s => s.name == newName); states.Add(new AnimationState(this, clip, newName)); }
         public AnimationClip GetClip(string name) { return this[name]?.clip; }
-        public int GetClipCount() { return states.Count; }
         public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
 
         public bool Play() { return clip != null && Play(clip.name); }

@@ -11,7 +11,6 @@ namespace UnityEngine
         string state = "";
         float stateStart;
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         /// <summary>A stable hash of the name (FNV-1a); the stand-in remembers the names it hashed.</summary>
         internal static int Hash(string name)
@@ -34,11 +33,9 @@ namespace UnityEngine
         public void Update(float deltaTime) { stateStart -= deltaTime * speed; }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
         public void SetTrigger(string name) { parameters[name] = true; }
         public void ResetTrigger(string name) { parameters.Remove(name); }
 

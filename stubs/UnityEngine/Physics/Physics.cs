@@ -27,12 +27,9 @@ namespace UnityEngine
 
     public sealed class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        /// <summary>A force over one physics step changes the velocity; no body is moved.</summary>
-        public void AddForce(Vector3 force) { if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime; }
+        /// <summary>No body is simulated, so a force moves nothing.</summary>
+        public void AddForce(Vector3 force) { }
     }
 
     public struct RaycastHit
@@ -71,6 +68,5 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
         public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
     }
 }

@@ -39,7 +39,7 @@ namespace UnityEngine
             Vector3 v = WorldToViewportPoint(position);
             return new Vector3((rect.x + v.x * rect.width) * Screen.width, (rect.y + v.y * rect.height) * Screen.height, v.z);
         }
-        public Vector3 ScreenToViewportPoint(Vector3 position)
+        Vector3 ScreenToViewportPoint(Vector3 position)
         {
             return new Vector3((position.x / Screen.width - rect.x) / rect.width, (position.y / Screen.height - rect.y) / rect.height, position.z);
         }

@@ -34,19 +34,17 @@ namespace UnityEngine
         public void BakeMesh(Mesh mesh) { if (sharedMesh != null && mesh != null) mesh.CopyFrom(sharedMesh); }
     }
 
-    public sealed class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
+    public sealed class SpriteRenderer : Renderer { public Sprite sprite { get; set; } }
 
     public sealed class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[0];
         public bool useWorldSpace { get; set; } = true;
-        public int positionCount { get { return positions.Length; } set { System.Array.Resize(ref positions, value); } }
-        public void SetVertexCount(int count) { positionCount = count; }
+        public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 
     public sealed class TrailRenderer : Renderer { public float time { get; set; } = 5f; }
-    public sealed class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get { return mesh; } set { mesh = value; } } }
-    public sealed class TextMesh : Component { public string text { get; set; } = ""; public Color color { get; set; } = Color.white; }
+    public sealed class MeshFilter : Component { public Mesh sharedMesh { get; set; } }
+    public sealed class TextMesh : Component { public string text { get; set; } = ""; }
 }
