@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public sealed class Animation : Behaviour, IEnumerable
     {
-        readonly List<AnimationState> states = new List<AnimationState>();
+        [System.NonSerialized] readonly List<AnimationState> states = new List<AnimationState>();
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }

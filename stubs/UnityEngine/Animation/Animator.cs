@@ -7,7 +7,7 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         static readonly Dictionary<int, string> hashedNames = new Dictionary<int, string>();
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        [System.NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string state = "";
         float stateStart;
         public float speed { get; set; } = 1f;

@@ -24,7 +24,7 @@ namespace UnityEngine.StandIn
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
-                    if (f.IsLiteral || f.IsInitOnly && t.Assembly != stubs || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsLiteral || f.IsNotSerialized || f.IsInitOnly && t.Assembly != stubs || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     bool serialized = t.Assembly == stubs ? !f.IsInitOnly || !f.FieldType.IsValueType
                         : (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
                     if (serialized) list.Add(f);

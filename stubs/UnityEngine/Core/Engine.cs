@@ -42,6 +42,7 @@ namespace UnityEngine.StandIn
             Resetting?.Invoke();
             objects.Clear(); pending.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); loads.Clear();
             keysDown.Clear(); keysHeld.Clear(); keysUp.Clear(); Errors.Clear();
+            Application.OpenedUrls.Clear(); AndroidJavaObject.Calls.Clear();
             buildDepth = 0; BuildingAsset = false; CurrentSceneHandle = 0; LoadedScene = -1; QuitRequested = false;
             time = unscaledTime = fixedAccumulator = levelLoadTime = 0f; deltaTime = FrameStep; frameCount = 0;
             Time.timeScale = 1f;
