@@ -53,3 +53,40 @@ namespace UnityEngine
 
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 }
+
+namespace UnityEngine
+{
+    public static class GeometryUtility
+    {
+        /// <summary>The camera's six frustum planes (left, right, bottom, top, near, far), normals pointing inside.</summary>
+        public static Plane[] CalculateFrustumPlanes(Camera camera)
+        {
+            const float near = 0.3f;
+            float far = camera.farClipPlane;
+            Vector3 P(float x, float y, float z) { return camera.ViewportToWorldPoint(new Vector3(x, y, z)); }
+            Vector3 n00 = P(0, 0, near), n10 = P(1, 0, near), n01 = P(0, 1, near), n11 = P(1, 1, near);
+            Vector3 f00 = P(0, 0, far), f10 = P(1, 0, far), f01 = P(0, 1, far), f11 = P(1, 1, far);
+            Vector3 inside = P(0.5f, 0.5f, (near + far) * 0.5f);
+            var planes = new[]
+            {
+                new Plane(n00, n01, f01), new Plane(n10, f10, f11), new Plane(n00, f00, f10),
+                new Plane(n01, n11, f11), new Plane(n00, n10, n11), new Plane(f00, f01, f11)
+            };
+            for (int i = 0; i < planes.Length; i++)
+                if (planes[i].GetDistanceToPoint(inside) < 0f) planes[i] = new Plane(-planes[i].normal, -planes[i].distance);
+            return planes;
+        }
+
+        /// <summary>True unless the box lies wholly outside one of the planes.</summary>
+        public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+        {
+            foreach (Plane p in planes)
+            {
+                Vector3 n = p.normal, c = bounds.center, e = bounds.extents;
+                var farthest = new Vector3(c.x + (n.x >= 0f ? e.x : -e.x), c.y + (n.y >= 0f ? e.y : -e.y), c.z + (n.z >= 0f ? e.z : -e.z));
+                if (p.GetDistanceToPoint(farthest) < 0f) return false;
+            }
+            return true;
+        }
+    }
+}

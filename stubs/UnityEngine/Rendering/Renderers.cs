@@ -4,8 +4,13 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
+        Material[] list = new Material[1];
+        public Material material { get { return list.Length > 0 ? list[0] : null; } set { if (list.Length == 0) list = new Material[1]; list[0] = value; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
+        /// <summary>A copy of the renderer's materials, as Unity gives; assign it back to change them.</summary>
+        public Material[] materials { get { return (Material[])list.Clone(); } set { list = (Material[])value.Clone(); } }
+        /// <summary>With no mesh geometry, the bounds are a point at the object.</summary>
+        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public int sortingOrder { get; set; }
         public bool castShadows { get; set; } = true;
         /// <summary>Whether an active camera has the object's position in its view (the stand-in's projection; no bounds).</summary>
