@@ -4,6 +4,7 @@
 // Spine.Unity, and a global type serves both.
 using Spine;
 using UnityEngine;
+using AnimationState = Spine.AnimationState;
 
 public class SkeletonDataAsset : Object
 {
