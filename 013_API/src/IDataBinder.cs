@@ -6,38 +6,38 @@ using System;
 /// </summary>
 internal interface IDataBinder : System.IDisposable, IParameterBinder
 {
-	void BindValue(DBNull value);
+	void Write(DBNull value);
 
-	void BindValue(string value);
+	void Write(string value);
 
-	void BindValue(int value);
+	void Write(int value);
 
-	void BindValue(uint value);
+	void Write(uint value);
 
-	void BindValue(long value);
+	void Write(long value);
 
-	void BindValue(ulong value);
+	void Write(ulong value);
 
-	void BindValue(float value);
+	void Write(float value);
 
-	void BindValue(double value);
+	void Write(double value);
 
-	void BindValue(decimal value);
+	void Write(decimal value);
 
-	void BindValue(System.DateTime value);
+	void Write(System.DateTime value);
 
 	/// <summary>
 	/// Takes TimeFormat, a separate type from the TimestampFormat used by the record interfaces.
 	/// </summary>
-	void BindValue(System.DateTime value, TimeFormat format);
+	void Write(System.DateTime value, TimeFormat format);
 
-	void BindValue(System.TimeSpan value);
+	void Write(System.TimeSpan value);
 
-	void BindValue(bool value);
+	void Write(bool value);
 
-	void BindValue(System.Guid value);
+	void Write(System.Guid value);
 
-	void BindValue();
+	void Write();
 
-	void BindValue(object value);
+	void Write(object value);
 }

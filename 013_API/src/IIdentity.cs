@@ -3,7 +3,7 @@
 /// </summary>
 internal interface IIdentity
 {
-	string GetIdentifier();
+	string GetName();
 
-	bool IsAuthenticated();
+	bool IsSatisfied();
 }

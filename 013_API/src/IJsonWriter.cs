@@ -4,25 +4,25 @@
 /// </summary>
 internal interface IJsonWriter
 {
-	NumericMode GetNumericMode();
+	NumericMode __nf23cfb8daff31c90a2040764();
 
-	object Write(System.Collections.Generic.List<object> list);
+	object __nf23cfb8daff31c90a2040764(System.Collections.Generic.List<object> list);
 
-	object Write(System.Collections.Generic.Dictionary<string, object> dictionary);
+	object __nf23cfb8daff31c90a2040764(System.Collections.Generic.Dictionary<string, object> dictionary);
 
-	object Write(LabeledValue value);
+	object __nf23cfb8daff31c90a2040764(LabeledValue value);
 
-	object Write(string value);
+	object __nf23cfb8daff31c90a2040764(string value);
 
 	object WriteRaw(string json);
 
-	object Write(int value);
+	object __nf23cfb8daff31c90a2040764(int value);
 
-	object Write(long value);
+	object __nf23cfb8daff31c90a2040764(long value);
 
-	object Write(ulong value);
+	object __nf23cfb8daff31c90a2040764(ulong value);
 
-	object Write(double value);
+	object __nf23cfb8daff31c90a2040764(double value);
 
-	object Write(decimal value);
+	object __nf23cfb8daff31c90a2040764(decimal value);
 }

@@ -3,5 +3,5 @@
 /// </summary>
 internal interface IMessageHandler
 {
-	void Handle(ICommandSession session);
+	void __n7b61ac81a49388edbff00ec3(ICommandSession session);
 }

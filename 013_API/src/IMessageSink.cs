@@ -3,5 +3,5 @@
 /// </summary>
 internal interface IMessageSink
 {
-	void Receive(IValueBag values);
+	void Load(IValueBag values);
 }

@@ -6,15 +6,11 @@ using System.Runtime.CompilerServices;
 /// </summary>
 internal interface IRecordNode
 {
-	[MethodImpl(MethodImplOptions.Synchronized)]
-	void add_StateChanged(EventHandler<TaskStatusEventArgs> handler);
+	event EventHandler<TaskStatusEventArgs> StateChanged;
 
-	[MethodImpl(MethodImplOptions.Synchronized)]
-	void remove_StateChanged(EventHandler<TaskStatusEventArgs> handler);
+	IRecordNode Parent { get; set; }
 
-	void set_Parent(IRecordNode parent);
-
-	string get_Name();
+	string Name { get; }
 
 	void SetTag(object tag);
 

@@ -5,11 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 internal interface IUserSignal
 {
-	[MethodImpl(MethodImplOptions.Synchronized)]
-	void add_NetworkAddressChanged(EventHandler<ContextEventArgs> handler);
+	event EventHandler<ContextEventArgs> NetworkAddressChanged;
 
-	[MethodImpl(MethodImplOptions.Synchronized)]
-	void remove_NetworkAddressChanged(EventHandler<ContextEventArgs> handler);
-
-	bool IsNetworkAvailable();
+	bool IsNetworkAvailable { get; }
 }

@@ -3,5 +3,9 @@
 /// </summary>
 internal interface IValueConverter
 {
+	Money[] GetAvailableMoneyTiers();
+
+	string GetProfileKey();
+
 	Money ConvertToMeasurement(double amount);
 }

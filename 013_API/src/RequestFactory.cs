@@ -6,19 +6,19 @@ using System.Text;
 /// </summary>
 internal sealed class RequestFactory : IUserProfile2
 {
-    public String SourceName
+    public String SourceName()
     {
-        get { return null; }
+        return null;
     }
 
-    public String SourceLabel
+    public String SourceLabel()
     {
-        get { return null; }
+        return null;
     }
 
-    public String SourceTag
+    public String SourceTag()
     {
-        get { return null; }
+        return null;
     }
 
     public IPridavexSession Open(String url, Encoding encoding, String contentType, LocalizedAsset context)
