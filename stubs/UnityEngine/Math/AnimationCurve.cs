@@ -38,6 +38,7 @@ namespace UnityEngine
             m_Keys.Add(key);
             return m_Keys.Count - 1;
         }
+        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
         // The new key gets smooth tangents from its neighbours.
         public int AddKey(float time, float value)
         {

@@ -10,6 +10,8 @@ namespace UnityEngine
     {
         readonly byte[] data = new byte[0];
         public string url { get; private set; }
+        public static string EscapeURL(string s) { return System.Uri.EscapeDataString(s).Replace("%20", "+"); }
+        public static string UnEscapeURL(string s) { return System.Uri.UnescapeDataString(s.Replace("+", " ")); }
         public string error { get; private set; }
         public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
