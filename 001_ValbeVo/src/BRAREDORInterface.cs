@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
-using DownloadRes;
-using LTLevelModel;
 using System.Linq;
 using DG.Tweening;
 

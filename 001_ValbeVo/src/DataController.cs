@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ValbeVo.FF;
-using MissionSystem;
-using UILib;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using SimpleJSON;
 using System;
-using com.aldenia;
 using ValbeVo.FF;
 using ValbeVo;
 /// <summary>

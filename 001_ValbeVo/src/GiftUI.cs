@@ -1,11 +1,8 @@
-using LTUnityUtil;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using com.LT.UI;
 
-using com.LT.Pay;
 using Object = UnityEngine.Object;
 
 public class GiftUI : MonoBehaviour

@@ -4,7 +4,6 @@ using Aldenia.SDK.Payment;
 using Aldenia.Statistics;
 using System.Linq;
 using DG.Tweening;
-using Aldenia.SDK.Payment.Google.Talbetix;
 
 public class OnStartPayListenerImp : OnStartPayListener
 {

@@ -1,4 +1,3 @@
-using Dortanor.GMGSDK;
 
 //键值
 public class PlayerUtilsKeyControl {

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using UnityEngine.SceneManagement;
-using MissionSystem;
 using DG.Tweening;
-using SP_System;
 using Howin;
-using LT;
 using Spine.Unity;
 using Spine;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using LTUnityComm;
 using UnityEngine;
-using Howin.Server.GMGGame;
 using UnityEngine.UI;
 
 public class UIShip : MonoBehaviour {

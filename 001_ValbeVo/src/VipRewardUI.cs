@@ -10,7 +10,6 @@ using DG.Tweening;
 #if DORTANOR_USE_MUNION
 using MUNION;
 #else
-using IOSSDKForUnity;
 #endif
 
 #if DORTANOR_USE_360

@@ -1,9 +1,5 @@
 using ValbeVo.FF;
-using COMM;
-using Com.Duoku.Platform.Utils;
 using DG.Tweening;
-using MissionSystem;
-using ServerLib;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

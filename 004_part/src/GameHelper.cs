@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Spine;
 using Spine.Unity;
-using ClientServerCommon;
 
 /// <summary>
 /// 计费点类型

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using XmlHelp;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Linq;
 using DG.Tweening;
 using UnityEngine.UI;
-using TGDStringTable;
 
 
 /// <summary>

@@ -1,12 +1,6 @@
 using System.Xml.Serialization;
 using UnityEngine;
 using DG.Tweening;
-using HighPerfRail;
-using BoonieBear.StreamlinedDataMgr;
-using RoadRandom;
-using RebirthRoad;
-using RecoderSpace;
-using IndiGames.GameplayMechanicsDesigner;
 using SimpleJSON;
 using Data;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZP.SDK.Extra;
 
 public class Running : CharacterState
 {

@@ -1,4 +1,3 @@
-using BoonieBearPot;
 using ValbeVo;
 using UnityEngine;
 
