@@ -122,7 +122,11 @@ namespace UnityEngine.StandIn
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case string _: return v;
-                case UnityEventBase e: return Activator.CreateInstance(e.GetType());
+                case UnityEventBase e:
+                    var fresh = (UnityEventBase)Activator.CreateInstance(e.GetType());
+                    foreach (PersistentCall p in e.persistent)
+                        fresh.persistent.Add(new PersistentCall { Target = (Object)CopyValue(p.Target, map, depth), Method = p.Method, Arguments = p.Arguments });
+                    return fresh;
                 case Array a:
                     Array arr = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) arr.SetValue(CopyValue(a.GetValue(i), map, depth + 1), i);

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
+using UnityEngine.Events;
 
 namespace UnityEngine.StandIn
 {
@@ -114,10 +115,14 @@ namespace UnityEngine.StandIn
                     Cloner.InitSerialized(c);
                     foreach (JsonProperty field in p.Value.EnumerateObject())
                     {
-                        FieldInfo f = Cloner.FieldNamed(t, field.Name) ?? throw new InvalidDataException("No field " + p.Name + "." + field.Name);
+                        FieldInfo f = Cloner.FieldNamed(t, field.Name);
+                        PropertyInfo prop = f == null ? t.GetProperty(field.Name) : null;
+                        if (f == null && (prop == null || !prop.CanWrite)) throw new InvalidDataException("No field " + p.Name + "." + field.Name);
+                        Type ft = f != null ? f.FieldType : prop.PropertyType;
+                        Action<object> set = x => { if (f != null) f.SetValue(c, x); else prop.SetValue(c, x); };
                         JsonElement v = field.Value.Clone();
-                        if (IsReference(f.FieldType)) refs.Add(root => f.SetValue(c, Convert(v, f.FieldType, root)));
-                        else f.SetValue(c, Convert(v, f.FieldType, null));
+                        if (IsReference(ft)) refs.Add(root => set(Convert(v, ft, root)));
+                        else set(Convert(v, ft, null));
                     }
                 }
             if (e.TryGetProperty("children", out JsonElement kids))
@@ -127,6 +132,7 @@ namespace UnityEngine.StandIn
 
         static bool IsReference(Type t)
         {
+            if (typeof(UnityEventBase).IsAssignableFrom(t)) return true;
             Type el = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : t;
             return typeof(Object).IsAssignableFrom(el);
         }
@@ -143,6 +149,21 @@ namespace UnityEngine.StandIn
                 return list;
             }
             if (v.ValueKind == JsonValueKind.Null) return null;
+            if (typeof(UnityEventBase).IsAssignableFrom(t))
+            {
+                // A list of persistent listeners: {"target": path, "component": type (else the GameObject), "method": name, "arg": value}.
+                var e = (UnityEventBase)Activator.CreateInstance(t);
+                foreach (JsonElement call in v.EnumerateArray())
+                {
+                    Type on = call.TryGetProperty("component", out JsonElement ct) ? Placeholders.ComponentType(ct.GetString()) : typeof(GameObject);
+                    var target = (Object)Convert(call.GetProperty("target"), on, root);
+                    object[] args = null;
+                    if (call.TryGetProperty("arg", out JsonElement a))
+                        args = new[] { a.ValueKind == JsonValueKind.String ? a.GetString() : a.ValueKind == JsonValueKind.Number ? (object)a.GetDouble() : a.GetBoolean() };
+                    e.persistent.Add(new PersistentCall { Target = target, Method = call.GetProperty("method").GetString(), Arguments = args });
+                }
+                return e;
+            }
             if (typeof(Object).IsAssignableFrom(t))
             {
                 if (!(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) return Resources.Load(v.GetString(), t);
