@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using LT.Tools;
 
 
 /// <summary>
@@ -54,7 +53,7 @@ public class GuidManager : MonoBehaviour {
     {
         if (GuideOnAwake)
         {
-            rootCanvas = LT.Tools.UIHelpGetCanvas.GetCanvas();
+            rootCanvas = UIHelpGetCanvas.GetCanvas();
             TryGuid();
         }        
     }

@@ -56,7 +56,7 @@ public class UIGameBuy : MonoBehaviour {
         switch (m_type)
         {
             case 0:
-                DrarevexUI.MainMenu.UI_ModelLevelResultPanel.ShowAfterBuy();
+                UI_ModelLevelResultPanel.ShowAfterBuy();
                 break;
             case 1:
                 BRAREDORInterface.instance.ResumeGame();

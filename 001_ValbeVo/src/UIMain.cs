@@ -6,9 +6,7 @@ using System.Linq;
 using UnityEngine.SceneManagement;
 using MissionSystem;
 using DG.Tweening;
-using SP_System;
 using Howin;
-using LT;
 using Spine.Unity;
 using Spine;
 
@@ -502,7 +500,7 @@ public class UIMain : MonoBehaviour
     #region 按钮响应
     public void OnClickStartGame()
     {
-        DebugLog.SendButtonLog(G_Button.ButtonID.选人界面开始游戏按钮, "");
+        DebugLog.SendButtonLog(ButtonID.选人界面开始游戏按钮, "");
 
         checkRoleAvailable(StartGame);
     }
@@ -541,7 +539,7 @@ public class UIMain : MonoBehaviour
 
     public void OnClickEvents()
     {
-        DebugLog.SendButtonLog(G_Button.ButtonID.选人界面开始游戏按钮, "");
+        DebugLog.SendButtonLog(ButtonID.选人界面开始游戏按钮, "");
         checkRoleAvailable(() =>
         {
 
@@ -611,19 +609,19 @@ public class UIMain : MonoBehaviour
             {
                 return;
             }
-            DebugLog.SendButtonLog(G_Button.ButtonID.选人界面一健升级按钮, "");
+            DebugLog.SendButtonLog(ButtonID.选人界面一健升级按钮, "");
             GameHelper.dealPay(m_roleAttr.getPayConfigIDQuickUpgrade(), m_roleAttr, m_roleAttr.maxLevel, DealReason.QuickUpgrade, PayPosCustom.UIRole);
         }
         else
         {
-            DebugLog.SendButtonLog(G_Button.ButtonID.选人界面解锁按钮, "");
+            DebugLog.SendButtonLog(ButtonID.选人界面解锁按钮, "");
             GameHelper.dealPay(m_roleAttr.getPayConfigIDUnlock(), m_roleAttr, m_roleAttr.minLevel, DealReason.Unlock, PayPosCustom.UIRole);
         }
     }
 
     public void OnClickRoleUpgrade()
     {
-        DebugLog.SendButtonLog(G_Button.ButtonID.选人界面升级按钮, "");
+        DebugLog.SendButtonLog(ButtonID.选人界面升级按钮, "");
         if (m_roleItem.Count > 0)
         {
             // 解锁状态时点击升级按钮时,判断能否升级
