@@ -53,7 +53,7 @@ public class GuidManager : MonoBehaviour {
     {
         if (GuideOnAwake)
         {
-            rootCanvas = LT.Tools.UIHelpGetCanvas.GetCanvas();
+            rootCanvas = UIHelpGetCanvas.GetCanvas();
             TryGuid();
         }        
     }

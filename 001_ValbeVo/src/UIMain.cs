@@ -499,7 +499,7 @@ public class UIMain : MonoBehaviour
     #region 按钮响应
     public void OnClickStartGame()
     {
-        DebugLog.SendButtonLog(G_Button.ButtonID.选人界面开始游戏按钮, "");
+        DebugLog.SendButtonLog(ButtonID.选人界面开始游戏按钮, "");
 
         checkRoleAvailable(StartGame);
     }
@@ -538,7 +538,7 @@ public class UIMain : MonoBehaviour
 
     public void OnClickEvents()
     {
-        DebugLog.SendButtonLog(G_Button.ButtonID.选人界面开始游戏按钮, "");
+        DebugLog.SendButtonLog(ButtonID.选人界面开始游戏按钮, "");
         checkRoleAvailable(() =>
         {
 
@@ -608,19 +608,19 @@ public class UIMain : MonoBehaviour
             {
                 return;
             }
-            DebugLog.SendButtonLog(G_Button.ButtonID.选人界面一健升级按钮, "");
+            DebugLog.SendButtonLog(ButtonID.选人界面一健升级按钮, "");
             GameHelper.dealPay(m_roleAttr.getPayConfigIDQuickUpgrade(), m_roleAttr, m_roleAttr.maxLevel, DealReason.QuickUpgrade, PayPosCustom.UIRole);
         }
         else
         {
-            DebugLog.SendButtonLog(G_Button.ButtonID.选人界面解锁按钮, "");
+            DebugLog.SendButtonLog(ButtonID.选人界面解锁按钮, "");
             GameHelper.dealPay(m_roleAttr.getPayConfigIDUnlock(), m_roleAttr, m_roleAttr.minLevel, DealReason.Unlock, PayPosCustom.UIRole);
         }
     }
 
     public void OnClickRoleUpgrade()
     {
-        DebugLog.SendButtonLog(G_Button.ButtonID.选人界面升级按钮, "");
+        DebugLog.SendButtonLog(ButtonID.选人界面升级按钮, "");
         if (m_roleItem.Count > 0)
         {
             // 解锁状态时点击升级按钮时,判断能否升级
