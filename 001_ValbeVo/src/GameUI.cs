@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ValbeVo.FF;
 using DG.Tweening;
+using VelreNixSDK;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
+using tutorial_enum;
 using ValbeVo.FF;
 using ValbeVo;
 

@@ -1,3 +1,4 @@
+using BoonieBearPot;
 using ValbeVo;
 using UnityEngine;
 
