@@ -22,6 +22,9 @@ public enum ItemID
     金币 = 2,
     ITEM_COIN = 2,
     COINS_ID = 2,
+
+    //潘多拉糖果
+    PandoraCandy = 12,
     Currency_Gold = 2,
     Item_GoldCoin = 2,
     Money = 2,

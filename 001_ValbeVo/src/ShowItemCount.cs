@@ -169,7 +169,7 @@ public class ShowItemCount : MonoBehaviour {
 
 		// Candy is bought right here for a fixed 90 diamonds for 20 candies instead of going
 		// through the shop.
-		if (_itemId ==(int)ItemId.PandoraCandy) {
+		if (_itemId ==(int)ItemID.PandoraCandy) {
 
 			GameHelper.ShowDialogPanel (UIManager.instance, "是否立即花费个90钻石购买20个糖果", b => {
 				if(b)
@@ -177,16 +177,16 @@ public class ShowItemCount : MonoBehaviour {
 					var payData = new PayConfigItem();
 					payData.priceInDiamond = 90;
 					LogSender.SaveIntentPayInfo(PayReason.购买道具,
-					                            (int)ItemId.PandoraCandy ,0,20,PayPos.Shop,"");
+					                            (int)ItemID.PandoraCandy ,0,20,PayPos.Shop,"");
 					GameHelper.dealPay(payData ,null,0, DealReason.XiaoFei,()=>{
-						ItemManager.instance.AddItem((int)ItemId.PandoraCandy,20);
+						ItemManager.instance.AddItem((int)ItemID.PandoraCandy,20);
 					},false);
 				}
 			});
 
 			return;
 		}
-		if(_itemId == (int)ItemId.Diamond || _itemId == (int)ItemId.Coin)
+		if(_itemId == (int)ItemID.Diamond || _itemId == (int)ItemID.Coin)
 		{
 			AldeniaManager.instance.logSender.SendPageLog(false, "各喂养界面", "喂养物品按钮", ItemManager.instance.GetItem(_itemId).name);
 		UIManager.instance.ShowPanel (UIPanelNames.DiamondShopUI); 
