@@ -143,7 +143,7 @@ public class LotterySpecialConfig
         for (int i = 0; i < len; i++)
         {
             var temp = new Item();
-            var intList = item[i].StringToInts();
+            var intList = item[i].StringToInts('_');
             temp.itemId = intList[0];
             temp.Count = intList[1];
 
