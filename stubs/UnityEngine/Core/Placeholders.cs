@@ -105,6 +105,7 @@ namespace UnityEngine.StandIn
             var go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : name);
             if (parent != null) go.transform.SetParent(parent, false);
             if (e.TryGetProperty("active", out JsonElement a)) go.activeFlag = a.GetBoolean();
+            if (e.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
             if (e.TryGetProperty("components", out JsonElement comps))
                 foreach (JsonProperty p in comps.EnumerateObject())
                 {
