@@ -1,0 +1,7 @@
+/// <summary>
+/// 障碍减益图标
+/// </summary>
+public enum ObstacleDebuffIcon
+{
+    毒药
+}

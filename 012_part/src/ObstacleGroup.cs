@@ -1,0 +1,191 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Data;
+
+/// <summary>
+/// 一套障碍方案。记下数据里每个障碍、拾取物和道具的摆放；跑者走到 HideDistance 以内时
+/// 从 SpawnManager 取出物体放到位，越过并离开 HideDistance 后还回去
+/// </summary>
+public class ObstacleGroup : MonoBehaviour
+{
+    /// <summary> 生成和回收的距离 </summary>
+    public static float HideDistance = 60f;
+
+    public ObstacleComponentFieldInfoData[] obstacleInfoList = new ObstacleComponentFieldInfoData[0];
+
+    public ObstacleGroupData groupData;
+
+    /// <summary> 一个要放到赛道上的物体 </summary>
+    public class Placement
+    {
+        public SpawnType spawnType;
+        public int spawnId;
+        public Vector3 localPosition;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+        public ObstacleComponentFieldInfoData obstacleInfo;
+        public GameObject spawned;
+        /// <summary> 已回收，不再生成 </summary>
+        public bool done;
+    }
+
+    public List<Placement> placements = new List<Placement>();
+
+    /// <summary> 外面加进来的拾取物（随方案回收） </summary>
+    private List<GameObject> extraPickups = new List<GameObject>();
+
+    /// <summary>
+    /// 读入方案数据。delaySpawn 为真时等跑者接近再生成，否则立即全部生成
+    /// </summary>
+    public void CreateObstacleGroup(ObstacleGroupData data, bool delaySpawn)
+    {
+        groupData = data;
+        placements.Clear();
+        if (data.obstacleInfoList != null)
+        {
+            obstacleInfoList = data.obstacleInfoList;
+            for (int i = 0; i < obstacleInfoList.Length; i++)
+            {
+                ObstacleComponentFieldInfoData info = obstacleInfoList[i];
+                Placement p = Add(SpawnType.障碍物, info.obstacleID, info.localPosition, info.localRotation, info.localScale);
+                p.obstacleInfo = info;
+            }
+        }
+        if (data.pickupGroups != null)
+        {
+            for (int i = 0; i < data.pickupGroups.Length; i++)
+            {
+                PickupSpawnGroupData g = data.pickupGroups[i];
+                // 一组拾取物：每个 position 是相对组位置的偏移
+                Vector3[] offsets = g.position != null && g.position.Length > 0 ? g.position : new Vector3[] { Vector3.zero };
+                for (int j = 0; j < offsets.Length; j++)
+                {
+                    Add((SpawnType)g.spawnType, g.spawnID, g.localPosition + g.localRotation * offsets[j], g.localRotation, Vector3.one);
+                }
+            }
+        }
+        if (data.propSpawnInfos != null)
+        {
+            for (int i = 0; i < data.propSpawnInfos.Length; i++)
+            {
+                PropSpawnInfoData prop = data.propSpawnInfos[i];
+                if (prop.isShow)
+                    Add(SpawnType.道具, prop.spawnID, prop.localPosition, prop.localRotation, prop.localScale);
+            }
+        }
+        if (!delaySpawn)
+        {
+            for (int i = 0; i < placements.Count; i++)
+            {
+                Spawn(placements[i]);
+            }
+        }
+    }
+
+    private Placement Add(SpawnType type, int id, Vector3 pos, Quaternion rot, Vector3 scale)
+    {
+        Placement p = new Placement();
+        p.spawnType = type;
+        p.spawnId = id;
+        p.localPosition = pos;
+        p.localRotation = rot;
+        p.localScale = scale == Vector3.zero ? Vector3.one : scale;
+        placements.Add(p);
+        return p;
+    }
+
+    /// <summary>
+    /// 从 SpawnManager 取出物体放到它在方案里的位置；障碍带上 ObstacleComponent 和它的数据
+    /// </summary>
+    public GameObject Spawn(Placement p)
+    {
+        if (p.spawned != null || p.done)
+            return p.spawned;
+        GameObject go = SpawnManager.Instance.GetSpawnObject(p.spawnType, p.spawnId);
+        go.transform.parent = transform;
+        go.transform.localPosition = p.localPosition;
+        go.transform.localRotation = p.localRotation;
+        go.transform.localScale = p.localScale;
+        if (p.obstacleInfo != null)
+        {
+            ObstacleComponent oc = go.GetComponent<ObstacleComponent>();
+            if (oc == null)
+                oc = go.AddComponent<ObstacleComponent>();
+            oc.SetData(p.obstacleInfo);
+            oc.Init();
+        }
+        else if (p.spawnType == SpawnType.收集物)
+        {
+            PickupSpawn ps = go.GetComponent<PickupSpawn>();
+            if (ps == null)
+                ps = go.AddComponent<PickupSpawn>();
+            ps.Init(false);
+        }
+        p.spawned = go;
+        return go;
+    }
+
+    public void addPickupSpawnToList(GameObject pickup, bool attach)
+    {
+        if (attach)
+            pickup.transform.parent = transform;
+        extraPickups.Add(pickup);
+    }
+
+    void Update()
+    {
+        if (GroundManager.instance == null || GroundManager.instance.target == null)
+            return;
+        UpdateSpawn(GroundManager.instance.target);
+    }
+
+    /// <summary>
+    /// 生成 HideDistance 以内的物体，回收在跑者身后且超出 HideDistance 的物体
+    /// </summary>
+    public void UpdateSpawn(Transform runner)
+    {
+        for (int i = 0; i < placements.Count; i++)
+        {
+            Placement p = placements[i];
+            if (p.done)
+                continue;
+            Vector3 pos = transform.TransformPoint(p.localPosition);
+            float distance = Vector3.Distance(pos, runner.position);
+            if (p.spawned == null)
+            {
+                if (distance <= HideDistance)
+                    Spawn(p);
+            }
+            else if (distance > HideDistance && Vector3.Dot(pos - runner.position, runner.forward) < 0f)
+            {
+                Recycle(p);
+            }
+        }
+    }
+
+    private void Recycle(Placement p)
+    {
+        // 已被收走（父物体换了）的不再还，它可能已被别处取出
+        if (p.spawned != null && p.spawned.transform.parent == transform)
+            SpawnManager.Instance.PutbackSpawnObject(p.spawned);
+        p.spawned = null;
+        p.done = true;
+    }
+
+    /// <summary>
+    /// 还回全部生成的物体
+    /// </summary>
+    public void Clear()
+    {
+        for (int i = 0; i < placements.Count; i++)
+        {
+            Recycle(placements[i]);
+        }
+        for (int i = 0; i < extraPickups.Count; i++)
+        {
+            if (extraPickups[i] != null)
+                SpawnManager.Instance.PutbackSpawnObject(extraPickups[i]);
+        }
+        extraPickups.Clear();
+    }
+}
