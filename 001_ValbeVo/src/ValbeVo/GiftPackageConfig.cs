@@ -169,6 +169,19 @@ namespace ValbeVo
         }
 
         /// <summary>
+        /// 礼包只有一个计费点，升级也用它
+        /// </summary>
+        public int getPayConfigIDUpgradeByLevel(int level)
+        {
+            return unlockPayID;
+        }
+
+        public int getPayConfigIDQuickUpgrade()
+        {
+            return unlockPayID;
+        }
+
+        /// <summary>
         /// Owned only when every contained item has a positive count; a pack with no parsable ids
         /// counts as owned.
         /// </summary>

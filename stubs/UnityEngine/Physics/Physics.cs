@@ -24,6 +24,18 @@ namespace UnityEngine
         }
     }
     public sealed class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
+    /// <summary>Moves its object by each Move; with no colliders in the stand-in, the only ground is the plane y = 0, where the tracks lie.</summary>
+    public sealed class CharacterController : Collider
+    {
+        public bool isGrounded { get; private set; }
+        public void Move(Vector3 motion)
+        {
+            Vector3 p = transform.position + motion;
+            isGrounded = p.y <= 0f;
+            if (isGrounded) p.y = 0f;
+            transform.position = p;
+        }
+    }
 
     public sealed class Rigidbody : Component
     {
