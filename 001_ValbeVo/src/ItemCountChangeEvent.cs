@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ItemCountChangeEvent : GameEvent
 {
-    public const string TAG = "ItemCountChangeEvent";
+    public const string Tag = "ItemCountChangeEvent";
 
     /// <summary>
     /// 道具id
@@ -17,7 +17,7 @@ public class ItemCountChangeEvent : GameEvent
     /// </summary>
     public int nums;
 
-    public ItemCountChangeEvent(int itemId, int nums) : base(TAG)
+    public ItemCountChangeEvent(int itemId, int nums) : base(Tag)
     {
         this.itemId = itemId;
         this.nums = nums;

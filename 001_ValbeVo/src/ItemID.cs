@@ -22,6 +22,7 @@ public enum ItemID
     金币 = 2,
     ITEM_COIN = 2,
     COINS_ID = 2,
+    ITEM_GOLD = 2,
 
     //潘多拉糖果
     PandoraCandy = 12,

@@ -302,7 +302,7 @@ public class PackagePushUI : IptvPanel
         var itemName = ItemManager.instance.GetItem(push.itemId).name;
         AldeniaManager.instance.logSender.SendPageLog(false, itemName + "_"+ fromPage.ToString() , "购买按钮", itemName);
 
-		GameHelper.GameHelper.dealPay(push.payData, DealReason.Button_Shop_Page, fromPage,()=>
+		GameHelper.dealPay(push.payData, DealReason.Button_Shop_Page, fromPage,()=>
         {
             isBuy = true;
             BuySuccessCallback();
@@ -331,7 +331,7 @@ public class PackagePushUI : IptvPanel
                         {
                             AldeniaManager.instance.logSender.SendPageLog(false, "推送物品界面_游戏中界面", "购买按钮", payData.Iitem.name);
 
-                            GameHelper.GameHelper.dealPay(payData, DealReason.Button_Shop_Page, PayPosCustom.Ingame_SecretWeaponRoLeJinPartBuyButton, () =>
+                            GameHelper.dealPay(payData, DealReason.Button_Shop_Page, PayPosCustom.Ingame_SecretWeaponRoLeJinPartBuyButton, () =>
                             {
                                 BRAREDORInterface.instance.ResumeGame();
                                 if (UnLockItemHintUI.instance != null && UnLockItemHintUI.instance.gameObject.activeInHierarchy)

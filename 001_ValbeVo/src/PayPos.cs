@@ -22,4 +22,5 @@ public enum PayPos
     JudgeShip = 79,
     卡牌界面VIP = 80,
     卡牌界面领取全部 = 81,
+    Shop = 82,
 }

@@ -630,7 +630,7 @@ public class PetUI : IptvPanel
     void OnEggBrokenSpeedupButtonClicked()
     {
         LogSender.SaveIntentPayInfo(PayReason.购买物品, currentShowPetId, -1, -1, PayPos.宠物界面, "");
-        GameHelper.GameHelper.dealPay(EggBrokenSpeedupPay, null, 0, DealReason.直接拥有, () =>
+        GameHelper.dealPay(EggBrokenSpeedupPay, null, 0, DealReason.直接拥有, () =>
         {
             // Setting the hatch time to now makes the next Update see negative time left and turn
             // the egg into BrokenEgg.
@@ -720,13 +720,13 @@ public class PetUI : IptvPanel
         else
         {
             PetManager.instance.PetDownloadPos = PayPosCustom.宠物界面;
-            GameHelper.GameHelper.dealPay(pa.m_Config, DealReason.KEEP_OFF, PayPosCustom.宠物界面, null);
+            GameHelper.dealPay(pa.m_Config, DealReason.KEEP_OFF, PayPosCustom.宠物界面, null);
         }
     }
 
     void startBuyGiftPack()
     {
-        GameHelper.GameHelper.dealPay(PackageManager.instance.getPackageConfig(123), DealReason.KEEP_OFF, PayPosCustom.宠物界面, null);
+        GameHelper.dealPay(PackageManager.instance.getPackageConfig(123), DealReason.KEEP_OFF, PayPosCustom.宠物界面, null);
     }
 
     /// <summary>
@@ -770,7 +770,7 @@ public class PetUI : IptvPanel
     void showDiscountUnlockDialog()
     {
         int PayConfigId=pa.m_Config.getPayConfigIDUnlock();
-        GameHelper.GameHelper.ShowDialogPanel(UIManager.instance, string.Format("{0}即可永久获得{1},是否立即购买？", DataController.instance.GetAnnotateText(PayConfigManager.getPayConfig(pa.m_Config.getPayConfigIDUnlock()), true), pa.m_Config.Iitem.name), (bool isConfirm) =>
+        GameHelper.ShowDialogPanel(UIManager.instance, string.Format("{0}即可永久获得{1},是否立即购买？", DataController.instance.GetAnnotateText(PayConfigManager.getPayConfig(pa.m_Config.getPayConfigIDUnlock()), true), pa.m_Config.Iitem.name), (bool isConfirm) =>
         {
             if (isConfirm)
                 OnBuyButtonClicked();
@@ -871,14 +871,14 @@ public class PetUI : IptvPanel
                 // only when the diamond payment succeeds.
                 if (fc.items[j] == 2110)
                 {
-                    GameHelper.GameHelper.ShowDialogPanel(UIManager.instance, "缺少物品糖果,是否立即花费个90钻石购买20个糖果", (bool b) =>
+                    GameHelper.ShowDialogPanel(UIManager.instance, "缺少物品糖果,是否立即花费个90钻石购买20个糖果", (bool b) =>
                     {
                         if (b)
                         {
                             PayConfigItem _item = new PayConfigItem();
                             _item.priceInDiamond = 90;
                             LogSender.SaveIntentPayInfo(PayReason.购买物品, 2110, 0, 20, PayPos.宠物界面, "");
-                            GameHelper.GameHelper.dealPay(_item, null, 0, DealReason.直接拥有, () =>
+                            GameHelper.dealPay(_item, null, 0, DealReason.直接拥有, () =>
                             {
                                 ItemManager.instance.AddItem(2110, 20);
                             }, false);
@@ -933,7 +933,7 @@ public class PetUI : IptvPanel
             return;
         EffectObj = Instantiate(hatchEffectGO);
         // Moved to the UI layer so the camera that renders the model also renders the effect.
-        GameHelper.GameHelper.SetLayer(EffectObj, LayerMask.NameToLayer("UI"));
+        GameHelper.SetLayer(EffectObj, LayerMask.NameToLayer("UI"));
         // Parented to the model root so the effect follows the rise and fall tween.
         EffectObj.transform.parent = uiModel.m_modelParent;
         EffectObj.GetComponent<ParticleSystem>().Play();
@@ -1088,7 +1088,7 @@ public class PetUI : IptvPanel
             showDiscountUnlockDialog();
         }
         else
-            GameHelper.GameHelper.dealPay(PetManager.instance.getPetAttributeByItemID(currentShowPetId).m_Config, DealReason.一键提升, PayPosCustom.宠物界面);
+            GameHelper.dealPay(PetManager.instance.getPetAttributeByItemID(currentShowPetId).m_Config, DealReason.一键提升, PayPosCustom.宠物界面);
     }
 
     public void OnPetSkillMsgShowButtonClick()
@@ -1107,7 +1107,7 @@ public class PetUI : IptvPanel
                     if (b)
                     {
                         PetManager.instance.PetDownloadPos = PayPosCustom.宠物界面;
-                        GameHelper.GameHelper.dealPay(pa.m_Config, DealReason.KEEP_OFF, PayPosCustom.宠物界面, null);
+                        GameHelper.dealPay(pa.m_Config, DealReason.KEEP_OFF, PayPosCustom.宠物界面, null);
                     }
                 };
                 FFGameHelper.ShowNeedBuyRoleDialogPanel(c, f, callFun, pa.m_Config.getPayConfigIDUnlock());

@@ -46,7 +46,7 @@ public class PushDialogUI : IptvPanel
 
     public void OnBuyButtonClicked()
     {
-		GameHelper.GameHelper.dealPay(_result.payData,DealReason.Button_Shop_Page, PayPosCustom.pushDialog,()=>
+		GameHelper.dealPay(_result.payData,DealReason.Button_Shop_Page, PayPosCustom.pushDialog,()=>
         {
             isBuyedItem = true;
             OnCloseButtonClicked();

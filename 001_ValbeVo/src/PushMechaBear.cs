@@ -58,7 +58,7 @@ public class PushMechaBear : MonoBehaviour
     {
         AldeniaManager.instance.logSender.SendPageLog(false, "推送机甲熊大界面", "购买按钮", "");
 
-        GameHelper.GameHelper.dealPay(cur_RoleAttr, DealReason.Button_Shop_Page, PayPosCustom.JiaJiaBearPopBuyButton, () => {
+        GameHelper.dealPay(cur_RoleAttr, DealReason.Button_Shop_Page, PayPosCustom.JiaJiaBearPopBuyButton, () => {
             Is_Buy = true; 
             OnClose();
         });

@@ -90,14 +90,39 @@ public class GroundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 取下一张地图并把它接在最后一块地形的终点
+    /// 进出彩虹路（RainbowManger 白闪一秒后调用）：当前地形之后已生成的地形丢掉，按新的地形类型重新接上
+    /// </summary>
+    public void EnterRainbowRoad(bool enter)
+    {
+        groundType = enter ? GroundType.Rainbow : GroundType.Normal;
+        int keep = grounds.IndexOf(curGround) + 1;
+        while (grounds.Count > keep)
+        {
+            RemoveGround(grounds[grounds.Count - 1]);
+        }
+        if (curGround != null)
+            curGround.nextGround = null;
+        while (grounds.Count - keep < aheadCount)
+        {
+            if (AppendGround() == null)
+                break;
+        }
+    }
+
+    /// <summary>
+    /// 取下一张地图并把它接在最后一块地形的终点；在彩虹路上取 RainbowManger 的彩虹路地图
     /// </summary>
     public Ground AppendGround()
     {
         int mapId;
         int obstacleId;
         float speed = 0f;
-        if (MapRandom.self != null)
+        if (groundType == GroundType.Rainbow && RainbowManger.instance != null && RainbowManger.instance.RainbowRoadID > 0)
+        {
+            mapId = RainbowManger.instance.RainbowRoadID;
+            obstacleId = 1;
+        }
+        else if (MapRandom.self != null)
         {
             MapConfig config = MapRandom.self.GetNextMapContent();
             if (config == null)

@@ -17,4 +17,11 @@ public class StoreItemModel
     public string description;
     //强化按钮图片名称
     public string buttonspriteName;
+
+    //商店界面用：道具id、数量、图标、描述和折扣
+    public int itemId;
+    public int count;
+    public string iconName;
+    public string desc;
+    public int disount;
 }

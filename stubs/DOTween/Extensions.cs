@@ -87,7 +87,6 @@ namespace DG.Tweening
         }
 
         public static bool IsActive(this Tween t) { return t != null && t.active; }
-        public static bool IsPlaying(this Tween t) { return t.active && t.playing && !t.complete; }
         public static bool IsComplete(this Tween t) { return t.active && t.complete; }
     }
 }

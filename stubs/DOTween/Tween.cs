@@ -7,6 +7,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         public float timeScale = 1f;
+        public bool IsPlaying() { return active && playing && !complete; }
         public object id;
         public object target;
         internal float duration, delay, elapsedDelay, position;

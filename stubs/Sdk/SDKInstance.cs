@@ -5,6 +5,8 @@ using UnityEngine;
 
 public class SDKInstance
 {
+    /// <summary>The channel SDK's Java class; there is no Java VM here, so its calls are only recorded.</summary>
+    public AndroidJavaClass mJavaClass;
     public bool inited;
     public int loginRequests;
     public int pauseRequests;

@@ -13,7 +13,7 @@ namespace Game.Tests
             var events = new List<string>();
             OnGameEvent listener = (s, e) => events.Add(e is ItemCountChangeEvent c ? "count " + c.itemId + " " + c.nums
                 : "level " + ((ItemUpgradeEvent)e).itemId + " " + ((ItemUpgradeEvent)e).level);
-            GameEventDispatcher.addListener(ItemCountChangeEvent.TAG, listener);
+            GameEventDispatcher.addListener(ItemCountChangeEvent.Tag, listener);
             GameEventDispatcher.addListener(ItemUpgradeEvent.TAG, listener);
             try
             {
@@ -29,7 +29,7 @@ namespace Game.Tests
             }
             finally
             {
-                GameEventDispatcher.removeListener(ItemCountChangeEvent.TAG, listener);
+                GameEventDispatcher.removeListener(ItemCountChangeEvent.Tag, listener);
                 GameEventDispatcher.removeListener(ItemUpgradeEvent.TAG, listener);
             }
         }

@@ -11,6 +11,7 @@ namespace UnityEngine
         string state = "";
         float stateStart;
         public float speed { get; set; } = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         /// <summary>A stable hash of the name (FNV-1a); the stand-in remembers the names it hashed.</summary>
         internal static int Hash(string name)
