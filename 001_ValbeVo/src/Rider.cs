@@ -148,6 +148,13 @@ public class Rider : IPayData
         return 0;
     }
 
+    /// <summary>
+    /// 进阶阶段：满级为第三阶段，3级起为第二阶段（2级的升级按钮即是进阶），其余为第一阶段
+    /// </summary>
+    public RiderAdvanceStage GetRiderAdvanceStage() {
+        return RiderLevel >= maxLevel ? RiderAdvanceStage.ThirdStage : RiderLevel >= 3 ? RiderAdvanceStage.SecondStage : RiderAdvanceStage.FirstStage;
+    }
+
     #endregion
 
     #region base
