@@ -1,0 +1,49 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PaymentTests
+    {
+        const int CoinUnlock = 22; // PayConfig: 3000 coins; short of coins, 10000 more are bought
+
+        static bool Buy()
+        {
+            bool granted = false;
+            GameHelper.dealPay(CoinUnlock, 2500, -1, -1, PayReason.unlock, PayPosCustom.UnDefine, () => granted = true);
+            return granted;
+        }
+
+        [Fact]
+        public void APurchaseInCoinsSpendsThem()
+        {
+            Fresh.Boot();
+            ItemManager.instance.AddItem(2, 5000);
+            Assert.True(Buy());
+            Assert.Equal(2000, ItemManager.instance.GetItem(2).Count);
+        }
+
+        [Fact]
+        public void TooFewCoinsGoToBillingWhichAnswersUnpaidAndGrantsNothing()
+        {
+            Fresh.Boot();
+            ItemManager.instance.AddItem(2, 100);
+            Assert.False(Buy());
+            Assert.Equal(100, ItemManager.instance.GetItem(2).Count);
+            Assert.False(GameHelper.s_isInPay);
+        }
+
+        [Fact]
+        public void WhenBillingPaysTheCoinsAreBoughtAndThePurchaseGoesThrough()
+        {
+            Fresh.Boot();
+            AldeniaSDK.PaysForTests = true;
+            try
+            {
+                Assert.True(Buy());
+                Assert.Equal(10000 - 3000, ItemManager.instance.GetItem(2).Count);
+                Assert.Equal(1, PaymentManager.instance.getChargeCount());
+            }
+            finally { AldeniaSDK.PaysForTests = false; }
+        }
+    }
+}
