@@ -16,6 +16,7 @@ namespace Game.Tests
             Assert.Contains("UIManager/UIRoot", Host.Player.Show());
             Assert.True(Time.frameCount >= 30);
             Assert.False(Host.Player.Tap("NoSuchObject"));
+            Assert.Empty(Engine.Errors);
         }
     }
 }
