@@ -41,7 +41,7 @@ public enum PlayMusicID
     返回按钮 = 3,
     PLAY_BUTTON_CLICK = 4,
     PLAY_BACK_BUTTON_CLICK = 5,
-    PLAY_GAT_REWARD = 6,
+    PLAY_GAT_REWARD = 获得奖励,
     PLAY_CHANGE_PAGE = 7,
 }
 
