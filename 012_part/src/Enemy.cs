@@ -234,7 +234,7 @@ public class Enemy : EnemyBase {
             umbrellaAni.gameObject.SetActive(false);
             AnimationExpend.PlayAnimation(enemyAni, Ani_State_Fall, true);
         }
-        BulletManager.instance.AddEnemy(gameObject);
+        GetComponent<BulletReceiver>().ReceiverActiveState = true;
         prePos = initPos;
     }
 
@@ -265,7 +265,7 @@ public class Enemy : EnemyBase {
         this._callback = _callback;
         curTime = 0f;
         curHP = HP;
-        BulletManager.instance.AddEnemy(gameObject);
+        GetComponent<BulletReceiver>().ReceiverActiveState = true;
         isVisible = false;
         isFirstShoot = false;
         isSkillShoot = false;
@@ -690,7 +690,7 @@ public class Enemy : EnemyBase {
     void Recycle()
     {
         SpawnManager.Instance.PutbackSpawnObject(gameObject);
-        BulletManager.instance.RemoveEnemy(gameObject);
+        GetComponent<BulletReceiver>().ReceiverActiveState = false;
 
         // The callback is cleared after use, so it fires only once between OnDead and Recycle.
         if (_callback != null)

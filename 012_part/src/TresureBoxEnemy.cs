@@ -525,7 +525,7 @@ public class TresureBoxEnemy : EnemyBase
         //1.返回到池子中
         SpawnManager.Instance.PutbackSpawnObject(gameObject);
         //2.从控制器中擦除Enemy对象
-        BulletManager.instance.RemoveEnemy(gameObject);
+        GetComponent<BulletReceiver>().ReceiverActiveState = false;
 
         if (removeEnemyEvt != null)
         {
