@@ -260,13 +260,13 @@ public class BRAREDORInterface : MonoBehaviour
     {
         // GameUI gets false when pausing and true when resuming; keep this pairing the same as in
         // ResumeGame.
-        GameUI.OnGamePauseEvent(false);
+        GameUI.OnGamePauseEvent.Invoke(false);
         return mInf.PauseGame(DontStopBGM);
     }
 
     public void ResumeGame()
     {
-        GameUI.OnGamePauseEvent(true);
+        GameUI.OnGamePauseEvent.Invoke(true);
         mInf.ResumeGame();
     }
     #endregion
@@ -910,12 +910,12 @@ public class BRAREDORInterface : MonoBehaviour
     #region 添加出战宠物和坐骑
     public void OnRiderDie() {
         RiderManager.instance.is_OnTrial = false;
-        ShowSkillCD.OnRiderDieEvent();
+        ShowSkillCD.OnRiderDieEvent.Invoke();
     }
     #endregion
     #region 技能动画表现
     public void OnPickupRider(int riderId) {
-        ShowSkillCD.OnPickupRiderEvent(riderId);
+        ShowSkillCD.OnPickupRiderEvent.Invoke(riderId);
     }
 
     public void PlayGetRiderUIEffect(int RiderId, float duration) {
@@ -1058,11 +1058,11 @@ public class BRAREDORInterface : MonoBehaviour
     }
 
     public void OnBossShow(int bossId) {
-        GameUI.mOnBossShowEvent(bossId);
+        GameUI.mOnBossShowEvent.Invoke(bossId);
     }
 
     public void OnBossEnd() {
-        GameUI.mOnBossEndEvent();
+        GameUI.mOnBossEndEvent.Invoke();
     }
 
 

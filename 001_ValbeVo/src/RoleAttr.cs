@@ -377,7 +377,7 @@ public class RoleAttr : System.IComparable, IPayData
                 // Buying never lowers an existing level.
                 ItemManager.instance.UpgradeItemTo(roleId, Mathf.Max(toLevel, Iitem.Level));
                 UIManager.instance.showAlertTip("恭喜您解锁 " + Iitem.name);
-                RoleManager.instance.OnRoleUnlockEvent();
+                RoleManager.instance.OnRoleUnlockEvent.Invoke();
                 //解锁机器狗需要一次性把动画模块解锁。
                 if (roleId == (int)ItemID.Role_5) {
                     Item anime = ItemManager.instance.GetItem((int)ItemID.RunItem_Anime);
@@ -387,7 +387,7 @@ public class RoleAttr : System.IComparable, IPayData
             case DealReason.upgrade:
 
                 ItemManager.instance.UpgradeItemTo(roleId, toLevel);
-                RoleManager.instance.OnRoleUpgradeEvent();
+                RoleManager.instance.OnRoleUpgradeEvent.Invoke();
                 // The skill item stays one level below the role.
                 ItemManager.instance.UpgradeItemTo(RoleManager.instance.getRoleAttrsByItemID(roleId).getSkill().Iitem.itemId, toLevel - 1);
                 break;
@@ -395,8 +395,8 @@ public class RoleAttr : System.IComparable, IPayData
             case DealReason.quickUpgrade:
 
                 ItemManager.instance.UpgradeItemTo(roleId, toLevel);
-                RoleManager.instance.OnRoleUpgradeEvent();
-                RoleManager.instance.OnRoleQuikUpgradeEvent();
+                RoleManager.instance.OnRoleUpgradeEvent.Invoke();
+                RoleManager.instance.OnRoleQuikUpgradeEvent.Invoke();
                 ItemManager.instance.UpgradeItemTo(RoleManager.instance.getRoleAttrsByItemID(roleId).getSkill().Iitem.itemId, toLevel - 1);
 
 
