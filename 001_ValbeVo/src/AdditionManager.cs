@@ -546,7 +546,7 @@ public class AdditionManager
 	/// 加成统计接口.
 	/// </summary>
 	/// <returns>The count.</returns>
-	public AdditionCount CalcCount(bool pet , bool rider)
+	public AdditionCount CalcCount(bool pet = true, bool rider = true)
 	{
 		// The role's addition is always included. The pet and mount count only when their flag is
 		// set and their id is above 0, and VIP counts only when a message exists. Unknown ids add

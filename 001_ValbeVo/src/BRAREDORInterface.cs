@@ -1069,7 +1069,7 @@ public class BRAREDORInterface : MonoBehaviour
     #endregion
 
     #region RoleSkill
-    public bool UseRoleSkill(int skillID,bool release) {
+    public bool UseRoleSkill(int skillID,bool release = true) {
         return mInf.UseRoleSkill(skillID,release);
     }
     public void SetSpecialShootPoint(bool _IsShow, Vector3 _screenPos = default(Vector3)) {

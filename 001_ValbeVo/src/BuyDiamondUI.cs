@@ -19,7 +19,7 @@ public class BuyDiamondUI : MonoBehaviour
         instance = this;
     }
 
-    public static void Show(int requestCode, BuyDiamondType type, OnConfirmPaymentListener listener, int depth = 500)
+    public static void Show(int requestCode, BuyDiamondType type, OnConfirmPaymentListener listener = null, int depth = 500)
     {
         // instance is assigned in Awake, so the panel has to be shown before its fields are set.
         UIManager.instance.ShowPanel(Name, depth);

@@ -570,7 +570,7 @@ public class DataController : MonoBehaviour, UIInf
 
     #endregion
 
-    public string GetAnnotateText(PayConfigItem payItem, bool simple)
+    public string GetAnnotateText(PayConfigItem payItem, bool simple = false)
     {
         if (payItem == null)
             return "";

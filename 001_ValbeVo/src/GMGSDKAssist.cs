@@ -19,7 +19,7 @@ public static class GMGSDKAssist
         return GMGSDK.hasAdType(Impy.PushType.ADS);
     }
     
-    public static void AndroidPlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void _callBack)
+    public static void AndroidPlayVideo(int _pos, int _itemId, int _itemCount = 0, CallBack_Void _callBack = null)
     {
         // The editor path skips the SDK, grants the reward immediately, then runs the callback.
         if (Application.isEditor)
@@ -95,7 +95,7 @@ public static class GMGSDKAssist
     /// LightBearUI.instance.AdvertisingControl, so that instance must exist whenever an item is
     /// granted.
     /// </summary>
-    public static void AndroidPlayVideoHyj(int _pos, int _itemId, int _itemCount, CallBack_Void _callBack)
+    public static void AndroidPlayVideoHyj(int _pos, int _itemId, int _itemCount, CallBack_Void _callBack = null)
     {
         if (Application.isEditor)
         {

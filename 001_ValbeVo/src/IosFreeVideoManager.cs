@@ -6,7 +6,7 @@ public class IosFreeVideoManager : MonoBehaviour
     /// iOS counterpart of GMGSDKAssist.AndroidPlayVideo with no editor shortcut; the callback runs
     /// only when the ad succeeds.
     /// </summary>
-    public static void PlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void _callBack)
+    public static void PlayVideo(int _pos, int _itemId, int _itemCount, CallBack_Void _callBack = null)
     {
         IOSSDKManager.instance.ShowAdAndVideo(_pos,
             (_result, _type, _code, _time) =>

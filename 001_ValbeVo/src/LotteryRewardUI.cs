@@ -83,7 +83,7 @@ public class LotteryRewardUI : IptvPanel
 	/// Saves the data in static fields; an open panel is refreshed right away, otherwise the panel
 	/// is opened and Awake reads the data.
 	/// </summary>
-	public static void Show (List<Item> rewards, Activity_LotteryType type, string showText, int NextItem)
+	public static void Show (List<Item> rewards, Activity_LotteryType type, string showText, int NextItem = 0)
 	{
 		_RewardItems = rewards;
 		

@@ -15,7 +15,7 @@ public class NoticeUI : MonoBehaviour {
 	/// If a notice is already showing, the new one replaces it after 0.1 s. Only the latest pending
 	/// notice is kept.
 	/// </summary>
-	public static void Show(string message, CallBack_Void_B callback, float timeToClose,int depth=0)
+	public static void Show(string message, CallBack_Void_B callback = null, float timeToClose = -1,int depth=0)
 	{
         if (instance !=null && instance.gameObject.activeSelf) {
             instance.delayMsg  = message;

@@ -1158,7 +1158,7 @@ public class PetUI : IptvPanel
         }
         else
         {
-            IosFreeVideoManager.PlayVideo(IosVideoType.试玩一次, 0, 0, OnTrialPet);
+            IosFreeVideoManager.PlayVideo((int)IosVideoType.试玩一次, 0, 0, OnTrialPet);
         }
     }
 

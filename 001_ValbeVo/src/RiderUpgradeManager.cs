@@ -18,7 +18,7 @@ public class RiderUpgradeManager {
     /// Payment order: the configured fragment first, then coin, then diamond, then a real-money
     /// purchase. Items are granted only after Label_B, and only when success is true.
     /// </summary>
-    public static void dealPay(PayConfigItem payItem, ItemID roleId, int toLevel, DealRiderReason reason, bool force) {
+    public static void dealPay(PayConfigItem payItem, ItemID roleId, int toLevel, DealRiderReason reason, bool force = false) {
         _payItem = payItem;
         _roleId = roleId;
         _toLevel = toLevel;

@@ -12,7 +12,7 @@ public class SkillUpgradeManager {
     private static int _maxLevel;
     private static DealSkillReason _reason;
     /// <param name="force">是否人民币强制扣费</param>
-    public static void dealPay(PayConfigItem payItem, ItemID roleId, int toLevel, int maxLevel, DealSkillReason reason, bool force) {
+    public static void dealPay(PayConfigItem payItem, ItemID roleId, int toLevel, int maxLevel, DealSkillReason reason, bool force = false) {
         _payItem = payItem;
         _roleId = roleId;
         _toLevel = toLevel;

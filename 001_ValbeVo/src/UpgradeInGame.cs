@@ -19,7 +19,7 @@ public class UpgradeInGame : MonoBehaviour
     private int roleId;
     private bool isGuid;
 
-    public static void Show(int roleId, bool isGuid)
+    public static void Show(int roleId, bool isGuid = false)
     {
         UIManager.instance.ShowPanel(Name, 3000);
         instance.ShowPage(roleId, isGuid);

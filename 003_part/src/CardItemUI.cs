@@ -38,7 +38,7 @@ public class CardItemUI : MonoBehaviour {
     /// <summary>
     /// With give false, no item is granted and no tip is shown, but the effect still turns on.
     /// </summary>
-    public void GiveReward(bool showTip,bool give = true)
+    public void GiveReward(bool showTip = false,bool give = true)
     {
          if (give)
         {

@@ -32,7 +32,7 @@ public class ButtonPayConfig : MonoBehaviour
     /// An id of -1 means no pay config, so the button shows only the button text with no price icon
     /// or amount.
     /// </summary>
-    public void InitPayConfig(int id, CallBack_Bool_V callbackPrice, string stringPrice, string stringPriceNot, int number = 0)
+    public void InitPayConfig(int id, CallBack_Bool_V callbackPrice, string stringPrice, string stringPriceNot = "", int number = 0)
     {
         if (id == -1)
         {

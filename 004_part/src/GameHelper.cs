@@ -253,7 +253,7 @@ public static class GameHelper
     /// <param name="reason"></param>
     /// <param name="callback"> 正常支付后续的操作</param>
     /// <param name="pos"></param>
-    public static void dealPay(this IPayData payData, DealReason reason, PayPosCustom pos, CallBack_Void callback = null)
+    public static void dealPay(this IPayData payData, DealReason reason = DealReason.Unlock, PayPosCustom pos = PayPosCustom.UnDefine, CallBack_Void callback = null)
     {
         int payID;
         int toLevel;

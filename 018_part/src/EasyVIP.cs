@@ -248,7 +248,7 @@ public class VIPManager
     /// <summary>
     /// 设置今天领取了vip奖励
     /// </summary>
-    public static void setTodayHasCollected(int level, bool isCollection)
+    public static void setTodayHasCollected(int level = 0, bool isCollection = true)
     {
         DateTime dt = DateTime.Now;
         string today = dt.Year + "_" + dt.Month + "_" + dt.Day;
