@@ -193,7 +193,7 @@ public class LevelDetailUI : MonoBehaviour
         // pet
         int itemID = push!=null&&push.pushType==PushGiftType.Pet?push.itemId:PetManager.instance.curPetId;
         if(itemID>=0){
-            uiModels[1].init(itemID, isUpdateIcon: false, isUpdateModel: false, isLoadModel: true);
+            uiModels[1].init(itemID, false, false, true);
             if (itemID == PetManager.instance.curPetId)
             {
                 PetAttribute petAttr = PetManager.instance.GetPetAttribute(itemID);
@@ -207,7 +207,7 @@ public class LevelDetailUI : MonoBehaviour
         // rider
         itemID = push!=null&&push.pushType==PushGiftType.Rider?push.itemId:RiderManager.instance.curRiderId;
         if(itemID >= 0){
-            uiModels[2].init(itemID, isUpdateIcon: false, isUpdateModel: false, isLoadModel: true);
+            uiModels[2].init(itemID, false, false, true);
             if (itemID == RiderManager.instance.curRiderId)
             {
                 Rider userRider = RiderManager.instance.getRider(itemID);
@@ -221,13 +221,13 @@ public class LevelDetailUI : MonoBehaviour
         //角色
         if (push != null && push.pushType == PushGiftType.Role)
         {
-            // The mount id is passed as RiderIndex, so the mount must be resolved before the
-            // character model is initialised.
-            uiModels[0].init(push.itemId, isUpdateIcon: false, isUpdateModel: false,isLoadModel: true, RiderIndex: itemID);
+            // The mount id is passed as the equipped-rider state, so the mount must be resolved before
+            // the character model is initialised.
+            uiModels[0].init(push.itemId, false, false, true, itemID);
         }
         else
         {
-            uiModels[0].init(RoleManager.instance.curRoleID, isUpdateIcon: false, isUpdateModel: false, isLoadModel: true,RiderIndex: itemID);
+            uiModels[0].init(RoleManager.instance.curRoleID, false, false, true, itemID);
             RoleAttr roleAttr = RoleManager.instance.getRoleAttr();
             if (roleAttr.isGet() && roleAttr.Iitem.Level < roleAttr.maxLevel)
             {
@@ -275,7 +275,7 @@ public class LevelDetailUI : MonoBehaviour
                 }
                 yield return null;
             }
-            this.uiModels[3].init(itemID, isUpdateIcon: false, isUpdateModel: false, isLoadModel: true);
+            this.uiModels[3].init(itemID, false, false, true);
         }
     }
 
