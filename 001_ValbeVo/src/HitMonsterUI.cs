@@ -818,7 +818,7 @@ public class HitMonsterUI : IptvPanel
     private void onItemCountChange(object sender, GameEvent evt)
     {
         ItemCountChangeEvent ievt = (ItemCountChangeEvent)evt;
-        if (ievt.itemId == ItemID.Coin)
+        if (ievt.itemId == (int)ItemID.Coin)
         {
             int itemCount = ItemManager.instance.GetItem(ItemID.Coin).Count;
             curCoinNum = itemCount;

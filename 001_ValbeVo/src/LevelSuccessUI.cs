@@ -106,7 +106,7 @@ public class LevelSuccessUI : IptvPanel
                 ItemManager.instance.AddItem(105, 1);
             }
         }
-        if (countChangeEvent.itemId == ItemID.Hammer)
+        if (countChangeEvent.itemId == (int)ItemID.Hammer)
         {
             if (ItemManager.instance.GetItem(1105).Count <= 0)
             {

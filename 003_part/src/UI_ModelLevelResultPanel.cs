@@ -121,13 +121,13 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 		Item item = ItemManager.instance.GetItem(2007);
 		// Adds the difference, so the count ends equal to the argument. Example: count 7, argument
 		// 10 adds 3; argument 4 adds -3.
-		ItemManager.instance.AddItem(item.itemId, (long)(callsName - item.Count));
+		ItemManager.instance.AddItem(item.itemId, (int)(callsName - item.Count));
 	}
 
 	public void setRedPaperNumber(int redName)
 	{
 		Item item = ItemManager.instance.GetItem(2008);
-		ItemManager.instance.AddItem(item.itemId, (long)(redName - item.Count));
+		ItemManager.instance.AddItem(item.itemId, (int)(redName - item.Count));
 	}
 
 	private IEnumerator PlayAddScoreAnia(int cout)
