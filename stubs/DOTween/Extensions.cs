@@ -52,6 +52,7 @@ namespace DG.Tweening
         }
 
         public static void PlayForward(this Tween t) { t.Play(); }
+        public static bool IsPlaying(this Tween t) { return t.IsPlaying(); }
 
         public static T Pause<T>(this T t) where T : Tween
         {

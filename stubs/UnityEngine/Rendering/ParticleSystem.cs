@@ -7,6 +7,7 @@ namespace UnityEngine
         public float duration { get; set; } = 5f;
         public bool isPlaying { get { return playing; } }
         public void Play() { playing = true; }
+        public void Play(bool withChildren) { foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p.playing = true; }
         public void Stop() { playing = false; }
         public void Clear() { }
     }
