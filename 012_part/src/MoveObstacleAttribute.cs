@@ -272,18 +272,18 @@ public class MoveObstacleAttribute
     //反序列化
     public void Deserialize(ObstacleComponentFieldInfoData obsInfo, Transform parent)
     {
-        spaceType = obsInfo.spaceType;
+        spaceType = (MoveSpaceType)obsInfo.spaceType;
         pointA = obsInfo.moveStart;
         pointB = obsInfo.moveEnd;
         PointB = obsInfo.PointB;
         Speed = obsInfo.moveSpeed;
         RoationSmooth = obsInfo.rotationSmooth;
-        spaceType = obsInfo.spaceType;
+        spaceType = (MoveSpaceType)obsInfo.spaceType;
         ActiveDistance = obsInfo.activeDistance;
         openDistanceMode = obsInfo.openDistanceMode;
         isLoop = obsInfo.isLoop;
         keyframeAttribute = obsInfo.keyframeAttribute;
-        activeType = obsInfo.activeType;
+        activeType = (ActiveType)obsInfo.activeType;
         if (activeType == ActiveType.触发器激活)
         {
             if (triggerTarget == null)
@@ -318,7 +318,7 @@ public class MoveObstacleAttribute
         ActiveDistance = obsInfo.activeDistance;
         openDistanceMode = obsInfo.openDistanceMode;
         isLoop = obsInfo.isLoop;
-        activeType = obsInfo.activeType;
+        activeType = (ActiveType)obsInfo.activeType;
     }
 
 

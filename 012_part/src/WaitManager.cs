@@ -429,7 +429,7 @@ public class SplineObstacleAttribute
             mTransforms[i].name = "pivot" + string.Format("{0:D2}", (i + 1));
         }
 
-        activeType = obsInfo.activeType;
+        activeType = (ActiveType)obsInfo.activeType;
         if (activeType == ActiveType.触发器激活)
         {
             if (triggerTarget == null)
@@ -485,7 +485,7 @@ public class SplineObstacleAttribute
             mTransforms[i].name = "pivot" + string.Format("{0:D2}", (i + 1));
         }
 
-        activeType = obsInfo.activeType;
+        activeType = (ActiveType)obsInfo.activeType;
     }
 
     public void KeyFrameAnimLogic(Transform trans, Animation anim)
