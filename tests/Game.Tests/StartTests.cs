@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -7,16 +6,32 @@ namespace Game.Tests
 {
     public class StartTests
     {
+        const string MainUI = "UIManager/UIRoot/MainUI(Clone)";
+
         [Fact]
-        public void HostBootsTheFirstSceneAndRunsItsFrames()
+        public void TheStartLoadsTheMenuAndShowsMainUIWithTheFirstRunGift()
         {
             Fresh.Boot();
-            Host.Player.Wait(1f);
-            Assert.Equal(0, Application.loadedLevel);
-            Assert.Contains("UIManager/UIRoot", Host.Player.Show());
-            Assert.True(Time.frameCount >= 30);
-            Assert.False(Host.Player.Tap("NoSuchObject"));
+            Host.Player.Wait(3f);
+            Assert.Equal("Menu", Application.loadedLevelName);
+            string screen = Host.Player.Show();
+            Assert.Contains(MainUI + "/StartButton", screen);
+            Assert.Contains("UserPrivacyUI(Clone)", screen);
+            Assert.Equal(1000, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(10, ItemManager.instance.GetItem(1).Count);
             Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void StartWaitsForThePrivacyAgreementThenGoesOnToTheRoles()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            Assert.True(Host.Player.Tap("UIManager/UIRoot/UserPrivacyUI(Clone)/AgreeButton"));
+            Assert.Equal(1, PlayerUtils.GetInt("isAgreePrivacy"));
+            Assert.True(Host.Player.Tap(MainUI + "/StartButton"));
+            Assert.True(Host.Player.Tap("UIManager/UIRoot/ComicUI(Clone)/SkipButton"));
+            Assert.Contains("UIManager/UIRoot/RoleUI(Clone)", Host.Player.Show());
         }
     }
 }

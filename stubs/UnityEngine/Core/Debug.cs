@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug (engine stand-in): logs go to the console; errors are also kept for the start and tests.
+// Stand-in for UnityEngine.Debug (engine stand-in): logs go to the console; exceptions are also kept for the start and tests.
 using System;
 using UnityEngine.StandIn;
 
@@ -16,14 +16,14 @@ namespace UnityEngine
         public static void LogWarning(object message) { if (Verbose) Console.Error.WriteLine("Warning: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-        public static void LogError(object message)
-        {
-            Engine.Errors.Add(Convert.ToString(message));
-            Console.Error.WriteLine("Error: " + message);
-        }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogException(Exception exception) { LogError(exception.ToString()); }
+        public static void LogException(Exception exception)
+        {
+            Engine.Errors.Add(exception.ToString());
+            LogError(exception.ToString());
+        }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -31,7 +31,7 @@ namespace UnityEngine.StandIn
         public static event Action Updated;
         /// <summary>Raised first thing in Reset; plug-in stand-ins with their own state (tweens, pools) forget it here.</summary>
         public static event Action Resetting;
-        /// <summary>Every error and exception that the game logged, for the start and tests to see.</summary>
+        /// <summary>Every exception that reached the engine (a message's, a coroutine's) or that the game logged, for the start and tests to see.</summary>
         public static readonly List<string> Errors = new List<string>();
 
         class InvokeEntry { public MonoBehaviour Owner; public string Method; public float Due, Repeat; }

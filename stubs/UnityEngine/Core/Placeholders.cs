@@ -1,6 +1,7 @@
 // Part of the engine stand-in: prefabs. A prefab that ships under Resources/ as a .prefab file (JSON: name, active,
 // components by type name with field values, children) is read from it; any other is a blank placeholder object
 // carrying the game's MonoBehaviour of its name, whose unset references point at blank children named after the field.
+// In a shipped prefab too, a reference the file leaves unset points at such a blank child.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,7 +45,7 @@ namespace UnityEngine.StandIn
             finally { Engine.BuildingAsset = false; }
         }
 
-        static void Fill(Component c, int depth)
+        internal static void Fill(Component c, int depth)
         {
             Cloner.InitSerialized(c);
             if (depth == 0) return;
@@ -74,6 +75,9 @@ namespace UnityEngine.StandIn
                     var refs = new List<Action<GameObject>>();
                     GameObject root = Build(doc.RootElement, null, name, refs);
                     foreach (Action<GameObject> resolve in refs) resolve(root);
+                    // What the file does not name is filled as in a placeholder.
+                    foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
+                        if (mb.GetType().Assembly != typeof(Object).Assembly) Placeholders.Fill(mb, 2);
                     return root;
                 }
             }
