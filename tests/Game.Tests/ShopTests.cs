@@ -67,5 +67,46 @@ namespace Game.Tests
             Host.Player.Wait(1f);
             Assert.Equal(10 + 10, Count(1));
         }
+        [Fact]
+        public void AGiftPackBoughtGrantsItsContents()
+        {
+            Start();
+            PackagePushUI.showPackagePushUI(122, Vector3.one * 0.5f, PayPosCustom.VIP_PDMB, false, null, true);
+            Host.Player.Tap(Root + "PackagePushUI(Clone)/BuyButton");
+            ConfirmPaid();
+            foreach (int role in new[] { 100, 101, 102, 103, 104 }) Assert.Equal(1, Count(role));
+            Assert.True(Count(122) > 0);
+            Assert.DoesNotContain("PackagePushUI(Clone)", Host.Player.Show());
+        }
+
+        [Fact]
+        public void TheSmallChargeOfferAsksTheSpecialDialogAndWhenPaidGivesDiamondsAndCoins()
+        {
+            Start();
+            SmallChargeUI.Show(1);
+            Host.Player.Tap(Root + "SmallChargeUI(Clone)/OnBuyButton");
+            Assert.Contains("消耗1毛钱购买超值礼包", Host.Player.Show());
+            AldeniaSDK.PaysForTests = true;
+            try { Assert.True(Host.Player.Tap(Root + "DialogUISpecial(Clone)/BuyButton")); }
+            finally { AldeniaSDK.PaysForTests = false; }
+            Assert.Equal(10 + 20, Count(1));
+            Assert.Equal(1000 + 5000, Count(2));
+        }
+
+        [Fact]
+        public void TheDoublePushGivesItsFreeItemsThenOffersThePaidPackWhichUnpaidGrantsNothing()
+        {
+            Start();
+            DoublePushGiftUI.Show(2);
+            Host.Player.Tap(Root + "DoublePushGiftUI(Clone)/GetFreeButton");
+            Assert.Equal(1000 + 100, Count(2));
+            Assert.Equal(1, Count(2202));
+            Assert.Equal(1, Count(2208));
+            Assert.True(Host.Player.Tap(Root + "DoublePushGiftUI(Clone)/PayArea/PayButton"));
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/buttonConfirm2"));
+            Assert.Equal(1, Count(2202));
+            Assert.Equal(0, Count(132));
+            Assert.Contains("DoublePushGiftUI(Clone)/PayArea/PayButton", Host.Player.Show());
+        }
     }
 }
