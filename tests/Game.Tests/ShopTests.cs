@@ -108,5 +108,66 @@ namespace Game.Tests
             Assert.Equal(0, Count(132));
             Assert.Contains("DoublePushGiftUI(Clone)/PayArea/PayButton", Host.Player.Show());
         }
+        [Fact]
+        public void ThePaymentConfirmationsCancelGrantsNothingAndAsksNoPayment()
+        {
+            Start();
+            UIManager.instance.ShowPanel(UIPanelNames.VIPUI);
+            Host.Player.Tap(Root + "VIPUI(Clone)/VipButton");
+            int asked = AldeniaManager.instance.aldeniaSDK.payRequests.Count;
+            AldeniaSDK.PaysForTests = true;
+            try { Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/ButtonCancel")); }
+            finally { AldeniaSDK.PaysForTests = false; }
+            Assert.Equal(0, VIPManager.getVipLevel());
+            Assert.Equal(asked, AldeniaManager.instance.aldeniaSDK.payRequests.Count);
+            Assert.DoesNotContain("DialogUI(Clone)", Host.Player.Show());
+            Assert.False(GameHelper.s_isInPay);
+        }
+
+        [Fact]
+        public void ARedeemCodeIsRefusedOfflineAndAnEmptyOneIsAskedFor()
+        {
+            Start();
+            UIManager.instance.ShowPanel(UIPanelNames.InputStringUI);
+            Host.Player.Tap(Root + "InputStringUI(Clone)/ConfirmButton");
+            Assert.Contains("请输入兑换码！", Host.Player.Show());
+            Engine.FindPath(Root + "InputStringUI(Clone)/inputText").GetComponent<UnityEngine.UI.InputField>().text = "WRONG123";
+            Host.Player.Tap(Root + "InputStringUI(Clone)/ConfirmButton");
+            Assert.Equal("WRONG123", AldeniaManager.instance.aldeniaSDK.askedCDKeys[AldeniaManager.instance.aldeniaSDK.askedCDKeys.Count - 1]);
+            string screen = Host.Player.Show();
+            Assert.Contains("NoNetworkAlertView(Clone)", screen);
+            Assert.DoesNotContain("InputStringUI(Clone)", screen);
+            Assert.Equal(10, Count(1));
+            Assert.Equal(1000, Count(2));
+        }
+
+        [Fact]
+        public void RestoringPurchasesDoesNothingOnThisAndroidBuild()
+        {
+            Start();
+            new GameObject("Restore").AddComponent<RecoverPlayerData>().OnClickToRecoverPlayerData();
+            Assert.Equal(0, IOSPaymentManager.instance.restoreRequests);
+            Assert.Equal(0, PlayerPrefs.GetInt("Restore_Transcation", 0));
+        }
+
+        [Fact]
+        public void AModelCannotBeDownloadedOffline()
+        {
+            Start();
+            UIModelHelper helper = new GameObject("Model").AddComponent<UIModelHelper>();
+            helper.init(1);
+            helper.DownloadCurModel();
+            string screen = Host.Player.Show();
+            Assert.Contains("没有网络连接", screen);
+            Assert.DoesNotContain("DownloadModelUI(Clone)", screen);
+        }
+
+        [Fact]
+        public void QuitOnTheMainScreenQuitsThroughTheSdk()
+        {
+            Start();
+            Assert.True(Host.Player.Tap(Root + "MainUI(Clone)/QuitButton"));
+            Assert.True(Engine.QuitRequested);
+        }
     }
 }
