@@ -1,10 +1,14 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace Game.Tests
 {
-    /// <summary>A new player process: the engine reset and the game's singletons forgotten, as after a restart.</summary>
+    /// <summary>A new player process: the engine reset and the game's static state back to how it was first loaded.</summary>
     public static class Fresh
     {
         public static string DataDir()
@@ -15,12 +19,12 @@ namespace Game.Tests
         }
 
         /// <summary>Boots as the Host does, with empty save data.</summary>
-        public static void Boot() { ForgetSingletons(); Host.Player.Start(DataDir()); }
+        public static void Boot() { ResetStatics(); Host.Player.Start(DataDir()); }
 
         /// <summary>The engine alone, with no scene, saving under dataDir (a new one when null).</summary>
         public static string Engine(string dataDir = null)
         {
-            ForgetSingletons();
+            ResetStatics();
             dataDir = dataDir ?? DataDir();
             UnityEngine.StandIn.Engine.Reset(dataDir, Path.Combine(RepoRoot(), "Resources"));
             return dataDir;
@@ -33,12 +37,36 @@ namespace Game.Tests
             throw new DirectoryNotFoundException("Game.csproj");
         }
 
-        /// <summary>Clears every static field of a game class that holds an instance of that class (its singleton).</summary>
-        static void ForgetSingletons()
+        class Initial { public FieldInfo Field; public object Value; public object[] Items; }
+        static List<Initial> initial;
+
+        /// <summary>Every static field of the game's classes gets back the value it had when the class was first
+        /// initialised (a collection its first contents), as in a new process.</summary>
+        static void ResetStatics()
         {
-            foreach (Type t in typeof(GameEvent).Assembly.GetTypes())
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsLiteral && !f.IsInitOnly && !t.IsGenericTypeDefinition && f.FieldType == t) f.SetValue(null, null);
+            if (initial == null)
+            {
+                initial = new List<Initial>();
+                foreach (Type t in typeof(GameEvent).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+                {
+                    RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (f.IsLiteral) continue;
+                        object v = f.GetValue(null);
+                        object[] items = null;
+                        if (v is IDictionary d) { items = new object[d.Count]; int n = 0; foreach (DictionaryEntry e in d) items[n++] = e; }
+                        else if (v is IList l) items = l.Cast<object>().ToArray();
+                        initial.Add(new Initial { Field = f, Value = v, Items = items });
+                    }
+                }
+            }
+            foreach (Initial i in initial)
+            {
+                if (!i.Field.IsInitOnly) i.Field.SetValue(null, i.Value);
+                if (i.Value is IDictionary d) { d.Clear(); foreach (DictionaryEntry e in i.Items) d[e.Key] = e.Value; }
+                else if (i.Value is IList l && !l.IsFixedSize) { l.Clear(); foreach (object o in i.Items) l.Add(o); }
+            }
         }
     }
 }
