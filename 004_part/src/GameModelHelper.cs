@@ -328,7 +328,7 @@ public class GameModelHelper : MonoBehaviour
 
     public void Awake()
     {
-        m_dicHelper.Add(m_itemIDStart, this);
+        m_dicHelper[m_itemIDStart] = this;
 
         DontDestroyOnLoad(this);
     }
