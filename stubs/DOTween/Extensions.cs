@@ -73,7 +73,8 @@ namespace DG.Tweening
             t.Goto(t.FullDuration);
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true) { t.DoRewind(includeDelay, true); }
+        /// <summary>A null tween is passed over (DOTween logs it as an invalid tween and returns).</summary>
+        public static void Rewind(this Tween t, bool includeDelay = true) { if (t == null) return; t.DoRewind(includeDelay, true); }
 
         public static void Restart(this Tween t, bool includeDelay = true)
         {
