@@ -62,7 +62,8 @@ namespace DG.Tweening
             return t;
         }
 
-        public static void Kill(this Tween t, bool complete = false) { t.DoKill(complete); }
+        // Kill and Rewind pass over a null tween (DOTween logs it as an invalid tween and returns).
+        public static void Kill(this Tween t, bool complete = false) { if (t == null) return; t.DoKill(complete); }
 
         /// <summary>Sends the tween to its end (not with infinite loops), firing its callbacks; autoKill then kills it.</summary>
         public static void Complete(this Tween t) { t.Complete(true); }
@@ -73,7 +74,6 @@ namespace DG.Tweening
             t.Goto(t.FullDuration);
         }
 
-        /// <summary>A null tween is passed over (DOTween logs it as an invalid tween and returns).</summary>
         public static void Rewind(this Tween t, bool includeDelay = true) { if (t == null) return; t.DoRewind(includeDelay, true); }
 
         public static void Restart(this Tween t, bool includeDelay = true)
