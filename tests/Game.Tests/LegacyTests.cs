@@ -1,0 +1,76 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The legacy "model level" panels (UIMain's family). Nothing in the running menus opens them, so each test opens a
+    /// panel as its own caller does (UIMain.Show puts UIModelShow behind, then OnClickBackpack/OnClickEquipment/
+    /// OnClickCommpanion), and hides it at the end so that its item listeners go with it.
+    /// </summary>
+    public class LegacyTests
+    {
+        const string Root = "UIManager/UIRoot/";
+
+        static ItemManager Items { get { return ItemManager.instance; } }
+
+        static void Start()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            Items.AddItem(1, 90); // 100 diamonds with the first-run gift: one unlock
+        }
+
+        [Fact]
+        public void ABackpackIsBoughtWithDiamondsThenUpgradedWithCoinsAndCarried()
+        {
+            Start();
+            UIModelShow.Show(-1);
+            UIBackpack.Show();
+            Assert.True(Host.Player.Tap(Root + "UIBackpack(Clone)/m_buttonUnlock"));
+            Assert.Equal(1, Items.GetItem(500).Count);
+            Assert.Equal(0, Items.GetItem(1).Count);
+            Assert.Equal(500, BackpackManager.instance.getCurBackpackItemID());
+            Assert.True(Host.Player.Tap(Root + "UIBackpack(Clone)/m_buttonUpgrade"));
+            Assert.Equal(2, Items.GetItem(500).Level);
+            Assert.Equal(1000 - 500, Items.GetItem(2).Count);
+            Assert.Contains("m_buttonUpgrade/m_labelPay  [Text(text=X1000)]", Host.Player.Show());
+            UIManager.instance.HidePanel("UIBackpack");
+        }
+
+        [Fact]
+        public void ACompanionIsBoughtUpgradedAndFieldedInASlot()
+        {
+            Start();
+            UICompanion.Show(false, null);
+            Assert.True(Host.Player.Tap(Root + "UICompanion(Clone)/Cards/Card/Button"));
+            Assert.True(Host.Player.Tap(Root + "UICompanionUpgrade(Clone)/UpgradeButton"));
+            Assert.True(Host.Player.Tap(Root + "UICompanionUpgrade(Clone)/UpgradeButton"));
+            Assert.Equal(2, Items.GetItem(1400).Level);
+            Assert.Equal(500, Items.GetItem(2).Count);
+            Host.Player.Tap(Root + "UICompanionUpgrade(Clone)/CloseButton");
+            Host.Player.Tap(Root + "UICompanion(Clone)/Slot0");
+            Host.Player.Tap(Root + "UICompanion(Clone)/Cards/Card/ChooseButton");
+            Assert.Equal(1400, CompanionManager.instance.getCurrentItemIDs()[0]);
+            Assert.Equal(110, CompanionManager.instance.getCurrentFighting());
+            UIManager.instance.HidePanel("UICompanion");
+        }
+
+        [Fact]
+        public void AnEquipmentUpgradeTooDearInCoinsGoesToBillingWhichAnswersUnpaid()
+        {
+            Start();
+            UIModelShow.Show(-1);
+            EquipmentUI.Show();
+            Host.Player.Tap(Root + "EquipmentUI(Clone)/m_buttonUnlockHat");
+            Assert.Equal(850, EquipmentManage.instance.getCurEquipmentItemID());
+            Items.UseItem(2, 800);
+            Host.Player.Tap(Root + "EquipmentUI(Clone)/m_buttonUpgrade");
+            Assert.Contains("DialogUI(Clone)/DialogText  [Text(text=10000金币", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/buttonConfirm2"));
+            Assert.Equal(1, Items.GetItem(850).Level);
+            Assert.Equal(200, Items.GetItem(2).Count);
+            Assert.False(GameHelper.s_isInPay);
+            UIManager.instance.HidePanel(EquipmentUI.Name);
+        }
+    }
+}
