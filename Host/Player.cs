@@ -43,6 +43,7 @@ namespace Host
         {
             GameObject target = Engine.FindPath(path);
             bool handled = target != null && ExecuteEvents.Tap(target);
+            Engine.Touch();
             Engine.Frame();
             return handled;
         }

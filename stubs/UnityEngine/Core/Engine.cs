@@ -342,6 +342,9 @@ namespace UnityEngine.StandIn
 
         // ---- input ----
         public static void PressKey(KeyCode key) { keysDown.Add(key); keysUp.Add(key); }
+        internal static bool touching;
+        /// <summary>A finger touches the screen and lifts during the next frame (a tap's touch, for Input).</summary>
+        public static void Touch() { touching = true; }
 
         // ---- the frame ----
         public static void Frame()
@@ -370,7 +373,7 @@ namespace UnityEngine.StandIn
             Updated?.Invoke();
             Call(LiveBehaviours(), "LateUpdate");
             ResumeCoroutines(true);
-            keysDown.Clear(); keysUp.Clear();
+            keysDown.Clear(); keysUp.Clear(); touching = false;
             foreach (var d in destroyQueue.ToList()) if (time >= d.Value) { destroyQueue.Remove(d); DestroyNow(d.Key); }
             PlayerPrefs.Flush();
         }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Input (engine stand-in): keys come from the start's typed commands; no touch screen or sensors.
+// Stand-in for UnityEngine.Input (engine stand-in): keys and taps come from the start's typed commands; a tap is one
+// touch that begins and ends within a frame, at the middle of the screen; no sensors.
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -8,17 +9,20 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static Vector3 acceleration { get { return Vector3.zero; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static int touchCount { get { return 0; } }
+        public static Touch[] touches
+        {
+            get { return Engine.touching ? new[] { new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Began, tapCount = 1 } } : new Touch[0]; }
+        }
+        public static int touchCount { get { return Engine.touching ? 1 : 0; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool anyKeyDown { get { return Engine.keysDown.Count > 0; } }
         public static bool anyKey { get { return Engine.keysHeld.Count > 0 || Engine.keysDown.Count > 0; } }
         public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return Engine.keysDown.Contains(key) || Engine.keysHeld.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return Engine.keysUp.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.touching; }
+        public static bool GetMouseButton(int button) { return button == 0 && Engine.touching; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.touching; }
         public static float GetAxis(string axisName) { return 0f; }
         public static float GetAxisRaw(string axisName) { return 0f; }
     }
