@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TrackMaterialFactory
 {
-    private static TrackMaterialFactory factory = new TrackMaterialFactory();
+    private static readonly TrackMaterialFactory factory = new TrackMaterialFactory();
 
     public static TrackMaterialFactory Instance { get { return factory; } }
 
