@@ -45,5 +45,7 @@ public class GameRunTargetUI : MonoBehaviour
         isTimeOver = leftTime <= 0;
         if (timeText != null)
             timeText.text = Mathf.CeilToInt(leftTime).ToString();
+        if (isTimeOver && GameControl.instance != null)
+            GameControl.instance.LevelOver();
     }
 }

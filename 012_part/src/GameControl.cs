@@ -27,7 +27,12 @@ public class GameControl : MonoBehaviour
     {
         if (groundManger == null)
             groundManger = GroundManager.instance;
+        // 跑酷距离关（levelType 4）跑到目标米数过关
+        ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
+        if (targetDistance <= 0 && isLevelMode && level != null && level.levelType == 4)
+            targetDistance = level.number;
         StartGame();
+        UIManager.instance.ShowPanel(UIPanelNames.GameUI, 0);
     }
 
     public void StartGame()
@@ -55,6 +60,29 @@ public class GameControl : MonoBehaviour
             PlayerControl.Instance.StopRun();
         if (GameUI.instance != null)
             GameUI.OnGameSuccess();
+        if (GameDataManager.getVali(G_DataType.WorkingLevelId) == 0)
+            LevelSuccessUI.Show(GetResultPoint());
+    }
+
+    /// <summary>
+    /// 这一局的成绩：距离关为跑的米数，其他关为 GameUI 记下的目标点数
+    /// </summary>
+    public int GetResultPoint()
+    {
+        ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
+        return level != null && level.levelType == 4 ? (int)DynamicData.RunDistance : GameUI.TargetPoint;
+    }
+
+    /// <summary>
+    /// 死后放弃复活（时间到）：结算失败
+    /// </summary>
+    public void LevelOver()
+    {
+        Master.GameState = GameState.Die;
+        if (PlayerControl.Instance != null)
+            PlayerControl.Instance.StopRun();
+        LevelFailedUI.ResultNum = GetResultPoint();
+        UIManager.instance.ShowPanel(UIPanelNames.LevelFailedUI, 0);
     }
 
     /// <summary>

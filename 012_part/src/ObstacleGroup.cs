@@ -11,6 +11,9 @@ public class ObstacleGroup : MonoBehaviour
     /// <summary> 生成和回收的距离 </summary>
     public static float HideDistance = 60f;
 
+    /// <summary> 跑者离物体这么近（半条车道）时算碰上 </summary>
+    public static float MeetDistance = 1f;
+
     public ObstacleComponentFieldInfoData[] obstacleInfoList = new ObstacleComponentFieldInfoData[0];
 
     public ObstacleGroupData groupData;
@@ -160,6 +163,35 @@ public class ObstacleGroup : MonoBehaviour
             {
                 Recycle(p);
             }
+            else if (distance < MeetDistance)
+            {
+                Meet(p);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 主角碰上物体：收集物收走并加金币；障碍物除非跳过（up）或滚过（down），发碰撞事件（扣血）
+    /// </summary>
+    private void Meet(Placement p)
+    {
+        PlayerControl player = PlayerControl.Instance;
+        if (player == null || Master.GameState != GameState.Running)
+            return;
+        p.done = true;
+        if (p.spawnType == SpawnType.收集物)
+        {
+            p.spawned.GetComponent<PickupSpawn>().Collect();
+            p.spawned = null;
+            BRAREDORInterface.instance.AddPlayerSingleRoundCurrency();
+            GameEventDispatcher.dispatcherEvent(this, new GameEvent("G_CollectionCoinEvent"));
+        }
+        else if (p.obstacleInfo != null)
+        {
+            ObstacleComponent oc = p.spawned.GetComponent<ObstacleComponent>();
+            if ((oc.up && player.character.isJump) || (oc.down && player.character.isRoll))
+                return;
+            GameEventDispatcher.dispatcherEvent(this, new CharacterGetObstacleEvent(null, player, p.spawnId, player.character.trackId));
         }
     }
 

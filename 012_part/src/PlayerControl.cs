@@ -35,6 +35,7 @@ public class PlayerControl : CharacterControl
     private float speedBeforeStop = 0f;
     private Quaternion stopRotation;
     private System.Action playerStopEndAction;
+    private Ground lastGround;
 
     public SkillControl skillControl
     {
@@ -101,9 +102,12 @@ public class PlayerControl : CharacterControl
             return;
         }
         Vector3 pos = trans.position;
+        // 换到下一块地形的这一帧，轨道序号不可比，按位移算距离
+        Ground ground = GroundManager.instance != null ? GroundManager.instance.curGround : null;
         base.Update();
         if (isRun)
-            DynamicData.AddRun(IsSplineRun() ? (trans.position - pos).magnitude : running.GetDeltaDistance(), Time.deltaTime);
+            DynamicData.AddRun(IsSplineRun() || ground != lastGround ? (trans.position - pos).magnitude : running.GetDeltaDistance(), Time.deltaTime);
+        lastGround = ground;
     }
 
     void ReadDirKey()
