@@ -71,7 +71,8 @@ public class PlayerControl : CharacterControl
     {
         base.Start();
         splineRun.Init();
-        int life = GameDataManager.getVali(G_DataType.LifeNum);
+        // LoadingUI 进关前写下角色血量；LifeNum 是上一局剩下的
+        int life = GameDataManager.getVali(G_DataType.CurrentRoleHP);
         character.healthy.Init(life > 0 ? life : maxLife);
         GameDataManager.setVal(G_DataType.Health_Max, character.healthy.MaxLife);
         GameDataManager.setVal(G_DataType.Health, character.healthy.Life);

@@ -45,7 +45,8 @@ namespace DG.Tweening
     {
         public static T Play<T>(this T t) where T : Tween
         {
-            if (!t.active || t.playing) return t;
+            // An invalid (null or killed) tween is skipped, as DOTween does with a warning.
+            if (t == null || !t.active || t.playing) return t;
             t.playing = true;
             if (t.started && !t.complete) t.onPlay?.Invoke();
             return t;
@@ -56,7 +57,7 @@ namespace DG.Tweening
 
         public static T Pause<T>(this T t) where T : Tween
         {
-            if (!t.active || !t.playing) return t;
+            if (t == null || !t.active || !t.playing) return t;
             t.playing = false;
             t.onPause?.Invoke();
             return t;

@@ -1,0 +1,125 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GameSceneTests
+    {
+        const string UIRoot = "UIManager/UIRoot/";
+
+        /// <summary>Boots, then enters level 1 as LevelChooseUI does, and lets the loading end.</summary>
+        static PlayerControl EnterLevel(int level = 1)
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            ModelLevelManager.instance.CurLevelID = level;
+            LoadingUI.StartLoadScene(LoadingType.LevelMode);
+            Host.Player.Wait(1f);
+            Assert.Equal("RowingLevelModel", Application.loadedLevelName);
+            return PlayerControl.Instance;
+        }
+
+        /// <summary>Runs for seconds, steering out of any lane with an obstacle a few metres ahead.</summary>
+        static void RunDodging(PlayerControl player, float seconds)
+        {
+            for (float t = 0; t < seconds && Master.GameState == GameState.Running; t += 0.1f)
+            {
+                if (ObstacleAhead(player, player.character.trackId))
+                    player.HandleControl(new[] { 0, -1, 1 }.Any(l => l < player.character.trackId && !ObstacleAhead(player, l)) && !ObstacleAhead(player, player.character.trackId - 1) && player.character.trackId > -1 ? SwipeDir.Left : SwipeDir.Right);
+                Host.Player.Wait(0.1f);
+            }
+        }
+
+        static bool ObstacleAhead(PlayerControl player, int lane)
+        {
+            Vector3 p = player.transform.position;
+            return Object.FindObjectsOfType<ObstacleGroup>().SelectMany(g => g.placements.Select(pl => new { g, pl }))
+                .Any(x => x.pl.obstacleInfo != null && !x.pl.done && Mathf.Abs(x.g.transform.TransformPoint(x.pl.localPosition).x - lane * 2f) < 1f
+                    && x.g.transform.TransformPoint(x.pl.localPosition).z - p.z is > 0f and < 12f);
+        }
+
+        [Fact]
+        public void ALevelRunToItsTargetDistanceEndsInLevelSuccessWithItsReward()
+        {
+            PlayerControl player = EnterLevel();
+            Assert.Contains(UIRoot + "GameUI(Clone)/RunScoreText", Host.Player.Show());
+            int coins = ItemManager.instance.GetItem(2).Count;
+            RunDodging(player, 60f);
+            Assert.Equal(GameState.LevelComplete, Master.GameState);
+            Assert.True(DynamicData.RunDistance >= 1000);
+            Assert.Contains(UIRoot + "LevelSuccessUI(Clone)", Host.Player.Show());
+            Assert.True(ModelLevelManager.instance.getModelLevelMessage(1).star >= 1);
+            Assert.True(ItemManager.instance.GetItem(2).Count > coins);
+        }
+
+        [Fact]
+        public void PauseStopsTheRunAndContinueResumesIt()
+        {
+            PlayerControl player = EnterLevel();
+            Assert.True(Host.Player.Tap(UIRoot + "GameUI(Clone)/PauseButton"));
+            Assert.Equal(GameState.Pause, Master.GameState);
+            Vector3 at = player.transform.position;
+            Host.Player.Wait(1f);
+            Assert.Equal(at, player.transform.position);
+            Assert.True(Host.Player.Tap(UIRoot + "GamePauseUI(Clone)/ContinueButton"));
+            Host.Player.Wait(0.5f);
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.True(player.transform.position.z > at.z);
+        }
+
+        [Fact]
+        public void DeathOffersResurrectionAndResurrectingRestoresLife()
+        {
+            PlayerControl player = EnterLevel();
+            Host.Player.Wait(25f);
+            Assert.Equal(GameState.Die, Master.GameState);
+            Assert.Contains(UIRoot + "ResurrectionUI(Clone)/ResurrectionButton", Host.Player.Show());
+            BRAREDORInterface.instance.mInf.Resurrection();
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.Equal(player.character.healthy.MaxLife, player.character.healthy.Life);
+        }
+
+        [Fact]
+        public void AFailedLevelRecordsItsBestScore()
+        {
+            EnterLevel();
+            Host.Player.Wait(25f);
+            int distance = (int)DynamicData.RunDistance;
+            Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/CloseButton"));
+            Assert.Contains(UIRoot + "LevelFailedUI(Clone)", Host.Player.Show());
+            Assert.Equal(distance, PlayerUtils.GetInt("level_best_point_1", 0));
+        }
+
+        [Fact]
+        public void EachHitCostsALifeAndTheLastRaisesTheDieEvent()
+        {
+            PlayerControl player = EnterLevel();
+            player.hurtInvincibleTime = 0f;
+            int dies = 0;
+            GameEventDispatcher.addListener(CharacterDieEvent.Name, (s, e) => dies++);
+            int life = player.character.healthy.Life;
+            Assert.True(life >= 1);
+            for (int left = life; left > 0; left--)
+            {
+                Assert.Equal(0, dies);
+                GameEventDispatcher.dispatcherEvent(null, new CharacterGetObstacleEvent(null, player, 1, 0));
+                Assert.Equal(left - 1, player.character.healthy.Life);
+            }
+            Assert.Equal(1, dies);
+            Assert.Equal(GameState.Die, Master.GameState);
+        }
+
+        [Fact]
+        public void ASegmentsObstaclesArePlacedAtTheirOffsetsOnItsGround()
+        {
+            EnterLevel();
+            Ground second = GroundManager.instance.grounds[1];
+            Assert.Equal(new Vector3(0, 0, 138), second.trackNode[0].position);
+            ObstacleGroup group = second.GetComponentInChildren<ObstacleGroup>();
+            ObstacleGroup.Placement first = group.placements[0];
+            Assert.Equal(new Vector3(-2, 0, 20), first.localPosition);
+            Assert.Equal(new Vector3(-2, 0, 158), group.Spawn(first).transform.position);
+        }
+    }
+}
