@@ -19,7 +19,7 @@ public class GameModelHelper : MonoBehaviour
     protected Dictionary<int, SkeletonDataAsset> m_dicSkeleton = new Dictionary<int, SkeletonDataAsset>();
 
     /// <summary>
-    /// One helper per m_itemIDStart; a helper that wakes later with the same start takes its place.
+    /// One helper per m_itemIDStart; a helper awoken later with the same start (a new boot) takes its place.
     /// </summary>
     private static Dictionary<ItemIDCustom, GameModelHelper> m_dicHelper = new Dictionary<ItemIDCustom, GameModelHelper>();
 

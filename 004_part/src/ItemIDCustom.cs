@@ -173,12 +173,12 @@ public enum ItemIDCustom
     人物攻击力强化 = 304,
 
     FlyEquipmentStart = 2500,
-    // The keys of the model helpers (GameModelHelper.getGameModelHelperByItemIDStart), each the first item id of its kind: the pet's and
-    // the rider's helper are each asked for under more than one name.
+    // The keys of the model helpers (GameModelHelper.getGameModelHelperByItemIDStart): the pet's and
+    // the rider's helper are each asked for under more than one name. Each is its kind's first item id (m_itemIDStart).
     Pet = 31,
     Rider = 930,
-    FlyEquipment = FlyEquipmentStart,
-    LightBear = Role,
+    FlyEquipment = 2500,
+    LightBear = 3007,
     PET_1 = Pet,
     飞行器组合礼包 = 3009,
     全宠物礼包_多个 = 3010,
