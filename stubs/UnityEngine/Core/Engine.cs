@@ -40,6 +40,8 @@ namespace UnityEngine.StandIn
         public static void Reset(string persistentDataPath, string resourcesRoot)
         {
             Resetting?.Invoke();
+            // The last process quits: its objects get OnDisable and OnDestroy, as at the end of play.
+            foreach (GameObject root in Roots().ToList()) DestroyNow(root);
             objects.Clear(); pending.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); loads.Clear();
             keysDown.Clear(); keysHeld.Clear(); keysUp.Clear(); Errors.Clear();
             Application.OpenedUrls.Clear(); AndroidJavaObject.Calls.Clear();
