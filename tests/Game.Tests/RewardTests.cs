@@ -41,5 +41,42 @@ namespace Game.Tests
             Assert.StartsWith(System.DateTime.Now.Year + "_", PlayerPrefs.GetString("LOGIN_DAY"));
             Assert.EndsWith("_2", PlayerPrefs.GetString("LOGIN_DAY"));
         }
+
+        [Fact]
+        public void AnOnlineGiftIsClaimableOnlyAfterItsTime()
+        {
+            Menu();
+            UIManager.instance.ShowPanel(UIPanelNames.OnlineGiftUI);
+            int coins = ItemManager.instance.GetItem(2).Count;
+            Assert.True(Host.Player.Tap(Root + "OnlineGiftUI(Clone)/GetRewardButton"));
+            Assert.Equal(coins, ItemManager.instance.GetItem(2).Count);
+            Assert.Contains("后可再次领取", Host.Player.Show());
+            PlayerUtils.Save("EndTime", System.DateTime.Now.AddSeconds(-1).ToString("MM/dd/yyyy HH:mm:ss.fff"));
+            Assert.True(Host.Player.Tap(Root + "OnlineGiftUI(Clone)/GetRewardButton"));
+            Assert.Equal(coins + 200, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(1, OnlineGiftManager.instance.Index);
+            Assert.Equal(OnlineGiftState.OnGoing, OnlineGiftManager.instance.GetState());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheOnlineGiftsBundleIsBoughtWithItsPriceOnlyWhenAffordable()
+        {
+            Menu();
+            UIManager.instance.ShowPanel(UIPanelNames.OnlineGiftUI);
+            RecommandItem offer = OnlineGiftManager.instance.mCurRecItems;
+            OnlineItem first = OnlineGiftManager.instance.m_Recommand_Items[0];
+            Item cost = ItemManager.instance.GetItem(offer.costId), got = ItemManager.instance.GetItem(first.item_id);
+            ItemManager.instance.UseItem(offer.costId, cost.Count);
+            ItemManager.instance.AddItem(offer.costId, offer.price - 1);
+            Host.Player.Tap(Root + "OnlineGiftUI(Clone)/BuyButton");
+            Assert.Equal(offer.price - 1, cost.Count);
+            Assert.Equal(0, got.Count);
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/ButtonCancel"));
+            ItemManager.instance.AddItem(offer.costId, 1);
+            Host.Player.Tap(Root + "OnlineGiftUI(Clone)/BuyButton");
+            Assert.Equal(0, cost.Count);
+            Assert.Equal(first.item_count, got.Count);
+        }
     }
 }
