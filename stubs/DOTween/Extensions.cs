@@ -62,7 +62,8 @@ namespace DG.Tweening
             return t;
         }
 
-        public static void Kill(this Tween t, bool complete = false) { t.DoKill(complete); }
+        /// <summary>A null tween is ignored, as DOTween only warns about it.</summary>
+        public static void Kill(this Tween t, bool complete = false) { if (t != null) t.DoKill(complete); }
 
         /// <summary>Sends the tween to its end (not with infinite loops), firing its callbacks; autoKill then kills it.</summary>
         public static void Complete(this Tween t) { t.Complete(true); }
