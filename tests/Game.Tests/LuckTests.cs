@@ -32,7 +32,7 @@ namespace Game.Tests
 
         static void AssertOneFromPool(Dictionary<int, int> gained)
         {
-            if (gained.Count == 0) Assert.EndsWith("小时", Host.Player.Show().Split('\n').First(l => l.Contains("RewardItem_One/labNum")));
+            if (gained.Count == 0) Assert.Contains("小时)", Host.Player.Show().Split('\n').First(l => l.Contains("RewardItem_One/labNum")));
             else Assert.Contains(gained.Single().Key + "_" + gained.Single().Value, OnePool);
         }
 
