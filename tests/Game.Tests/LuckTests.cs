@@ -67,5 +67,34 @@ namespace Game.Tests
             Assert.Empty(Gained(before, 0));
             Assert.Empty(Engine.Errors);
         }
+
+        static void AssertWheelGave(Dictionary<int, int> gained)
+        {
+            BigWheelUI wheel = BigWheelUI.instance;
+            ValbeVo.BigWheelShowItem slot = wheel.items[wheel.RewardIndex];
+            Assert.Equal(new[] { wheel.RewardIndex % 12 }, Enumerable.Range(0, 12).Where(i => wheel.lightGo[i].activeSelf));
+            string tag = ItemManager.instance.GetItem(slot.itemId).tag;
+            if (tag == "role" || tag == "pet" || tag == "rider") Assert.Empty(gained);
+            else Assert.Equal(new Dictionary<int, int> { { slot.itemId, slot.count } }, gained);
+        }
+
+        [Fact]
+        public void TheBigWheelStopsOnTheSlotItGivesFreeFirstThenForItsPrice()
+        {
+            Menu();
+            ItemManager.instance.AddItem(1, 100);
+            BigWheelUI.ShowUI();
+            Dictionary<int, int> before = Counts();
+            Assert.True(Host.Player.Tap(Root + "BigWheelUI(Clone)/m_buttonOne"));
+            Host.Player.Tap(Root + "BigWheelUI(Clone)/CloseButton");
+            Assert.Contains("BigWheelUI(Clone)", Host.Player.Show());
+            Host.Player.Wait(10f);
+            AssertWheelGave(Gained(before, 0));
+            before = Counts();
+            Assert.True(Host.Player.Tap(Root + "BigWheelUI(Clone)/m_buttonOne"));
+            Host.Player.Wait(10f);
+            AssertWheelGave(Gained(before, 20));
+            Assert.Empty(Engine.Errors);
+        }
     }
 }
