@@ -19,7 +19,7 @@ public class GameModelHelper : MonoBehaviour
     protected Dictionary<int, SkeletonDataAsset> m_dicSkeleton = new Dictionary<int, SkeletonDataAsset>();
 
     /// <summary>
-    /// One helper per m_itemIDStart; a later helper with the same start (a new boot) replaces the earlier one.
+    /// One helper per m_itemIDStart; a helper awoken later with the same start (a new boot) takes its place.
     /// </summary>
     private static Dictionary<ItemIDCustom, GameModelHelper> m_dicHelper = new Dictionary<ItemIDCustom, GameModelHelper>();
 
