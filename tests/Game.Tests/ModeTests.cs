@@ -76,5 +76,31 @@ namespace Game.Tests
             Assert.Contains("textProgress  [Text(text=0/0)]", Host.Player.Show());
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void TheEndlessResultPaysTheRunsCoinsAndDiamondsAndCountsTodaysDiamonds()
+        {
+            Menu();
+            GameDataManager.setVal(G_DataType.COIN_COUNT_IN_GAME, 120);
+            GameDataManager.setVal(G_DataType.DIAMOND_COUNT_ENDLESS, 4);
+            int coins = ItemManager.instance.GetItem(2).Count, diamonds = ItemManager.instance.GetItem(1).Count;
+            UIManager.instance.ShowPanel("currentUI/EndlessResultUI");
+            Assert.True(ItemManager.instance.GetItem(2).Count > coins);
+            Assert.Equal(diamonds + 4, ItemManager.instance.GetItem(1).Count);
+            Assert.Equal(4, EndlessManager.Instance.diamondTodayCount);
+            Assert.Contains("Reward2/ItemText  [Text(text=4)]", Host.Player.Show());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void EndlessDiamondsStopDroppingAtTheDailyCap()
+        {
+            Menu();
+            EndlessManager endless = EndlessManager.Instance;
+            endless.GetDiamondRate = 100;
+            endless.diamondTodayCount = 8;
+            for (int i = 0; i < 5; i++) endless.EndlessAddDiamond();
+            Assert.Equal(4, GameDataManager.getVali(G_DataType.DIAMOND_COUNT_ENDLESS));
+        }
     }
 }
