@@ -102,5 +102,38 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) endless.EndlessAddDiamond();
             Assert.Equal(4, GameDataManager.getVali(G_DataType.DIAMOND_COUNT_ENDLESS));
         }
+
+        [Fact]
+        public void SavePartnerStartsWithAFreeChallengeAndLoadsTheMissionsLevel()
+        {
+            Menu();
+            UIManager.instance.ShowPanel(UIPanelNames.Activity_SavePartnerUI);
+            Host.Player.Wait(0.5f);
+            Assert.Contains("剩余免费挑战次数: 3", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "Activity_SavePartnerUI(Clone)/StartArea/StartButton"));
+            Assert.Equal(2, SavePartnerModeManager.LeftChallengeTime);
+            Assert.Equal(SavePartnerMissionManager.getMission(SavePartnerModeManager.CurMission).LevelId, GameDataManager.getVali(G_DataType.CurrentLevel));
+            Host.Player.Wait(3f);
+            Assert.Equal("RowingLevelModel", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void SavePartnerWithNoFreeChallengeLeftCostsDiamondsAndStaysWhenTooPoor()
+        {
+            Menu();
+            SavePartnerModeManager.resetMission(true, true);
+            SavePartnerModeManager.LeftChallengeTime = 0;
+            UIManager.instance.ShowPanel(UIPanelNames.Activity_SavePartnerUI);
+            ItemManager.instance.UseItem(1, ItemManager.instance.GetItem(1).Count);
+            Host.Player.Tap(Root + "Activity_SavePartnerUI(Clone)/StartArea/StartButton");
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/ButtonCancel"));
+            Host.Player.Wait(1f);
+            Assert.Equal("Menu", Application.loadedLevelName);
+            ItemManager.instance.AddItem(1, 25);
+            Host.Player.Tap(Root + "Activity_SavePartnerUI(Clone)/StartArea/StartButton");
+            Assert.Equal(5, ItemManager.instance.GetItem(1).Count);
+            Host.Player.Wait(3f);
+            Assert.Equal("RowingLevelModel", Application.loadedLevelName);
+        }
     }
 }
