@@ -96,5 +96,32 @@ namespace Game.Tests
             AssertWheelGave(Gained(before, 20));
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void TheRotaryTableSellsAStampForTwentyDiamondsAndADrawSpendsItForThePrizeItStopsOn()
+        {
+            Menu();
+            const string ui = Root + "RotaryTableInterface(Clone)/";
+            RotateTableUI.Show();
+            ItemManager.instance.UseItem(1, ItemManager.instance.GetItem(1).Count);
+            ItemManager.instance.AddItem(1, 5);
+            Assert.True(Host.Player.Tap(ui + "clickDrawButton"));
+            Assert.True(Host.Player.Tap(ui + "BuyStampInterface/buyYes"));
+            Assert.Equal(5, ItemManager.instance.GetItem(1).Count);
+            Assert.Equal(0, PlayerUtils.GetInt(PlayerUtilsKeyControl.stampCount, 0));
+            Assert.Contains(ui + "buyZuan", Host.Player.Show());
+            Assert.True(Host.Player.Tap(ui + "buyZuan/NoZButton"));
+            Assert.Equal(15, ItemManager.instance.GetItem(1).Count);
+            ItemManager.instance.AddItem(1, 5);
+            Assert.True(Host.Player.Tap(ui + "BuyStampInterface/buyYes"));
+            Assert.Equal(1, PlayerUtils.GetInt(PlayerUtilsKeyControl.stampCount, 0));
+            Dictionary<int, int> before = Counts();
+            Assert.True(Host.Player.Tap(ui + "clickDrawButton"));
+            Assert.Equal(0, PlayerUtils.GetInt(PlayerUtilsKeyControl.stampCount, 0));
+            Host.Player.Wait(30f);
+            RotateTableItemhyj prize = RotateTableDate.instance.hyj_dictBackPack[(int)RotateTableUI.instance.zhizheng.transform.localEulerAngles.z / 36 + 1];
+            Assert.Equal(new Dictionary<int, int> { { prize.ItemID, prize.Count } }, Gained(before, 0));
+            Assert.Empty(Engine.Errors);
+        }
     }
 }
