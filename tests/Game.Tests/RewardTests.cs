@@ -78,5 +78,22 @@ namespace Game.Tests
             Assert.Equal(0, cost.Count);
             Assert.Equal(first.item_count, got.Count);
         }
+
+        [Fact]
+        public void EachWatchedVideoLightsOneMoreStarOfTheBear()
+        {
+            Menu();
+            LightBearUI.Show();
+            const string ui = Root + "LightenBearInterface(Clone)/";
+            int owned = ItemManager.instance.GetItem((int)ItemID.LightBear_100).Count;
+            for (int i = 0; i < 3; i++) Assert.True(Host.Player.Tap(ui + "freeofchargeButton"));
+            Assert.Equal(owned + 3, ItemManager.instance.GetItem((int)ItemID.LightBear_100).Count);
+            Assert.Equal(owned + 3, PlayerUtils.GetInt(PlayerUtilsKeyControl.gongfuBearTime, 0));
+            string screen = Host.Player.Show();
+            Assert.Contains("residueDegree  [Text(text=" + (9 - owned - 3) + ")]", screen);
+            Assert.Contains(ui + "WarBear/Stars/Star" + (owned + 2), screen);
+            Assert.DoesNotContain(ui + "WarBear/Stars/Star" + (owned + 3), screen);
+            Assert.Empty(Engine.Errors);
+        }
     }
 }
