@@ -1,0 +1,99 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RewardTests
+    {
+        const string Root = "UIManager/UIRoot/";
+
+        static void Menu()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+        }
+
+        [Fact]
+        public void SevenDayRewardIsClaimedOncePerDay()
+        {
+            Menu();
+            int coins = ItemManager.instance.GetItem(2).Count;
+            SevenDayRewardUI.Show(null);
+            Assert.True(Host.Player.Tap(Root + "SevenDayRewardUI(Clone)/m_GetButton"));
+            Assert.Equal(coins + 500, ItemManager.instance.GetItem(2).Count);
+            Assert.DoesNotContain("SevenDayRewardUI(Clone)/m_GetButton", Host.Player.Show());
+            Assert.Equal(ShowSevenDayType.ShowButton, SevenDayRewardManager.CheckIsShow());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheNextDayGivesTheNextDaysReward()
+        {
+            Menu();
+            System.DateTime y = System.DateTime.Now.AddDays(-1);
+            PlayerPrefs.SetString("LOGIN_DAY", y.Year + "_" + y.Month + "_" + y.Day + "_1");
+            int coins = ItemManager.instance.GetItem(2).Count, diamonds = ItemManager.instance.GetItem(1).Count;
+            SevenDayRewardUI.Show(null);
+            Assert.True(Host.Player.Tap(Root + "SevenDayRewardUI(Clone)/m_GetButton"));
+            Assert.Equal(coins + 1000, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(diamonds + 10, ItemManager.instance.GetItem(1).Count);
+            Assert.StartsWith(System.DateTime.Now.Year + "_", PlayerPrefs.GetString("LOGIN_DAY"));
+            Assert.EndsWith("_2", PlayerPrefs.GetString("LOGIN_DAY"));
+        }
+
+        [Fact]
+        public void AnOnlineGiftIsClaimableOnlyAfterItsTime()
+        {
+            Menu();
+            UIManager.instance.ShowPanel(UIPanelNames.OnlineGiftUI);
+            int coins = ItemManager.instance.GetItem(2).Count;
+            Assert.True(Host.Player.Tap(Root + "OnlineGiftUI(Clone)/GetRewardButton"));
+            Assert.Equal(coins, ItemManager.instance.GetItem(2).Count);
+            Assert.Contains("后可再次领取", Host.Player.Show());
+            PlayerUtils.Save("EndTime", System.DateTime.Now.AddSeconds(-1).ToString("MM/dd/yyyy HH:mm:ss.fff"));
+            Assert.True(Host.Player.Tap(Root + "OnlineGiftUI(Clone)/GetRewardButton"));
+            Assert.Equal(coins + 200, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(1, OnlineGiftManager.instance.Index);
+            Assert.Equal(OnlineGiftState.OnGoing, OnlineGiftManager.instance.GetState());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheOnlineGiftsBundleIsBoughtWithItsPriceOnlyWhenAffordable()
+        {
+            Menu();
+            UIManager.instance.ShowPanel(UIPanelNames.OnlineGiftUI);
+            RecommandItem offer = OnlineGiftManager.instance.mCurRecItems;
+            OnlineItem first = OnlineGiftManager.instance.m_Recommand_Items[0];
+            Item cost = ItemManager.instance.GetItem(offer.costId), got = ItemManager.instance.GetItem(first.item_id);
+            ItemManager.instance.UseItem(offer.costId, cost.Count);
+            ItemManager.instance.AddItem(offer.costId, offer.price - 1);
+            Host.Player.Tap(Root + "OnlineGiftUI(Clone)/BuyButton");
+            Assert.Equal(offer.price - 1, cost.Count);
+            Assert.Equal(0, got.Count);
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/ButtonCancel"));
+            ItemManager.instance.AddItem(offer.costId, 1);
+            Host.Player.Tap(Root + "OnlineGiftUI(Clone)/BuyButton");
+            Assert.Equal(0, cost.Count);
+            Assert.Equal(first.item_count, got.Count);
+        }
+
+        [Fact]
+        public void EachWatchedVideoLightsOneMoreStarOfTheBear()
+        {
+            Menu();
+            LightBearUI.Show();
+            const string ui = Root + "LightenBearInterface(Clone)/";
+            int owned = ItemManager.instance.GetItem((int)ItemID.LightBear_100).Count;
+            for (int i = 0; i < 3; i++) Assert.True(Host.Player.Tap(ui + "freeofchargeButton"));
+            Assert.Equal(owned + 3, ItemManager.instance.GetItem((int)ItemID.LightBear_100).Count);
+            Assert.Equal(owned + 3, PlayerUtils.GetInt(PlayerUtilsKeyControl.gongfuBearTime, 0));
+            string screen = Host.Player.Show();
+            Assert.Contains("residueDegree  [Text(text=" + (9 - owned - 3) + ")]", screen);
+            Assert.Contains(ui + "WarBear/Stars/Star" + (owned + 2), screen);
+            Assert.DoesNotContain(ui + "WarBear/Stars/Star" + (owned + 3), screen);
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}
