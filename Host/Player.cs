@@ -38,12 +38,14 @@ namespace Host
             return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
         }
 
-        /// <summary>A finger's tap on the object at that hierarchy path, then one frame.</summary>
+        /// <summary>A finger's tap on the object at that hierarchy path: a frame with the touch, then the click and a frame.</summary>
         public static bool Tap(string path)
         {
             GameObject target = Engine.FindPath(path);
-            bool handled = target != null && ExecuteEvents.Tap(target);
+            // The finger touches the screen for a frame, then the lifted finger clicks, as the event system reports it.
             Engine.Touch();
+            Engine.Frame();
+            bool handled = target != null && ExecuteEvents.Tap(target);
             Engine.Frame();
             return handled;
         }

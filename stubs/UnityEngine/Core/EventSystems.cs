@@ -81,7 +81,12 @@ namespace UnityEngine.EventSystems
         public static bool Execute<T>(GameObject target, BaseEventData data, Action<T, BaseEventData> functor) where T : IEventSystemHandler
         {
             bool any = false;
-            foreach (T h in Handlers<T>(target).ToList()) { functor(h, data); any = true; }
+            foreach (T h in Handlers<T>(target).ToList())
+            {
+                any = true;
+                try { functor(h, data); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             return any;
         }
 
