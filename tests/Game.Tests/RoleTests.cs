@@ -145,5 +145,29 @@ namespace Game.Tests
             Assert.Equal(900, Coins);
             Assert.Contains("当前等级: 2", Host.Player.Show());
         }
+        [Fact]
+        public void EveryFunctionButtonOfTheRoleHubOpensItsPanelAndItCloses()
+        {
+            ToRoles();
+            string[,] buttons = {
+                { "FunctionMenuArea/WeaponButton", "WeaponUI", null }, { "FunctionMenuArea/FlyEquipmentButton", "FlyEquipmentUI", null },
+                { "FunctionMenuArea/LotteryButton", "Activity_LotteryUI", null }, { "FunctionMenuArea/ShopModeButton", "ShopModeUI", null },
+                { "FunctionMenuArea/OnlineGiftButton", "OnlineGiftUI", null }, { "SkillPreviewButton", "SkillPreviewUI", null },
+                { "HandBookButton", "HandBookUI", null }, { "VIPButton", "VIPUI", null },
+                { "LightBearOne", "LightenBearInterface", "returnButton" }, { "GiftItem", "PackagePushUI", "CloseButton" } };
+            for (int i = 0; i < buttons.GetLength(0); i++)
+            {
+                string panel = Root + buttons[i, 1] + "(Clone)";
+                Assert.True(Host.Player.Tap(Role + buttons[i, 0]), buttons[i, 0]);
+                Host.Player.Wait(0.5f);
+                Assert.Contains(panel + "  ", Host.Player.Show());
+                if (buttons[i, 2] == null) Host.Player.Escape();
+                else Assert.True(Host.Player.Tap(panel + "/" + buttons[i, 2]));
+                Host.Player.Wait(1.5f);
+                Assert.DoesNotContain(panel + "  ", Host.Player.Show());
+                Assert.Contains(Role.TrimEnd('/') + "  ", Host.Player.Show());
+            }
+            Assert.Empty(Engine.Errors);
+        }
     }
 }
