@@ -95,5 +95,45 @@ namespace Game.Tests
             Assert.DoesNotContain(ui + "WarBear/Stars/Star" + (owned + 3), screen);
             Assert.Empty(Engine.Errors);
         }
+        [Fact]
+        public void TheFreeVideoOfTheFightScreenIsWatchedAndGivesTenDiamonds()
+        {
+            Menu();
+            Assert.True(Host.Player.Tap(Root + "UserPrivacyUI(Clone)/AgreeButton"));
+            Assert.True(Host.Player.Tap(Root + "MainUI(Clone)/StartButton"));
+            Assert.True(Host.Player.Tap(Root + "ComicUI(Clone)/SkipButton"));
+            Host.Player.Wait(1f);
+            Assert.True(Host.Player.Tap(Root + "RoleUI(Clone)/StartButton"));
+            Host.Player.Wait(1f);
+            Assert.True(Host.Player.Tap(Root + "FightPrepareUI(Clone)/ActivityButton"));
+            int diamonds = ItemManager.instance.GetItem(1).Count, videos = GMGSDK.videosPlayed;
+            Assert.True(Host.Player.Tap(Root + "IosVedioGiftUI(Clone)/PlayVideoButton"));
+            Assert.Equal(videos + 1, GMGSDK.videosPlayed);
+            Assert.Equal(diamonds + 10, ItemManager.instance.GetItem(1).Count);
+            string screen = Host.Player.Show();
+            Assert.DoesNotContain("IosVedioGiftUI(Clone)  ", screen);
+            Assert.Contains("恭喜获得10钻石", screen);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheOfflineCoinGiftIsGivenOncePerDay()
+        {
+            string save = Fresh.Engine();
+            Host.Player.Start(save);
+            Host.Player.Wait(3f);
+            int coins = ItemManager.instance.GetItem(2).Count;
+            Assert.True(Host.Player.Tap(Root + "OnLinePackage(Clone)/getButton"));
+            Assert.Equal(coins + 500, ItemManager.instance.GetItem(2).Count);
+
+            // The game started again the same day, on the same save.
+            Fresh.Engine(save);
+            Host.Player.Start(save);
+            Host.Player.Wait(3f);
+            Assert.True(Host.Player.Tap(Root + "OnLinePackage(Clone)/getButton"));
+            Assert.Equal(coins + 500, ItemManager.instance.GetItem(2).Count);
+            Assert.Contains("今日已领取该礼包!", Host.Player.Show());
+            Assert.DoesNotContain("OnLinePackage(Clone)  ", Host.Player.Show());
+        }
     }
 }
