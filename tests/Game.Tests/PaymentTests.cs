@@ -45,5 +45,20 @@ namespace Game.Tests
             }
             finally { AldeniaSDK.PaysForTests = false; }
         }
+        [Fact]
+        public void ServerOrdersSentByTheSdkAreDeliveredAndAMalformedOneGrantsNothing()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            int coins = ItemManager.instance.GetItem(2).Count, diamonds = ItemManager.instance.GetItem(1).Count;
+            UnityEngine.GameObject.Find("DataController").SendMessage("MissionOrders", "{\"1\":2,\"3\":1}");
+            Assert.Equal(coins + 10000, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(diamonds + 20, ItemManager.instance.GetItem(1).Count);
+
+            UnityEngine.GameObject.Find("DataController").SendMessage("MissionOrders", "{\"1\":2,");
+            Assert.Equal(coins + 10000, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(diamonds + 20, ItemManager.instance.GetItem(1).Count);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
     }
 }
