@@ -50,6 +50,15 @@ namespace Host
             return handled;
         }
 
+        /// <summary>Types text into the input field at that path (the on-screen keyboard's result), then one frame.</summary>
+        public static bool Type(string path, string text)
+        {
+            UnityEngine.UI.InputField field = Engine.FindPath(path)?.GetComponent<UnityEngine.UI.InputField>();
+            if (field != null) field.text = text;
+            Engine.Frame();
+            return field != null;
+        }
+
         public static void Escape()
         {
             Engine.PressKey(KeyCode.Escape);

@@ -9,7 +9,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Help = "commands: tap <path> | escape | wait <seconds> | show | log on|off | quit";
+        const string Help = "commands: tap <path> | type <path> <text> | escape | wait <seconds> | show | log on|off | quit";
 
         public static int Main(string[] args)
         {
@@ -27,6 +27,10 @@ namespace Host
                 {
                     case "": break;
                     case "tap": Console.WriteLine(Player.Tap(arg) ? "tapped " + arg : "nothing to tap at " + arg); break;
+                    case "type":
+                        string[] pt = arg.Split(new[] { ' ' }, 2);
+                        Console.WriteLine(Player.Type(pt[0], pt.Length > 1 ? pt[1] : "") ? "typed into " + pt[0] : "no input field at " + pt[0]);
+                        break;
                     case "escape": Player.Escape(); Console.WriteLine("escape"); break;
                     case "wait":
                         Player.Wait(float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float s) ? s : 1f);
