@@ -72,5 +72,34 @@ namespace Game.Tests
             Assert.False(GameHelper.s_isInPay);
             UIManager.instance.HidePanel(EquipmentUI.Name);
         }
+    
+
+        [Fact]
+        public void AShipIsBoughtWithCoinsUpgradedAndItsFishWeighedOnTheFishScreen()
+        {
+            Start();
+            Items.AddItem(2, 5000);
+            UIModelShow.Show(-1);
+            UIShip.Show();
+            Assert.Contains("UIShip(Clone)/m_model/m_labelName  [Text(text=船1)]", Host.Player.Show());
+            Host.Player.Tap(Root + "UIShip(Clone)/NextButton");
+            Assert.True(Host.Player.Tap(Root + "UIShip(Clone)/m_buttonUnlock"));
+            Assert.Equal(1, Items.GetItem(1301).Count);
+            Assert.Equal(6000 - 3000, Items.GetItem(2).Count);
+            Host.Player.Tap(Root + "UIShip(Clone)/m_buttonUnlock");
+            Assert.True(Host.Player.Tap(Root + "UIShipUpgrade(Clone)/UpgradeButton"));
+            Assert.Equal(2, Items.GetItem(1301).Level);
+            Assert.Equal(2000, Items.GetItem(2).Count);
+            Assert.Contains("UIShip(Clone)/Property/Weight  [Text(text=金币+10%#积分+10%)]", Host.Player.Show());
+            Host.Player.Tap(Root + "UIShipUpgrade(Clone)/CloseButton");
+            Host.Player.Tap(Root + "UIShip(Clone)/FishButton");
+            FishManager.instance.clearFishData();
+            FishManager.instance.addFishData(2);
+            FishManager.instance.addFishWeight();
+            Assert.DoesNotContain("Row2/Weight  [Text(text=0.0)]", Host.Player.Show());
+            Assert.Contains("Row3/Weight  [Text(text=0.0)]", Host.Player.Show());
+            UIManager.instance.HidePanel("UIFish");
+            UIManager.instance.HidePanel("UIShip");
+        }
     }
 }
