@@ -101,5 +101,21 @@ namespace Game.Tests
             UIManager.instance.HidePanel("UIFish");
             UIManager.instance.HidePanel("UIShip");
         }
+    
+
+        [Fact]
+        public void AStoreItemIsGrantedOnlyWhenBillingPays()
+        {
+            Start();
+            StoreUI.Show();
+            Assert.Contains("StorePanel(Clone)/Goods/good2/Name  [Text(text=180钻石)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "StorePanel(Clone)/Goods/good2"));
+            Assert.Equal(100, Items.GetItem(1).Count);
+            AldeniaSDK.PaysForTests = true;
+            try { Host.Player.Tap(Root + "StorePanel(Clone)/Goods/good2"); }
+            finally { AldeniaSDK.PaysForTests = false; }
+            Assert.Equal(280, Items.GetItem(1).Count);
+            Host.Player.Tap(Root + "StorePanel(Clone)/CloseButton");
+        }
     }
 }
