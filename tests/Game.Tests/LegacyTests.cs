@@ -117,5 +117,24 @@ namespace Game.Tests
             Assert.Equal(280, Items.GetItem(1).Count);
             Host.Player.Tap(Root + "StorePanel(Clone)/CloseButton");
         }
+    
+
+        [Fact]
+        public void UIMainShowsTheRoleItsSkillsAndUpgradesItWithCoins()
+        {
+            Start();
+            UIMain.Show();
+            string screen = Host.Player.Show();
+            Assert.Contains("UIMain(Clone)/m_labelName  [Text(text=角色1)]", screen);
+            Assert.Contains("UIMain(Clone)/Skills/Name1  [Text(text=金币+5%:)]", screen);
+            Assert.Contains("m_buttonRoleUpgrade/m_labelPay  [Text(text=X500)]", screen);
+            Assert.True(Host.Player.Tap(Root + "UIMain(Clone)/m_buttonRoleUpgrade"));
+            Assert.Equal(2, Items.GetItem(100).Level);
+            Assert.Equal(1000 - 500, Items.GetItem(2).Count);
+            Assert.Contains("UIMain(Clone)/Skills/Info1  [Text(text=积分+10%)]", Host.Player.Show());
+            Host.Player.Tap(Root + "UIMain(Clone)/NextButton");
+            Assert.Contains("UIMain(Clone)/m_buttonRoleUnlockQuickUpgrade/m_labelButton  [Text(text=解 锁)]", Host.Player.Show());
+            UIManager.instance.HidePanel(UIMain.c_name);
+        }
     }
 }
