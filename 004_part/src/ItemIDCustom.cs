@@ -174,18 +174,18 @@ public enum ItemIDCustom
 
     FlyEquipmentStart = 2500,
     // The keys of the model helpers (GameModelHelper.getGameModelHelperByItemIDStart): the pet's and
-    // the rider's helper are each asked for under more than one name.
-    Pet = 3004,
-    Rider = 3005,
-    FlyEquipment = 3006,
+    // the rider's helper are each asked for under more than one name. Each is its kind's first item id (m_itemIDStart).
+    Pet = 31,
+    Rider = 930,
+    FlyEquipment = 2500,
     LightBear = 3007,
     PET_1 = Pet,
     飞行器组合礼包 = 3009,
     全宠物礼包_多个 = 3010,
     全坐骑礼包_多个 = 3011,
     全武器礼包_多个 = 3012,
-    Role = 3013,
+    Role = 100,
     PetStart = Pet,
     AccessoryStart = Rider,
-    Weapon = 3016,
+    Weapon = 1100,
 }
