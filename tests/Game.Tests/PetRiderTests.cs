@@ -1,0 +1,147 @@
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PetRiderTests : System.IDisposable
+    {
+        const string Pets = "UIManager/UIRoot/PetUI(Clone)";
+        const string PetUpgrade = "UIManager/UIRoot/PetUpgradeUI(Clone)";
+        const string Riders = "UIManager/UIRoot/RiderUI(Clone)";
+        const string RiderUpgrade = "UIManager/UIRoot/RiderUpgradeUI(Clone)";
+
+        static void Open(System.Func<string> panel)
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            UIManager.instance.ShowPanel(panel());
+            Host.Player.Wait(0.5f);
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>The panels' OnDisable takes their listeners off the game's static event lists, which outlive a test.</summary>
+        public void Dispose() { if (UIManager.instance != null) UIManager.instance.UIRoot.gameObject.SetActive(false); }
+
+        static void Tap(string path) { Assert.True(Host.Player.Tap(path), path); Host.Player.Wait(0.5f); }
+
+        [Fact]
+        public void APetBoughtWithEnoughCoinsIsOwnedFedAndEquipped()
+        {
+            Open(() => UIPanelNames.PetUI);
+            ItemManager.instance.AddItem(2, 2000);
+            Tap(Pets + "/BuyButton");
+            Assert.Equal(1, ItemManager.instance.GetItem(31).Count);
+            Assert.Equal(0, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(31, PetManager.instance.curPetId);
+            ItemManager.instance.AddItem(2101, 1);
+            ItemManager.instance.AddItem(2102, 1);
+            Tap(Pets + "/NewUpgradeButton");
+            Assert.Equal(1, FeedManager.getFeedLevel(31));
+            ItemManager.instance.AddItem(1, 100);
+            Tap(Pets + "/ButtonRight");
+            Tap(Pets + "/BuyButton");
+            Assert.Equal(32, PetManager.instance.curPetId);
+            Tap(Pets + "/ButtonLeft");
+            Tap(Pets + "/EquipPetButton");
+            Assert.Equal(31, PetManager.instance.curPetId);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void AnEggPetHatchesWhenSpedUpAndFed()
+        {
+            Open(() => UIPanelNames.PetUI);
+            ItemManager.instance.AddItem(1, 110);
+            ItemManager.instance.AddItem(2101, 10);
+            ItemManager.instance.AddItem(2102, 10);
+            Tap(Pets + "/ButtonLeft");
+            Tap(Pets + "/BuyButton");
+            PetConfig egg = PetManager.instance.getPetAttributeByItemID(35).m_Config;
+            Assert.Equal(EggState.Egg, egg.getPetEggState());
+            Tap(Pets + "/StartHatchButton");
+            Assert.Equal(EggState.Hatching, egg.getPetEggState());
+            Tap(Pets + "/EggSpeedupButton");
+            Assert.Equal(18, ItemManager.instance.GetItem(1).Count);
+            System.Threading.Thread.Sleep(1100); // the hatch time is the device's clock
+            Host.Player.Wait(0.5f);
+            Tap(Pets + "/NewUpgradeButton");
+            Host.Player.Wait(8f);
+            Assert.Equal(EggState.Hatched, egg.getPetEggState());
+            Tap(Pets + "/EquipPetButton");
+            Assert.Equal(35, PetManager.instance.curPetId);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ARiderBoughtUpgradedAndChosen()
+        {
+            Open(() => UIPanelNames.RiderUI);
+            ItemManager.instance.AddItem(1, 390);
+            Tap(Riders + "/BuyButton");
+            Assert.Equal(1, ItemManager.instance.GetItem(930).Count);
+            Tap(Riders + "/UpgradeButton");
+            Tap(RiderUpgrade + "/RiderUpgradeButton");
+            Host.Player.Wait(1f);
+            Assert.Equal(2, ItemManager.instance.GetItem(930).Level);
+            Tap(RiderUpgrade + "/ExitButton");
+            Tap(Riders + "/ButtonRight");
+            Tap(Riders + "/BuyButton");
+            Assert.Equal(931, RiderManager.instance.curRiderId);
+            Tap(Riders + "/ButtonLeft");
+            Tap(Riders + "/EquipRiderButton");
+            Assert.Equal(930, RiderManager.instance.curRiderId);
+            Assert.Equal(100, ItemManager.instance.GetItem(1).Count);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TooFewCoinsForAPetGoToBillingWhichGrantsNothing()
+        {
+            Open(() => UIPanelNames.PetUI);
+            Tap(Pets + "/BuyButton");
+            Assert.Contains("10000金币", Host.Player.Show());
+            Tap("UIManager/UIRoot/DialogUI(Clone)/ButtonConfirm");
+            Assert.False(GameHelper.s_isInPay);
+            Assert.Equal(0, ItemManager.instance.GetItem(31).Count);
+            Assert.Equal(1000, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(-1, PetManager.instance.curPetId);
+        }
+
+        [Fact]
+        public void OneKeyUpgradeIsPaidInMoneyAndReachesTheMaxLevel()
+        {
+            Open(() => UIPanelNames.RiderUI);
+            ItemManager.instance.AddItem(1, 90);
+            Tap(Riders + "/BuyButton");
+            Tap(Riders + "/UpgradeButton");
+            Tap(RiderUpgrade + "/RiderOnekeyUpgradeButton");
+            Assert.Equal(1, ItemManager.instance.GetItem(930).Level);
+            AldeniaSDK.PaysForTests = true;
+            try { Tap(RiderUpgrade + "/RiderOnekeyUpgradeButton"); }
+            finally { AldeniaSDK.PaysForTests = false; }
+            Assert.Equal(RiderManager.instance.getRider(930).maxLevel, ItemManager.instance.GetItem(930).Level);
+        }
+
+        [Fact]
+        public void ATrialPetAndRiderRevertWhenTheTrialIsCleared()
+        {
+            Open(() => UIPanelNames.PetUI);
+            ItemManager.instance.AddItem(2, 2000);
+            Tap(Pets + "/BuyButton");
+            Tap(Pets + "/ButtonRight");
+            PetUI.instance.OnClickTrialBtn();
+            Assert.Equal(32, PetManager.instance.curPetId);
+            Assert.Equal(0, ItemManager.instance.GetItem(32).Count);
+            UIManager.instance.ShowPanel(UIPanelNames.RiderUI);
+            Host.Player.Wait(0.5f);
+            Tap(Riders + "/ButtonRight");
+            RiderUI.instance.OnClickTrialBtn();
+            Assert.Equal(931, RiderManager.instance.curRiderId);
+            LoadingUI.StartLoadScene(LoadingType.ChooseCharacterUI);
+            Host.Player.Wait(3f);
+            Assert.Equal(31, PetManager.instance.curPetId);
+            Assert.Equal(-1, RiderManager.instance.curRiderId);
+            Assert.False(PetManager.instance.is_OnTrial);
+        }
+    }
+}
