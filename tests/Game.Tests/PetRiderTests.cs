@@ -9,6 +9,7 @@ namespace Game.Tests
         const string PetUpgrade = "UIManager/UIRoot/PetUpgradeUI(Clone)";
         const string Riders = "UIManager/UIRoot/RiderUI(Clone)";
         const string RiderUpgrade = "UIManager/UIRoot/RiderUpgradeUI(Clone)";
+        const string Dialog = "UIManager/UIRoot/DialogUI(Clone)";
 
         static void Open(System.Func<string> panel)
         {
@@ -100,7 +101,7 @@ namespace Game.Tests
             Open(() => UIPanelNames.PetUI);
             Tap(Pets + "/BuyButton");
             Assert.Contains("10000金币", Host.Player.Show());
-            Tap("UIManager/UIRoot/DialogUI(Clone)/ButtonConfirm");
+            Tap(Dialog + "/buttonConfirm2");
             Assert.False(GameHelper.s_isInPay);
             Assert.Equal(0, ItemManager.instance.GetItem(31).Count);
             Assert.Equal(1000, ItemManager.instance.GetItem(2).Count);
@@ -110,16 +111,22 @@ namespace Game.Tests
         [Fact]
         public void OneKeyUpgradeIsPaidInMoneyAndReachesTheMaxLevel()
         {
-            Open(() => UIPanelNames.RiderUI);
-            ItemManager.instance.AddItem(1, 90);
-            Tap(Riders + "/BuyButton");
-            Tap(Riders + "/UpgradeButton");
-            Tap(RiderUpgrade + "/RiderOnekeyUpgradeButton");
-            Assert.Equal(1, ItemManager.instance.GetItem(930).Level);
+            Open(() => UIPanelNames.PetUI);
+            ItemManager.instance.AddItem(2, 2000);
+            Tap(Pets + "/BuyButton");
+            Tap(Pets + "/UpgradeButton");
+            Tap(PetUpgrade + "/PetOnekeyUpgradeButton");
+            Assert.Contains("10元购买", Host.Player.Show());
+            Tap(Dialog + "/buttonConfirm2");
+            Assert.Equal(1, ItemManager.instance.GetItem(31).Level);
             AldeniaSDK.PaysForTests = true;
-            try { Tap(RiderUpgrade + "/RiderOnekeyUpgradeButton"); }
+            try
+            {
+                Tap(PetUpgrade + "/PetOnekeyUpgradeButton");
+                Tap(Dialog + "/buttonConfirm2");
+            }
             finally { AldeniaSDK.PaysForTests = false; }
-            Assert.Equal(RiderManager.instance.getRider(930).maxLevel, ItemManager.instance.GetItem(930).Level);
+            Assert.Equal(PetManager.instance.getPetAttributeByItemID(31).m_Config.maxLevel, ItemManager.instance.GetItem(31).Level);
         }
 
         [Fact]
