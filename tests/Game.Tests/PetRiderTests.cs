@@ -11,12 +11,15 @@ namespace Game.Tests
         const string RiderUpgrade = "UIManager/UIRoot/RiderUpgradeUI(Clone)";
         const string Dialog = "UIManager/UIRoot/DialogUI(Clone)";
 
-        static void Open(System.Func<string> panel)
+        /// <summary>From the start through the role hub to its pet or rider button, as the player goes.</summary>
+        static void Open(string hubButton)
         {
             Fresh.Boot();
             Host.Player.Wait(3f);
-            UIManager.instance.ShowPanel(panel());
-            Host.Player.Wait(0.5f);
+            Tap("UIManager/UIRoot/UserPrivacyUI(Clone)/AgreeButton");
+            Tap("UIManager/UIRoot/MainUI(Clone)/StartButton");
+            Tap("UIManager/UIRoot/ComicUI(Clone)/SkipButton");
+            Tap("UIManager/UIRoot/RoleUI(Clone)/FunctionMenuArea/" + hubButton);
             Assert.Empty(Engine.Errors);
         }
 
@@ -28,7 +31,7 @@ namespace Game.Tests
         [Fact]
         public void APetBoughtWithEnoughCoinsIsOwnedFedAndEquipped()
         {
-            Open(() => UIPanelNames.PetUI);
+            Open("PetButton");
             ItemManager.instance.AddItem(2, 2000);
             Tap(Pets + "/BuyButton");
             Assert.Equal(1, ItemManager.instance.GetItem(31).Count);
@@ -51,7 +54,7 @@ namespace Game.Tests
         [Fact]
         public void AnEggPetHatchesWhenSpedUpAndFed()
         {
-            Open(() => UIPanelNames.PetUI);
+            Open("PetButton");
             ItemManager.instance.AddItem(1, 110);
             ItemManager.instance.AddItem(2101, 10);
             ItemManager.instance.AddItem(2102, 10);
@@ -76,7 +79,7 @@ namespace Game.Tests
         [Fact]
         public void ARiderBoughtUpgradedAndChosen()
         {
-            Open(() => UIPanelNames.RiderUI);
+            Open("RiderButton");
             ItemManager.instance.AddItem(1, 390);
             Tap(Riders + "/BuyButton");
             Assert.Equal(1, ItemManager.instance.GetItem(930).Count);
@@ -98,7 +101,7 @@ namespace Game.Tests
         [Fact]
         public void TooFewCoinsForAPetGoToBillingWhichGrantsNothing()
         {
-            Open(() => UIPanelNames.PetUI);
+            Open("PetButton");
             Tap(Pets + "/BuyButton");
             Assert.Contains("10000金币", Host.Player.Show());
             Tap(Dialog + "/buttonConfirm2");
@@ -111,7 +114,7 @@ namespace Game.Tests
         [Fact]
         public void OneKeyUpgradeIsPaidInMoneyAndReachesTheMaxLevel()
         {
-            Open(() => UIPanelNames.PetUI);
+            Open("PetButton");
             ItemManager.instance.AddItem(2, 2000);
             Tap(Pets + "/BuyButton");
             Tap(Pets + "/UpgradeButton");
@@ -132,15 +135,15 @@ namespace Game.Tests
         [Fact]
         public void ATrialPetAndRiderRevertWhenTheTrialIsCleared()
         {
-            Open(() => UIPanelNames.PetUI);
+            Open("PetButton");
             ItemManager.instance.AddItem(2, 2000);
             Tap(Pets + "/BuyButton");
             Tap(Pets + "/ButtonRight");
-            PetUI.instance.OnClickTrialBtn();
+            PetUI.instance.OnClickTrialBtn(); // the trial buttons show on iOS only; the video stand-in reports it watched
             Assert.Equal(32, PetManager.instance.curPetId);
             Assert.Equal(0, ItemManager.instance.GetItem(32).Count);
-            UIManager.instance.ShowPanel(UIPanelNames.RiderUI);
-            Host.Player.Wait(0.5f);
+            Tap(Pets + "/CloseButton");
+            Tap("UIManager/UIRoot/RoleUI(Clone)/FunctionMenuArea/RiderButton");
             Tap(Riders + "/ButtonRight");
             RiderUI.instance.OnClickTrialBtn();
             Assert.Equal(931, RiderManager.instance.curRiderId);
