@@ -72,5 +72,69 @@ namespace Game.Tests
             Assert.False(GameHelper.s_isInPay);
             UIManager.instance.HidePanel(EquipmentUI.Name);
         }
+    
+
+        [Fact]
+        public void AShipIsBoughtWithCoinsUpgradedAndItsFishWeighedOnTheFishScreen()
+        {
+            Start();
+            Items.AddItem(2, 5000);
+            UIModelShow.Show(-1);
+            UIShip.Show();
+            Assert.Contains("UIShip(Clone)/m_model/m_labelName  [Text(text=船1)]", Host.Player.Show());
+            Host.Player.Tap(Root + "UIShip(Clone)/NextButton");
+            Assert.True(Host.Player.Tap(Root + "UIShip(Clone)/m_buttonUnlock"));
+            Assert.Equal(1, Items.GetItem(1301).Count);
+            Assert.Equal(6000 - 3000, Items.GetItem(2).Count);
+            Host.Player.Tap(Root + "UIShip(Clone)/m_buttonUnlock");
+            Assert.True(Host.Player.Tap(Root + "UIShipUpgrade(Clone)/UpgradeButton"));
+            Assert.Equal(2, Items.GetItem(1301).Level);
+            Assert.Equal(2000, Items.GetItem(2).Count);
+            Assert.Contains("UIShip(Clone)/Property/Weight  [Text(text=金币+10%#积分+10%)]", Host.Player.Show());
+            Host.Player.Tap(Root + "UIShipUpgrade(Clone)/CloseButton");
+            Host.Player.Tap(Root + "UIShip(Clone)/FishButton");
+            FishManager.instance.clearFishData();
+            FishManager.instance.addFishData(2);
+            FishManager.instance.addFishWeight();
+            Assert.DoesNotContain("Row2/Weight  [Text(text=0.0)]", Host.Player.Show());
+            Assert.Contains("Row3/Weight  [Text(text=0.0)]", Host.Player.Show());
+            UIManager.instance.HidePanel("UIFish");
+            UIManager.instance.HidePanel("UIShip");
+        }
+    
+
+        [Fact]
+        public void AStoreItemIsGrantedOnlyWhenBillingPays()
+        {
+            Start();
+            StoreUI.Show();
+            Assert.Contains("StorePanel(Clone)/Goods/good2/Name  [Text(text=180钻石)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "StorePanel(Clone)/Goods/good2"));
+            Assert.Equal(100, Items.GetItem(1).Count);
+            AldeniaSDK.PaysForTests = true;
+            try { Host.Player.Tap(Root + "StorePanel(Clone)/Goods/good2"); }
+            finally { AldeniaSDK.PaysForTests = false; }
+            Assert.Equal(280, Items.GetItem(1).Count);
+            Host.Player.Tap(Root + "StorePanel(Clone)/CloseButton");
+        }
+    
+
+        [Fact]
+        public void UIMainShowsTheRoleItsSkillsAndUpgradesItWithCoins()
+        {
+            Start();
+            UIMain.Show();
+            string screen = Host.Player.Show();
+            Assert.Contains("UIMain(Clone)/m_labelName  [Text(text=角色1)]", screen);
+            Assert.Contains("UIMain(Clone)/Skills/Name1  [Text(text=金币+5%:)]", screen);
+            Assert.Contains("m_buttonRoleUpgrade/m_labelPay  [Text(text=X500)]", screen);
+            Assert.True(Host.Player.Tap(Root + "UIMain(Clone)/m_buttonRoleUpgrade"));
+            Assert.Equal(2, Items.GetItem(100).Level);
+            Assert.Equal(1000 - 500, Items.GetItem(2).Count);
+            Assert.Contains("UIMain(Clone)/Skills/Info1  [Text(text=积分+10%)]", Host.Player.Show());
+            Host.Player.Tap(Root + "UIMain(Clone)/NextButton");
+            Assert.Contains("UIMain(Clone)/m_buttonRoleUnlockQuickUpgrade/m_labelButton  [Text(text=解 锁)]", Host.Player.Show());
+            UIManager.instance.HidePanel(UIMain.c_name);
+        }
     }
 }
