@@ -136,5 +136,37 @@ namespace Game.Tests
             Assert.Contains("UIMain(Clone)/m_buttonRoleUnlockQuickUpgrade/m_labelButton  [Text(text=解 锁)]", Host.Player.Show());
             UIManager.instance.HidePanel(UIMain.c_name);
         }
+
+        [Fact]
+        public void TheLegacyMenuLeadsThroughTheRoleScreenToTheMapAndLevelOnesStart()
+        {
+            Start();
+            SelectModelUI.Show();
+            Assert.True(Host.Player.Tap(Root + "SelectModelUI(Clone)/StartButton"));
+            Assert.True(Host.Player.Tap(Root + "UIMain(Clone)/StartButton"));
+            string screen = Host.Player.Show();
+            Assert.Contains("LevelMapUI(Clone)/Physical/physicalPoint  [Text(text=x", screen);
+            Assert.Contains("LevelMapUI(Clone)/Scroll/Content/Level2/m_textLevel  [Text(text=第2关)]", screen);
+            Assert.True(Host.Player.Tap(Root + "LevelMapUI(Clone)/Scroll/Content/Level1"));
+            Assert.Contains("ModelLevelShowPanel(Clone)/targetLabel  [Text(text=奔跑1000米)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "ModelLevelShowPanel(Clone)/StartButton"));
+            Assert.Contains("UIRoot/UICompanion(Clone)", Host.Player.Show());
+            UIManager.instance.HidePanel("UICompanion");
+        }
+
+        [Fact]
+        public void LevelOneDoesNotStartWithoutStaminaAndTheSpeechShowsItsLines()
+        {
+            Start();
+            ModelLevelManager.instance.addPhysicalNumber(-ModelLevelManager.instance.getPhysicalNumber());
+            UIMapManager.instance.ShowMap();
+            Host.Player.Tap(Root + "LevelMapUI(Clone)/Scroll/Content/Level1");
+            Host.Player.Tap(Root + "ModelLevelShowPanel(Clone)/StartButton");
+            string screen = Host.Player.Show();
+            Assert.Contains("体力不足，无法进入关卡！", screen);
+            Assert.DoesNotContain("UICompanion(Clone)", screen);
+            Assert.True(UISpeak.Show(1));
+            Assert.Contains("UISpeak(Clone)/m_labelMessage  [Text(text=快跑，别让光头强追上！)]", Host.Player.Show());
+        }
     }
 }
