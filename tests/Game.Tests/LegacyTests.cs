@@ -168,5 +168,21 @@ namespace Game.Tests
             Assert.True(UISpeak.Show(1));
             Assert.Contains("UISpeak(Clone)/m_labelMessage  [Text(text=快跑，别让光头强追上！)]", Host.Player.Show());
         }
+
+        [Fact]
+        public void AHatFromHatAttrsIsUnlockedWithDiamondsAndWorn()
+        {
+            Start();
+            UIModelShow.Show(-1);
+            UIHat.Show();
+            Assert.Contains("UIHat(Clone)/m_labelName  [Text(text=帽子1)]", Host.Player.Show());
+            UIHat s = UnityEngine.Object.FindObjectOfType<UIHat>();
+            s.OnClickUnlockHat();
+            Assert.Equal(1, Items.GetItem(400).Count);
+            Assert.Equal(0, Items.GetItem(1).Count);
+            s.OnClickWearHat();
+            Assert.Equal(400, HatManager.instance.getCurHatItemID());
+            UIManager.instance.HidePanel("UIHat");
+        }
     }
 }
