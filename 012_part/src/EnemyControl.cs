@@ -53,10 +53,36 @@ public class EnemyControl : MonoBehaviour
         enemy.enemyLogic.maxHp = hp;
         enemy.enemyLogic.Reset();
         Enemy normalEnemy = enemy as Enemy;
+        Ground ground = GetComponentInParent<Ground>() ?? GroundManager.instance.curGround;
+        if (normalEnemy != null && ground != null)
+            normalEnemy.SetEnemyControlPos(GetTrackPoint(ground), GetTrackPoint(ground), ground, ground);
         if (normalEnemy != null)
             normalEnemy.Init(null, enterSpeed, runSpeed, trackId, dirType, 0, 0, 0, 0, 0, level, hp, true);
         if (EnemyManager.instance != null)
             EnemyManager.instance.AddEnemy(enemy, onRemove);
         return enemy;
+    }
+
+    /// <summary>
+    /// 本出生点在地形轨道上的位置：离它最近的一段的起点下标和沿该段的距离
+    /// </summary>
+    TrackIndexAndOffset GetTrackPoint(Ground ground)
+    {
+        Transform[] nodes = ground.trackNodes[0].nodes;
+        TrackIndexAndOffset best = new TrackIndexAndOffset();
+        float bestDis = float.MaxValue;
+        for (int i = 0; i + 1 < nodes.Length; i++)
+        {
+            Vector3 seg = nodes[i + 1].position - nodes[i].position;
+            float along = Mathf.Clamp(Vector3.Dot(transform.position - nodes[i].position, seg.normalized), 0f, seg.magnitude);
+            float dis = Vector3.Distance(transform.position, nodes[i].position + seg.normalized * along);
+            if (dis < bestDis && along < seg.magnitude)
+            {
+                bestDis = dis;
+                best.curIndex = i;
+                best.deltaDistance = along;
+            }
+        }
+        return best;
     }
 }

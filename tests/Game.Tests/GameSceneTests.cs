@@ -121,5 +121,54 @@ namespace Game.Tests
             Assert.Equal(new Vector3(-2, 0, 20), first.localPosition);
             Assert.Equal(new Vector3(-2, 0, 158), group.Spawn(first).transform.position);
         }
+
+        [Fact]
+        public void AKillRaisesItsEventAndAddsItsReward()
+        {
+            PlayerControl player = EnterLevel();
+            EnemyControl spawn = new GameObject("EnemyControl").AddComponent<EnemyControl>();
+            spawn.enemyPrefab = Resources.Load<GameObject>("Spawn/NPC小人/1");
+            spawn.hp = 3;
+            spawn.transform.position = player.trans.position + new Vector3(0, 0, 10);
+            EnemyBase near = spawn.CreateEnemy(null);
+            spawn.transform.position += new Vector3(0, 0, 100);
+            EnemyBase far = spawn.CreateEnemy(null);
+            int kills = 0, coins = GameDataManager.getVali(G_DataType.COIN);
+            float score = DynamicData.RunScore;
+            GameEventDispatcher.addListener("G_KillNpcEvent", (s, e) => kills++);
+            BRAREDORInterface.instance.mInf.KillEnemy(20);
+            Assert.Equal(1, kills);
+            Assert.Equal(1, GameDataManager.getVali(G_DataType.Kill_NPC));
+            Assert.Equal(score + near.enemyLogic.killScore, DynamicData.RunScore);
+            Assert.Equal(coins + near.enemyLogic.killCoin, GameDataManager.getVali(G_DataType.COIN));
+            Assert.True(near.CheckDead());
+            Assert.Equal(3, far.enemyLogic.hp);
+            Assert.Equal(new[] { far }, EnemyManager.instance.EnemyList);
+            Assert.Equal(2, Object.FindObjectsOfType<PickupSpawn>().Count(p => p.isDrop));
+        }
+
+        [Fact]
+        public void ASplinesPositionAtATimeFollowsItsPointsByDistance()
+        {
+            EnterLevel();
+            HowinSpline spline = new GameObject("0").AddComponent<HowinSpline>();
+            spline.duration = 2f;
+            spline.transList = new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 10), new Vector3(10, 0, 10) }
+                .Select(p => { Transform t = new GameObject("P").transform; t.position = p; return t; }).ToArray();
+            FishSplineManager fish = new GameObject("FishSplineManager").AddComponent<FishSplineManager>();
+            fish.spline = new[] { spline };
+            fish.timeControl = new FishSplineTimeControl[1];
+            Host.Player.Wait(0.1f);
+            HowinSpline used = FishSplineManager.instance.GetSplinePointList(0);
+            Assert.Equal(Vector3.zero, used.GetPos(0f));
+            Assert.Equal(new Vector3(0, 0, 10), used.GetPos(1f));
+            Assert.Equal(new Vector3(10, 0, 10), used.GetPos(2f));
+            Assert.Equal(new Vector3(10, 0, 10), used.GetPos(5f));
+            Vector3 mid = used.GetPos(0.5f);
+            Assert.True(mid.z > 0f && mid.z < 10f && mid.x < 0f, mid.ToString());
+            spline.isLoop = true;
+            spline.Init();
+            Assert.Equal(used.GetPos(0.5f), used.GetPos(2.5f));
+        }
     }
 }
