@@ -19,16 +19,20 @@ namespace Game.Tests
         }
 
         /// <summary>Boots as the Host does, with empty save data.</summary>
-        public static void Boot() { ResetStatics(); Host.Player.Start(DataDir()); }
+        public static void Boot() { EndLastProcess(); ResetStatics(); Host.Player.Start(DataDir()); }
 
         /// <summary>The engine alone, with no scene, saving under dataDir (a new one when null).</summary>
         public static string Engine(string dataDir = null)
         {
+            EndLastProcess();
             ResetStatics();
             dataDir = dataDir ?? DataDir();
             UnityEngine.StandIn.Engine.Reset(dataDir, Path.Combine(RepoRoot(), "Resources"));
             return dataDir;
         }
+
+        /// <summary>The last test's objects end (OnDisable, OnDestroy) while its static state is still there.</summary>
+        static void EndLastProcess() { UnityEngine.StandIn.Engine.Reset(DataDir(), null); }
 
         public static string RepoRoot()
         {

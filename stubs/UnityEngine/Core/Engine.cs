@@ -40,8 +40,9 @@ namespace UnityEngine.StandIn
         public static void Reset(string persistentDataPath, string resourcesRoot)
         {
             Resetting?.Invoke();
-            // The last process quits: its objects get OnDisable and OnDestroy, as at the end of play.
+            // The last process quits: its objects get OnDisable and OnDestroy, and PlayerPrefs are written, as at the end of play.
             foreach (GameObject root in Roots().ToList()) DestroyNow(root);
+            PlayerPrefs.Flush();
             objects.Clear(); pending.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); loads.Clear();
             keysDown.Clear(); keysHeld.Clear(); keysUp.Clear(); Errors.Clear();
             Application.OpenedUrls.Clear(); AndroidJavaObject.Calls.Clear();
