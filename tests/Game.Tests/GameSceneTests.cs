@@ -108,6 +108,7 @@ namespace Game.Tests
             }
             Assert.Equal(1, dies);
             Assert.Equal(GameState.Die, Master.GameState);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
 
         [Fact]
@@ -169,6 +170,52 @@ namespace Game.Tests
             spline.isLoop = true;
             spline.Init();
             Assert.Equal(used.GetPos(0.5f), used.GetPos(2.5f));
+        }
+
+        /// <summary>Enters a level with the role past its first level and runs until death opens the gift before death.</summary>
+        static PlayerControl DieToTheGift()
+        {
+            PlayerControl player = EnterLevel();
+            ItemManager.instance.UpgradeItemTo(100, 2);
+            for (float t = 0; t < 30f && Master.GameState != GameState.Die; t += 0.1f) Host.Player.Wait(0.1f);
+            Assert.Contains(UIRoot + "New_Resurrection(Clone)  [New_ClickResurrectionUI]", Host.Player.Show());
+            return player;
+        }
+
+        static void TapTheGiftUntilItsOffer()
+        {
+            for (int i = 0; i <= 8; i++) Assert.True(Host.Player.Tap(UIRoot + "New_Resurrection(Clone)/FillButton"));
+            for (int i = 0; i < 3 && Host.Player.Show().Contains(UIRoot + "DialogUI(Clone)  "); i++)
+                Assert.True(Host.Player.Tap(UIRoot + "DialogUI(Clone)/buttonConfirm2"));
+        }
+
+        [Fact]
+        public void TheGiftBeforeDeathUnpaidGrantsNothingAndTheDeathFlowGoesOn()
+        {
+            DieToTheGift();
+            TapTheGiftUntilItsOffer();
+            Assert.Equal(0, ItemManager.instance.GetItem(132).Count);
+            Host.Player.Wait(5f);
+            string screen = Host.Player.Show();
+            Assert.DoesNotContain("New_Resurrection(Clone)  ", screen);
+            Assert.Contains(UIRoot + "ResurrectionUI(Clone)/ResurrectionButton", screen);
+            Assert.Equal(GameState.Die, Master.GameState);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
+        public void TheGiftBeforeDeathPaidGivesItsItemsAndResurrects()
+        {
+            PlayerControl player = DieToTheGift();
+            int bombs = ItemManager.instance.GetItem(2202).Count;
+            AldeniaSDK.PaysForTests = true;
+            try { TapTheGiftUntilItsOffer(); }
+            finally { AldeniaSDK.PaysForTests = false; }
+            Assert.Equal(bombs + 3, ItemManager.instance.GetItem(2202).Count);
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.Equal(player.character.healthy.MaxLife, player.character.healthy.Life);
+            Assert.DoesNotContain("New_Resurrection(Clone)  ", Host.Player.Show());
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
     }
 }
