@@ -51,6 +51,7 @@ namespace Game.Tests
             Assert.Contains(UIRoot + "LevelSuccessUI(Clone)", Host.Player.Show());
             Assert.True(ModelLevelManager.instance.getModelLevelMessage(1).star >= 1);
             Assert.True(ItemManager.instance.GetItem(2).Count > coins);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
 
         [Fact]
@@ -89,6 +90,7 @@ namespace Game.Tests
             Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/CloseButton"));
             Assert.Contains(UIRoot + "LevelFailedUI(Clone)", Host.Player.Show());
             Assert.Equal(distance, PlayerUtils.GetInt("level_best_point_1", 0));
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
 
         [Fact]
