@@ -1,7 +1,8 @@
 // Part of the engine stand-in: prefabs. A prefab that ships under Resources/ as a .prefab file (JSON: name, active,
 // components by type name with field values, children) is read from it; any other is a blank placeholder object
 // carrying the game's MonoBehaviour of its name, whose unset references point at blank children named after the field.
-// In a shipped prefab too, a reference the file leaves unset points at such a blank child.
+// In a shipped prefab too, a reference the file leaves unset points at such a blank child. A [Serializable] plain
+// object of the game's in a file is read field by field, its references by child path like a component's.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -139,8 +140,11 @@ namespace UnityEngine.StandIn
         {
             if (typeof(UnityEventBase).IsAssignableFrom(t)) return true;
             Type el = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : t;
-            return typeof(Object).IsAssignableFrom(el);
+            return typeof(Object).IsAssignableFrom(el) || IsPlain(el);
         }
+
+        /// <summary>A [Serializable] class of the game's that is no engine object: read field by field, after the children exist.</summary>
+        static bool IsPlain(Type t) { return t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly; }
 
         static object Convert(JsonElement v, Type t, GameObject root)
         {
@@ -177,12 +181,22 @@ namespace UnityEngine.StandIn
                 if (target == null) throw new InvalidDataException("No child " + path + " in " + root.name);
                 return t == typeof(GameObject) ? (object)target.gameObject : target.gameObject.GetComponent(t);
             }
+            if (IsPlain(t) && v.ValueKind == JsonValueKind.Object)
+            {
+                object o = Activator.CreateInstance(t);
+                foreach (JsonProperty field in v.EnumerateObject())
+                {
+                    FieldInfo f = Cloner.FieldNamed(t, field.Name) ?? throw new InvalidDataException("No field " + t.Name + "." + field.Name);
+                    f.SetValue(o, Convert(field.Value, f.FieldType, root));
+                }
+                return o;
+            }
             if (t == typeof(string)) return v.GetString();
             if (t == typeof(bool)) return v.GetBoolean();
             if (t.IsEnum) return Enum.Parse(t, v.GetString());
-            if (t == typeof(Vector2)) { float[] f = Floats(v); return new Vector2(f[0], f[1]); }
-            if (t == typeof(Vector3)) { float[] f = Floats(v); return new Vector3(f[0], f[1], f[2]); }
-            if (t == typeof(Color)) { float[] f = Floats(v); return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1f); }
+            if (t == typeof(Vector2) && v.ValueKind == JsonValueKind.Array) { float[] f = Floats(v); return new Vector2(f[0], f[1]); }
+            if (t == typeof(Vector3) && v.ValueKind == JsonValueKind.Array) { float[] f = Floats(v); return new Vector3(f[0], f[1], f[2]); }
+            if (t == typeof(Color) && v.ValueKind == JsonValueKind.Array) { float[] f = Floats(v); return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1f); }
             if (t.IsPrimitive || t == typeof(decimal)) return System.Convert.ChangeType(v.GetDouble(), t);
             return JsonSerializer.Deserialize(v.GetRawText(), t, new JsonSerializerOptions { IncludeFields = true });
         }
