@@ -184,5 +184,58 @@ namespace Game.Tests
             Assert.Equal(400, HatManager.instance.getCurHatItemID());
             UIManager.instance.HidePanel("UIHat");
         }
+
+        [Fact]
+        public void UpgradeAllRaisesASkillWithCoinsAndSendsTheRolesQuickUpgradeToBilling()
+        {
+            Start();
+            UpgradeAllUI.Show(0);
+            Assert.Contains("UpgradeAll(Clone)/Skill/Price  [Text(text=(500金币))]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "UpgradeAll(Clone)/Skill/Button"));
+            Assert.Equal(500, Items.GetItem(2).Count);
+            Assert.Contains("UpgradeAll(Clone)/Skill/Level  [Text(text=1/5)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "UpgradeAll(Clone)/Role/Button"));
+            Assert.Contains("DialogUI(Clone)/DialogText  [Text(text=角色一键满级话费", Host.Player.Show());
+            Host.Player.Tap(Root + "DialogUI(Clone)/buttonConfirm2");
+            Assert.Equal(1, Items.GetItem(100).Level);
+            Host.Player.Tap(Root + "UpgradeAll(Clone)/CloseButton");
+        }
+
+        [Fact]
+        public void UpgradeGamingRaisesTheRoleOneLevelForCoins()
+        {
+            Start();
+            UpgradeInGame.Show(RoleManager.instance.curRoleID);
+            Assert.Contains("UpgradeGaming(Clone)/Pay/Pay1/Price  [Text(text=x500)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "UpgradeGaming(Clone)/Pay/UpgradeButton"));
+            Assert.Equal(2, Items.GetItem(100).Level);
+            Assert.Equal(500, Items.GetItem(2).Count);
+            Assert.Contains("UpgradeGaming(Clone)/Before/Property0  [Text(text=金币+10%#积分+10%)]", Host.Player.Show());
+            Host.Player.Tap(Root + "UpgradeGaming(Clone)/CloseButton");
+        }
+
+        [Fact]
+        public void UpgradeGamingInItsGuideClosesOnlyAfterTheUpgrade()
+        {
+            Start();
+            UpgradeInGame.Show(RoleManager.instance.curRoleID, true);
+            Host.Player.Tap(Root + "UpgradeGaming(Clone)/CloseButton");
+            Assert.Contains("UpgradeGaming(Clone)/Guid", Host.Player.Show());
+            Host.Player.Tap(Root + "UpgradeGaming(Clone)/Pay/UpgradeButton");
+            Host.Player.Tap(Root + "UpgradeGaming(Clone)/CloseButton");
+            Assert.DoesNotContain("UpgradeGaming(Clone)", Host.Player.Show());
+        }
+
+        [Fact]
+        public void TheInGameBuyUnlocksALockedRole()
+        {
+            Start();
+            UIGameBuy.Show(102, 2);
+            Assert.True(Host.Player.Tap(Root + "UIGameBuy(Clone)/BuyButton"));
+            Assert.Equal(1, Items.GetItem(102).Count);
+            Assert.Equal(0, Items.GetItem(1).Count);
+            Host.Player.Tap(Root + "UIGameBuy(Clone)/CloseButton");
+            Assert.DoesNotContain("UIGameBuy(Clone)", Host.Player.Show());
+        }
     }
 }
