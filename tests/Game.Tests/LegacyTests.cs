@@ -237,5 +237,40 @@ namespace Game.Tests
             Host.Player.Tap(Root + "UIGameBuy(Clone)/CloseButton");
             Assert.DoesNotContain("UIGameBuy(Clone)", Host.Player.Show());
         }
+
+        static GameOverMessage WinLevelOne()
+        {
+            ModelLevelManager.instance.CurLevelID = 1;
+            LoadingUI.StartLoadScene(LoadingType.LevelMode);
+            Host.Player.Wait(1f);
+            return ModelLevelManager.instance.gameOverAndGetReward(1000, true, true);
+        }
+
+        [Fact]
+        public void AWonLevelsResultPanelShowsItsTargetAndThenTheCards()
+        {
+            Start();
+            GameOverMessage m = WinLevelOne();
+            Assert.Equal(1, m.starNumber);
+            UI_ModelLevelResultPanel.Show(m);
+            Host.Player.Wait(5f);
+            string screen = Host.Player.Show();
+            Assert.Contains("ModelLevelResultPanel(Clone)/WinOrLose  [Text(text=胜利)]", screen);
+            Assert.Contains("ModelLevelResultPanel(Clone)/Target  [Text(text=目标1000米：1星1000", screen);
+            Assert.Contains("CardUI(Clone)/labDiamond  [Text(text=x50)]", screen);
+            Assert.Equal(1, ModelLevelManager.instance.getModelLevelMessage(1).star);
+        }
+
+        [Fact]
+        public void WithTheInGameBuyOnTheResultWaitsUntilItCloses()
+        {
+            Start();
+            GameOverMessage m = WinLevelOne();
+            ModelLevelUIController.ModelLevelImpl.setGameBuyShow(true);
+            UI_ModelLevelResultPanel.Show(m);
+            Assert.DoesNotContain("ModelLevelResultPanel(Clone)", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "UIGameBuy(Clone)/CloseButton"));
+            Assert.Contains("ModelLevelResultPanel(Clone)/WinOrLose  [Text(text=胜利)]", Host.Player.Show());
+        }
     }
 }
