@@ -157,48 +157,11 @@ public class HatManager
     }
 
     /// <summary>
-    /// Returns false at or above maxLevel. Below that, it runs the same price checks as
-    /// isBuyVailable.
+    /// A hat row is a backpack row, so the same price checks answer (false at or above maxLevel).
     /// </summary>
     public bool isUpgradeVailable(HatConfig bc)
     {
-        if (bc.Iitem.Level < bc.maxLevel)
-        {
-            // The upgrade price is read at Level - 1, so a level-1 item uses the first list entry.
-            PayConfigItem priceConfig = PayConfigManager.getPayConfig(bc.getUpgradePayConfigIDByLevel(bc.Iitem.Level - 1));
-            if (priceConfig.buyInFragmentId != -1)
-            {
-                Item fragmentItem = ItemManager.instance.GetItem(priceConfig.buyInFragmentId);
-                if (fragmentItem.Count >= priceConfig.priceInFragment)
-                {
-                    return true;
-                }
-            }
-
-            if (priceConfig.priceInMoney > 0)
-            {
-            	return false;
-            }
-            if (priceConfig.priceInCoin > 0)
-            {
-                Item coinItem = ItemManager.instance.GetItem(ItemID.COIN);
-                if (coinItem.Count >= priceConfig.priceInCoin)
-                {
-                	return true;
-                }
-            }
-            if (priceConfig.priceInDiamond > 0)
-            {
-                Item diamondItem = ItemManager.instance.GetItem(ItemID.DIAMOND);
-                if (diamondItem.Count >= priceConfig.priceInDiamond )
-                {
-                	return true;
-                }
-            }
-            if (priceConfig.priceInCoin == 0 && priceConfig.priceInDiamond == 0 
-                     && priceConfig.priceInMoney == 0 && priceConfig.buyInFragmentId == -1) return true;
-        }
-        return false;
+        return BackpackManager.instance.isUpgradeVailable(bc);
     }
 
     public TypeItemState getItemState()
