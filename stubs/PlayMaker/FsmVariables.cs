@@ -1,11 +1,11 @@
-// Stand-in for PlayMaker's FSM variables and events (HutongGames.PlayMaker): values that actions read and write.
+// Stand-in for PlayMaker's FSM variables and events (HutongGames.PlayMaker), written from the actions' calls: values that
+// actions read and write, set as the inspector would.
 using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
     public abstract class NamedVariable
     {
-        public string Name = "";
         /// <summary>Set where the inspector left the field at "None".</summary>
         public bool IsNone;
     }
@@ -39,25 +39,14 @@ namespace HutongGames.PlayMaker
         public Object Value;
     }
 
-    public class FsmMaterial : FsmObject
-    {
-        public new Material Value { get { return base.Value as Material; } set { base.Value = value; } }
-    }
+    public class FsmMaterial : FsmObject { }
 
-    public enum OwnerDefaultOption { UseOwner, SpecifyGameObject }
-
-    /// <summary>The FSM's owner, or another object where OwnerOption says so.</summary>
-    public class FsmOwnerDefault
-    {
-        public OwnerDefaultOption OwnerOption;
-        public FsmGameObject GameObject = new FsmGameObject();
-    }
+    /// <summary>The FSM's owner as the target of an action.</summary>
+    public class FsmOwnerDefault { }
 
     public class FsmEvent
     {
-        public static readonly FsmEvent Finished = new FsmEvent("FINISHED");
         public string Name { get; private set; }
         public FsmEvent(string name) { Name = name; }
-        public override string ToString() { return Name; }
     }
 }
