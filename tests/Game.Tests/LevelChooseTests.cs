@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -6,13 +9,25 @@ namespace Game.Tests
     public class LevelChooseTests
     {
         const string Root = "UIManager/UIRoot/";
-        const string Chapter0 = Root + "LevelChooseUI(Clone)/Chapters/Chapter0/";
+        const string Levels = Root + "LevelChooseUI(Clone)/";
+        const string Chapter0 = Levels + "Chapters/Chapter0/";
 
         static void Menu()
         {
             Fresh.Boot();
             Host.Player.Wait(3f);
             Host.Player.Tap(Root + "UserPrivacyUI(Clone)/AgreeButton");
+        }
+
+        /// <summary>From the start through the roles and the fight preparation to the levels, as a new player goes.</summary>
+        static void ToLevels()
+        {
+            Menu();
+            Assert.True(Host.Player.Tap(Root + "MainUI(Clone)/StartButton"));
+            Assert.True(Host.Player.Tap(Root + "ComicUI(Clone)/SkipButton"));
+            Assert.True(Host.Player.Tap(Root + "RoleUI(Clone)/StartButton"));
+            Assert.True(Host.Player.Tap(Root + "FightPrepareUI(Clone)/StartButton"));
+            Assert.True(Host.Player.Tap(Root + "NeedBuyRoleDialogUI(Clone)/ButtonCancel"));
         }
 
         [Fact]
@@ -78,6 +93,77 @@ namespace Game.Tests
             Assert.Equal(coins + 500, ItemManager.instance.GetItem(2).Count);
             Assert.True(ModelLevelChapter.instance.isStarRewardGet(0, 0));
             Assert.Contains("Reward1/LeftNeedCountText  [Text(text=12/20)]", Host.Player.Show());
+        }
+
+        [Fact]
+        public void TheHitMonsterButtonOpensTheGameAndTheKilledMonstersChestPaysItsReward()
+        {
+            ToLevels();
+            const string ui = Root + "HitMonsterUI(Clone)/";
+            Assert.True(Host.Player.Tap(Levels + "HitMonsterButton"));
+            int diamonds = ItemManager.instance.GetItem(1).Count;
+            for (int i = 0; i < 5; i++) Assert.True(Host.Player.Tap(ui + "HitButton"));
+            Assert.True(Host.Player.Tap(ui + "imgReward"));
+            Host.Player.Wait(1.5f);
+            Assert.True(Host.Player.Tap(Root + "HitMonsterRewardUI(Clone)/objGetRewardBtn"));
+            Assert.Equal(diamonds + 5, ItemManager.instance.GetItem(1).Count);
+            Assert.Equal(1, PlayerUtils.GetInt("HITMONSTER_INDEX"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheLotteryButtonOpensTheBigWheelWhosePaidTenBetGivesItsExtraReward()
+        {
+            ToLevels();
+            Assert.True(Host.Player.Tap(Levels + "LotteryButton"));
+            Assert.True(Host.Player.Tap(Root + "BigWheelUI(Clone)/m_buttonTen"));
+            Host.Player.Wait(10f);
+            Assert.Equal(10, Host.Player.Show().Split('\n').Count(l => l.Contains("RewardArea_Ten/Item") && l.Contains("labNum")));
+            ItemManager.instance.AddItem(1, 180 - ItemManager.instance.GetItem(1).Count);
+            int coins = ItemManager.instance.GetItem(2).Count;
+            Assert.True(Host.Player.Tap(Root + "LotteryRewardUI(Clone)/PayButton"));
+            Host.Player.Wait(10f);
+            Assert.Equal(0, BigWheelManager.instance.PayTenBetTimes);
+            Assert.Contains("description  [Text(text=恭喜你获得额外奖励\n金币)]", Host.Player.Show());
+            List<Item> items = BigWheelManager.instance.curTenItems;
+            Assert.Equal(items.Where(i => i.itemId == 1).Sum(i => i.Count), ItemManager.instance.GetItem(1).Count);
+            Assert.Equal(coins + 1000 + items.Where(i => i.itemId == 2).Sum(i => i.Count), ItemManager.instance.GetItem(2).Count);
+            Assert.True(Host.Player.Tap(Root + "BetAddRewardUI(Clone)/CloseButton"));
+            Assert.Contains(Root + "LotteryRewardUI(Clone)", Host.Player.Show());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheActivityButtonGivesFiveHundredCoinsOnceThenPushesAGift()
+        {
+            ToLevels();
+            int coins = ItemManager.instance.GetItem(2).Count;
+            Assert.True(Host.Player.Tap(Levels + "ActivityButton"));
+            Assert.Contains("恭喜获得500金币！", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/buttonConfirm2"));
+            Assert.Equal(coins + 500, ItemManager.instance.GetItem(2).Count);
+            Assert.True(Host.Player.Tap(Levels + "ActivityButton"));
+            Assert.Contains(Root + "PackagePushUI(Clone)", Host.Player.Show());
+            Assert.Equal(coins + 500, ItemManager.instance.GetItem(2).Count);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheLevelsOpenTheRoleUpgradePushThePetPushTheStrengtheningAndTheShopMode()
+        {
+            ToLevels();
+            Assert.True(Host.Player.Tap(Levels + "PushRoleButton"));
+            Assert.True(Host.Player.Tap(Root + "PushRoleUpgradeUI(Clone)/objUpgradeBtn"));
+            Assert.Equal(2, ItemManager.instance.GetItem(RoleManager.instance.curRoleID).Level);
+            Assert.True(Host.Player.Tap(Levels + "PushPetButton"));
+            Assert.True(Host.Player.Tap(Levels + "RoleStrengthenButton"));
+            Assert.True(Host.Player.Tap(Levels + "ShopModeButton"));
+            string screen = Host.Player.Show();
+            Assert.Contains(Root + "SkillMessageShowUI(Clone)/titleName  [Text(text=宠物", screen);
+            Assert.Contains(Root + "RoleStrengthUI(Clone)", screen);
+            Assert.Contains(Root + "ShopModeUI(Clone)", screen);
+            Assert.DoesNotContain(Root + "LevelChooseUI(Clone)", screen);
+            Assert.Empty(Engine.Errors);
         }
     }
 }
