@@ -27,8 +27,18 @@ namespace Game.Tests
             {
                 if (ObstacleAhead(player, player.character.trackId))
                     player.HandleControl(new[] { 0, -1, 1 }.Any(l => l < player.character.trackId && !ObstacleAhead(player, l)) && !ObstacleAhead(player, player.character.trackId - 1) && player.character.trackId > -1 ? SwipeDir.Left : SwipeDir.Right);
+                if (Time.timeScale == 0f) Host.Player.Tap(UIRoot + "GameUI(Clone)/ShootGuid/GuidArea");
                 Host.Player.Wait(0.1f);
             }
+        }
+
+        /// <summary>The shooting guide stops the game a few seconds into a level until the screen is touched: a tap on its hint.</summary>
+        static void TapThroughTheShootingGuide()
+        {
+            for (float t = 0; t < 10f && Time.timeScale > 0f; t += 0.1f) Host.Player.Wait(0.1f);
+            Assert.Contains(UIRoot + "GameUI(Clone)/ShootGuid/GuidArea", Host.Player.Show());
+            Host.Player.Tap(UIRoot + "GameUI(Clone)/ShootGuid/GuidArea");
+            Assert.Equal(1f, Time.timeScale);
         }
 
         static bool ObstacleAhead(PlayerControl player, int lane)
@@ -73,6 +83,7 @@ namespace Game.Tests
         public void DeathOffersResurrectionAndResurrectingRestoresLife()
         {
             PlayerControl player = EnterLevel();
+            TapThroughTheShootingGuide();
             Host.Player.Wait(25f);
             Assert.Equal(GameState.Die, Master.GameState);
             Assert.Contains(UIRoot + "ResurrectionUI(Clone)/ResurrectionButton", Host.Player.Show());
@@ -85,6 +96,7 @@ namespace Game.Tests
         public void AFailedLevelRecordsItsBestScore()
         {
             EnterLevel();
+            TapThroughTheShootingGuide();
             Host.Player.Wait(25f);
             int distance = (int)DynamicData.RunDistance;
             Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/CloseButton"));
@@ -179,6 +191,7 @@ namespace Game.Tests
         {
             PlayerControl player = EnterLevel();
             ItemManager.instance.UpgradeItemTo(100, 2);
+            TapThroughTheShootingGuide();
             for (float t = 0; t < 30f && Master.GameState != GameState.Die; t += 0.1f) Host.Player.Wait(0.1f);
             Assert.Contains(UIRoot + "New_Resurrection(Clone)  [New_ClickResurrectionUI]", Host.Player.Show());
             return player;
@@ -254,6 +267,7 @@ namespace Game.Tests
             Host.Player.Wait(3f);
             UIManager.instance.ShowPanel(UIPanelNames.Activity_SavePartnerUI);
             Assert.True(Host.Player.Tap(UIRoot + "Activity_SavePartnerUI(Clone)/StartArea/StartButton"));
+            TapThroughTheShootingGuide();
             Host.Player.Wait(28f);
             Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/CloseButton"));
             Host.Player.Wait(0.5f);
