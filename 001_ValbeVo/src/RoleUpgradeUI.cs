@@ -65,11 +65,8 @@ public class RoleUpgradeUI : IptvPanel
         OnekeyUpgrade.onClick.AddListener(OnOnekeyUpgradeButtonClicked );
 
         RoleManager.instance.OnRoleUpgradeEvent.AddListener(OnRoleUpgrade);
-     }
-    void Start()
-    {
         Init();
-    }
+     }
     void Init()
     {
         // Shows the role picked on the role screen when that screen exists, otherwise the role

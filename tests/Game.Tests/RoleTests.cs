@@ -108,6 +108,29 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        [Fact]
+        public void TheUpgradeScreenOpenedAgainUpgradesTheRoleNowShown()
+        {
+            ToRoles();
+            ItemManager.instance.AddItem(102, 1);
+            ItemManager.instance.AddItem(2, 3000);
+            Assert.True(Host.Player.Tap(Role + "UpgradeRoleArea/UpgradeButton"));
+            Host.Player.Wait(0.5f);
+            Assert.True(Host.Player.Tap(Root + "RoleUpgradeUI(Clone)/UpgradeButtonsArea/UpgradeButton"));
+            Host.Player.Wait(1f);
+            Host.Player.Escape();
+            Host.Player.Wait(0.5f);
+            Assert.True(Host.Player.Tap(Role + "ButtonRight"));
+            Assert.True(Host.Player.Tap(Role + "ButtonRight"));
+            Assert.Equal(102, RoleUI.instance.currentShowRoleId);
+            Assert.True(Host.Player.Tap(Role + "UpgradeRoleArea/UpgradeButton"));
+            Host.Player.Wait(0.5f);
+            Assert.True(Host.Player.Tap(Root + "RoleUpgradeUI(Clone)/UpgradeButtonsArea/UpgradeButton"));
+            Assert.Equal(2, ItemManager.instance.GetItem(100).Level);
+            Assert.Equal(2, ItemManager.instance.GetItem(102).Level);
+            Assert.Empty(Engine.Errors);
+        }
+
         /// <summary>Confirms each payment dialog in turn (the cost, then the charge), as a player would.</summary>
         static void ConfirmPayment()
         {
