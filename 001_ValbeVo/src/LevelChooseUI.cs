@@ -358,7 +358,7 @@ public class LevelChooseUI : IptvPanel {
     // The panels are hidden only if the scene load actually started.
     if (LoadingUI.StartLoadScene(LoadingType.LevelMode, "")) {
       LoadingUI.roadType = (RoadType)ModelLevelManager.instance.getModelLevelMessage(ModelLevelManager.instance.CurLevelID).MapType;
-      UIManager.instance.HidePanel(UIPanelNames.LevelChooseUI);
+      UIManager.instance.HidePanel(UIPanelNames.LevelChooseUI, true);
       UIManager.instance.HidePanel(UIPanelNames.PushShowUI);
       DemoSceneManager.instance.IsShowDemoScene(false);
     }

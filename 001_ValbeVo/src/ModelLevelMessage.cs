@@ -25,7 +25,7 @@ public class ModelLevelMessage
     public string mapIconSprite = "";
     public string levelTopDescription = "";
     /// <summary>
-    /// 关卡目标，{0}是星级条件
+    /// 关卡目标，整句（PushShowUI照原样显示）
     /// </summary>
     public string targetDescription = "";
     public string shortTargetDescription = "";

@@ -27,10 +27,10 @@ public class GameControl : MonoBehaviour
     {
         if (groundManger == null)
             groundManger = GroundManager.instance;
-        // 跑酷距离关（levelType 4）跑到目标米数过关
+        // 跑酷距离关（levelType 4）跑到3星条件的米数过关
         ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
         if (targetDistance <= 0 && isLevelMode && level != null && level.levelType == 4)
-            targetDistance = level.number;
+            targetDistance = level.getStartCondition(3);
         StartGame();
         UIManager.instance.ShowPanel(UIPanelNames.GameUI, 0);
     }
@@ -74,10 +74,15 @@ public class GameControl : MonoBehaviour
     }
 
     /// <summary>
-    /// 死后放弃复活（时间到）：结算失败
+    /// 死后放弃复活（时间到）：成绩已得星的关卡按星数过关，否则结算失败
     /// </summary>
     public void LevelOver()
     {
+        if (GameDataManager.getVali(G_DataType.WorkingLevelId) == 0 && ModelLevelManager.instance.getModelLevelMessage().getResultStarNum(GetResultPoint()) > 0)
+        {
+            LevelSuccess();
+            return;
+        }
         Master.GameState = GameState.Die;
         if (PlayerControl.Instance != null)
             PlayerControl.Instance.StopRun();

@@ -21,7 +21,7 @@ namespace Game.Tests
         }
 
         /// <summary>Runs for seconds, steering out of any lane with an obstacle a few metres ahead.</summary>
-        static void RunDodging(PlayerControl player, float seconds)
+        internal static void RunDodging(PlayerControl player, float seconds)
         {
             for (float t = 0; t < seconds && Master.GameState == GameState.Running; t += 0.1f)
             {
@@ -45,11 +45,11 @@ namespace Game.Tests
             PlayerControl player = EnterLevel();
             Assert.Contains(UIRoot + "GameUI(Clone)/RunScoreText", Host.Player.Show());
             int coins = ItemManager.instance.GetItem(2).Count;
-            RunDodging(player, 60f);
+            RunDodging(player, 120f);
             Assert.Equal(GameState.LevelComplete, Master.GameState);
-            Assert.True(DynamicData.RunDistance >= 1000);
+            Assert.True(DynamicData.RunDistance >= 2000);
             Assert.Contains(UIRoot + "LevelSuccessUI(Clone)", Host.Player.Show());
-            Assert.True(ModelLevelManager.instance.getModelLevelMessage(1).star >= 1);
+            Assert.Equal(3, ModelLevelManager.instance.getModelLevelMessage(1).star);
             Assert.True(ItemManager.instance.GetItem(2).Count > coins);
             Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
@@ -229,7 +229,7 @@ namespace Game.Tests
             Assert.True(Host.Player.Tap(UIRoot + "Activity_SavePartnerUI(Clone)/StartArea/StartButton"));
             Host.Player.Wait(3f);
             int coins = ItemManager.instance.GetItem(2).Count, diamonds = ItemManager.instance.GetItem(1).Count;
-            RunDodging(PlayerControl.Instance, 60f);
+            RunDodging(PlayerControl.Instance, 120f);
             Assert.Equal(GameState.LevelComplete, Master.GameState);
             Host.Player.Wait(0.5f);
             string screen = Host.Player.Show();

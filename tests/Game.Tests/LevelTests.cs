@@ -5,6 +5,61 @@ namespace Game.Tests
 {
     public class LevelTests
     {
+        const string Root = "UIManager/UIRoot/";
+        const string Chapter0 = Root + "LevelChooseUI(Clone)/Chapters/Chapter0/";
+
+        static void ToLevels()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            Assert.True(Host.Player.Tap(Root + "UserPrivacyUI(Clone)/AgreeButton"));
+            UIManager.instance.ShowPanel(UIPanelNames.LevelChooseUI);
+        }
+
+        /// <summary>From the levels, level 1 through its preview, started.</summary>
+        static PlayerControl PlayLevel1()
+        {
+            ToLevels();
+            Assert.True(Host.Player.Tap(Chapter0 + "Level1"));
+            Assert.True(Host.Player.Tap(Root + "PushShowUI(Clone)/StartGameButton"));
+            Host.Player.Wait(3f);
+            return PlayerControl.Instance;
+        }
+
+        [Fact]
+        public void AfterAWonLevelNextOpensTheLevelsWithTheNextOneOpen()
+        {
+            GameSceneTests.RunDodging(PlayLevel1(), 150f);
+            Assert.Equal(GameState.LevelComplete, Master.GameState);
+            Assert.True(Host.Player.Tap(Root + "LevelSuccessUI(Clone)/NextLevelButton"));
+            Host.Player.Wait(3f);
+            Assert.DoesNotContain(Chapter0 + "Level2/LockArea", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Chapter0 + "Level2"));
+            Assert.Contains(Root + "PushShowUI(Clone)  ", Host.Player.Show());
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
+        public void ADistanceRunPastItsSecondStarThatEndsInDeathWinsTwoStars()
+        {
+            PlayerControl player = PlayLevel1();
+            for (int i = 0; i < 150 && DynamicData.RunDistance < 1500; i++) GameSceneTests.RunDodging(player, 1f);
+            Assert.Equal(GameState.Running, Master.GameState);
+            for (float t = 0; t < 30f && Master.GameState != GameState.Die; t += 0.1f) Host.Player.Wait(0.1f);
+            Assert.True(Host.Player.Tap(Root + "ResurrectionUI(Clone)/CloseButton"));
+            Assert.Contains(Root + "LevelSuccessUI(Clone)/NextLevelButton", Host.Player.Show());
+            Assert.Equal(2, ModelLevelManager.instance.getModelLevelMessage(1).star);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
+        public void ALevelsPreviewShowsItsTarget()
+        {
+            ToLevels();
+            Assert.True(Host.Player.Tap(Chapter0 + "Level1"));
+            Assert.Contains("PushShowUI(Clone)/LevelTarget  [Text(text=奔跑1000米)]", Host.Player.Show());
+        }
+
         static ModelLevelManager Levels(int level)
         {
             Fresh.Engine();
