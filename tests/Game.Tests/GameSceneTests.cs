@@ -8,11 +8,12 @@ namespace Game.Tests
     {
         const string UIRoot = "UIManager/UIRoot/";
 
-        /// <summary>Boots, then enters level 1 as LevelChooseUI does, and lets the loading end.</summary>
-        static PlayerControl EnterLevel(int level = 1)
+        /// <summary>Boots, sets up the save with before, then enters the level as LevelChooseUI does, and lets the loading end.</summary>
+        static PlayerControl EnterLevel(int level = 1, System.Action before = null)
         {
             Fresh.Boot();
             Host.Player.Wait(3f);
+            before?.Invoke();
             ModelLevelManager.instance.CurLevelID = level;
             LoadingUI.StartLoadScene(LoadingType.LevelMode);
             Host.Player.Wait(1f);
@@ -49,7 +50,9 @@ namespace Game.Tests
             Assert.Equal(GameState.LevelComplete, Master.GameState);
             Assert.True(DynamicData.RunDistance >= 1000);
             Assert.Contains(UIRoot + "LevelSuccessUI(Clone)", Host.Player.Show());
-            Assert.True(ModelLevelManager.instance.getModelLevelMessage(1).star >= 1);
+            int stars = ModelLevelManager.instance.getModelLevelMessage(1).star;
+            Assert.True(stars >= 1);
+            Assert.Equal(stars, Enumerable.Range(0, 3).Count(i => Host.Player.Show().Contains(UIRoot + "LevelSuccessUI(Clone)/Stars/" + i + "\n")));
             Assert.True(ItemManager.instance.GetItem(2).Count > coins);
             Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
@@ -79,6 +82,57 @@ namespace Game.Tests
             BRAREDORInterface.instance.mInf.Resurrection();
             Assert.Equal(GameState.Running, Master.GameState);
             Assert.Equal(player.character.healthy.MaxLife, player.character.healthy.Life);
+        }
+
+        [Fact]
+        public void TheVideoReviveButtonResurrectsAfterTheVideo()
+        {
+            PlayerControl player = EnterLevel();
+            Host.Player.Wait(25f);
+            Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/AndroidVideoBtn"));
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.Equal(player.character.healthy.MaxLife, player.character.healthy.Life);
+            Assert.DoesNotContain("ResurrectionUI(Clone)  ", Host.Player.Show());
+            Assert.Equal(1, PlayerUtils.GetInt("ANDROID_VIDEO_RESURRECT"));
+        }
+
+        [Fact]
+        public void Level2ShowsItsStarTargetsAndItsFlyGearOfferBuysGearWhoseSkillFlies()
+        {
+            PlayerControl player = EnterLevel(2, () => ItemManager.instance.AddItem(1, 100));
+            Host.Player.Wait(4f);
+            Assert.Contains(UIRoot + "GameUI(Clone)/LevelProgress/Count1  [Text(text=10个)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(UIRoot + "GameUI(Clone)/objPushFlyBtn"));
+            Assert.Equal(GameState.Pause, Master.GameState);
+            Assert.True(Host.Player.Tap(UIRoot + "FlyEquipmentUI(Clone)/BuyButton"));
+            Assert.True(Host.Player.Tap(UIRoot + "FlyEquipmentUI(Clone)/CloseButton"));
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.True(FlyEquipmentManager.instance.CurFlyEquipment > 0);
+            Assert.True(Host.Player.Tap(UIRoot + "GameUI(Clone)/objFlySkillButton"));
+            Host.Player.Wait(0.5f);
+            Assert.True(player.transform.position.y > 1f);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
+        public void AfterFourLevelsThePetAndRiderOffersOpenMidRunAndABoughtPetsSkillIsUsed()
+        {
+            // the offered pet is drawn at random: seeded to one that 100 diamonds buy
+            EnterLevel(2, () => { ItemManager.instance.AddItem(1150, 4); ItemManager.instance.AddItem(1, 100); Random.InitState(1); });
+            Host.Player.Wait(4f);
+            Assert.True(Host.Player.Tap(UIRoot + "GameUI(Clone)/objPetSkillBtn"));
+            Assert.Equal(GameState.Pause, Master.GameState);
+            Assert.True(Host.Player.Tap(UIRoot + "PetUI(Clone)/BuyButton"));
+            Assert.True(Host.Player.Tap(UIRoot + "PetUI(Clone)/CloseButton"));
+            Assert.True(PetManager.instance.curPetId > 0);
+            Assert.True(Host.Player.Tap(UIRoot + "GameUI(Clone)/objPetSkillBtn"));
+            Assert.Contains(UIRoot + "GameUI(Clone)/objPetSkillBtn  [Button(interactable=False)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(UIRoot + "GameUI(Clone)/objPushRiderBtn"));
+            Assert.Equal(GameState.Pause, Master.GameState);
+            Assert.Contains(UIRoot + "RiderUI(Clone)", Host.Player.Show());
+            Assert.True(Host.Player.Tap(UIRoot + "RiderUI(Clone)/CloseButton"));
+            Assert.Equal(GameState.Running, Master.GameState);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
 
         [Fact]

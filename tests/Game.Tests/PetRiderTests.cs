@@ -10,6 +10,7 @@ namespace Game.Tests
         const string Riders = "UIManager/UIRoot/RiderUI(Clone)";
         const string RiderUpgrade = "UIManager/UIRoot/RiderUpgradeUI(Clone)";
         const string Dialog = "UIManager/UIRoot/DialogUI(Clone)";
+        const string Lack = "ItemLackTipDialog(Clone)/TipText  [Text(text=缺少物品<color=#39A4FDFF> ";
 
         /// <summary>From the start through the role hub to its pet or rider button, as the player goes.</summary>
         static void Open(string hubButton)
@@ -95,6 +96,28 @@ namespace Game.Tests
             Tap(Riders + "/EquipRiderButton");
             Assert.Equal(930, RiderManager.instance.curRiderId);
             Assert.Equal(100, ItemManager.instance.GetItem(1).Count);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheFeedSlotsTellWhereToCollectAndThePetScreensSkillLotteryAndStartButtonsOpenTheirScreens()
+        {
+            Open("RiderButton");
+            Tap(Riders + "/FeedItems/Slot0");
+            Assert.Contains(Lack + "饲料1", Host.Player.Show());
+            Tap("UIManager/UIRoot/ItemLackTipDialog(Clone)/CancleButton");
+            Tap(Riders + "/CloseButton");
+            Tap("UIManager/UIRoot/RoleUI(Clone)/FunctionMenuArea/PetButton");
+            Tap(Pets + "/FeedItems/Slot1");
+            Assert.Contains(Lack + "饲料2", Host.Player.Show());
+            Tap(Pets + "/PetSkillMsgShowButton");
+            Assert.Contains("UIManager/UIRoot/SkillMessageShowUI(Clone)", Host.Player.Show());
+            Tap(Pets + "/LotteryButton");
+            Assert.Contains("UIManager/UIRoot/Activity_LotteryUI(Clone)", Host.Player.Show());
+            Tap(Pets + "/StartButton");
+            string screen = Host.Player.Show();
+            Assert.Contains("UIManager/UIRoot/LevelChooseUI(Clone)", screen);
+            Assert.DoesNotContain(Pets + "  ", screen);
             Assert.Empty(Engine.Errors);
         }
 

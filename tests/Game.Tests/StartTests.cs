@@ -33,5 +33,19 @@ namespace Game.Tests
             Assert.True(Host.Player.Tap("UIManager/UIRoot/ComicUI(Clone)/SkipButton"));
             Assert.Contains("UIManager/UIRoot/RoleUI(Clone)", Host.Player.Show());
         }
+
+        [Fact]
+        public void TheAgreementTipShowsOnlyWhenStartIsTappedUncheckedAndGoesAfterThreeSeconds()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            Assert.True(Host.Player.Tap("UIManager/UIRoot/UserPrivacyUI(Clone)/AgreeButton"));
+            Assert.DoesNotContain(MainUI + "/Tip", Host.Player.Show());
+            Assert.True(Host.Player.Tap(MainUI + "/_toggle"));
+            Assert.True(Host.Player.Tap(MainUI + "/StartButton"));
+            Assert.Contains(MainUI + "/Tip", Host.Player.Show());
+            Host.Player.Wait(3f);
+            Assert.DoesNotContain(MainUI + "/Tip", Host.Player.Show());
+        }
     }
 }
