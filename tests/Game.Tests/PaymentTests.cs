@@ -60,5 +60,25 @@ namespace Game.Tests
             Assert.Equal(diamonds + 20, ItemManager.instance.GetItem(1).Count);
             Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
+
+        [Fact]
+        public void ARoleBoughtShortOfDiamondsOffersItsChargeWhichUnpaidGrantsNothing()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            const string root = "UIManager/UIRoot/", role = root + "RoleUI(Clone)/";
+            Assert.True(Host.Player.Tap(root + "UserPrivacyUI(Clone)/AgreeButton"));
+            Assert.True(Host.Player.Tap(root + "MainUI(Clone)/StartButton"));
+            Assert.True(Host.Player.Tap(root + "ComicUI(Clone)/SkipButton"));
+            Host.Player.Wait(1f);
+            Assert.True(Host.Player.Tap(role + "ButtonRight"));
+            Assert.True(Host.Player.Tap(role + "ButtonRight"));
+            Assert.True(Host.Player.Tap(role + "BuyRoleArea/BuyButton"));
+            Assert.Contains("角色解锁话费\n6元", Host.Player.Show());
+            Assert.True(Host.Player.Tap(root + "DialogUI(Clone)/buttonConfirm2"));
+            Assert.Equal(0, ItemManager.instance.GetItem(102).Count);
+            Assert.False(GameHelper.s_isInPay);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
     }
 }
