@@ -251,6 +251,7 @@ public class New_ClickResurrectionUI : IptvPanel {
         {///点出购买弹付费点
             Debug.Log("OpenChargeBox");
             PaymentManager.instance.StartPayByTag(-1,giftTag,1,OnBuyGiftResult);
+            isPopedCharge = true;
 
             if (m_DribbletGiftLab != null)
             {
@@ -371,6 +372,8 @@ public class New_ClickResurrectionUI : IptvPanel {
     public void onSuccess()
     {
         UIManager.instance.showAlertTip("恭喜复活成功！");
+        // A free revive withdraws the gift's charge dialog that is still open.
+        if (isPopedCharge && DialogUI.instance != null) DialogUI.instance.OnClose();
         OnResurrectSuccess();
 
         UIManager.instance.HidePanel(Name);

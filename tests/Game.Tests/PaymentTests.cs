@@ -80,5 +80,27 @@ namespace Game.Tests
             Assert.False(GameHelper.s_isInPay);
             Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
+
+        [Fact]
+        public void AfterAFreeReviveByTapsTheGiftBeforeDeathCanBeOfferedAgain()
+        {
+            Fresh.Boot();
+            Host.Player.Wait(3f);
+            const string gift = "UIManager/UIRoot/New_Resurrection(Clone)";
+            ModelLevelManager.instance.CurLevelID = 1;
+            LoadingUI.StartLoadScene(LoadingType.LevelMode);
+            Host.Player.Wait(1f);
+            ItemManager.instance.UpgradeItemTo(100, 2);
+            for (int death = 0; death < 2; death++)
+            {
+                for (float t = 0; t < 30f && Master.GameState != GameState.Die; t += 0.1f) Host.Player.Wait(0.1f);
+                Assert.DoesNotContain("DialogUI(Clone)  ", Host.Player.Show());
+                Assert.Contains(gift + "  [New_ClickResurrectionUI]", Host.Player.Show());
+                for (int i = 0; i < (death == 0 ? 50 : 9); i++) Assert.True(Host.Player.Tap(gift + "/FillButton"));
+            }
+            Assert.Contains("DialogUI(Clone)/DialogText  [Text(text=限时礼包话费", Host.Player.Show());
+            Assert.True(Host.Player.Tap("UIManager/UIRoot/DialogUI(Clone)/buttonConfirm2"));
+            Assert.True(PaymentManager.instance.CheckCanPay());
+        }
     }
 }
