@@ -59,8 +59,8 @@ public enum ItemID
     Role = 100,
     ROLE1 = 100,
     Role_XiongDa = 100,
-    LightBear_100 = 100,
-    LightBear_101 = 101,
+    LightBear_100 = 3100,
+    LightBear_101 = 3101,
     机甲熊大Run = 102,
     Role_5 = 104,
 

@@ -175,11 +175,11 @@ public enum ItemIDCustom
     FlyEquipmentStart = 2500,
     // The keys of the model helpers (GameModelHelper.getGameModelHelperByItemIDStart), each the first item id of
     // its kind (the helper counts and offsets item ids from it): the pet's and the rider's helper are each asked
-    // for under more than one name.
+    // for under more than one name, and the light bears (roles 105 and 102, LightBearUI) are the roles' helper's.
     Pet = Pet1,
     Rider = Rider_Start,
     FlyEquipment = FlyEquipmentStart,
-    LightBear = 3007,
+    LightBear = Role1,
     PET_1 = Pet,
     飞行器组合礼包 = 3009,
     全宠物礼包_多个 = 3010,

@@ -53,9 +53,12 @@ public static class GMGSDK
         if (_callback != null) _callback(true, PushType.VIDEO, AdPlayResultCode.Success, 0);
     }
 
-    /// <summary>The positions where the server puts a video entrance; with no network, none.</summary>
+    /// <summary>The positions where a video entrance shows: with videos always at hand, each of the game's video
+    /// positions (IosVideoType, -1 to -17).</summary>
     public static List<int> getVideoDisplayPosInfo()
     {
-        return new List<int>();
+        List<int> positions = new List<int>();
+        for (int pos = -1; pos >= -17; pos--) positions.Add(pos);
+        return positions;
     }
 }

@@ -19,7 +19,7 @@ namespace Game.Tests
             {
                 ItemManager items = ItemManager.instance;
                 Assert.Equal("diamond", items.GetItem(1).tag);
-                Assert.Equal(5, items.getItemsByTag("role").Count);
+                Assert.Equal(6, items.getItemsByTag("role").Count);
                 items.AddItem(2, 100);
                 Assert.False(items.UseItem(2, 101));
                 Assert.True(items.UseItem(2, 30));

@@ -135,5 +135,55 @@ namespace Game.Tests
             Assert.Contains("今日已领取该礼包!", Host.Player.Show());
             Assert.DoesNotContain("OnLinePackage(Clone)  ", Host.Player.Show());
         }
+
+        static void ToRoles(string save)
+        {
+            Host.Player.Start(save);
+            Host.Player.Wait(3f);
+            Host.Player.Tap(Root + "UserPrivacyUI(Clone)/AgreeButton");
+            Assert.True(Host.Player.Tap(Root + "MainUI(Clone)/StartButton"));
+            Host.Player.Tap(Root + "ComicUI(Clone)/SkipButton");
+            Host.Player.Wait(1f);
+        }
+
+        [Fact]
+        public void TheRoleScreensFreeDiamondVideoGivesItsDiamondsOnceADay()
+        {
+            string save = Fresh.Engine();
+            ToRoles(save);
+            int diamonds = ItemManager.instance.GetItem(1).Count;
+            Assert.True(Host.Player.Tap(Root + "RoleUI(Clone)/SendDiamond"));
+            Assert.Equal(diamonds + 30, ItemManager.instance.GetItem(1).Count);
+            Assert.DoesNotContain("RoleUI(Clone)/SendDiamond  ", Host.Player.Show());
+
+            // The game started again the same day, on the same save.
+            Fresh.Engine(save);
+            ToRoles(save);
+            string screen = Host.Player.Show();
+            Assert.DoesNotContain("RoleUI(Clone)/SendDiamond  ", screen);
+            Assert.Contains(Root + "RoleUI(Clone)/LightBearOne  ", screen);
+            Assert.Equal(diamonds + 30, ItemManager.instance.GetItem(1).Count);
+        }
+
+        [Fact]
+        public void NineVideosLightABearWhoseClaimGrantsItsRoleOnceAndBothClaimedHideTheButton()
+        {
+            ToRoles(Fresh.Engine());
+            const string ui = Root + "LightenBearInterface(Clone)/";
+            int diamonds = ItemManager.instance.GetItem(1).Count;
+            foreach (int role in new[] { 105, 102 })
+            {
+                Assert.True(Host.Player.Tap(Root + "RoleUI(Clone)/LightBearOne"));
+                for (int i = 0; i < 9; i++) Assert.True(Host.Player.Tap(ui + "freeofchargeButton"));
+                Assert.Contains("residueDegree  [Text(text=0)]", Host.Player.Show());
+                Assert.Equal(0, ItemManager.instance.GetItem(role).Count);
+                Assert.True(Host.Player.Tap(ui + "freeofchargeButton"));
+                Assert.Equal(1, ItemManager.instance.GetItem(role).Count);
+                Assert.DoesNotContain("LightenBearInterface(Clone)  ", Host.Player.Show());
+            }
+            Assert.Equal(diamonds, ItemManager.instance.GetItem(1).Count);
+            Assert.DoesNotContain("RoleUI(Clone)/LightBearOne  ", Host.Player.Show());
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

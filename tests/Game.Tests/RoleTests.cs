@@ -82,7 +82,7 @@ namespace Game.Tests
             ToRoles();
             Assert.Equal(100, RoleUI.instance.currentShowRoleId);
             Assert.True(Host.Player.Tap(Role + "ButtonLeft"));
-            Assert.Equal(104, RoleUI.instance.currentShowRoleId);
+            Assert.Equal(105, RoleUI.instance.currentShowRoleId);
             Assert.True(Host.Player.Tap(Role + "ButtonRight"));
             Assert.Equal(100, RoleUI.instance.currentShowRoleId);
         }
