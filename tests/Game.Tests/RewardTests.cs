@@ -185,5 +185,30 @@ namespace Game.Tests
             Assert.DoesNotContain("RoleUI(Clone)/LightBearOne  ", Host.Player.Show());
             Assert.Empty(Engine.Errors);
         }
+
+        [Fact]
+        public void TheDoublePushAtDeathGivesItsFreeItemsOnceAndItsPaidPackGoesToBillingUnpaid()
+        {
+            Menu();
+            ModelLevelManager.instance.CurLevelID = 1;
+            LoadingUI.StartLoadScene(LoadingType.LevelMode);
+            Host.Player.Wait(1f);
+            for (float t = 0; t < 30f && Master.GameState != GameState.Die; t += 0.1f) Host.Player.Wait(0.1f);
+            Host.Player.Wait(1f);
+            const string push = Root + "DoublePushGiftUI(Clone)/";
+            Assert.Contains(push + "Titel  [Text(text=免费礼包)]", Host.Player.Show());
+            int coins = ItemManager.instance.GetItem(2).Count;
+            Assert.True(Host.Player.Tap(push + "FreeArea/GetFreeButton"));
+            Assert.False(Host.Player.Tap(push + "FreeArea/GetFreeButton"));
+            Assert.Equal(coins + 100, ItemManager.instance.GetItem(2).Count);
+            Assert.Equal(1, ItemManager.instance.GetItem(2202).Count);
+            Assert.Equal(1, ItemManager.instance.GetItem(2208).Count);
+            Assert.True(Host.Player.Tap(push + "PayArea/PayButton"));
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/buttonConfirm2"));
+            Assert.Equal(0, ItemManager.instance.GetItem(132).Count);
+            Assert.Equal(1, ItemManager.instance.GetItem(2202).Count);
+            Assert.Contains(push + "PayArea/PayButton", Host.Player.Show());
+            Assert.Empty(Engine.Errors);
+        }
     }
 }

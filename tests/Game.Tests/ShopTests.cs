@@ -98,7 +98,7 @@ namespace Game.Tests
         {
             Start();
             DoublePushGiftUI.Show(2);
-            Host.Player.Tap(Root + "DoublePushGiftUI(Clone)/GetFreeButton");
+            Host.Player.Tap(Root + "DoublePushGiftUI(Clone)/FreeArea/GetFreeButton");
             Assert.Equal(1000 + 100, Count(2));
             Assert.Equal(1, Count(2202));
             Assert.Equal(1, Count(2208));
