@@ -34,7 +34,7 @@ namespace Game.Tests
         }
 
         /// <summary>The shooting guide stops the game a few seconds into a level until the screen is touched: a tap on its hint.</summary>
-        static void TapThroughTheShootingGuide()
+        internal static void TapThroughTheShootingGuide()
         {
             for (float t = 0; t < 10f && Time.timeScale > 0f; t += 0.1f) Host.Player.Wait(0.1f);
             Assert.Contains(UIRoot + "GameUI(Clone)/ShootGuid/GuidArea", Host.Player.Show());

@@ -90,6 +90,7 @@ namespace Game.Tests
             ModelLevelManager.instance.CurLevelID = 1;
             LoadingUI.StartLoadScene(LoadingType.LevelMode);
             Host.Player.Wait(1f);
+            GameSceneTests.TapThroughTheShootingGuide();
             ItemManager.instance.UpgradeItemTo(100, 2);
             for (int death = 0; death < 2; death++)
             {

@@ -193,6 +193,7 @@ namespace Game.Tests
             ModelLevelManager.instance.CurLevelID = 1;
             LoadingUI.StartLoadScene(LoadingType.LevelMode);
             Host.Player.Wait(1f);
+            GameSceneTests.TapThroughTheShootingGuide();
             for (float t = 0; t < 30f && Master.GameState != GameState.Die; t += 0.1f) Host.Player.Wait(0.1f);
             Host.Player.Wait(1f);
             const string push = Root + "DoublePushGiftUI(Clone)/";
