@@ -38,8 +38,8 @@ public class PushMechaBear : MonoBehaviour
 
     private void RefreshPage()
     {
-        // Role id -100 is the role this page sells; its unlock price config sets the shown cost.
-        cur_RoleAttr = RoleManager.instance.getRoleAttr(-100);
+        // Role 105 (the one IsBuyMechaBear checks) is the role this page sells; its unlock price config sets the shown cost.
+        cur_RoleAttr = RoleManager.instance.getRoleAttr(105);
         PayConfigItem config = PayConfigManager.getPayConfig(cur_RoleAttr.unlockPayConfigId);
         m_Price.setPayCost(config);
     }

@@ -25,6 +25,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRiderScreensOffersEndWithTheMechaBearWhichTooFewDiamondsLeaveUnboughtAndEnoughBuy()
+        {
+            Start();
+            Host.Player.Tap(Root + "MainUI(Clone)/StartButton");
+            Host.Player.Tap(Root + "ComicUI(Clone)/SkipButton");
+            Host.Player.Tap(Root + "RoleUI(Clone)/FunctionMenuArea/RiderButton");
+            Host.Player.Wait(1f);
+            Assert.True(Host.Player.Tap(Root + "PackagePushUI(Clone)/CloseButton"));
+            Host.Player.Wait(1f);
+            const string bear = Root + "PushMechaBear(Clone)/";
+            Assert.Contains(bear + "BuyButton/payInCurrency/ItemText  [Text(text=x120)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(bear + "BuyButton"));
+            Assert.True(Host.Player.Tap(Root + "DialogUI(Clone)/buttonConfirm2"));
+            Assert.False(RoleManager.instance.IsBuyMechaBear());
+            ItemManager.instance.AddItem(1, 120 - Count(1));
+            Assert.True(Host.Player.Tap(bear + "BuyButton"));
+            Assert.True(RoleManager.instance.IsBuyMechaBear());
+            Assert.Equal(0, Count(1));
+            Assert.DoesNotContain("PushMechaBear(Clone)  ", Host.Player.Show());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void VipBoughtGrantsItsLevelAndTheDailyRewardOnce()
         {
             Start();
