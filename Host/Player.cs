@@ -14,13 +14,8 @@ namespace Host
 {
     public static class Player
     {
-        /// <summary>The scenes in build order: the boot scene is index 0. BRAREDORInterface loads the level-model
-        /// game by number (3, or 4 for a level of type 10): those scenes hold the same runner game as RowingLevelModel.</summary>
-        public static readonly string[] SceneList = { "Boot", "Menu", "RowingLevelModel", "LevelModel", "LevelModel_10" };
-        static readonly Dictionary<string, string> sceneFiles = new Dictionary<string, string>
-        {
-            { "LevelModel", "RowingLevelModel" }, { "LevelModel_10", "RowingLevelModel" }
-        };
+        /// <summary>The scenes in build order: the boot scene is index 0.</summary>
+        public static readonly string[] SceneList = { "Boot", "Menu", "RowingLevelModel" };
 
         /// <summary>Starts the game as the player would: saves under dataDir, data from the repo's Resources/.</summary>
         public static void Start(string dataDir)
@@ -30,7 +25,7 @@ namespace Host
             string scenes = Path.Combine(AppContext.BaseDirectory, "Scenes");
             foreach (string name in SceneList)
             {
-                string file = Path.Combine(scenes, (sceneFiles.TryGetValue(name, out string same) ? same : name) + ".json");
+                string file = Path.Combine(scenes, name + ".json");
                 Engine.AddScene(name, () => PrefabFile.BuildScene(file));
             }
             Engine.LoadScene(0);

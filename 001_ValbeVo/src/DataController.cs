@@ -473,7 +473,7 @@ public class DataController : MonoBehaviour, UIInf
 
 
         GameDataManager.setVal(G_DataType.c_Role_ID, attr.itemID);
-        GameDataManager.setVal(G_DataType.c_Role_MaxBlood, attr.getBlood(tempItem.Level));
+        GameDataManager.setVal(G_DataType.c_Role_MaxBlood, attr.getBlood(tempItem.Level - 1));
         // Backpack ids are stored relative to BackpackStartID and clamped at -1, so no backpack or
         // an id below the start gives -1.
         GameDataManager.setVal(G_DataType.c_UsePropID, Mathf.Max(-1, BackpackManager.instance.getCurBackpackItemID() - (int)ItemID.BackpackStartID));

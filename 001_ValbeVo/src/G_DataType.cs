@@ -75,8 +75,7 @@ public enum G_DataType
     Snow_Board_Index = 104,
     Game_Level = 105,
     Health_Max = 106,
-    // 本局从哪里进入（0 关卡，1 拯救伙伴，2 无尽）：LoadingUI 写 LevelEnterSource，GameUI 按 WorkingLevelId 读，是同一个槽
-    WorkingLevelId = 110,
+    WorkingLevelId = 107,
     CurrentLevel = 108,
     CurLevelID = 109,
     LevelEnterSource = 110,

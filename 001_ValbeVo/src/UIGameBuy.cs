@@ -43,7 +43,6 @@ public class UIGameBuy : MonoBehaviour {
     protected void init(int id, int type)
     {
         m_type = type;
-        m_item = ItemManager.instance.GetItem(id);
     }
 
     public void OnClose()

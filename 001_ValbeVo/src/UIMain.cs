@@ -322,7 +322,7 @@ public class UIMain : MonoBehaviour
     {
         // Pay configs are indexed by level minus 1. The last argument is the number of levels
         // still missing, for example maxLevel 10 at level 7 gives 3.
-        m_buttonRoleUpgrade.InitPayConfig(m_roleAttr.getUpgradePayConfigID(m_roleItem.Level), () => { return m_roleAttr.maxLevel > m_roleItem.Level; }, "升 级", "已满级", m_roleAttr.maxLevel - m_roleItem.Level);
+        m_buttonRoleUpgrade.InitPayConfig(m_roleAttr.getUpgradePayConfigID(m_roleItem.Level - 1), () => { return m_roleAttr.maxLevel > m_roleItem.Level; }, "升 级", "已满级", m_roleAttr.maxLevel - m_roleItem.Level);
     }
 
     public void RefreshRoleInfoUpgrade()
@@ -630,7 +630,7 @@ public class UIMain : MonoBehaviour
             }
             // The level that gets paid for is the current level plus 1. For example, at level 3
             // this uses pay config index 2 and targets level 4.
-            GameHelper.dealPay(m_roleAttr.getPayConfigIDUpgradeByLevel(m_roleAttr.Iitem.Level), m_roleAttr, m_roleAttr.Iitem.Level + 1, DealReason.LevelUp, PayPosCustom.UIRole);
+            GameHelper.dealPay(m_roleAttr.getPayConfigIDUpgradeByLevel(m_roleAttr.Iitem.Level - 1), m_roleAttr, m_roleAttr.Iitem.Level + 1, DealReason.LevelUp, PayPosCustom.UIRole);
         }
     }
     public void OnClickPet()

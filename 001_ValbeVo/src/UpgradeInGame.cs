@@ -88,7 +88,7 @@ public class UpgradeInGame : MonoBehaviour
             mUI.rlPay.rlContent.SetActive(true);
             // Shows the remaining levels. For example, max 5 at level 2 shows "3".
             mUI.rlPay.labNum.text = (roleAttr.maxLevel - curRoleItem.Level).ToString();
-            RefreshPay(roleAttr.getUpgradePayConfigID(curRoleItem.Level));
+            RefreshPay(roleAttr.getUpgradePayConfigID(curRoleItem.Level - 1));
         }
     }
 
@@ -228,7 +228,7 @@ public class UpgradeInGame : MonoBehaviour
 
         Item curRoleItem = ItemManager.instance.GetItem(roleId);
         RoleAttr roleAttr = RoleManager.instance.getRoleAttr(curRoleItem.itemId);
-        GameHelper.dealPay(roleAttr.getPayConfigIDUpgradeByLevel(roleAttr.Iitem.Level), roleAttr, roleAttr.Iitem.Level + 1, DealReason.Upgrade,PayPosCustom.游戏中升级界面, null);
+        GameHelper.dealPay(roleAttr.getPayConfigIDUpgradeByLevel(roleAttr.Iitem.Level - 1), roleAttr, roleAttr.Iitem.Level + 1, DealReason.Upgrade,PayPosCustom.游戏中升级界面, null);
     }
 
     public void OnQuickUpgrade()

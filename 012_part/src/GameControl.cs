@@ -82,11 +82,7 @@ public class GameControl : MonoBehaviour
         if (PlayerControl.Instance != null)
             PlayerControl.Instance.StopRun();
         LevelFailedUI.ResultNum = GetResultPoint();
-        // 拯救伙伴模式失败：拯救伙伴的失败界面（与 GameUI.OnGameSuccess 按模式选界面相同）
-        if (GameDataManager.getVali(G_DataType.WorkingLevelId) == 1)
-            UIManager.instance.ShowPanel(UIPanelNames.SavePartner_failUI, 0);
-        else
-            UIManager.instance.ShowPanel(UIPanelNames.LevelFailedUI, 0);
+        UIManager.instance.ShowPanel(UIPanelNames.LevelFailedUI, 0);
     }
 
     /// <summary>

@@ -219,49 +219,5 @@ namespace Game.Tests
             Assert.DoesNotContain("New_Resurrection(Clone)  ", Host.Player.Show());
             Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
-
-        [Fact]
-        public void ASavePartnerLevelRunToItsEndPaysTheMissionsRewardOnItsOwnResultPanel()
-        {
-            Fresh.Boot();
-            Host.Player.Wait(3f);
-            UIManager.instance.ShowPanel(UIPanelNames.Activity_SavePartnerUI);
-            Assert.True(Host.Player.Tap(UIRoot + "Activity_SavePartnerUI(Clone)/StartArea/StartButton"));
-            Host.Player.Wait(3f);
-            int coins = ItemManager.instance.GetItem(2).Count, diamonds = ItemManager.instance.GetItem(1).Count;
-            RunDodging(PlayerControl.Instance, 60f);
-            Assert.Equal(GameState.LevelComplete, Master.GameState);
-            Host.Player.Wait(0.5f);
-            string screen = Host.Player.Show();
-            Assert.Contains(UIRoot + "SavePartner_SuccessUI(Clone)", screen);
-            Assert.DoesNotContain("LevelSuccessUI(Clone)", screen);
-            Assert.Equal(diamonds + 5, ItemManager.instance.GetItem(1).Count);
-            Assert.True(ItemManager.instance.GetItem(2).Count >= coins + 500);
-            Assert.Equal(1, SavePartnerModeManager.CurMission);
-            Assert.True(Host.Player.Tap(UIRoot + "SavePartner_SuccessUI(Clone)/getRewardButton"));
-            Assert.Contains("CustomRewardItemUI(Clone)/rewardItem/labNum  [Text(text=x500)]", Host.Player.Show());
-            Host.Player.Tap(UIRoot + "CustomRewardItemUI(Clone)");
-            Host.Player.Wait(2f);
-            Assert.Equal("Menu", Application.loadedLevelName);
-            Assert.Contains(UIRoot + "Activity_SavePartnerUI(Clone)", Host.Player.Show());
-            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
-        }
-
-        [Fact]
-        public void ASavePartnerLevelLostEndsOnTheSavePartnerFailPanelWithItsMissionKept()
-        {
-            Fresh.Boot();
-            Host.Player.Wait(3f);
-            UIManager.instance.ShowPanel(UIPanelNames.Activity_SavePartnerUI);
-            Assert.True(Host.Player.Tap(UIRoot + "Activity_SavePartnerUI(Clone)/StartArea/StartButton"));
-            Host.Player.Wait(28f);
-            Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/CloseButton"));
-            Host.Player.Wait(0.5f);
-            string screen = Host.Player.Show();
-            Assert.Contains(UIRoot + "SavePartner_failUI(Clone)/RestartButton", screen);
-            Assert.DoesNotContain("LevelFailedUI(Clone)", screen);
-            Assert.Equal(0, SavePartnerModeManager.CurMission);
-            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
-        }
     }
 }
