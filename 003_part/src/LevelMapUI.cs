@@ -70,7 +70,7 @@ public class LevelMapUI : MonoBehaviour
 	{
 		for (int i = 0; i < m_listMapButton.Count; i++)
 		{
-			m_listMapButton[i].init(i + 1 + m_mapInfo.fromLevel,m_stringLevelFormat);
+			m_listMapButton[i].init(i + m_mapInfo.fromLevel,m_stringLevelFormat);
 		}
 	}
 

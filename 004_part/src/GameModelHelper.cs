@@ -19,7 +19,7 @@ public class GameModelHelper : MonoBehaviour
     protected Dictionary<int, SkeletonDataAsset> m_dicSkeleton = new Dictionary<int, SkeletonDataAsset>();
 
     /// <summary>
-    /// One helper per m_itemIDStart; a helper awoken later with the same start (a new boot) takes its place.
+    /// One helper per m_itemIDStart; Awake's Add throws when a second helper uses the same start.
     /// </summary>
     private static Dictionary<ItemIDCustom, GameModelHelper> m_dicHelper = new Dictionary<ItemIDCustom, GameModelHelper>();
 
@@ -328,7 +328,7 @@ public class GameModelHelper : MonoBehaviour
 
     public void Awake()
     {
-        m_dicHelper[m_itemIDStart] = this;
+        m_dicHelper.Add(m_itemIDStart, this);
 
         DontDestroyOnLoad(this);
     }
