@@ -4,25 +4,25 @@
 /// </summary>
 internal interface IJsonWriter
 {
-	NumericMode __nf23cfb8daff31c90a2040764();
+	NumericMode GetNumericMode();
 
-	object __nf23cfb8daff31c90a2040764(System.Collections.Generic.List<object> list);
+	object Write(System.Collections.Generic.List<object> list);
 
-	object __nf23cfb8daff31c90a2040764(System.Collections.Generic.Dictionary<string, object> dictionary);
+	object Write(System.Collections.Generic.Dictionary<string, object> dictionary);
 
-	object __nf23cfb8daff31c90a2040764(LabeledValue value);
+	object Write(LabeledValue value);
 
-	object __nf23cfb8daff31c90a2040764(string value);
+	object Write(string value);
 
 	object WriteRaw(string json);
 
-	object __nf23cfb8daff31c90a2040764(int value);
+	object Write(int value);
 
-	object __nf23cfb8daff31c90a2040764(long value);
+	object Write(long value);
 
-	object __nf23cfb8daff31c90a2040764(ulong value);
+	object Write(ulong value);
 
-	object __nf23cfb8daff31c90a2040764(double value);
+	object Write(double value);
 
-	object __nf23cfb8daff31c90a2040764(decimal value);
+	object Write(decimal value);
 }

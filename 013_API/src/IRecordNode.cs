@@ -6,11 +6,15 @@ using System.Runtime.CompilerServices;
 /// </summary>
 internal interface IRecordNode
 {
-	event EventHandler<TaskStatusEventArgs> StateChanged;
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	void add_StateChanged(EventHandler<TaskStatusEventArgs> handler);
 
-	IRecordNode Parent { get; set; }
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	void remove_StateChanged(EventHandler<TaskStatusEventArgs> handler);
 
-	string Name { get; }
+	void set_Parent(IRecordNode parent);
+
+	string get_Name();
 
 	void SetTag(object tag);
 

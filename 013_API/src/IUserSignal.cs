@@ -5,7 +5,11 @@ using System.Runtime.CompilerServices;
 /// </summary>
 internal interface IUserSignal
 {
-	event EventHandler<ContextEventArgs> NetworkAddressChanged;
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	void add_NetworkAddressChanged(EventHandler<ContextEventArgs> handler);
 
-	bool IsNetworkAvailable { get; }
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	void remove_NetworkAddressChanged(EventHandler<ContextEventArgs> handler);
+
+	bool IsNetworkAvailable();
 }

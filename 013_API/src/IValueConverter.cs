@@ -3,9 +3,5 @@
 /// </summary>
 internal interface IValueConverter
 {
-	Money[] GetAvailableMoneyTiers();
-
-	string GetProfileKey();
-
 	Money ConvertToMeasurement(double amount);
 }

@@ -6,19 +6,19 @@ using System.Text;
 /// </summary>
 internal sealed class RequestFactory : IUserProfile2
 {
-    public String SourceName()
+    public String SourceName
     {
-        return null;
+        get { return null; }
     }
 
-    public String SourceLabel()
+    public String SourceLabel
     {
-        return null;
+        get { return null; }
     }
 
-    public String SourceTag()
+    public String SourceTag
     {
-        return null;
+        get { return null; }
     }
 
     public IPridavexSession Open(String url, Encoding encoding, String contentType, LocalizedAsset context)

@@ -664,7 +664,7 @@ internal abstract partial class ControllerBase : INotifier, IChangeTracker {
     }
     [System.Runtime.CompilerServices.SpecialName]
     public Session CurrentSession() {
-        return Platform.GetSession();
+        return Platform().GetSession();
     }
     [System.Runtime.CompilerServices.SpecialName]
     public object Tag() {
@@ -695,10 +695,9 @@ internal abstract partial class ControllerBase : INotifier, IChangeTracker {
     internal void SetResult(ApiError value) {
         _error = value;
     }
-    public WelmeVanPlatform Platform {
-        get {
-            return context;
-        }
+    [System.Runtime.CompilerServices.SpecialName]
+    public WelmeVanPlatform Platform() {
+        return context;
     }
     private void SetPlatform(WelmeVanPlatform value) {
         context = value;
@@ -710,13 +709,13 @@ internal abstract partial class ControllerBase : INotifier, IChangeTracker {
         _activeOperation = value;
     }
     protected void Raise(System.EventHandler<ContextArgs<INotifier>> handler, ContextArgs<INotifier> args) {
-        Platform.Dispatch<ContextArgs<INotifier>>(handler, this, args);
+        Platform().Dispatch<ContextArgs<INotifier>>(handler, this, args);
     }
     protected void Raise<TController>(System.EventHandler<ContextArgs<TController>> handler) where TController : class, INotifier {
-        Platform.Dispatch<ContextArgs<TController>>(handler, this, new ContextArgs<TController>((object) this as TController));
+        Platform().Dispatch<ContextArgs<TController>>(handler, this, new ContextArgs<TController>((object) this as TController));
     }
     protected void RaiseArgs<TArgs>(System.EventHandler<TArgs> handler, TArgs args) where TArgs : System.EventArgs {
-        Platform.Dispatch<TArgs>(handler, this, args);
+        Platform().Dispatch<TArgs>(handler, this, args);
     }
     protected virtual void OnCancelled(ContextArgs<INotifier> args) {
         Raise(_statusChanged, args);
@@ -777,7 +776,7 @@ internal abstract partial class ControllerBase : INotifier, IChangeTracker {
         // The request is handed to the platform only after OnStart and the callback, so both see
         // the request before any work on it begins.
         if (request != null) {
-            Platform.AuthenticateUser(request);
+            Platform().AuthenticateUser(request);
         }
         // This raises the handlers added through AddErrorRaisedHandler, once per start, whether or
         // not a request was given.
@@ -797,7 +796,7 @@ internal abstract partial class ControllerBase : INotifier, IChangeTracker {
     /// Lets a coroutine wait on this controller, bounded by the platform timeout.
     /// </summary>
     public System.Collections.IEnumerator GetEnumerator() {
-        return CoroutineHelper.CreateFrameWaiter(this, Platform.GetTimeout());
+        return CoroutineHelper.CreateFrameWaiter(this, Platform().GetTimeout());
     }
     private void HandleFinished(object sender, SessionWrapper e) {
         // Events from requests that have not finished are ignored; only a finished one detaches
