@@ -56,7 +56,6 @@ namespace DG.Tweening
         public void DORewind() { tween?.Rewind(); }
         public void DORestart() { tween?.Restart(); }
         public void DOComplete() { tween?.Complete(); }
-        public void DOKill() { tween?.Kill(); tween = null; }
         public void DOPlayById(string id) { foreach (DOTweenAnimation a in GetComponents<DOTweenAnimation>()) if (a.id == id) a.DOPlay(); }
         public void DORestartById(string id) { foreach (DOTweenAnimation a in GetComponents<DOTweenAnimation>()) if (a.id == id) a.DORestart(); }
     }

@@ -35,10 +35,7 @@ namespace DG.Tweening
         public static Sequence Append(this Sequence s, Tween t) { return s.Place(s.duration, t); }
         public static Sequence Join(this Sequence s, Tween t) { return s.Place(s.lastInsert, t); }
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { return s.Place(atPosition, t); }
-        public static Sequence AppendInterval(this Sequence s, float interval) { return s.Interval(interval, false); }
-        public static Sequence PrependInterval(this Sequence s, float interval) { return s.Interval(interval, true); }
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { return s.PlaceCallback(s.duration, callback); }
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { return s.PlaceCallback(atPosition, callback); }
+        public static Sequence AppendInterval(this Sequence s, float interval) { return s.Interval(interval); }
     }
 
     public static class TweenExtensions

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's Sequence: tweens, intervals and callbacks placed on one timeline.
+// Stand-in for DOTween's Sequence: tweens and intervals placed on one timeline.
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +6,7 @@ namespace DG.Tweening
 {
     public sealed class Sequence : Tween
     {
-        class Item { public float at; public Tween tween; public TweenCallback callback; }
+        class Item { public float at; public Tween tween; }
         readonly List<Item> items = new List<Item>();
         internal float lastInsert;
 
@@ -30,20 +30,9 @@ namespace DG.Tweening
             return this;
         }
 
-        internal Sequence PlaceCallback(float at, TweenCallback callback)
-        {
-            if (!active || callback == null) return this;
-            lastInsert = at;
-            items.Add(new Item { at = at, callback = callback });
-            items.Sort((a, b) => a.at.CompareTo(b.at));
-            duration = Math.Max(duration, at);
-            return this;
-        }
-
-        internal Sequence Interval(float interval, bool prepend)
+        internal Sequence Interval(float interval)
         {
             if (!active) return this;
-            if (prepend) foreach (Item i in items) i.at += interval;
             duration += interval;
             return this;
         }
@@ -52,32 +41,28 @@ namespace DG.Tweening
         {
             Split(from, out int l0, out float p0);
             Split(to, out int l1, out float p1);
-            if (from == to && !fresh) { Walk(p0, p1, false); return; }
-            if (to < from) { Walk(p0, p1, false); return; }
+            if (from == to && !fresh) { Walk(p0, p1); return; }
+            if (to < from) { Walk(p0, p1); return; }
             if (fresh) { l0 = 0; p0 = 0f; }
             for (int l = l0; l <= l1 && active; l++)
             {
                 bool back = loopType == LoopType.Yoyo && l % 2 == 1;
                 float a = l == l0 ? p0 : back ? duration : 0f;
                 float b = l == l1 ? p1 : back ? 0f : duration;
-                if (l > l0 && loopType != LoopType.Yoyo) Walk(duration, 0f, false);
-                Walk(a, b, fresh || l > l0);
+                if (l > l0 && loopType != LoopType.Yoyo) Walk(duration, 0f);
+                Walk(a, b);
             }
         }
 
-        /// <summary>Moves the nested tweens from one local time to another and fires the callbacks passed going forward.</summary>
-        void Walk(float a, float b, bool fresh)
+        /// <summary>Moves the nested tweens from one local time to another.</summary>
+        void Walk(float a, float b)
         {
             if (b >= a)
             {
                 foreach (Item i in items.ToArray())
                 {
                     if (!active) return;
-                    if (i.callback != null)
-                    {
-                        if ((i.at > a || fresh && i.at == a) && i.at <= b) i.callback();
-                    }
-                    else if (i.tween.active && (b >= i.at || i.tween.started) && !(i.tween.complete && b - i.at >= i.tween.FullDuration))
+                    if (i.tween.active && (b >= i.at || i.tween.started) && !(i.tween.complete && b - i.at >= i.tween.FullDuration))
                         i.tween.Goto(b - i.at);
                 }
             }
@@ -86,7 +71,7 @@ namespace DG.Tweening
                 for (int n = items.Count - 1; n >= 0 && active; n--)
                 {
                     Item i = items[n];
-                    if (i.tween != null && i.tween.active && i.tween.started) i.tween.Goto(b - i.at, false);
+                    if (i.tween.active && i.tween.started) i.tween.Goto(b - i.at, false);
                 }
             }
         }

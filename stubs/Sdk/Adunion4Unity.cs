@@ -1,5 +1,4 @@
 // Stand-in for the Adunion ads SDK: interstitials play blank.
-using System.Collections.Generic;
 
 public class Adunion4Unity
 {
@@ -13,10 +12,7 @@ public class Adunion4Unity
         }
     }
 
-    public readonly List<string> interstitialsShown = new List<string>();
-
     public void showInterstitial(string point)
     {
-        interstitialsShown.Add(point);
     }
 }

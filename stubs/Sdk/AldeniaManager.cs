@@ -25,8 +25,6 @@ public class AldeniaManager
     public AldeniaLogSender logSender { get { return _logSender; } }
     public AldeniaSDK aldeniaSDK { get { return _aldeniaSDK; } }
 
-    /// <summary>The game's UI, through which the SDK shows its notes.</summary>
-    public UIInf uiInf { get { return _uiInf; } }
 
     public void RegisterUIInf(UIInf inf)
     {

@@ -41,7 +41,6 @@ public class AldeniaSDK
         mobileNet = open;
     }
 
-    public bool mobileNetOpen { get { return mobileNet; } }
 
     /// <summary>Looks for the SIM's operator; there is no SIM, so none is found.</summary>
     public void InitOperator()
@@ -49,7 +48,6 @@ public class AldeniaSDK
         operatorInited = true;
     }
 
-    public bool operatorReady { get { return operatorInited; } }
 
     public bool isOperators() { return false; }
     public bool IsCMUser() { return false; }
@@ -92,12 +90,9 @@ public class AldeniaSDK
         manager.NoteNoNetwork(NOTE_FROM.ACTIVITY, "moregame");
     }
 
-    /// <summary>Number of start-up ads shown; each plays blank.</summary>
-    public int initAdsShown;
-
+    /// <summary>The start-up ad plays blank.</summary>
     public void showInitAd()
     {
-        initAdsShown++;
     }
 
     public bool hasSDKPromotionData() { return false; }
@@ -152,7 +147,6 @@ public class AldeniaSDK
         if (callback != null) callback(false);
     }
 
-    public string lastNickName { get { return nickName; } }
 
     public void exitGame()
     {

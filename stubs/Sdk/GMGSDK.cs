@@ -5,23 +5,17 @@ using Impy;
 
 public static class GMGSDK
 {
-    private static SDKCallback callback;
     private static bool isVIP;
-    public static int startGameLogs;
     public static int videosPlayed;
-    public static readonly List<string> promotionLogs = new List<string>();
 
-    public static SDKCallback gameCallback { get { return callback; } }
     public static bool vip { get { return isVIP; } }
 
     public static void Init(SDKCallback _callback)
     {
-        callback = _callback;
     }
 
     public static void SendStartGameLog()
     {
-        startGameLogs++;
     }
 
     /// <summary>No promotion list can be fetched: answers an empty list.</summary>
@@ -32,7 +26,6 @@ public static class GMGSDK
 
     public static void SendGamePromotionLog(int position, int adId)
     {
-        promotionLogs.Add(position + "|" + adId);
     }
 
     public static void SetIsVIP(bool _isVIP)

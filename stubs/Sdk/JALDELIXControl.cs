@@ -24,10 +24,6 @@ namespace UCommonModule
     /// </summary>
     public class PushImpl
     {
-        public bool bannerShown;
-        public bool nativeShown;
-        public int moreGameRequests;
-
         public void GetGamePromotionData(bool isOnlyOne, int position, Action<List<GameShowData>> onGotDatas)
         {
             GMGSDK.GetGamePromotionData(isOnlyOne, position, onGotDatas);
@@ -59,13 +55,12 @@ namespace UCommonModule
         /// <summary>A banner must be fetched: with no network none shows.</summary>
         public void ShowBanner(int position, string bgColor_argb, bool bottom, Action<bool> callback)
         {
-            bannerShown = false;
             if (callback != null) callback(false);
         }
 
         public int GetBannerHeight()
         {
-            return bannerShown ? 1 : 0;
+            return 0;
         }
 
         public bool hasAdType<T>(T type)
@@ -91,23 +86,20 @@ namespace UCommonModule
         /// <summary>A native ad must be fetched: with no network none shows.</summary>
         public void ShowNative(int position, int x, int y, int height, Action<bool> callback, int bgColor)
         {
-            nativeShown = false;
             if (callback != null) callback(false);
         }
 
         public void HideNative()
         {
-            nativeShown = false;
         }
 
         public void HideBanner()
         {
-            bannerShown = false;
         }
 
         public bool HasBannerShow()
         {
-            return bannerShown;
+            return false;
         }
 
         public bool canShowMoreGame()
@@ -117,7 +109,6 @@ namespace UCommonModule
 
         public void startMoreGame()
         {
-            moreGameRequests++;
         }
 
         /// <summary>No server sent video positions.</summary>

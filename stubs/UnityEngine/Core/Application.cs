@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Application (engine stand-in): an Android player with no network; levels load from the start's scene list.
-using System;
-using System.Collections.Generic;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -9,25 +7,12 @@ namespace UnityEngine
     {
         public static string persistentDataPath { get; internal set; } = ".";
         public static string dataPath { get { return persistentDataPath; } }
-        public static string streamingAssetsPath { get { return Engine.ResourcesRoot; } }
-        public static string temporaryCachePath { get { return persistentDataPath; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return true; } }
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
-        public static string identifier { get { return "com.game.runner"; } }
-        public static string productName { get { return "Game"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.Chinese; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
-        /// <summary>The addresses the game asked to open, newest last.</summary>
-        public static readonly List<string> OpenedUrls = new List<string>();
-        public static void OpenURL(string url) { OpenedUrls.Add(url); }
         public static void Quit() { Engine.QuitRequested = true; }
 
-        public static int loadedLevel { get { return Engine.LoadedScene; } }
         public static string loadedLevelName { get { return Engine.SceneName(Engine.LoadedScene); } }
         public static void LoadLevel(int index) { Engine.LoadScene(index); }
         public static void LoadLevel(string name) { Engine.LoadScene(Engine.SceneIndex(name)); }
@@ -40,6 +25,4 @@ namespace UnityEngine
         OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsEditor = 7,
         IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20, BlackBerryPlayer = 22
     }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 }

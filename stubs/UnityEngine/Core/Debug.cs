@@ -8,17 +8,13 @@ namespace UnityEngine
     {
         /// <summary>When false (the default), plain logs and warnings are not printed; errors always are.</summary>
         public static bool Verbose { get; set; }
-        public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { if (Verbose) Console.Error.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { if (Verbose) Console.Error.WriteLine("Warning: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception)
         {
             Engine.Errors.Add(exception.ToString());

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine.StandIn
 {
@@ -20,9 +19,8 @@ namespace UnityEngine.StandIn
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static int buildDepth;
         internal static bool BuildingAsset;
-        internal static int CurrentSceneHandle;
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-        internal static float time, unscaledTime, deltaTime, fixedAccumulator, levelLoadTime;
+        internal static float time, unscaledTime, deltaTime, fixedAccumulator;
         internal static int frameCount;
         public static int LoadedScene { get; private set; } = -1;
         public static bool QuitRequested { get; internal set; }
@@ -45,9 +43,8 @@ namespace UnityEngine.StandIn
             PlayerPrefs.Flush();
             objects.Clear(); pending.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); loads.Clear();
             keysDown.Clear(); keysHeld.Clear(); keysUp.Clear(); Errors.Clear();
-            Application.OpenedUrls.Clear(); AndroidJavaObject.Calls.Clear();
-            buildDepth = 0; BuildingAsset = false; CurrentSceneHandle = 0; LoadedScene = -1; QuitRequested = false;
-            time = unscaledTime = fixedAccumulator = levelLoadTime = 0f; deltaTime = FrameStep; frameCount = 0;
+            buildDepth = 0; BuildingAsset = false; LoadedScene = -1; QuitRequested = false;
+            time = unscaledTime = fixedAccumulator = 0f; deltaTime = FrameStep; frameCount = 0;
             Time.timeScale = 1f;
             Application.persistentDataPath = persistentDataPath;
             ResourcesRoot = resourcesRoot;
@@ -58,7 +55,6 @@ namespace UnityEngine.StandIn
         // ---- objects ----
         internal static void Register(GameObject go) { objects.Add(go); }
         internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.transform.root.gameObject.isAsset).ToList(); }
-        internal static int RootIndex(GameObject go) { return SceneObjects().Where(g => g.transform.parent == null).ToList().IndexOf(go); }
         public static IEnumerable<GameObject> Roots() { return SceneObjects().Where(g => g.transform.parent == null); }
 
         internal static IEnumerable<GameObject> Descendants(GameObject go, bool includeInactive)
@@ -312,16 +308,13 @@ namespace UnityEngine.StandIn
                 return;
             }
             foreach (GameObject root in Roots().ToList()) if (!root.keepOnLoad) DestroyNow(root);
-            CurrentSceneHandle++;
             LoadedScene = index;
-            levelLoadTime = time;
             BeginBuild();
             try { scenes[index].Value(); }
             finally { EndBuild(); }
             foreach (GameObject g in SceneObjects().Where(g => g.activeInHierarchy).ToList())
                 foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
                     if (!mb.destroyed && Messages.Find(mb.GetType(), "OnLevelWasLoaded", 1) != null) Messages.Invoke(mb, "OnLevelWasLoaded", index, true);
-            SceneManager.RaiseLoaded(index);
         }
 
         internal static AsyncOperation LoadSceneAsync(int index)

@@ -19,7 +19,6 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> calls = new List<Delegate>();
         internal readonly List<PersistentCall> persistent = new List<PersistentCall>();
         public void RemoveAllListeners() { calls.Clear(); }
-        public int GetPersistentEventCount() { return persistent.Count; }
         protected void InvokePersistent(params object[] args) { foreach (PersistentCall p in persistent.ToArray()) p.Invoke(args); }
     }
 

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -13,7 +12,6 @@ namespace UnityEngine
         internal bool activeFlag = true;
         internal bool isAsset;
         internal bool keepOnLoad;
-        internal int sceneHandle;
         public int layer;
         public bool isStatic;
         string tagValue = "Untagged";
@@ -24,7 +22,6 @@ namespace UnityEngine
         {
             this.name = name;
             isAsset = Engine.BuildingAsset;
-            sceneHandle = Engine.CurrentSceneHandle;
             var t = new RectTransform();
             t.Attach(this);
             Engine.Register(this);
@@ -45,7 +42,6 @@ namespace UnityEngine
                 return p == null ? !isAsset : p.gameObject.activeInHierarchy;
             }
         }
-        public Scene scene { get { return new Scene(keepOnLoad ? -1 : sceneHandle); } }
 
         /// <summary>Unity's old name: reads activeInHierarchy, sets as SetActive.</summary>
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -145,9 +141,7 @@ namespace UnityEngine
         {
             return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

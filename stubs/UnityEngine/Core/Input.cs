@@ -16,7 +16,6 @@ namespace UnityEngine
         public static int touchCount { get { return Engine.touching ? 1 : 0; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool anyKeyDown { get { return Engine.keysDown.Count > 0; } }
-        public static bool anyKey { get { return Engine.keysHeld.Count > 0 || Engine.keysDown.Count > 0; } }
         public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return Engine.keysDown.Contains(key) || Engine.keysHeld.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return Engine.keysUp.Contains(key); }
@@ -24,7 +23,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && Engine.touching; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.touching; }
         public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
     }
 
     public struct Touch

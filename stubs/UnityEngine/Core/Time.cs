@@ -7,15 +7,11 @@ namespace UnityEngine
     {
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float deltaTime { get { return Engine.deltaTime; } }
-        public static float smoothDeltaTime { get { return Engine.deltaTime; } }
         public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
         public static float time { get { return Engine.time; } }
-        public static float fixedTime { get { return Engine.time; } }
         public static float unscaledTime { get { return Engine.unscaledTime; } }
         public static float realtimeSinceStartup { get { return Engine.unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return Engine.time - Engine.levelLoadTime; } }
         public static int frameCount { get { return Engine.frameCount; } }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
         public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(m_Normal, point) + m_Distance;
-        public bool GetSide(Vector3 point) => GetDistanceToPoint(point) > 0f;
         // Distance along the ray to the plane; false (with the signed distance, or 0 when parallel) if it is not ahead.
         public bool Raycast(Ray ray, out float enter)
         {

@@ -1,14 +1,11 @@
 // Stand-in for UnityEngine.AndroidJavaClass and AndroidJavaObject (engine stand-in): there is no Java VM and no vendor Java
-// class; static calls are recorded (for the start and tests to see) and answer nothing.
+// class; static calls answer nothing.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        /// <summary>Every static call made through the stand-in, as "class.method", oldest first.</summary>
-        public static readonly List<string> Calls = new List<string>();
         protected readonly string className;
         internal AndroidJavaObject(string className) { this.className = className; }
 
@@ -17,7 +14,7 @@ namespace UnityEngine
         {
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default(T);
         }
-        public void CallStatic(string methodName, params object[] args) { Calls.Add(className + "." + methodName); }
+        public void CallStatic(string methodName, params object[] args) { }
         public void Dispose() { }
         public override string ToString() { return className; }
     }

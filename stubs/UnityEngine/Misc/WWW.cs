@@ -41,7 +41,6 @@ namespace UnityEngine
     public sealed class AssetBundle : Object
     {
         public T LoadAsset<T>(string name) where T : Object { return null; }
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public static class Caching
