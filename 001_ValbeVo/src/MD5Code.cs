@@ -56,18 +56,4 @@ public static class MD5Code
             return code;
         }
     }
-
-    /// <summary>
-    /// 文本的 MD5（32位小写十六进制）
-    /// </summary>
-    public static string GetMD5(string text)
-    {
-        using (MD5 md5 = MD5.Create())
-        {
-            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? ""));
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < hash.Length; i++) sb.Append(hash[i].ToString("x2"));
-            return sb.ToString();
-        }
-    }
 }

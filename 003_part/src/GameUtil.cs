@@ -18,11 +18,6 @@ public static class GameUtil
         PlayerPrefs.Save();
     }
 
-    public static string GetLastEnterPage()
-    {
-        return PlayerPrefs.GetString(KEY_LAST_PAGE, "");
-    }
-
     public static int GetEnterPageCount(string pageName)
     {
         return PlayerPrefs.GetInt(KEY_PAGE_COUNT + pageName, 0);

@@ -10,12 +10,5 @@ namespace Howin
         private const string KEY = "quality_is_low";
 
         public static bool isLow = PlayerPrefs.GetInt(KEY, 0) == 1;
-
-        public static void SetLow(bool low)
-        {
-            isLow = low;
-            PlayerPrefs.SetInt(KEY, low ? 1 : 0);
-            PlayerPrefs.Save();
-        }
     }
 }

@@ -91,13 +91,6 @@ public class SpawnManager : MonoBehaviour
         stack.Push(go);
     }
 
-    /// <summary> 池里闲置的 key 物体数 </summary>
-    public int GetPooledCount(string key)
-    {
-        Stack<GameObject> stack;
-        return pool.TryGetValue(key, out stack) ? stack.Count : 0;
-    }
-
     /// <summary>
     /// 在 pos 处显示 Resources/Effect/path 特效，effectTime 秒后回收
     /// </summary>

@@ -8,9 +8,7 @@ public class Spline : MonoBehaviour
     public enum SplineCurveType
     {
         /// <summary> 节点连成的 Catmull-Rom 链 </summary>
-        Chain,
-        /// <summary> 节点之间直线相连 </summary>
-        Linear
+        Chain
     }
 
     public Transform[] nodes;
@@ -25,30 +23,5 @@ public class Spline : MonoBehaviour
         float t2 = t * t;
         float t3 = t2 * t;
         return 0.5f * ((2f * p1) + (p2 - p0) * t + (2f * p0 - 5f * p1 + 4f * p2 - p3) * t2 + (3f * p1 - p0 - 3f * p2 + p3) * t3);
-    }
-
-    /// <summary>
-    /// 第 index 段（节点 index 到 index+1）上比例 t 处的位置
-    /// </summary>
-    public Vector3 GetSegmentPosition(int index, float t)
-    {
-        Vector3 p1 = nodes[index].position;
-        Vector3 p2 = nodes[index + 1].position;
-        if (splineCurveType == SplineCurveType.Linear)
-            return Vector3.Lerp(p1, p2, t);
-        Vector3 p0 = nodes[Mathf.Max(index - 1, 0)].position;
-        Vector3 p3 = nodes[Mathf.Min(index + 2, nodes.Length - 1)].position;
-        return CatmullRom(p0, p1, p2, p3, t);
-    }
-
-    /// <summary>
-    /// 整条曲线上比例 percent（0..1，按段等分）处的位置
-    /// </summary>
-    public Vector3 GetPosition(float percent)
-    {
-        int segCount = nodes.Length - 1;
-        float f = Mathf.Clamp01(percent) * segCount;
-        int index = Mathf.Min((int)f, segCount - 1);
-        return GetSegmentPosition(index, f - index);
     }
 }
