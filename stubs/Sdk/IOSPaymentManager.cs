@@ -13,12 +13,9 @@ public class IOSPaymentManager
         }
     }
 
-    public int restoreRequests;
-
     /// <summary>Answers once per restored purchase (result, chargeId, product id); with no account, one failure with no product.</summary>
     public void restoreCompletedTransactions(Action<bool, int, string> callback)
     {
-        restoreRequests++;
         if (callback != null) callback(false, -1, "");
     }
 }

@@ -11,28 +11,43 @@ namespace Game.Tests
     /// <summary>A new player process: the engine reset and the game's static state back to how it was first loaded.</summary>
     public static class Fresh
     {
+        /// <summary>The save folders made and not yet removed; the last ones go when the test run ends.</summary>
+        static readonly List<string> made = new List<string>();
+        static Fresh() { AppDomain.CurrentDomain.ProcessExit += (s, e) => RemoveSaves(); }
+
         public static string DataDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            made.Add(dir);
             return dir;
         }
 
+        static void RemoveSaves(params string[] keep)
+        {
+            foreach (string dir in made.Except(keep).ToList()) { Directory.Delete(dir, true); made.Remove(dir); }
+        }
+
         /// <summary>Boots as the Host does, with empty save data.</summary>
-        public static void Boot() { EndLastProcess(); ResetStatics(); Host.Player.Start(DataDir()); }
+        public static void Boot() { EndLastProcess(null); ResetStatics(); Host.Player.Start(DataDir()); }
 
         /// <summary>The engine alone, with no scene, saving under dataDir (a new one when null).</summary>
         public static string Engine(string dataDir = null)
         {
-            EndLastProcess();
+            EndLastProcess(dataDir);
             ResetStatics();
             dataDir = dataDir ?? DataDir();
             UnityEngine.StandIn.Engine.Reset(dataDir, Path.Combine(RepoRoot(), "Resources"));
             return dataDir;
         }
 
-        /// <summary>The last test's objects end (OnDisable, OnDestroy) while its static state is still there.</summary>
-        static void EndLastProcess() { UnityEngine.StandIn.Engine.Reset(DataDir(), null); }
+        /// <summary>The last test's objects end (OnDisable, OnDestroy) while its static state is still there; then its save
+        /// folders go, less the one that the next start keeps.</summary>
+        static void EndLastProcess(string keep)
+        {
+            UnityEngine.StandIn.Engine.Reset(DataDir(), null);
+            RemoveSaves(keep, UnityEngine.Application.persistentDataPath);
+        }
 
         public static string RepoRoot()
         {

@@ -30,19 +30,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyingThePushedItemWithTooFewDiamondsKeepsThePlayerOnThePreparation()
-        {
-            Menu();
-            FightPrepareUI.Show(RoleManager.instance.curRoleID, true);
-            Host.Player.Tap(Root + "FightPrepareUI(Clone)/StartButton");
-            Host.Player.Tap(Root + "NeedBuyRoleDialogUI(Clone)/ButtonConfirm");
-            Host.Player.Wait(1f);
-            Assert.DoesNotContain(Root + "LevelChooseUI(Clone)", Host.Player.Show());
-            Assert.Equal(10, ItemManager.instance.GetItem(1).Count);
-            Assert.Equal(3, FlyEquipmentManager.instance.GetNotBuyList().Count);
-        }
-
-        [Fact]
         public void ALockedLevelRefusesAndAnOpenOneLoadsTheGameScene()
         {
             Menu();

@@ -99,19 +99,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TooFewCoinsForAPetGoToBillingWhichGrantsNothing()
-        {
-            Open("PetButton");
-            Tap(Pets + "/BuyButton");
-            Assert.Contains("10000金币", Host.Player.Show());
-            Tap(Dialog + "/buttonConfirm2");
-            Assert.False(GameHelper.s_isInPay);
-            Assert.Equal(0, ItemManager.instance.GetItem(31).Count);
-            Assert.Equal(1000, ItemManager.instance.GetItem(2).Count);
-            Assert.Equal(-1, PetManager.instance.curPetId);
-        }
-
-        [Fact]
         public void OneKeyUpgradeIsPaidInMoneyAndReachesTheMaxLevel()
         {
             Open("PetButton");

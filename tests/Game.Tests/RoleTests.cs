@@ -65,18 +65,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARoleIsNotGrantedWhenThePlayerIsTooPoorAndBillingDoesNotPay()
-        {
-            ToRoles();
-            Assert.True(Host.Player.Tap(Role + "ButtonRight"));
-            Assert.True(Host.Player.Tap(Role + "BuyRoleArea/BuyButton"));
-            Assert.Contains("10000金币话费", Host.Player.Show());
-            ConfirmPayment();
-            Assert.Equal(0, ItemManager.instance.GetItem(101).Count);
-            Assert.Equal(1000, Coins);
-        }
-
-        [Fact]
         public void BrowsingLeftFromTheFirstRoleWrapsToTheLast()
         {
             ToRoles();

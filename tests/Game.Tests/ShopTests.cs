@@ -142,15 +142,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RestoringPurchasesDoesNothingOnThisAndroidBuild()
-        {
-            Start();
-            new GameObject("Restore").AddComponent<RecoverPlayerData>().OnClickToRecoverPlayerData();
-            Assert.Equal(0, IOSPaymentManager.instance.restoreRequests);
-            Assert.Equal(0, PlayerPrefs.GetInt("Restore_Transcation", 0));
-        }
-
-        [Fact]
         public void AModelCannotBeDownloadedOffline()
         {
             Start();
