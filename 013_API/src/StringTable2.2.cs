@@ -4,7 +4,7 @@ using System.Resources;
 
 // The rest of the partial StringTable2 (StringTable2.cs, moved out of Pridavex.cs, holds the declared part): the
 // accessor names its callers use, the caller flags, and the cache and reader helpers that GetString calls. The
-// encrypted resource is not in the repo, so the reader has nothing to read.
+// encrypted resource is absent, so the reader has nothing to read.
 internal static partial class StringTable2 {
 	[Flags]
 	internal enum CallerFlags {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Weapons (job 6), fly equipment (job 7), skill previews (job 8).</summary>
+    /// <summary>Weapons, fly equipment and skill previews.</summary>
     public class EquipmentTests
     {
         const string Root = "UIManager/UIRoot/";

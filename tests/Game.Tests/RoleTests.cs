@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The main menu, the role hub and the role's upgrades (jobs 1-3), tapped from the start as a player would.</summary>
+    /// <summary>The main menu, the role hub and the role's upgrades, tapped from the start as a player would.</summary>
     public class RoleTests
     {
         const string Root = "UIManager/UIRoot/";
