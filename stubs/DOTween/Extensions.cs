@@ -18,12 +18,9 @@ namespace DG.Tweening
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
-        public static T OnPause<T>(this T t, TweenCallback action) where T : Tween { t.onPause = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween { t.onRewind = action; return t; }
 
         /// <summary>Makes a tween go from the given end value back to the target's current value (it jumps there at once).</summary>
         public static TweenerCore<T1, T2, TPlugOptions> From<T1, T2, TPlugOptions>(this TweenerCore<T1, T2, TPlugOptions> t) where TPlugOptions : struct
@@ -56,7 +53,6 @@ namespace DG.Tweening
         {
             if (t == null || !t.active || !t.playing) return t;
             t.playing = false;
-            t.onPause?.Invoke();
             return t;
         }
 
@@ -72,12 +68,12 @@ namespace DG.Tweening
             t.Goto(t.FullDuration);
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true) { if (t == null) return; t.DoRewind(includeDelay, true); }
+        public static void Rewind(this Tween t, bool includeDelay = true) { if (t == null) return; t.DoRewind(includeDelay); }
 
         public static void Restart(this Tween t, bool includeDelay = true)
         {
             if (!t.active) return;
-            t.DoRewind(includeDelay, false);
+            t.DoRewind(includeDelay);
             t.playing = true;
         }
 

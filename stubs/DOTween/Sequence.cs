@@ -78,7 +78,7 @@ namespace DG.Tweening
 
         internal override void KillNested()
         {
-            foreach (Item i in items) if (i.tween != null && i.tween.active) { i.tween.active = false; i.tween.KillNested(); i.tween.onKill?.Invoke(); }
+            foreach (Item i in items) if (i.tween != null && i.tween.active) { i.tween.active = false; i.tween.KillNested(); }
         }
     }
 }

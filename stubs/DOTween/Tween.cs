@@ -18,7 +18,7 @@ namespace DG.Tweening
         internal bool isRelative, isFrom, autoKill = true, independentUpdate;
         internal bool active = true, playing = true, valuesReady, started, complete, rewound;
         internal Sequence parent;
-        internal TweenCallback onStart, onPlay, onPause, onUpdate, onStepComplete, onComplete, onKill, onRewind;
+        internal TweenCallback onStart, onPlay, onUpdate, onStepComplete, onComplete;
 
         internal float FullDuration { get { return duration <= 0f ? 0f : loops < 0 ? float.PositiveInfinity : duration * loops; } }
 
@@ -88,7 +88,7 @@ namespace DG.Tweening
             else if (!done) complete = false;
         }
 
-        internal void DoRewind(bool includeDelay, bool callbacks)
+        internal void DoRewind(bool includeDelay)
         {
             if (!active) return;
             playing = false;
@@ -96,7 +96,6 @@ namespace DG.Tweening
             if (!started && position == 0f) return;
             if (valuesReady) Goto(0f, false);
             complete = false;
-            if (callbacks) onRewind?.Invoke();
         }
 
         internal void DoKill(bool complete)
@@ -107,7 +106,6 @@ namespace DG.Tweening
             active = false;
             DOTween.Remove(this);
             KillNested();
-            onKill?.Invoke();
         }
 
         internal virtual void KillNested() { }

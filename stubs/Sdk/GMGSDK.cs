@@ -5,10 +5,7 @@ using Impy;
 
 public static class GMGSDK
 {
-    private static bool isVIP;
     public static int videosPlayed;
-
-    public static bool vip { get { return isVIP; } }
 
     public static void Init(SDKCallback _callback)
     {
@@ -30,7 +27,6 @@ public static class GMGSDK
 
     public static void SetIsVIP(bool _isVIP)
     {
-        isVIP = _isVIP;
     }
 
     /// <summary>Blank ads and videos are always at hand.</summary>

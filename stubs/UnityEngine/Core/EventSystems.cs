@@ -39,21 +39,14 @@ namespace UnityEngine.EventSystems
         protected override void OnDisable() { systems.Remove(this); }
     }
 
-    public class BaseEventData
-    {
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-    }
+    public class BaseEventData { }
 
     public class PointerEventData : BaseEventData
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public GameObject pointerPress { get; set; }
         public GameObject pointerEnter { get; set; }
-        public GameObject rawPointerPress { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public int clickCount { get; set; } = 1;
         public InputButton button { get; set; }
     }
 
@@ -103,9 +96,8 @@ namespace UnityEngine.EventSystems
             EventSystem es = EventSystem.current;
             if (es != null && es.currentSelectedGameObject != null && target.GetComponentInParent<UI.Selectable>()?.gameObject != es.currentSelectedGameObject)
                 es.SetSelectedGameObject(null);
-            var data = new PointerEventData { pointerEnter = target, rawPointerPress = target };
+            var data = new PointerEventData { pointerEnter = target };
             GameObject down = ExecuteHierarchy(target, data, pointerDownHandler);
-            data.pointerPress = down ?? GetEventHandler<IPointerClickHandler>(target);
             ExecuteHierarchy(target, data, pointerUpHandler);
             GameObject click = ExecuteHierarchy(target, data, pointerClickHandler);
             return down != null || click != null;
