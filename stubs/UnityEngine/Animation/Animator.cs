@@ -29,14 +29,12 @@ namespace UnityEngine
         {
             Play(hashedNames.TryGetValue(stateNameHash, out string n) ? n : stateNameHash.ToString(), layer, normalizedTime);
         }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public bool IsInTransition(int layerIndex) { return false; }
         /// <summary>Moves the animator's clock on by deltaTime (the state's time runs on the frame clock already).</summary>
         public void Update(float deltaTime) { stateStart -= deltaTime * speed; }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
         public void ResetTrigger(string name) { parameters.Remove(name); }

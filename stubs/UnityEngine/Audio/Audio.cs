@@ -8,7 +8,6 @@ namespace UnityEngine
         float started, pausedTime;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float pitch { get; set; } = 1f;
@@ -50,6 +49,5 @@ namespace UnityEngine
 
     public sealed class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
             Engine.Errors.Add(exception.ToString());
             LogError(exception.ToString());
         }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }

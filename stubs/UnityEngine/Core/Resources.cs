@@ -79,8 +79,6 @@ namespace UnityEngine
                 .Select(n => Load(rel.Length > 0 ? rel + "/" + n : n, type)).Where(o => o != null).ToArray();
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             var request = new ResourceRequest { asset = Load(path, type) };

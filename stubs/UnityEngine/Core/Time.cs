@@ -12,6 +12,5 @@ namespace UnityEngine
         public static float time { get { return Engine.time; } }
         public static float unscaledTime { get { return Engine.unscaledTime; } }
         public static float realtimeSinceStartup { get { return Engine.unscaledTime; } }
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 }

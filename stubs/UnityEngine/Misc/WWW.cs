@@ -16,7 +16,6 @@ namespace UnityEngine
         public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
         public override bool keepWaiting { get { return false; } }
-        public byte[] bytes { get { return data; } }
         public string text { get { return Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { return new Texture2D(8, 8) { name = url }; } }
         public AssetBundle assetBundle { get { return null; } }

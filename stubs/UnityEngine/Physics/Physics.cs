@@ -55,9 +55,6 @@ namespace UnityEngine
 
     public class Collision
     {
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Collider collider { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics

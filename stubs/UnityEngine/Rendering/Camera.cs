@@ -16,7 +16,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float farClipPlane { get; set; } = 1000f;
         public int cullingMask { get; set; } = -1;
-        public float depth { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         float HalfHeight(float distance) { return distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
