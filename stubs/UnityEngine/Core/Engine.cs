@@ -282,7 +282,6 @@ namespace UnityEngine.StandIn
             invokes.Add(new InvokeEntry { Owner = owner, Method = method, Due = time + delay, Repeat = repeat });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method)); }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.Owner == owner && (method == null || i.Method == method)); }
 
         static void RunInvokes()
         {
