@@ -1,5 +1,5 @@
-// Stand-in for the Spine runtime's animation state (namespace Spine): which animation plays on which track, looping and
-// time scale, with Complete raised from Update when an animation's time passes its end. Nothing is posed or drawn.
+// Stand-in for the Spine runtime's animation state (namespace Spine): which animation plays on which track and whether it
+// loops, with Complete raised from Update when an animation's time passes its end. Nothing is posed or drawn.
 using System;
 using System.Collections.Generic;
 
@@ -39,10 +39,8 @@ namespace Spine
     public class TrackEntry
     {
         public Animation Animation { get; internal set; }
-        public int TrackIndex { get; internal set; }
         public bool Loop { get; set; }
         public float Time { get; set; }
-        public float TimeScale { get; set; } = 1f;
         public float EndTime { get { return Animation.Duration; } }
     }
 
@@ -51,7 +49,6 @@ namespace Spine
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
         internal object Owner;
         public AnimationStateData Data { get; private set; }
-        public float TimeScale { get; set; } = 1f;
         public event CompleteDelegate Complete;
 
         public AnimationState(AnimationStateData data) { Data = data; }
@@ -64,7 +61,7 @@ namespace Spine
             Animation animation = Data.SkeletonData.FindAnimation(animationName);
             if (animation == null) throw new ArgumentException("Animation not found: " + animationName, "animationName");
             while (tracks.Count <= trackIndex) tracks.Add(null);
-            var entry = new TrackEntry { Animation = animation, TrackIndex = trackIndex, Loop = loop };
+            var entry = new TrackEntry { Animation = animation, Loop = loop };
             tracks[trackIndex] = entry;
             return entry;
         }
@@ -73,13 +70,12 @@ namespace Spine
         /// non-looping one reaches its end (it then holds there, still current).</summary>
         public void Update(float delta)
         {
-            delta *= TimeScale;
             for (int i = 0; i < tracks.Count; i++)
             {
                 TrackEntry entry = tracks[i];
                 if (entry == null) continue;
                 float before = entry.Time, end = entry.EndTime;
-                entry.Time += delta * entry.TimeScale;
+                entry.Time += delta;
                 int loops;
                 if (end <= 0f) loops = entry.Time > before && (entry.Loop || before <= 0f) ? 1 : 0;
                 else if (entry.Loop) loops = (int)(entry.Time / end) - (int)(before / end);

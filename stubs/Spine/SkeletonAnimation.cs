@@ -17,10 +17,6 @@ public class SkeletonDataAsset : Object
 public class SkeletonAnimation : MonoBehaviour
 {
     public SkeletonDataAsset skeletonDataAsset;
-    /// <summary>The inspector's starting animation on track 0, and whether it loops.</summary>
-    public string AnimationName;
-    public bool loop;
-    public float timeScale = 1f;
     AnimationState stateValue;
 
     /// <summary>Built on first use, from the data asset (a blank one where none is set).</summary>
@@ -37,7 +33,6 @@ public class SkeletonAnimation : MonoBehaviour
     {
         SkeletonDataAsset data = skeletonDataAsset ? skeletonDataAsset : new SkeletonDataAsset();
         stateValue = new AnimationState(data.GetAnimationStateData()) { Owner = this };
-        if (!string.IsNullOrEmpty(AnimationName)) stateValue.SetAnimation(0, AnimationName, loop);
     }
 
     /// <summary>Rebuilds the state from the current data asset; handlers added to the old state are dropped with it.</summary>
@@ -45,7 +40,7 @@ public class SkeletonAnimation : MonoBehaviour
 
     void Awake() { if (stateValue == null || stateValue.Owner != (object)this) Initialize(); }
 
-    void Update() { state.Update(Time.deltaTime * timeScale); }
+    void Update() { state.Update(Time.deltaTime); }
 }
 
 namespace Spine.Unity

@@ -11,7 +11,7 @@ namespace UnityEngine
         public static Vector3 acceleration { get { return Vector3.zero; } }
         public static Touch[] touches
         {
-            get { return Engine.touching ? new[] { new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Began, tapCount = 1 } } : new Touch[0]; }
+            get { return Engine.touching ? new[] { new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Began } } : new Touch[0]; }
         }
         public static int touchCount { get { return Engine.touching ? 1 : 0; } }
         public static Touch GetTouch(int index) { return touches[index]; }
@@ -31,7 +31,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }

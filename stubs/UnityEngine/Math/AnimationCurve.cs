@@ -28,43 +28,7 @@ namespace UnityEngine
         public int length => m_Keys.Count;
         public Keyframe this[int index] => m_Keys[index];
 
-        public int AddKey(Keyframe key)
-        {
-            for (int i = 0; i < m_Keys.Count; i++)
-            {
-                if (m_Keys[i].time == key.time) return -1;
-                if (m_Keys[i].time > key.time) { m_Keys.Insert(i, key); return i; }
-            }
-            m_Keys.Add(key);
-            return m_Keys.Count - 1;
-        }
         public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-        // The new key gets smooth tangents from its neighbours.
-        public int AddKey(float time, float value)
-        {
-            int index = AddKey(new Keyframe(time, value));
-            if (index >= 0) SmoothTangents(index, 0f);
-            return index;
-        }
-        public void SmoothTangents(int index, float weight)
-        {
-            Keyframe k = m_Keys[index];
-            float slope = 0f;
-            if (index > 0 && index < m_Keys.Count - 1)
-            {
-                Keyframe p = m_Keys[index - 1], n = m_Keys[index + 1];
-                float dp = k.time - p.time, dn = n.time - k.time;
-                float sp = (k.value - p.value) / dp, sn = (n.value - k.value) / dn;
-                slope = (sp * dn + sn * dp) / (dp + dn);
-            }
-            else if (m_Keys.Count > 1)
-            {
-                Keyframe o = m_Keys[index == 0 ? 1 : index - 1];
-                slope = (o.value - k.value) / (o.time - k.time);
-            }
-            k.inTangent = slope; k.outTangent = slope;
-            m_Keys[index] = k;
-        }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
