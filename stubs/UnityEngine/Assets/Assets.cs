@@ -79,7 +79,6 @@ namespace UnityEngine
         public Texture mainTexture { get { return properties.TryGetValue("_MainTex", out object t) ? t as Texture : null; } set { SetTexture("_MainTex", value); } }
     }
 
-    public sealed class Font : Object { }
     public sealed class Mesh : Object
     {
         /// <summary>The stand-in's mesh holds no geometry: a copy takes the name.</summary>

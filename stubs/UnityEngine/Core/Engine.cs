@@ -259,15 +259,14 @@ namespace UnityEngine.StandIn
             }
         }
 
-        static void ResumeCoroutines(bool endOfFrame)
+        static void ResumeCoroutines()
         {
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (co.Done) continue;
                 object w = co.Wait;
                 bool ready;
-                if (w is WaitForEndOfFrame) ready = endOfFrame;
-                else if (endOfFrame || co.YieldFrame == frameCount) ready = false;
+                if (co.YieldFrame == frameCount) ready = false;
                 else if (w is WaitForSeconds) ready = time >= co.ResumeAt;
                 else if (w is Coroutine other) ready = other.Done;
                 else if (w is AsyncOperation op) ready = op.isDone;
@@ -363,11 +362,10 @@ namespace UnityEngine.StandIn
                 Call(live, "FixedUpdate");
             }
             Call(live, "Update");
-            ResumeCoroutines(false);
+            ResumeCoroutines();
             RunInvokes();
             Updated?.Invoke();
             Call(LiveBehaviours(), "LateUpdate");
-            ResumeCoroutines(true);
             keysDown.Clear(); keysUp.Clear(); touching = false;
             foreach (var d in destroyQueue.ToList()) if (time >= d.Value) { destroyQueue.Remove(d); DestroyNow(d.Key); }
             PlayerPrefs.Flush();

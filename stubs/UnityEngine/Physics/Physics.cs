@@ -14,15 +14,6 @@ namespace UnityEngine
         public Vector3 size { get; set; } = Vector3.one;
         public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
     }
-    public sealed class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public override Bounds bounds
-        {
-            get { Vector3 s = transform.lossyScale; float d = 2f * radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d)); }
-        }
-    }
     public sealed class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
     /// <summary>Moves its object by each Move; with no colliders in the stand-in, the only ground is the plane y = 0, where the tracks lie.</summary>
     public sealed class CharacterController : Collider
@@ -51,10 +42,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-    }
-
-    public class Collision
-    {
     }
 
     public static class Physics

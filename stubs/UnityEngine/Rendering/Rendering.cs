@@ -1,5 +1,5 @@
-// Stand-in for the UnityEngine.Rendering namespace (engine stand-in): UIManager imports it; only this enum is in it.
+// Stand-in for the UnityEngine.Rendering namespace (engine stand-in): UIManager imports it and uses nothing of it.
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+    internal static class NamespaceMarker { }
 }
