@@ -25,10 +25,6 @@ public static class GMGSDK
     {
     }
 
-    public static void SetIsVIP(bool _isVIP)
-    {
-    }
-
     /// <summary>Blank ads and videos are always at hand.</summary>
     public static bool hasAdType(PushType type)
     {

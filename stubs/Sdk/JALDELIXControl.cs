@@ -42,7 +42,6 @@ namespace UCommonModule
 
         public void SetIsVIP(bool isVIP)
         {
-            GMGSDK.SetIsVIP(isVIP);
         }
 
         /// <summary>Plays a blank video and reports it watched to its end.</summary>
