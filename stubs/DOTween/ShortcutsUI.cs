@@ -1,4 +1,4 @@
-// Stand-in for DOTween's UI shortcuts (DOColor and DOFade on Graphic, DOFade on CanvasGroup) and DOTweenAnimation's UI tweens.
+// Stand-in for DOTween's UI shortcuts (DOColor and DOFade on Graphic, DOFade on CanvasGroup).
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;
@@ -24,18 +24,6 @@ namespace DG.Tweening
         public static TweenerCore<float, float, FloatOptions> DOFade(this CanvasGroup target, float endValue, float duration)
         {
             return DOTween.To(() => target.alpha, x => target.alpha = x, endValue, duration).On(target);
-        }
-    }
-
-    public partial class DOTweenAnimation
-    {
-        partial void CreateUITween(Component on, ref Tween t)
-        {
-            Graphic g = on as Graphic ?? on.GetComponent<Graphic>();
-            CanvasGroup cg = on as CanvasGroup ?? on.GetComponent<CanvasGroup>();
-            if (animationType == DOTweenAnimationType.Color && g != null) t = g.DOColor(endValueColor, duration);
-            else if (animationType == DOTweenAnimationType.Fade && cg != null) t = cg.DOFade(endValueFloat, duration);
-            else if (animationType == DOTweenAnimationType.Fade && g != null) t = g.DOFade(endValueFloat, duration);
         }
     }
 }
