@@ -88,11 +88,6 @@ public class GameRunUI : MonoBehaviour
         clickItems[id] = lifeTime;
     }
 
-    public bool HasClickItem(int id)
-    {
-        return clickItems.ContainsKey(id);
-    }
-
     public void ClickTheItem(int id)
     {
         if (clickItems.Remove(id))

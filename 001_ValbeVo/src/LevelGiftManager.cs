@@ -29,14 +29,4 @@ public static class LevelGiftManager
             Initialize();
         }
     }
-
-    /// <summary>
-    /// 这个关卡的礼包，没有时返回null
-    /// </summary>
-    public static PropPageConfig getLevelGift(int levelId)
-    {
-        PropPageConfig gift;
-        gifts.TryGetValue(levelId, out gift);
-        return gift;
-    }
 }

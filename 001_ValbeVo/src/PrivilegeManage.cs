@@ -37,17 +37,6 @@ public class PrivilegeManage
         mPrivilege.doubleCoinNum = PlayerUtils.GetInt(KEY + "doubleCoinNum", 0);
     }
 
-    public void SetPrivilege(Privilege p)
-    {
-        mPrivilege = p;
-        PlayerUtils.Save(KEY + "coinNumber", p.coinNumber);
-        PlayerUtils.Save(KEY + "diamondNumber", p.diamondNumber);
-        PlayerUtils.Save(KEY + "collectNumber", p.collectNumber);
-        PlayerUtils.Save(KEY + "magnetNum", p.magnetNum);
-        PlayerUtils.Save(KEY + "shildNum", p.shildNum);
-        PlayerUtils.Save(KEY + "doubleCoinNum", p.doubleCoinNum);
-    }
-
     /// <summary>
     /// 开局时调用：按特权发放开局道具
     /// </summary>

@@ -29,14 +29,4 @@ public static class PropPageManager
             Init();
         }
     }
-
-    /// <summary>
-    /// 没有这个id时返回null
-    /// </summary>
-    public static PropPageConfig getPropPageConfig(int id)
-    {
-        PropPageConfig config;
-        configs.TryGetValue(id, out config);
-        return config;
-    }
 }

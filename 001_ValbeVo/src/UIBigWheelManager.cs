@@ -59,15 +59,6 @@ public class UIBigWheelManager
         return PlayerUtils.GetInt(KEY_STARS + wheelType, 0);
     }
 
-    /// <summary>
-    /// Each type that ever got a star is kept in a bit mask, so clearAllStars can reach it.
-    /// </summary>
-    public void addStars(int count)
-    {
-        PlayerUtils.Save(KEY_STARS + wheelType, getStars() + count);
-        PlayerUtils.Save(KEY_STAR_TYPES, PlayerUtils.GetInt(KEY_STAR_TYPES, 0) | (1 << wheelType));
-    }
-
     public void clearAllStars()
     {
         int types = PlayerUtils.GetInt(KEY_STAR_TYPES, 0);

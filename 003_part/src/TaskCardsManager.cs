@@ -45,8 +45,4 @@ public class TaskCardsManager {
         }
         PlayerUtils.Save(KEY, string.Join(",", arr.ToArray()));
     }
-
-    public List<TaskCardsData> getTaskCardsDatas() {
-        return datas;
-    }
 }

@@ -8,13 +8,4 @@ public class TrackChunkEditorBehavior : MonoBehaviour
     public TrackChunk chunk;
 
     public int chunkNumber;
-
-    /// <summary>
-    /// 路段的中点（模型空间），用来在编辑器里定位路段
-    /// </summary>
-    public Vector3 GetCenter()
-    {
-        TrackWaypoint[] list = chunk.interpolatedWaypoints != null ? chunk.interpolatedWaypoints : chunk.waypoints;
-        return chunk.rotation * list[list.Length / 2].position + chunk.position;
-    }
 }

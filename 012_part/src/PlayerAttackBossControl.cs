@@ -29,14 +29,6 @@ public class PlayerAttackBossControl : MonoBehaviour
         return isAttack;
     }
 
-    public void StartAttack()
-    {
-        isAttack = true;
-        attackTimeCurr = attackTime;
-        if (BossControl.instance != null)
-            BossControl.instance.SetPlayerAttack(true);
-    }
-
     public void StopAttack()
     {
         isAttack = false;
