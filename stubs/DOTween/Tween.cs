@@ -18,7 +18,7 @@ namespace DG.Tweening
         internal bool isRelative, isFrom, autoKill = true, independentUpdate;
         internal bool active = true, playing = true, valuesReady, started, complete, rewound;
         internal Sequence parent;
-        internal TweenCallback onStart, onPlay, onUpdate, onStepComplete, onComplete;
+        internal TweenCallback onStart, onPlay, onStepComplete, onComplete;
 
         internal float FullDuration { get { return duration <= 0f ? 0f : loops < 0 ? float.PositiveInfinity : duration * loops; } }
 
@@ -77,7 +77,6 @@ namespace DG.Tweening
             completedLoops = done ? Math.Max(loops, 1) : duration > 0f ? (int)(to / duration) : 0;
             Apply(from, to, fresh);
             if (!callbacks) { complete = done; rewound = to == 0f; return; }
-            onUpdate?.Invoke();
             for (int i = before; i < completedLoops && active; i++) onStepComplete?.Invoke();
             if (done && !complete)
             {

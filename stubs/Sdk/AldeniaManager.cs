@@ -25,7 +25,6 @@ public class AldeniaManager
     public AldeniaLogSender logSender { get { return _logSender; } }
     public AldeniaSDK aldeniaSDK { get { return _aldeniaSDK; } }
 
-
     public void RegisterUIInf(UIInf inf)
     {
         _uiInf = inf;

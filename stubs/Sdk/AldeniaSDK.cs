@@ -14,9 +14,6 @@ public class AldeniaSDK
     public static event Action OnGotPackageListData;
 
     private readonly AldeniaManager manager;
-    private bool mobileNet;
-    private bool operatorInited;
-    private string nickName = "";
     private readonly List<string> cdKeys = new List<string>();
 
     /// <summary>Every billing request made, as "chargeId|money|desc", in order.</summary>
@@ -35,19 +32,15 @@ public class AldeniaSDK
     /// <summary>The channel id from the package's manifest; this build carries none.</summary>
     public string chanelId { get { return ""; } }
 
-    /// <summary>Remembers the caller's choice; mobile data still finds no network.</summary>
+    /// <summary>Mobile data finds no network either.</summary>
     public void SetMobileNet(bool open)
     {
-        mobileNet = open;
     }
-
 
     /// <summary>Looks for the SIM's operator; there is no SIM, so none is found.</summary>
     public void InitOperator()
     {
-        operatorInited = true;
     }
-
 
     public bool isOperators() { return false; }
     public bool IsCMUser() { return false; }
@@ -139,14 +132,12 @@ public class AldeniaSDK
 
     public List<string> askedCDKeys { get { return cdKeys; } }
 
-    /// <summary>Keeps the name; the server cannot be told, so the update fails.</summary>
+    /// <summary>The server cannot be told, so the update fails.</summary>
     public void UpdateNickName(string name, string icon, Action<bool> callback)
     {
-        nickName = name;
         manager.NoteNoNetwork(NOTE_FROM.NICKNAME, name);
         if (callback != null) callback(false);
     }
-
 
     public void exitGame()
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class SDKInstance
 {
-    /// <summary>The channel SDK's Java class; there is no Java VM here, so its calls are only recorded.</summary>
+    /// <summary>The channel SDK's Java class; there is no Java VM here, so its calls do nothing.</summary>
     public AndroidJavaClass mJavaClass;
 
     public virtual void Init()

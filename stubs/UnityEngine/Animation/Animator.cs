@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator (engine stand-in): parameters are kept, Play/CrossFade record the state and its
+// Stand-in for UnityEngine.Animator (engine stand-in): parameters are kept, Play records the state and its
 // start on the frame clock; there are no transitions and nothing moves.
 using System.Collections.Generic;
 
