@@ -15,15 +15,10 @@ namespace DG.Tweening
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { if (!t.valuesReady) t.isRelative = isRelative; return t; }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
-        public static T OnPause<T>(this T t, TweenCallback action) where T : Tween { t.onPause = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween { t.onRewind = action; return t; }
 
         /// <summary>Makes a tween go from the given end value back to the target's current value (it jumps there at once).</summary>
         public static TweenerCore<T1, T2, TPlugOptions> From<T1, T2, TPlugOptions>(this TweenerCore<T1, T2, TPlugOptions> t) where TPlugOptions : struct
@@ -35,10 +30,7 @@ namespace DG.Tweening
         public static Sequence Append(this Sequence s, Tween t) { return s.Place(s.duration, t); }
         public static Sequence Join(this Sequence s, Tween t) { return s.Place(s.lastInsert, t); }
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { return s.Place(atPosition, t); }
-        public static Sequence AppendInterval(this Sequence s, float interval) { return s.Interval(interval, false); }
-        public static Sequence PrependInterval(this Sequence s, float interval) { return s.Interval(interval, true); }
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { return s.PlaceCallback(s.duration, callback); }
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { return s.PlaceCallback(atPosition, callback); }
+        public static Sequence AppendInterval(this Sequence s, float interval) { return s.Interval(interval); }
     }
 
     public static class TweenExtensions
@@ -59,7 +51,6 @@ namespace DG.Tweening
         {
             if (t == null || !t.active || !t.playing) return t;
             t.playing = false;
-            t.onPause?.Invoke();
             return t;
         }
 
@@ -75,12 +66,12 @@ namespace DG.Tweening
             t.Goto(t.FullDuration);
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true) { if (t == null) return; t.DoRewind(includeDelay, true); }
+        public static void Rewind(this Tween t, bool includeDelay = true) { if (t == null) return; t.DoRewind(includeDelay); }
 
         public static void Restart(this Tween t, bool includeDelay = true)
         {
             if (!t.active) return;
-            t.DoRewind(includeDelay, false);
+            t.DoRewind(includeDelay);
             t.playing = true;
         }
 

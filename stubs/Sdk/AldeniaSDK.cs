@@ -14,9 +14,6 @@ public class AldeniaSDK
     public static event Action OnGotPackageListData;
 
     private readonly AldeniaManager manager;
-    private bool mobileNet;
-    private bool operatorInited;
-    private string nickName = "";
     private readonly List<string> cdKeys = new List<string>();
 
     /// <summary>Every billing request made, as "chargeId|money|desc", in order.</summary>
@@ -35,21 +32,15 @@ public class AldeniaSDK
     /// <summary>The channel id from the package's manifest; this build carries none.</summary>
     public string chanelId { get { return ""; } }
 
-    /// <summary>Remembers the caller's choice; mobile data still finds no network.</summary>
+    /// <summary>Mobile data finds no network either.</summary>
     public void SetMobileNet(bool open)
     {
-        mobileNet = open;
     }
-
-    public bool mobileNetOpen { get { return mobileNet; } }
 
     /// <summary>Looks for the SIM's operator; there is no SIM, so none is found.</summary>
     public void InitOperator()
     {
-        operatorInited = true;
     }
-
-    public bool operatorReady { get { return operatorInited; } }
 
     public bool isOperators() { return false; }
     public bool IsCMUser() { return false; }
@@ -92,12 +83,9 @@ public class AldeniaSDK
         manager.NoteNoNetwork(NOTE_FROM.ACTIVITY, "moregame");
     }
 
-    /// <summary>Number of start-up ads shown; each plays blank.</summary>
-    public int initAdsShown;
-
+    /// <summary>The start-up ad plays blank.</summary>
     public void showInitAd()
     {
-        initAdsShown++;
     }
 
     public bool hasSDKPromotionData() { return false; }
@@ -144,15 +132,12 @@ public class AldeniaSDK
 
     public List<string> askedCDKeys { get { return cdKeys; } }
 
-    /// <summary>Keeps the name; the server cannot be told, so the update fails.</summary>
+    /// <summary>The server cannot be told, so the update fails.</summary>
     public void UpdateNickName(string name, string icon, Action<bool> callback)
     {
-        nickName = name;
         manager.NoteNoNetwork(NOTE_FROM.NICKNAME, name);
         if (callback != null) callback(false);
     }
-
-    public string lastNickName { get { return nickName; } }
 
     public void exitGame()
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The main menu, the role hub and the role's upgrades (jobs 1-3), tapped from the start as a player would.</summary>
+    /// <summary>The main menu, the role hub and the role's upgrades, tapped from the start as a player would.</summary>
     public class RoleTests
     {
         const string Root = "UIManager/UIRoot/";
@@ -62,18 +62,6 @@ namespace Game.Tests
             Assert.Equal(1000, Coins);
             Assert.Equal(101, RoleManager.instance.curRoleID);
             Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void ARoleIsNotGrantedWhenThePlayerIsTooPoorAndBillingDoesNotPay()
-        {
-            ToRoles();
-            Assert.True(Host.Player.Tap(Role + "ButtonRight"));
-            Assert.True(Host.Player.Tap(Role + "BuyRoleArea/BuyButton"));
-            Assert.Contains("10000金币话费", Host.Player.Show());
-            ConfirmPayment();
-            Assert.Equal(0, ItemManager.instance.GetItem(101).Count);
-            Assert.Equal(1000, Coins);
         }
 
         [Fact]

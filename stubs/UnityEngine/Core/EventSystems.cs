@@ -10,10 +10,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
     public abstract class UIBehaviour : MonoBehaviour
     {
@@ -39,27 +35,13 @@ namespace UnityEngine.EventSystems
         protected override void OnDisable() { systems.Remove(this); }
     }
 
-    public class BaseEventData
-    {
-        public GameObject selectedObject { get; set; }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-    }
+    public class BaseEventData { }
 
     public class PointerEventData : BaseEventData
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public GameObject pointerPress { get; set; }
         public GameObject pointerEnter { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int clickCount { get; set; } = 1;
-        public float clickTime { get; set; }
-        public int pointerId { get; set; }
-        public bool dragging { get; set; }
         public InputButton button { get; set; }
     }
 
@@ -109,9 +91,8 @@ namespace UnityEngine.EventSystems
             EventSystem es = EventSystem.current;
             if (es != null && es.currentSelectedGameObject != null && target.GetComponentInParent<UI.Selectable>()?.gameObject != es.currentSelectedGameObject)
                 es.SetSelectedGameObject(null);
-            var data = new PointerEventData { pointerEnter = target, rawPointerPress = target };
+            var data = new PointerEventData { pointerEnter = target };
             GameObject down = ExecuteHierarchy(target, data, pointerDownHandler);
-            data.pointerPress = down ?? GetEventHandler<IPointerClickHandler>(target);
             ExecuteHierarchy(target, data, pointerUpHandler);
             GameObject click = ExecuteHierarchy(target, data, pointerClickHandler);
             return down != null || click != null;

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -19,7 +17,6 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> calls = new List<Delegate>();
         internal readonly List<PersistentCall> persistent = new List<PersistentCall>();
         public void RemoveAllListeners() { calls.Clear(); }
-        public int GetPersistentEventCount() { return persistent.Count; }
         protected void InvokePersistent(params object[] args) { foreach (PersistentCall p in persistent.ToArray()) p.Invoke(args); }
     }
 

@@ -11,12 +11,11 @@ namespace UnityEngine
         public static Vector3 acceleration { get { return Vector3.zero; } }
         public static Touch[] touches
         {
-            get { return Engine.touching ? new[] { new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Began, tapCount = 1 } } : new Touch[0]; }
+            get { return Engine.touching ? new[] { new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Began } } : new Touch[0]; }
         }
         public static int touchCount { get { return Engine.touching ? 1 : 0; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool anyKeyDown { get { return Engine.keysDown.Count > 0; } }
-        public static bool anyKey { get { return Engine.keysHeld.Count > 0 || Engine.keysDown.Count > 0; } }
         public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return Engine.keysDown.Contains(key) || Engine.keysHeld.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return Engine.keysUp.Contains(key); }
@@ -24,7 +23,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && Engine.touching; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && Engine.touching; }
         public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
     }
 
     public struct Touch
@@ -33,7 +31,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
