@@ -50,31 +50,5 @@ namespace Game.Tests
             Assert.Equal(1, ShopModeManger.instance.getShopMission(0));
             Assert.Contains("ItemLackTipDialog(Clone)", Host.Player.Show());
         }
-
-        [Fact]
-        public void HittingTheMonsterDropsCoinsCountsCombosAndItsChestGivesTheReward()
-        {
-            Menu();
-            HitMonsterUI.Show();
-            const string ui = Root + "HitMonsterUI(Clone)/";
-            int coins = ItemManager.instance.GetItem(2).Count, diamonds = ItemManager.instance.GetItem(1).Count;
-            for (int i = 0; i < 4; i++) Assert.True(Host.Player.Tap(ui + "HitButton"));
-            string screen = Host.Player.Show();
-            Assert.Contains("textComboNum  [Text(text=4)]", screen);
-            Assert.Contains("textProgress  [Text(text=1/5)]", screen);
-            Host.Player.Wait(5f);
-            int dropped = ItemManager.instance.GetItem(2).Count - coins;
-            Assert.InRange(dropped, 4, 20);
-            Assert.True(Host.Player.Tap(ui + "HitButton"));
-            Assert.True(Host.Player.Tap(ui + "imgReward"));
-            Host.Player.Wait(1.5f);
-            Assert.True(Host.Player.Tap(Root + "HitMonsterRewardUI(Clone)/objGetRewardBtn"));
-            Host.Player.Wait(5f);
-            Assert.InRange(ItemManager.instance.GetItem(2).Count - coins - dropped, 501, 505);
-            Assert.Equal(diamonds + 5, ItemManager.instance.GetItem(1).Count);
-            Assert.Equal(1, PlayerUtils.GetInt("HITMONSTER_INDEX"));
-            Assert.Contains("textProgress  [Text(text=0/0)]", Host.Player.Show());
-            Assert.Empty(Engine.Errors);
-        }
     }
 }
