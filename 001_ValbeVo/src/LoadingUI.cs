@@ -221,6 +221,8 @@ public class LoadingUI : IptvPanel
             case LoadingType.LevelMode:
             case LoadingType.SavePartner:
                 {
+                    // A new run: the last run's in-level data (its coins, kills, revives) is cleared first.
+                    GameDataManager.ResetInGame();
                     int roleID = RoleManager.instance.curRoleID;
 
                     // The loadout is saved before the scene loads, so the game scene can read it

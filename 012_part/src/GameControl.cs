@@ -14,6 +14,8 @@ public class GameControl : MonoBehaviour
     [HowinInspectorLabel("过关距离")]
     public float targetDistance = 0;
 
+    private int targetPoint;
+
     public RowingBoatControl rowingBoatControl;
     public BossManager bossManager = new BossManager();
     public GroundManager groundManger;
@@ -31,6 +33,9 @@ public class GameControl : MonoBehaviour
         ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
         if (targetDistance <= 0 && isLevelMode && level != null && level.levelType == 4)
             targetDistance = level.getStartCondition(3);
+        // 其他关跑到 GameUI 记下的目标点数达到3星条件过关
+        else if (isLevelMode && level != null)
+            targetPoint = level.getStartCondition(3);
         StartGame();
         UIManager.instance.ShowPanel(UIPanelNames.GameUI, 0);
     }
@@ -38,6 +43,7 @@ public class GameControl : MonoBehaviour
     public void StartGame()
     {
         DynamicData.Clear();
+        GameUI.TargetPoint = 0;
         Master.gameMode = GameMode.NormalRun;
         Master.GameState = GameState.Running;
     }
@@ -46,7 +52,8 @@ public class GameControl : MonoBehaviour
     {
         if (Master.GameState != GameState.Running)
             return;
-        if (targetDistance > 0 && DynamicData.RunDistance >= targetDistance)
+        if (targetDistance > 0 && DynamicData.RunDistance >= targetDistance
+            || targetPoint > 0 && GameUI.TargetPoint >= targetPoint)
             LevelSuccess();
     }
 

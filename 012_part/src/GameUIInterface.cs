@@ -174,6 +174,10 @@ public class GameUIInterface : MonoBehaviour, UIInterface
         GameDataManager.addVal(G_DataType.COIN, num);
         if (GameRunUI.instance != null)
             GameRunUI.instance.RefreshCollectCoin();
+        // 收集金币关（levelType 14）的目标点数是这一局的金币
+        ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
+        if (GameUI.instance != null && level != null && level.levelType == 14)
+            GameUI.instance.RefreshTargetPoint(GameDataManager.getVali(G_DataType.singleRouldCoin));
     }
 
     public bool isDoubleCoin()

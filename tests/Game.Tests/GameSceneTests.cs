@@ -67,6 +67,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACoinLevelCountsTheRunsCoinsToItsThirdStarAndTheNextRunStartsWithNone()
+        {
+            PlayerControl player = EnterLevel(5);
+            TapThroughTheShootingGuide();
+            RunDodging(player, 300f);
+            Assert.Equal(GameState.LevelComplete, Master.GameState);
+            Assert.Equal(200, GameUI.TargetPoint);
+            Assert.Equal(3, ModelLevelManager.instance.getModelLevelMessage(5).star);
+            Assert.Contains(UIRoot + "LevelSuccessUI(Clone)", Host.Player.Show());
+            LoadingUI.StartLoadScene(LoadingType.LevelMode);
+            Host.Player.Wait(1f);
+            Assert.Equal(0, BRAREDORInterface.instance.GetPlayerSingleRoundCurrency());
+            Assert.Equal(0, GameUI.TargetPoint);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
         public void PauseStopsTheRunAndContinueResumesIt()
         {
             PlayerControl player = EnterLevel();
