@@ -59,6 +59,16 @@ namespace Host
             return field != null;
         }
 
+        /// <summary>A finger's swipe as the device's gesture input reports it: its direction to BRAREDORInterface.HandleSwipe, then a frame.</summary>
+        public static bool Swipe(string direction)
+        {
+            if (!Enum.TryParse(direction, true, out VelreNixSDK.Direction dir) || !Enum.IsDefined(dir)) return false;
+            // The gesture input's call reaches the game as the player's message does: an exception is logged, not raised.
+            try { BRAREDORInterface.HandleSwipe((int)dir); } catch (Exception e) { Debug.LogException(e); }
+            Engine.Frame();
+            return true;
+        }
+
         public static void Escape()
         {
             Engine.PressKey(KeyCode.Escape);

@@ -9,7 +9,7 @@ namespace Host
 {
     public static class Program
     {
-        const string Help = "commands: tap <path> | type <path> <text> | escape | wait <seconds> | show | log on|off | quit";
+        const string Help = "commands: tap <path> | type <path> <text> | swipe up|down|left|right | escape | wait <seconds> | show | log on|off | quit";
 
         public static int Main(string[] args)
         {
@@ -31,6 +31,7 @@ namespace Host
                         string[] pt = arg.Split(new[] { ' ' }, 2);
                         Console.WriteLine(Player.Type(pt[0], pt.Length > 1 ? pt[1] : "") ? "typed into " + pt[0] : "no input field at " + pt[0]);
                         break;
+                    case "swipe": Console.WriteLine(Player.Swipe(arg) ? "swiped " + arg : Help); break;
                     case "escape": Player.Escape(); Console.WriteLine("escape"); break;
                     case "wait":
                         Player.Wait(float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float s) ? s : 1f);

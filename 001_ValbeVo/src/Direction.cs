@@ -1,11 +1,11 @@
 namespace VelreNixSDK
 {
     /// <summary>
-    /// 滑动方向，值与 SwipeDir 的 Up/Down/Left/Right 相同
+    /// 滑动方向，值 1 到 4，即 BRAREDORInterface.HandleSwipe 转发的值
     /// </summary>
     public enum Direction
     {
-        UP,
+        UP = 1,
         DOWN,
         LEFT,
         RIGHT

@@ -99,6 +99,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SwipesChangeLaneJumpAndRollPastTheObstaclesThatHitTheRunnerWhoDoesNotSwipe()
+        {
+            PlayerControl player = EnterLevel();
+            int life = player.character.healthy.Life;
+            Assert.True(Host.Player.Tap(UIRoot + "GameUI(Clone)/PauseButton"));
+            Assert.True(Host.Player.Swipe("left"));
+            Assert.Equal(0, player.character.trackId);
+            Assert.True(Host.Player.Tap(UIRoot + "GamePauseUI(Clone)/ContinueButton"));
+            // Level 1's first plan: an obstacle to jump over at x = -2, z = 20, one to roll under at x = 2, z = 45, one to jump over at x = 0, z = 70.
+            Host.Player.Swipe("left");
+            RunTo(player, 15f);
+            Assert.Equal(-2f, player.transform.position.x, 0.01f);
+            Host.Player.Swipe("right");
+            Host.Player.Swipe("right");
+            RunTo(player, 40f);
+            Assert.Equal(2f, player.transform.position.x, 0.01f);
+            Host.Player.Swipe("down");
+            Host.Player.Swipe("left");
+            RunTo(player, 64f);
+            Assert.Equal(0f, player.transform.position.x, 0.01f);
+            Host.Player.Swipe("up");
+            RunTo(player, 80f);
+            Assert.Equal(life, player.character.healthy.Life);
+            TapThroughTheShootingGuide();
+            // The second plan's obstacle at x = 0, z = 208, met without a swipe.
+            RunTo(player, 210f);
+            Assert.Equal(life - 1, player.character.healthy.Life);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        static void RunTo(PlayerControl player, float z)
+        {
+            while (player.transform.position.z < z && Master.GameState == GameState.Running) Host.Player.Wait(0.05f);
+        }
+
+        [Fact]
         public void DeathOffersResurrectionAndResurrectingRestoresLife()
         {
             PlayerControl player = EnterLevel();
