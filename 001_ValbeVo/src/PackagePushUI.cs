@@ -350,7 +350,7 @@ public class PackagePushUI : IptvPanel
             {
                 BRAREDORInterface.instance.ResumeGame();
             }
-            UIManager.instance.HidePanel(UIPanelNames.PackagePushUI);
+            UIManager.instance.HidePanel(UIPanelNames.PackagePushUI, true);
             PushManager.PackagePushClosedEvent.Invoke(push.itemId, isBuy);
             return;
         }
@@ -374,7 +374,7 @@ public class PackagePushUI : IptvPanel
 
     public void Close()
     {
-        UIManager.instance.HidePanel(UIPanelNames.PackagePushUI);
+        UIManager.instance.HidePanel(UIPanelNames.PackagePushUI, true);
         // The closed event gets isBuy while the callback gets the static is_BuySuccess; both
         // become true only on purchase success.
         PushManager.PackagePushClosedEvent.Invoke(push.itemId, isBuy);
@@ -388,7 +388,7 @@ public class PackagePushUI : IptvPanel
         is_BuySuccess = true;
         if (fromPage == PayPosCustom.UnLock)
         {
-            UIManager.instance.HidePanel(UIPanelNames.PackagePushUI);
+            UIManager.instance.HidePanel(UIPanelNames.PackagePushUI, true);
             PushManager.PackagePushClosedEvent.Invoke(push.itemId, isBuy);
 
             BRAREDORInterface.instance.ResumeGame();

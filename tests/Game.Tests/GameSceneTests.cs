@@ -55,6 +55,7 @@ namespace Game.Tests
         {
             PlayerControl player = EnterLevel();
             Assert.Contains(UIRoot + "GameUI(Clone)/RunScoreText", Host.Player.Show());
+            Assert.DoesNotContain(UIRoot + "GameUI(Clone)/GameWin", Host.Player.Show());
             int coins = ItemManager.instance.GetItem(2).Count;
             RunDodging(player, 120f);
             Assert.Equal(GameState.LevelComplete, Master.GameState);

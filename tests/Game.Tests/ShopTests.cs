@@ -48,6 +48,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGiftPackReopenedForAnotherPackShowsThatPacksPrice()
+        {
+            Start();
+            Host.Player.Tap(Root + "MainUI(Clone)/StartButton");
+            Host.Player.Tap(Root + "ComicUI(Clone)/SkipButton");
+            Host.Player.Tap(Root + "RoleUI(Clone)/FunctionMenuArea/RiderButton");
+            Host.Player.Wait(1f);
+            Assert.Contains("PackagePushUI(Clone)/payInMoneyText  [Text(text=花费6元立即购买限时礼包)]", Host.Player.Show());
+            Assert.True(Host.Player.Tap(Root + "PackagePushUI(Clone)/CloseButton"));
+            Host.Player.Wait(1f);
+            Assert.True(Host.Player.Tap(Root + "PushMechaBear(Clone)/CloseButton"));
+            Host.Player.Escape();
+            Assert.True(Host.Player.Tap(Root + "RoleUI(Clone)/GiftItem"));
+            Host.Player.Wait(1f);
+            Assert.Contains("PackagePushUI(Clone)/payInMoneyText  [Text(text=花费30元立即购买角色超实力礼包)]", Host.Player.Show());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void VipBoughtGrantsItsLevelAndTheDailyRewardOnce()
         {
             Start();
