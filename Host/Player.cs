@@ -38,12 +38,16 @@ namespace Host
             return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
         }
 
-        /// <summary>A finger's tap on the object at that hierarchy path: a frame with the touch, then the click and a frame.</summary>
+        /// <summary>A finger's tap on the object at that hierarchy path: a frame with the touch (on the screen where the main camera
+        /// sees an object in the world), then the click and a frame.</summary>
         public static bool Tap(string path)
         {
             GameObject target = Engine.FindPath(path);
-            // The finger touches the screen for a frame, then the lifted finger clicks, as the event system reports it.
-            Engine.Touch();
+            // The finger touches the screen for a frame (an object in the world, under no canvas, where the main camera sees it),
+            // then the lifted finger clicks, as the event system reports it.
+            Camera main = UnityEngine.Object.FindObjectsOfType<Camera>().LastOrDefault(c => c.enabled && c.CompareTag("MainCamera")); // the latest scene's
+            bool world = target != null && target.GetComponentInParent<Canvas>() == null && main != null;
+            Engine.Touch(world ? main.WorldToScreenPoint(target.transform.position) : (Vector2?)null);
             Engine.Frame();
             bool handled = target != null && ExecuteEvents.Tap(target);
             Engine.Frame();

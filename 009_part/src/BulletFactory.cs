@@ -90,6 +90,11 @@ public class BulletFactory:MonoBehaviour
         {
            createTrans = transform;
         }
+        //面板上设的子弹预制体：取它的子弹信息
+        if (bulletPrefab != null && curBulletPrefabInfo == null)
+        {
+            curBulletPrefabInfo = bulletPrefab.GetComponent<BulletInfo>();
+        }
     }
     Ray ray;
     RaycastHit hitInfo;

@@ -401,6 +401,9 @@ public class BossControl : MovementBehaviour
                     if (bossLifeCurr <= 0 && LevelModelManager.Instance != null)
                     {
                         GameDataManager.addVal(G_DataType.Game_Boss,1);
+                        // 击败Boss关（levelType 6）的目标点数是击败的Boss数
+                        if (GameUI.instance != null && ModelLevelManager.instance.getModelLevelMessage().levelType == 6)
+                            GameUI.instance.RefreshTargetPoint(GameDataManager.getVali(G_DataType.Game_Boss));
                     }
                 }
                 else
@@ -876,6 +879,21 @@ public class BossControl : MovementBehaviour
 		if (bossLifeCurr > 0)
 		{
 			CheckNextDrop();
+		}
+	}
+
+	/// <summary>
+	/// ////被主角子弹打中（身上 BulletReceiver 的 hitEvent）：Boss战中扣血并显示伤害
+	/// </summary>
+	public void OnBulletHit(BulletInfo info)
+	{
+		if (bossState != BossState.正常)
+			return;
+		int hurtVal = Mathf.CeilToInt(info.damage);
+		SetHurt(WeaponBulletType.无属性, hurtVal);
+		if (BRAREDORInterface.instance)
+		{
+			BRAREDORInterface.instance.GameUI_ShowDamageToBoss(hurtVal);
 		}
 	}
 

@@ -4,6 +4,7 @@ using System.Collections;
 public class BossSpawn : MonoBehaviour 
 {
     public int ID;
+    public BossData bossData = new BossData();
     void OnEnable()
     {
         // This runs on every enable, so each re-enable spawns again after the delay.
@@ -19,6 +20,7 @@ public class BossSpawn : MonoBehaviour
         {
             boss.transform.position = transform.position;
             boss.transform.rotation = transform.rotation; 
+            boss.GetComponent<BossControl>().Init(bossData);
         }
     }
 }

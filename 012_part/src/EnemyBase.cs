@@ -55,6 +55,14 @@ public abstract class EnemyBase : MovementBehaviour
             OnKill(reward);
     }
 
+    /// <summary>
+    /// 被主角的子弹打中（身上 BulletReceiver 的 hitEvent）：受子弹的伤害，打死有奖励
+    /// </summary>
+    public void OnBulletHit(BulletInfo info)
+    {
+        EnemyHurt(Mathf.CeilToInt(info.damage), true);
+    }
+
     protected virtual void OnKill(bool reward)
     {
         GameDataManager.addVal(G_DataType.Kill_NPC, 1);

@@ -14,6 +14,8 @@ public class LevelModelManager : MonoBehaviour
     public LevelType preType = LevelType.Normal;
     [HideInInspector]
     public bool isLevelFinish = false;
+    [HowinInspectorLabel("不限时关卡的限时")]
+    public float timeLimit = 0f;
 
     void Awake()
     {
@@ -37,14 +39,14 @@ public class LevelModelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 当前关卡的限时（秒），不限时为0
+    /// 当前关卡的限时（秒）；关卡不限时（0）时为场景设的 timeLimit（Boss 战按它剩下的时间计时）
     /// </summary>
     public float TimeLimit
     {
         get
         {
             ModelLevelMessage message = ModelLevelManager.instance.getModelLevelMessage();
-            return message != null ? message.getLimitTime() : 0f;
+            return message != null && message.getLimitTime() > 0 ? message.getLimitTime() : timeLimit;
         }
     }
 

@@ -27,6 +27,9 @@ public class ObstacleGroup : MonoBehaviour
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
         public ObstacleComponentFieldInfoData obstacleInfo;
+        /// <summary> 敌人出生点（EnemyControl）或 Boss（BossSpawn）的数据 </summary>
+        public EnemyControlData enemy;
+        public BossData boss;
         public GameObject spawned;
         /// <summary> 已回收，不再生成 </summary>
         public bool done;
@@ -76,6 +79,18 @@ public class ObstacleGroup : MonoBehaviour
                     Add(SpawnType.道具, prop.spawnID, prop.localPosition, prop.localRotation, prop.localScale);
             }
         }
+        if (data.enemys != null)
+        {
+            for (int i = 0; i < data.enemys.Length; i++)
+                Add(SpawnType.NPC小人, 1, data.enemys[i].localPosition, data.enemys[i].localRotation, data.enemys[i].localScale).enemy = data.enemys[i];
+        }
+        // Boss 只在关卡要 Boss 时出场（bossModelId 即 Boss 预制体编号），跑者到这块地形时放出
+        ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
+        if (data.bossList != null && level != null && level.bossModelId >= 0)
+        {
+            for (int i = 0; i < data.bossList.Length; i++)
+                Add(SpawnType.NPC小人, level.bossModelId, Vector3.zero, Quaternion.identity, Vector3.one).boss = data.bossList[i];
+        }
         if (!delaySpawn)
         {
             for (int i = 0; i < placements.Count; i++)
@@ -104,6 +119,8 @@ public class ObstacleGroup : MonoBehaviour
     {
         if (p.spawned != null || p.done)
             return p.spawned;
+        if (p.enemy != null || p.boss != null)
+            return p.spawned = SpawnEnemy(p);
         GameObject go = SpawnManager.Instance.GetSpawnObject(p.spawnType, p.spawnId);
         go.transform.parent = transform;
         go.transform.localPosition = p.localPosition;
@@ -125,6 +142,38 @@ public class ObstacleGroup : MonoBehaviour
             ps.Init(false);
         }
         p.spawned = go;
+        return go;
+    }
+
+    /// <summary>
+    /// 在放置处建敌人出生点，由 EnemyControl 放出敌人；Boss 由 BossSpawn 放出（场上已有 Boss 时不放）
+    /// </summary>
+    private GameObject SpawnEnemy(Placement p)
+    {
+        GameObject go = new GameObject(p.boss != null ? "BossSpawn" : "EnemyControl");
+        go.transform.parent = transform;
+        go.transform.localPosition = p.localPosition;
+        go.transform.localRotation = p.localRotation;
+        if (p.boss != null)
+        {
+            if (BossControl.instance == null)
+            {
+                BossSpawn spawn = go.AddComponent<BossSpawn>();
+                spawn.ID = p.spawnId;
+                spawn.bossData = p.boss;
+            }
+            return go;
+        }
+        EnemyControl control = go.AddComponent<EnemyControl>();
+        control.enemyPrefab = Resources.Load<GameObject>(SpawnManager.Instance.prefabRoot + "/" + p.spawnType + "/" + p.spawnId);
+        control.crossType = (EnemyControl.CrossType)p.enemy.crossType;
+        control.dirType = (EnemyControl.EnemyDirType)p.enemy.dirType;
+        control.trackId = p.enemy.trackId;
+        control.enterSpeed = p.enemy.enterSpeed;
+        control.runSpeed = p.enemy.runSpeed;
+        control.level = p.enemy.level;
+        control.hp = p.enemy.hp;
+        control.CreateEnemy(null);
         return go;
     }
 

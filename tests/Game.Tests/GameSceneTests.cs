@@ -84,6 +84,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBossLevelsBossFightsInTheBossWarAndTapsThatKillItAndTheNextBossWinTheLevel()
+        {
+            PlayerControl player = EnterLevel(3);
+            RunDodging(player, 4f);
+            Assert.Contains(UIRoot + "GameUI(Clone)/BossWar/BossLeaveTimeText  [Text(text=00:4", Host.Player.Show());
+            BossControl boss = BossControl.instance;
+            Assert.Equal(160f, boss.bossLifeCurr);
+            Host.Player.Tap(boss.name);
+            Assert.Equal(150f, boss.bossLifeCurr);
+            Assert.Contains("BossWar/DamageCount(Clone)", Host.Player.Show());
+            for (int i = 0; i < 20 && boss.bossLifeCurr > 0; i++) Host.Player.Tap(boss.name);
+            Host.Player.Wait(1f);
+            Assert.Equal(1, GameUI.TargetPoint);
+            // the next ground brings the next boss: its death reaches the third star's two bosses
+            for (float t = 0; t < 30f && Master.GameState == GameState.Running; t += 0.1f)
+            {
+                RunDodging(player, 0.1f);
+                if (BossControl.instance != null) Host.Player.Tap(BossControl.instance.name);
+            }
+            Assert.Equal(GameState.LevelComplete, Master.GameState);
+            Assert.Equal(3, ModelLevelManager.instance.getModelLevelMessage(3).star);
+            Assert.Equal(3, ModelLevelCompleteManager.instance.NextChallengeLevel()); // the highest level passed: level 4 opens
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
+        public void ATapOnAnEnemyOnTheTrackShootsItDead()
+        {
+            PlayerControl player = EnterLevel();
+            // within the shot's 50 m from the camera
+            for (float t = 0; t < 10f && !EnemyManager.instance.EnemyList.Any(e => e.transform.position.z - player.transform.position.z < 30f); t += 0.1f) RunDodging(player, 0.1f);
+            EnemyBase enemy = EnemyManager.instance.EnemyList.First(e => e.transform.position.z - player.transform.position.z < 30f);
+            Host.Player.Tap(enemy.name);
+            Assert.True(enemy.CheckDead());
+            Assert.Equal(1, GameDataManager.getVali(G_DataType.Kill_NPC));
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
         public void PauseStopsTheRunAndContinueResumesIt()
         {
             PlayerControl player = EnterLevel();

@@ -336,9 +336,10 @@ namespace UnityEngine.StandIn
 
         // ---- input ----
         public static void PressKey(KeyCode key) { keysDown.Add(key); keysUp.Add(key); }
-        internal static bool touching;
-        /// <summary>A finger touches the screen and lifts during the next frame (a tap's touch, for Input).</summary>
-        public static void Touch() { touching = true; }
+        internal static bool touching, lifting;
+        internal static Vector2? touchAt;
+        /// <summary>A finger touches the screen (at a point, else its middle) for a frame and is lifted in the next (a tap's touch, for Input).</summary>
+        public static void Touch(Vector2? at = null) { touching = true; touchAt = at; }
 
         // ---- the frame ----
         public static void Frame()
@@ -366,7 +367,7 @@ namespace UnityEngine.StandIn
             RunInvokes();
             Updated?.Invoke();
             Call(LiveBehaviours(), "LateUpdate");
-            keysDown.Clear(); keysUp.Clear(); touching = false;
+            keysDown.Clear(); keysUp.Clear(); lifting = touching; touching = false;
             foreach (var d in destroyQueue.ToList()) if (time >= d.Value) { destroyQueue.Remove(d); DestroyNow(d.Key); }
             PlayerPrefs.Flush();
         }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input (engine stand-in): keys and taps come from the start's typed commands; a tap is one
-// touch that begins and ends within a frame, at the middle of the screen; no sensors.
+// touch that begins in a frame and ends in the next, at the middle of the screen or where the start puts it; no sensors.
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -11,7 +11,7 @@ namespace UnityEngine
         public static Vector3 acceleration { get { return Vector3.zero; } }
         public static Touch[] touches
         {
-            get { return Engine.touching ? new[] { new Touch { position = new Vector2(Screen.width / 2f, Screen.height / 2f), phase = TouchPhase.Began } } : new Touch[0]; }
+            get { return Engine.touching || Engine.lifting ? new[] { new Touch { position = Engine.touchAt ?? new Vector2(Screen.width / 2f, Screen.height / 2f), phase = Engine.touching ? TouchPhase.Began : TouchPhase.Ended } } : new Touch[0]; }
         }
         public static int touchCount { get { return Engine.touching ? 1 : 0; } }
         public static Touch GetTouch(int index) { return touches[index]; }

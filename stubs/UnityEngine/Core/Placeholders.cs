@@ -111,6 +111,7 @@ namespace UnityEngine.StandIn
             if (parent != null) go.transform.SetParent(parent, false);
             if (e.TryGetProperty("active", out JsonElement a)) go.activeFlag = a.GetBoolean();
             if (e.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
+            if (e.TryGetProperty("layer", out JsonElement layer)) go.layer = LayerMask.NameToLayer(layer.GetString());
             if (e.TryGetProperty("components", out JsonElement comps))
                 foreach (JsonProperty p in comps.EnumerateObject())
                 {

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's physics (engine stand-in): bodies and colliders keep their values; no body moves and a raycast hits nothing.
+// Stand-in for UnityEngine's physics (engine stand-in): bodies and colliders keep their values; no body moves. A raycast hits
+// the world boxes (bounds) of the active, enabled colliders on the layers of its mask, the nearest first; a shapeless one is never hit.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -46,11 +47,35 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, ~(1 << 2)); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default(RaycastHit);
+            hitInfo.distance = Mathf.Infinity;
+            foreach (Collider c in StandIn.Engine.FindObjects(typeof(Collider), false))
+            {
+                Bounds b = c.bounds;
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || b.size == Vector3.zero) continue;
+                // the slabs of the box: where the ray is inside all three, from near to far
+                float near = 0f, far = maxDistance;
+                for (int a = 0; a < 3 && near <= far; a++)
+                {
+                    float o = ray.origin[a], d = ray.direction[a], lo = b.min[a], hi = b.max[a];
+                    if (Mathf.Abs(d) < 1e-6f) { if (o < lo || o > hi) near = far + 1f; continue; }
+                    float t1 = (lo - o) / d, t2 = (hi - o) / d;
+                    near = Mathf.Max(near, Mathf.Min(t1, t2));
+                    far = Mathf.Min(far, Mathf.Max(t1, t2));
+                }
+                if (near > far || near >= hitInfo.distance) continue;
+                hitInfo.distance = near;
+                hitInfo.point = ray.GetPoint(near);
+                hitInfo.collider = c;
+            }
+            return hitInfo.collider != null;
+        }
         public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
     }
