@@ -34,6 +34,7 @@ public class GameUIInterface : MonoBehaviour, UIInterface
     {
         startTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         GameEventDispatcher.addListener(CharacterGetObstacleEvent.Name, OnGetObstacle);
+        GameEventDispatcher.addListener("G_ConsumeEvent", OnConsumeProp);
         GameUI.mOnBossShowEvent.AddListener(OnBossShow);
         GameUI.mOnBossEndEvent.AddListener(OnBossEnd);
         if (BRAREDORInterface.instance != null)
@@ -43,6 +44,7 @@ public class GameUIInterface : MonoBehaviour, UIInterface
     void OnDestroy()
     {
         GameEventDispatcher.removeListener(CharacterGetObstacleEvent.Name, OnGetObstacle);
+        GameEventDispatcher.removeListener("G_ConsumeEvent", OnConsumeProp);
         GameUI.mOnBossShowEvent.RemoveListener(OnBossShow);
         GameUI.mOnBossEndEvent.RemoveListener(OnBossEnd);
     }
@@ -80,6 +82,16 @@ public class GameUIInterface : MonoBehaviour, UIInterface
             obstacleName = obsEvt.enemy.name;
         else
             obstacleName = "obstacle_" + obsEvt.obstacleType;
+    }
+
+    /// <summary>
+    /// 使用道具关（levelType 2）的目标点数是这一局用道具的次数
+    /// </summary>
+    void OnConsumeProp(object sender, GameEvent evt)
+    {
+        ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
+        if (GameUI.instance != null && level != null && level.levelType == 2)
+            GameUI.instance.RefreshTargetPoint(GameUI.TargetPoint + 1);
     }
 
     void OnBossShow(int bossId)
@@ -306,6 +318,7 @@ public class GameUIInterface : MonoBehaviour, UIInterface
         if (!ItemManager.instance.UseItem((int)type, 1))
             return false;
         GameDataManager.addCostItem((ItemID)(int)type, 1);
+        GameDataManager.setVal(G_DataType.Last_Consume_Prop, (int)type);
         if (duration <= 0)
             duration = propDuration;
         duration = AdditionManager.instance.CalcPropTimeResult(duration);

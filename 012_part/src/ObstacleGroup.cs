@@ -27,6 +27,7 @@ public class ObstacleGroup : MonoBehaviour
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
         public ObstacleComponentFieldInfoData obstacleInfo;
+        public PropSpawnInfoData propInfo;
         public GameObject spawned;
         /// <summary> 已回收，不再生成 </summary>
         public bool done;
@@ -59,6 +60,9 @@ public class ObstacleGroup : MonoBehaviour
             for (int i = 0; i < data.pickupGroups.Length; i++)
             {
                 PickupSpawnGroupData g = data.pickupGroups[i];
+                // 收集物 1 是金币，其他 id 是关卡的收集品（ItemID 通用收集品段），只放在收集它的关卡
+                if ((SpawnType)g.spawnType == SpawnType.收集物 && g.spawnID != 1 && !LevelNames(1, g.spawnID))
+                    continue;
                 // 一组拾取物：每个 position 是相对组位置的偏移
                 Vector3[] offsets = g.position != null && g.position.Length > 0 ? g.position : new Vector3[] { Vector3.zero };
                 for (int j = 0; j < offsets.Length; j++)
@@ -72,8 +76,9 @@ public class ObstacleGroup : MonoBehaviour
             for (int i = 0; i < data.propSpawnInfos.Length; i++)
             {
                 PropSpawnInfoData prop = data.propSpawnInfos[i];
-                if (prop.isShow)
-                    Add(SpawnType.道具, prop.spawnID, prop.localPosition, prop.localRotation, prop.localScale);
+                // 道具只放在用它的关卡
+                if (prop.isShow && LevelNames(2, prop.spawnID))
+                    Add(SpawnType.道具, prop.spawnID, prop.localPosition, prop.localRotation, prop.localScale).propInfo = prop;
             }
         }
         if (!delaySpawn)
@@ -83,6 +88,15 @@ public class ObstacleGroup : MonoBehaviour
                 Spawn(placements[i]);
             }
         }
+    }
+
+    /// <summary>
+    /// 当前关卡是 levelType 为 type 的关，且它的 collectItems 里有 id
+    /// </summary>
+    private static bool LevelNames(int type, int id)
+    {
+        ModelLevelMessage level = ModelLevelManager.instance.getModelLevelMessage();
+        return level != null && level.levelType == type && level.isCanGetItem(new List<int> { id });
     }
 
     private Placement Add(SpawnType type, int id, Vector3 pos, Quaternion rot, Vector3 scale)
@@ -171,7 +185,8 @@ public class ObstacleGroup : MonoBehaviour
     }
 
     /// <summary>
-    /// 主角碰上物体：收集物收走并加金币；障碍物除非跳过（up）或滚过（down），发碰撞事件（扣血）
+    /// 主角碰上物体：收集物收走并加金币，是关卡的收集品时飞向进度条并计数；道具捡起当场用掉；
+    /// 障碍物除非跳过（up）或滚过（down），发碰撞事件（扣血）
     /// </summary>
     private void Meet(Placement p)
     {
@@ -179,12 +194,30 @@ public class ObstacleGroup : MonoBehaviour
         if (player == null || Master.GameState != GameState.Running)
             return;
         p.done = true;
-        if (p.spawnType == SpawnType.收集物)
+        if (p.spawnType == SpawnType.收集物 && p.spawnId != 1)
+        {
+            Vector3 pos = p.spawned.transform.position;
+            p.spawned.GetComponent<PickupSpawn>().Collect();
+            p.spawned = null;
+            BRAREDORInterface.instance.playPickCollection(p.spawnId, pos);
+            if (GameUI.instance != null)
+                GameUI.instance.RefreshTargetPoint(GameUI.TargetPoint + 1);
+        }
+        else if (p.spawnType == SpawnType.收集物)
         {
             p.spawned.GetComponent<PickupSpawn>().Collect();
             p.spawned = null;
             BRAREDORInterface.instance.AddPlayerSingleRoundCurrency();
             GameEventDispatcher.dispatcherEvent(this, new GameEvent("G_CollectionCoinEvent"));
+        }
+        else if (p.propInfo != null)
+        {
+            SpawnManager.Instance.PutbackSpawnObject(p.spawned);
+            p.spawned = null;
+            // 和局中买道具一样先加进背包再用（UseProp 扣掉它）
+            ItemManager.instance.AddItem(p.spawnId, 1);
+            float duration = p.propInfo.duration;
+            BRAREDORInterface.instance.mInf.UseProp((PropType)p.spawnId, ref duration);
         }
         else if (p.obstacleInfo != null)
         {

@@ -84,6 +84,49 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACollectLevelCountsTheItemsMetToItsThirdStarAndOpensTheNext()
+        {
+            // a first run that dies before the first item meets none: it earns nothing
+            PlayerControl player = EnterLevel(2, () => ItemManager.instance.AddItem(1150, 1));
+            player.hurtInvincibleTime = 0f;
+            for (int i = player.character.healthy.Life; i > 0; i--) GameEventDispatcher.dispatcherEvent(null, new CharacterGetObstacleEvent(null, player, 1, 0));
+            Host.Player.Wait(1f);
+            Assert.Equal(0, GameUI.TargetPoint);
+            Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/CloseButton"));
+            Assert.Contains(UIRoot + "LevelFailedUI(Clone)", Host.Player.Show());
+            Assert.Equal(0, ModelLevelManager.instance.getModelLevelMessage(2).star);
+            Assert.True(Host.Player.Tap(UIRoot + "LevelFailedUI(Clone)/RestartButton"));
+            Host.Player.Wait(3f);
+            Assert.True(Host.Player.Tap(UIRoot + "LevelChooseUI(Clone)/Chapters/Chapter0/Level2"));
+            Assert.True(Host.Player.Tap(UIRoot + "PushShowUI(Clone)/StartGameButton"));
+            Host.Player.Wait(3f);
+            TapThroughTheShootingGuide();
+            RunDodging(PlayerControl.Instance, 120f);
+            Assert.Equal(GameState.LevelComplete, Master.GameState);
+            Assert.Equal(20, GameUI.TargetPoint);
+            Assert.Equal("20个", GameUI.instance.LevelProgress.StarLevelCountTexts[0].text);
+            Assert.Equal(3, ModelLevelManager.instance.getModelLevelMessage(2).star);
+            Assert.Equal(2, ModelLevelCompleteManager.instance.NextChallengeLevel());
+            Assert.Contains(UIRoot + "LevelSuccessUI(Clone)", Host.Player.Show());
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
+        public void AUsePropLevelCountsEachPropMetAndUsedToItsThirdStarAndOpensTheNext()
+        {
+            PlayerControl player = EnterLevel(4, () => ItemManager.instance.AddItem(1150, 3));
+            TapThroughTheShootingGuide();
+            RunDodging(player, 120f);
+            Assert.Equal(GameState.LevelComplete, Master.GameState);
+            Assert.Equal(10, GameUI.TargetPoint);
+            Assert.Equal("10次", GameUI.instance.LevelProgress.StarLevelCountTexts[0].text);
+            Assert.Equal(10, GameDataManager.getCostItems()[20].Count);
+            Assert.Equal(3, ModelLevelManager.instance.getModelLevelMessage(4).star);
+            Assert.Equal(4, ModelLevelCompleteManager.instance.NextChallengeLevel());
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
         public void PauseStopsTheRunAndContinueResumesIt()
         {
             PlayerControl player = EnterLevel();
