@@ -66,9 +66,13 @@ namespace UnityEngine.StandIn
 
     public static class PrefabFile
     {
+        /// <summary>The last prefab read names an object of the scene (a "/" path): it is read again for each use, so it holds the live one.</summary>
+        internal static bool NamesSceneObject;
+
         internal static GameObject Read(string file, string name)
         {
             Engine.BuildingAsset = true;
+            NamesSceneObject = false;
             try
             {
                 using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
@@ -178,6 +182,7 @@ namespace UnityEngine.StandIn
             {
                 if (!(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) return Resources.Load(v.GetString(), t);
                 string path = v.GetString();
+                if (path.StartsWith("/")) PrefabFile.NamesSceneObject = true;
                 Transform target = path.StartsWith("/") ? Engine.FindPath(path)?.transform : path == "" || path == "." ? root.transform : root.transform.Find(path);
                 if (target == null) throw new InvalidDataException("No child " + path + " in " + root.name);
                 return t == typeof(GameObject) ? (object)target.gameObject : target.gameObject.GetComponent(t);

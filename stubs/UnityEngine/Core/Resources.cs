@@ -41,7 +41,10 @@ namespace UnityEngine
         {
             string key = type.FullName + ":" + path;
             if (cache.TryGetValue(key, out Object hit) && hit) return hit;
-            return cache[key] = LoadNew(path, type);
+            PrefabFile.NamesSceneObject = false;
+            Object loaded = LoadNew(path, type);
+            if (!PrefabFile.NamesSceneObject) cache[key] = loaded;
+            return loaded;
         }
 
         static Object LoadNew(string path, Type type)
