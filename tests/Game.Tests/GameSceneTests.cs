@@ -111,6 +111,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABossThatLeavesAliveCountsNothing()
+        {
+            PlayerControl player = EnterLevel(3);
+            for (float t = 0; t < 10f && BossControl.instance == null; t += 0.1f) RunDodging(player, 0.1f);
+            BossControl boss = BossControl.instance;
+            Assert.NotNull(boss);
+            for (float t = 0; t < 120f && boss; t += 0.5f) RunDodging(player, 0.5f);
+            Assert.False(boss);
+            Assert.Equal(0, GameUI.TargetPoint);
+            Assert.Equal(0, GameDataManager.getVali(G_DataType.Game_Boss));
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
         public void ACollectLevelCountsTheItemsMetToItsThirdStarAndOpensTheNext()
         {
             // a first run that dies before the first item meets none: it earns nothing
