@@ -243,21 +243,22 @@ public class ObstacleGroup : MonoBehaviour
         if (player == null || Master.GameState != GameState.Running)
             return;
         p.done = true;
-        if (p.spawnType == SpawnType.收集物 && p.spawnId != 1)
+        if (p.spawnType == SpawnType.收集物)
         {
             Vector3 pos = p.spawned.transform.position;
             p.spawned.GetComponent<PickupSpawn>().Collect();
             p.spawned = null;
-            BRAREDORInterface.instance.playPickCollection(p.spawnId, pos);
-            if (GameUI.instance != null)
-                GameUI.instance.RefreshTargetPoint(GameUI.TargetPoint + 1);
-        }
-        else if (p.spawnType == SpawnType.收集物)
-        {
-            p.spawned.GetComponent<PickupSpawn>().Collect();
-            p.spawned = null;
-            BRAREDORInterface.instance.AddPlayerSingleRoundCurrency();
-            GameEventDispatcher.dispatcherEvent(this, new GameEvent("G_CollectionCoinEvent"));
+            if (p.spawnId != 1)
+            {
+                BRAREDORInterface.instance.playPickCollection(p.spawnId, pos);
+                if (GameUI.instance != null)
+                    GameUI.instance.RefreshTargetPoint(GameUI.TargetPoint + 1);
+            }
+            else
+            {
+                BRAREDORInterface.instance.AddPlayerSingleRoundCurrency();
+                GameEventDispatcher.dispatcherEvent(this, new GameEvent("G_CollectionCoinEvent"));
+            }
         }
         else if (p.propInfo != null)
         {

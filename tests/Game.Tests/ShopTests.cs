@@ -24,14 +24,20 @@ namespace Game.Tests
             finally { AldeniaSDK.PaysForTests = false; }
         }
 
-        [Fact]
-        public void TheRiderScreensOffersEndWithTheMechaBearWhichTooFewDiamondsLeaveUnboughtAndEnoughBuy()
+        /// <summary>A first run's way to the rider screen, which opens its first offer, gift pack 132.</summary>
+        static void ToTheRiderScreensFirstOffer()
         {
             Start();
             Host.Player.Tap(Root + "MainUI(Clone)/StartButton");
             Host.Player.Tap(Root + "ComicUI(Clone)/SkipButton");
             Host.Player.Tap(Root + "RoleUI(Clone)/FunctionMenuArea/RiderButton");
             Host.Player.Wait(1f);
+        }
+
+        [Fact]
+        public void TheRiderScreensOffersEndWithTheMechaBearWhichTooFewDiamondsLeaveUnboughtAndEnoughBuy()
+        {
+            ToTheRiderScreensFirstOffer();
             Assert.True(Host.Player.Tap(Root + "PackagePushUI(Clone)/CloseButton"));
             Host.Player.Wait(1f);
             const string bear = Root + "PushMechaBear(Clone)/";
@@ -50,11 +56,7 @@ namespace Game.Tests
         [Fact]
         public void AGiftPackReopenedForAnotherPackShowsThatPacksPrice()
         {
-            Start();
-            Host.Player.Tap(Root + "MainUI(Clone)/StartButton");
-            Host.Player.Tap(Root + "ComicUI(Clone)/SkipButton");
-            Host.Player.Tap(Root + "RoleUI(Clone)/FunctionMenuArea/RiderButton");
-            Host.Player.Wait(1f);
+            ToTheRiderScreensFirstOffer();
             Assert.Contains("PackagePushUI(Clone)/payInMoneyText  [Text(text=花费6元立即购买限时礼包)]", Host.Player.Show());
             Assert.True(Host.Player.Tap(Root + "PackagePushUI(Clone)/CloseButton"));
             Host.Player.Wait(1f);
