@@ -89,12 +89,12 @@ namespace Game.Tests
         {
             PlayerControl player = EnterLevel(3);
             RunDodging(player, 4f);
-            Assert.Contains(UIRoot + "GameUI(Clone)/BossWar/BossLeaveTimeText  [Text(text=00:4", Host.Player.Show());
             BossControl boss = BossControl.instance;
             Assert.Equal(160f, boss.bossLifeCurr);
             Host.Player.Tap(boss.name);
             Assert.Equal(150f, boss.bossLifeCurr);
-            Assert.Contains("BossWar/DamageCount(Clone)", Host.Player.Show());
+            // a type 6 level keeps its boss-war panel hidden (G_DataType._IS_ACHSSS is 0)
+            Assert.DoesNotContain(UIRoot + "GameUI(Clone)/BossWar", Host.Player.Show());
             for (int i = 0; i < 20 && boss.bossLifeCurr > 0; i++) Host.Player.Tap(boss.name);
             Host.Player.Wait(1f);
             Assert.Equal(1, GameUI.TargetPoint);
@@ -223,6 +223,22 @@ namespace Game.Tests
             // The second plan's obstacle at x = 0, z = 208, met without a swipe.
             RunTo(player, 210f);
             Assert.Equal(life - 1, player.character.healthy.Life);
+            Assert.Empty(UnityEngine.StandIn.Engine.Errors);
+        }
+
+        [Fact]
+        public void ALevelsFirstFrameShowsTheRunnersLivesAndNoPanelBeforeItsMomentAndAHitTakesOneLife()
+        {
+            PlayerControl player = EnterLevel();
+            string screen = Host.Player.Show();
+            foreach (string panel in new[] { "BossWar", "CountDownTime", "Ganong", "BulletState", "weaponEffect", "RiderEffect/RiderEffectArea", "dragonGuidFinger", "mask", "distance" })
+                Assert.DoesNotContain(UIRoot + "GameUI(Clone)/" + panel, screen);
+            int life = player.character.healthy.Life;
+            Assert.Equal(life, Enumerable.Range(0, 7).Count(i => screen.Contains(UIRoot + "GameUI(Clone)/PlayerLife/" + i + "\n")));
+            // Level 1's first plan: an obstacle to jump over at x = 0, z = 70, met without a swipe.
+            RunTo(player, 72f);
+            Assert.Equal(life - 1, player.character.healthy.Life);
+            Assert.Equal(life - 1, Enumerable.Range(0, 7).Count(i => Host.Player.Show().Contains(UIRoot + "GameUI(Clone)/PlayerLife/" + i + "\n")));
             Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
 
