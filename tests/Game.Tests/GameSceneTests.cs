@@ -233,12 +233,13 @@ namespace Game.Tests
             string screen = Host.Player.Show();
             foreach (string panel in new[] { "BossWar", "CountDownTime", "Ganong", "BulletState", "weaponEffect", "RiderEffect/RiderEffectArea", "dragonGuidFinger", "mask", "distance" })
                 Assert.DoesNotContain(UIRoot + "GameUI(Clone)/" + panel, screen);
+            int Pips(string shown) => Enumerable.Range(0, 7).Count(i => shown.Contains(UIRoot + "GameUI(Clone)/PlayerLife/" + i + "\n"));
             int life = player.character.healthy.Life;
-            Assert.Equal(life, Enumerable.Range(0, 7).Count(i => screen.Contains(UIRoot + "GameUI(Clone)/PlayerLife/" + i + "\n")));
+            Assert.Equal(life, Pips(screen));
             // Level 1's first plan: an obstacle to jump over at x = 0, z = 70, met without a swipe.
             RunTo(player, 72f);
             Assert.Equal(life - 1, player.character.healthy.Life);
-            Assert.Equal(life - 1, Enumerable.Range(0, 7).Count(i => Host.Player.Show().Contains(UIRoot + "GameUI(Clone)/PlayerLife/" + i + "\n")));
+            Assert.Equal(life - 1, Pips(Host.Player.Show()));
             Assert.Empty(UnityEngine.StandIn.Engine.Errors);
         }
 
