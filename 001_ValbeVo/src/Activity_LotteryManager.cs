@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;  
 using UnityEngine.UI;
@@ -83,9 +84,9 @@ public class Activity_LotteryManager : MonoBehaviour
         get
         {
             // If nothing is stored yet, the default is "now", which makes the draw free on first
-            // use. Save and default use the same "MM/dd/yyyy HH:mm:ss.fff" format so that Parse
+            // use. Save and default use the same "MM/dd/yyyy HH:mm:ss.fff" format so that ParseExact
             // can read them back.
-            return DateTime.Parse(PlayerUtils.GetString("nextNormalLotteryTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")));
+            return DateTime.ParseExact(PlayerUtils.GetString("nextNormalLotteryTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")), "MM/dd/yyyy HH:mm:ss.fff", CultureInfo.CurrentCulture);
         }
         set
         {
@@ -97,7 +98,7 @@ public class Activity_LotteryManager : MonoBehaviour
     {
         get
         {
-            return DateTime.Parse(PlayerUtils.GetString("nextAdvancedLotteryTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")));
+            return DateTime.ParseExact(PlayerUtils.GetString("nextAdvancedLotteryTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")), "MM/dd/yyyy HH:mm:ss.fff", CultureInfo.CurrentCulture);
         }
 
         set

@@ -202,7 +202,7 @@ public class OnlineGiftManager : MonoBehaviour
     public DateTime StartTime
     {
         // If the key has never been saved, the current time is returned.
-        get { return DateTime.Parse(PlayerUtils.GetString("StartTime",DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff"))); }
+        get { return DateTime.ParseExact(PlayerUtils.GetString("StartTime",DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")), "MM/dd/yyyy HH:mm:ss.fff", System.Globalization.CultureInfo.CurrentCulture); }
         set
         {
             PlayerUtils.Save("StartTime", value.ToString("MM/dd/yyyy HH:mm:ss.fff"));
@@ -212,7 +212,7 @@ public class OnlineGiftManager : MonoBehaviour
     public DateTime EndTime
     {
         // A missing key reads as now, which makes LeftTime 0, so the gift counts as ready.
-        get { return DateTime.Parse(PlayerUtils.GetString("EndTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff"))); }
+        get { return DateTime.ParseExact(PlayerUtils.GetString("EndTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")), "MM/dd/yyyy HH:mm:ss.fff", System.Globalization.CultureInfo.CurrentCulture); }
         set
         {
             PlayerUtils.Save("EndTime", value.ToString("MM/dd/yyyy HH:mm:ss.fff"));
@@ -221,7 +221,7 @@ public class OnlineGiftManager : MonoBehaviour
 
     public DateTime LastStartTime
     {
-        get { return DateTime.Parse(PlayerUtils.GetString("LastStartTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff"))); }
+        get { return DateTime.ParseExact(PlayerUtils.GetString("LastStartTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")), "MM/dd/yyyy HH:mm:ss.fff", System.Globalization.CultureInfo.CurrentCulture); }
         set
         {
             PlayerUtils.Save("LastStartTime", value.ToString("MM/dd/yyyy HH:mm:ss.fff"));

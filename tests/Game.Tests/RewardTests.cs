@@ -60,6 +60,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOnlineGiftTimeSavedOnADayFirstDeviceIsReadBackInTheSameOrder()
+        {
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            try
+            {
+                Menu();
+                UIManager.instance.ShowPanel(UIPanelNames.OnlineGiftUI);
+                int coins = ItemManager.instance.GetItem(2).Count;
+                OnlineGiftManager.instance.EndTime = new System.DateTime(2020, 1, 20);
+                Assert.True(Host.Player.Tap(Root + "OnlineGiftUI(Clone)/GetRewardButton"));
+                Assert.Equal(coins + 200, ItemManager.instance.GetItem(2).Count);
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
+
+        [Fact]
         public void TheOnlineGiftsBundleIsBoughtWithItsPriceOnlyWhenAffordable()
         {
             Menu();
