@@ -218,7 +218,7 @@ public class BackpackManager
 
     /// <summary>
     /// True when some unowned backpack can be unlocked now. For each entry, fragments are checked
-    /// first, then a real-money price returns false, then coin and diamond are checked. An entry
+    /// first, then a real-money price skips the entry, then coin and diamond are checked. An entry
     /// with no price of any kind counts as available.
     /// </summary>
     public bool isBuyVailable()
@@ -241,7 +241,7 @@ public class BackpackManager
 
             if (priceConfig.priceInMoney > 0)
             {
-                return false;
+                continue;
             }
             if (priceConfig.priceInCoin > 0)
             {
