@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Serialization;
 using System.Text;
+using System.Globalization;
 using ValbeVo;
 
 /// <summary>
@@ -148,7 +149,7 @@ public class BigWheelManager : MonoBehaviour {
             // roll.
             float rate = UnityEngine.Random.Range(0, 100);
             float tempRate = ShowItemList[0].rate;
-            for (int i = 0; i < ShowItemList.Count-1; i++)
+            for (int i = 0; i < ShowItemList.Count; i++)
             {
                 if (tempRate >= rate)
                 {
@@ -166,7 +167,7 @@ public class BigWheelManager : MonoBehaviour {
 
                 }
 
-                tempRate += ShowItemList[i + 1].rate;
+                tempRate += i + 1 < ShowItemList.Count ? ShowItemList[i + 1].rate : 0;
             }
         }
         // Also returned for an empty list, so callers need at least two entries.
@@ -183,7 +184,7 @@ public class BigWheelManager : MonoBehaviour {
         {
             float rate = UnityEngine.Random.Range(0, 100);
             float tempRate = ShowItemList[0].rate;
-            for (int i = 0; i < ShowItemList.Count - 1; i++)
+            for (int i = 0; i < ShowItemList.Count; i++)
             {
                 if (tempRate >= rate)
                 {
@@ -193,7 +194,7 @@ public class BigWheelManager : MonoBehaviour {
                         return 1;
                 }
 
-                tempRate += ShowItemList[i + 1].rate;
+                tempRate += i + 1 < ShowItemList.Count ? ShowItemList[i + 1].rate : 0;
             }
         }
         return 1;
@@ -226,13 +227,13 @@ public class BigWheelManager : MonoBehaviour {
     //获得大轮盘的免费冷却时间
     public DateTime NextNormalBetTime
     {
-        // Stored in a fixed text format, which the getter parses back with DateTime.Parse.
+        // Stored in a fixed text format, which the getter parses back with DateTime.ParseExact.
         set { PlayerUtils.Save("NextNormalBetTime", value.ToString("MM/dd/yyyy HH:mm:ss.fff")); }
         get
         {
                 // With no saved value the default is now, so the first check already counts as
                 // free.
-                DateTime nextTime = DateTime.Parse(PlayerUtils.GetString("NextNormalBetTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")));
+                DateTime nextTime = DateTime.ParseExact(PlayerUtils.GetString("NextNormalBetTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")), "MM/dd/yyyy HH:mm:ss.fff", CultureInfo.CurrentCulture);
             return nextTime;
         }
     }
@@ -243,7 +244,7 @@ public class BigWheelManager : MonoBehaviour {
         set { PlayerUtils.Save("NextAdvancedBetTime", value.ToString("MM/dd/yyyy HH:mm:ss.fff")); }
         get
         {
-            DateTime nextTime = DateTime.Parse(PlayerUtils.GetString("NextAdvancedBetTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")));
+            DateTime nextTime = DateTime.ParseExact(PlayerUtils.GetString("NextAdvancedBetTime", DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss.fff")), "MM/dd/yyyy HH:mm:ss.fff", CultureInfo.CurrentCulture);
             return nextTime;
         }
     }
