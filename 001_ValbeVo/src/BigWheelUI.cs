@@ -286,8 +286,8 @@ public class BigWheelUI : IptvPanel {
         }
         else
         {
-            // The paid ten-spin also uses the free draw for its landing slot.
-            RewardIndex = BigWheelManager.instance.GetFreeBetIndex();
+            // The paid ten-spin uses the paid random draw for its landing slot.
+            RewardIndex = BigWheelManager.instance.GetRandBetIndex();
             GameHelper.dealPay(BigWheelManager.instance.AdvancedPayConfig, 801, 2,-1, PayReason.KeyGetReward, PayPosCustom.SUPER_DICE, DoTenBetAni); 
         }
     }
