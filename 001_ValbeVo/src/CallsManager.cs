@@ -78,6 +78,7 @@ public class CallsManager{
     void loadCallsItemsAttrs(){
         List<CallsItem> lt = new List<CallsItem>();
         FileUtil.loadConfig(c_calls_attrs_name, ref lt, OnCfgUpdateResult);
+        m_dicCallsItems.Clear();
         foreach(CallsItem ci in lt){
             ci.init();
             // Dictionary.Add throws if an ID repeats.
@@ -88,6 +89,7 @@ public class CallsManager{
     void loadRedPaperRewards(){
         List<RedPaperItem> lt = new List<RedPaperItem>();
         FileUtil.loadConfig(c_redPaper_attrs_name, ref lt, OnCfgUpdateResult);
+        m_dicRedPaperItems.Clear();
         foreach(RedPaperItem rpi in lt){
             rpi.init();
             m_dicRedPaperItems.Add(rpi.ID,rpi);
@@ -97,6 +99,7 @@ public class CallsManager{
     void loadRedPaperDistanceRewards(){
         List<RedPaperDistance> lt = new List<RedPaperDistance>();
         FileUtil.loadConfig(c_redPaperDistance_attrs_name, ref lt, OnCfgUpdateResult);
+        m_dicRedPaperDistance.Clear();
         foreach(RedPaperDistance rpd in lt){
             rpd.init();
             m_dicRedPaperDistance.Add(rpd.ID, rpd);
