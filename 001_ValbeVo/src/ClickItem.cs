@@ -31,7 +31,7 @@ public class ClickItem : MonoBehaviour
     {
         Vector3 ends = transform.localScale * 1.5f;
         yield return new WaitForSeconds(1.2f);
-        Destroy(this);
+        Destroy(gameObject);
     }
     public void SetSprite(string spriteName)
     {
