@@ -230,8 +230,8 @@ public class DemoSceneManager : MonoBehaviour {
         m_FlyEquipmentModelHelp.init(_roleId, false, false, false, -100);
 
         FlyEquipmentFatherControl animFather = m_FlyEquipmentModelHelp.m_model.transform.GetComponentInChildren<FlyEquipmentFatherControl>();
-        // The animation number is the ID as passed minus 2499, so ID 2500 plays animation 1.
-        m_FlyEquipmentModelHelp.PlayRoleUIFlyAnimation(_flyEquipmentId - 2500 + 1);
+        // The animation number is the ID in the 2500 range minus 2499, so ID 2500 or 0 plays animation 1.
+        m_FlyEquipmentModelHelp.PlayRoleUIFlyAnimation((_flyEquipmentId < 2500 ? _flyEquipmentId : _flyEquipmentId - 2500) + 1);
 
         // IDs below 2500 are moved into the 2500 range before the model loads, for example 3
         // becomes 2503.
