@@ -31,6 +31,7 @@ public class DoPicRotatioin : MonoBehaviour
             mTween = null;
         }
         // Leave the image upright while disabled.
+        mValue = 0f;
         transform.localEulerAngles = Vector3.zero;
     }
 
