@@ -132,8 +132,8 @@ public class DoublePushManager : MonoBehaviour {
     /// </summary>
     public void RefreshPushCount()
     {
-        // Resets positions 1 to 9, which covers every PushUIDesPos value except None.
-        for (int i = 1; i < 10;i++)
+        // Resets positions 1 to 10, which covers every PushUIDesPos value except None.
+        for (int i = 1; i <= (int)PushUIDesPos.FlyEquipmentUI;i++)
         {
             PlayerUtils.Save("DoubelPushBox_" + i, 0);
         }
