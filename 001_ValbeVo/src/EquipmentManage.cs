@@ -61,6 +61,8 @@ public class EquipmentManage
 	{
 		List<EquipmentConfig> list = new List<EquipmentConfig>();
 		FileUtil.loadConfig<List<EquipmentConfig>>("equipmentattrs", ref list, new CallBack_Void_S(this.OnCfgUpdateResult), false);
+		this.equimentMap.Clear();
+		this.equipmentIndexMap.Clear();
 		foreach (EquipmentConfig current in list)
 		{
 			current.init();
@@ -145,7 +147,7 @@ public class EquipmentManage
 			{
 				if (current2 == roleID)
 				{
-					break;
+					return true;
 				}
 			}
 		}
