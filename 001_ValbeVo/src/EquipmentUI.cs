@@ -502,7 +502,7 @@ public class EquipmentUI : IptvPanel
         // length equals count.
         while (count < m_listBottomButton.Count)
         {
-            GameObject.Destroy(m_listBottomButton[count]);
+            GameObject.Destroy(m_listBottomButton[count].gameObject);
             m_listBottomButton.RemoveAt(count);
         }
     }
