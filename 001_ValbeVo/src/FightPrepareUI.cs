@@ -561,13 +561,12 @@ public class FightPrepareUI : IptvPanel
         {
             int gitId = PackageManager.instance.RandomPush();
 
-            if (gitId < 0)
+            if (gitId < 0 && gitId != -100)
             {
                 UIManager.instance.showAlertTip("暂无优惠活动！");
                 return;
             }
-            // This check comes after the generic negative check, which already returns for -100,
-            // so PushMechaBear is never reached from here.
+            // The generic negative check above skips -100, so that id reaches PushMechaBear here.
             if (gitId == -100)
             {
                 PushMechaBear.Show();

@@ -528,9 +528,8 @@ public class LevelChooseUI : IptvPanel {
     AldeniaManager.instance.logSender.SendPageLog(false, "关卡选择界面", "礼包推送按钮", "");
     if (PackageManager.instance != null) {
       int id = PackageManager.instance.RandomPush();
-      // Any negative id returns here, which includes -100, so the PushMechaBear branch below is
-      // reached only if this check changes.
-      if(id < 0){
+      // A negative id other than -100 returns here; -100 reaches the PushMechaBear branch below.
+      if(id < 0 && id != -100){
           return;
       }
       if(id == -100){
