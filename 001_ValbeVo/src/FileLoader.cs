@@ -89,8 +89,11 @@ public class FileLoader : MonoBehaviour {
         Texture2D img = www.texture;
         // The download is re-encoded to PNG, so every cached file is PNG whatever the source
         // format.
-        byte[] data = img.EncodeToPNG();
-        File.WriteAllBytes(path + url.GetHashCode(), data);
+        if (string.IsNullOrEmpty(www.error) && img.LoadImage(www.bytes))
+        {
+            byte[] data = img.EncodeToPNG();
+            File.WriteAllBytes(path + url.GetHashCode(), data);
+        }
         onImgLoadComplete(img, url);
     }
 
@@ -106,7 +109,7 @@ public class FileLoader : MonoBehaviour {
 
     private void onImgLoadComplete(Texture img, String url)
     {
-        if (loadOverResault == LoadOverResault.SET)
+        if (textureList.ContainsKey(url))
         {
             List<RawImage> rawImgList = null;
             // Keys are copied first because entries are removed inside the loop, and changing a
@@ -130,7 +133,7 @@ public class FileLoader : MonoBehaviour {
                 }
             }
         }
-        else if (loadOverResault == LoadOverResault.CALLBACK)
+        if (methodList.ContainsKey(url))
         {
             List<LoadImgCallback> callList = null;
             List<string> callKeys = new List<string>(methodList.Keys);

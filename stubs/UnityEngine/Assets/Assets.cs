@@ -29,6 +29,31 @@ namespace UnityEngine
             return png.ToArray();
         }
 
+        /// <summary>Takes the size of a PNG or JPG image from its header (its pixels stay blank); false, and the texture
+        /// unchanged, for data that is neither.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null) return false;
+            if (data.Length >= 24 && data[0] == 137 && data[1] == 80 && data[2] == 78 && data[3] == 71 && data[12] == 'I' && data[13] == 'H' && data[14] == 'D' && data[15] == 'R')
+            {
+                width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+                height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+                return true;
+            }
+            if (data.Length < 4 || data[0] != 0xFF || data[1] != 0xD8) return false;
+            for (int i = 2; i + 8 < data.Length && data[i] == 0xFF; i += 2 + (data[i + 2] << 8 | data[i + 3]))
+            {
+                int m = data[i + 1];
+                if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
+                {
+                    height = data[i + 5] << 8 | data[i + 6];
+                    width = data[i + 7] << 8 | data[i + 8];
+                    return true;
+                }
+            }
+            return false;
+        }
+
         static void Chunk(System.IO.Stream s, string type, byte[] data)
         {
             byte[] body = new byte[4 + data.Length];

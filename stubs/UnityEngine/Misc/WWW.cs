@@ -17,6 +17,7 @@ namespace UnityEngine
         public float progress { get { return 1f; } }
         public override bool keepWaiting { get { return false; } }
         public string text { get { return Encoding.UTF8.GetString(data); } }
+        public byte[] bytes { get { return data; } }
         public Texture2D texture { get { return new Texture2D(8, 8) { name = url }; } }
         public AssetBundle assetBundle { get { return null; } }
 
