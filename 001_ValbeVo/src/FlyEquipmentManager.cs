@@ -99,9 +99,9 @@ public class FlyEquipmentManager
             {
                 _data = _datas[i];
                 _data.Init();
-                // Add throws on a duplicate itemId, which also happens if the update callback
-                // reloads a config after the map was already filled.
-                m_FlyEquipmentMap.Add(_data.itemId, _data);
+                // An entry with an itemId already in the map replaces it, so a reload from the
+                // update callback refreshes the map.
+                m_FlyEquipmentMap[_data.itemId] = _data;
             }
         }
         else
