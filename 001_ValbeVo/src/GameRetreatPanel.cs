@@ -101,6 +101,7 @@ public class GameRetreatPanel : MonoBehaviour {
         if (m_privilegeFreeUseCount < m_privilegeFreeCount) {
             m_privilegeFreeUseCount++;
         }
+        Retreat();
     }
 
     private void Retreat()
