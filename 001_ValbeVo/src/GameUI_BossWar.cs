@@ -44,12 +44,15 @@ public class GameUI_BossWar : MonoBehaviour
         MusicManager.instance.PlayBossBGM(true);
         #endregion
 
-        // Completing a still-looping flash tween from the previous boss stops it before the new
+        // Killing a still-looping flash tween from the previous boss stops it before the new
         // fight.
         if (FlashColorAni != null)
         {
-            FlashColorAni.Complete();
+            FlashColorAni.Kill();
+            FlashColorAni = null;
+            BossBloodProgress.color = Color.white;
         }
+        isFlashBlood = false;
         WarningImage.ShowWarning(() =>
         {
 
@@ -97,7 +100,7 @@ public class GameUI_BossWar : MonoBehaviour
         if (BossBloodProgress.fillAmount < onFlashBlood)
         {
             // The flag ensures only one infinite color loop starts; it is never cleared here, so
-            // flashing persists until completed in OnBossAppear.
+            // flashing persists until stopped in OnBossAppear.
             if (isFlashBlood == false)
             {
                 isFlashBlood = true;
