@@ -161,7 +161,7 @@ public class GameUI_Shoot : MonoBehaviour,IShootLockEnemy {
 	void Update(){
 		UpdateShootCrazyPointProgress ();
 		if (playerShootInputManager == null) {
-			playerShootInputManager.ControledPlayerBulletFactory.canFire=true;		
+			return;
 		} else {
 			if (isCrazyMode) {
 				
