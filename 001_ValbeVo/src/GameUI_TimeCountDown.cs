@@ -311,6 +311,7 @@ public class GameUI_TimeCountDown : MonoBehaviour
     void startRotate()
     {
         isRemove = true;
+        DecDebuffIcon.transform.DOKill();
         DecDebuffIcon.transform.DORotate(Vector3.forward * 30, 0.5f).ChangeStartValue(Vector3.zero, -1).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
     }
     

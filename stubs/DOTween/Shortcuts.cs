@@ -9,6 +9,8 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         internal static T On<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+        /// <summary>Kills the tweens whose target is this component; returns how many.</summary>
+        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
         static Vector3 Snap(Vector3 v, bool snapping) { return snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v; }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
