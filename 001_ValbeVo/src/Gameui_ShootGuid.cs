@@ -130,7 +130,7 @@ public class Gameui_ShootGuid : MonoBehaviour
             if (Application.isMobilePlatform)
             {
                 // Runs on every frame while guiding, so each frame starts another two-second
-                // coroutine; WaitForSeconds uses scaled time.
+                // coroutine; the wait uses unscaled time.
                 if (DataController.is_IPTV)
                 {
                     //IPTV-国际版-集成sdk-长按时间被暂停-修改方案-2s后关闭指引并继续计时
@@ -159,7 +159,7 @@ public class Gameui_ShootGuid : MonoBehaviour
     /// <returns></returns>
     public IEnumerator StopGuidSec()
     {
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSecondsRealtime(2f);
         // Restores normal speed regardless of Is_CanStopGuide.
         StopGuid();
         Time.timeScale = 1f;

@@ -40,6 +40,13 @@ namespace UnityEngine
         public void Reset() { }
     }
 
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float until;
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
+    }
+
     public class AsyncOperation : YieldInstruction
     {
         internal int SceneIndex;
