@@ -215,7 +215,11 @@ public class GuidManager : MonoBehaviour {
                         spFinger.transform.localScale = Vector3.one;
                         spFinger.transform.localPosition = curStepItme.fingerOffect;
 
-                        tempCavans = spFinger.AddComponent<Canvas>();
+                        tempCavans = spFinger.GetComponent<Canvas>();
+                        if (tempCavans == null)
+                        {
+                            tempCavans = spFinger.AddComponent<Canvas>();
+                        }
                         tempCavans.overrideSorting = true;
                         tempCavans.sortingOrder = rootCanvas.sortingOrder + 2;
                         break;
@@ -344,6 +348,10 @@ public class GuidManager : MonoBehaviour {
     {
         if (step < steps.Count)
         {
+            if (curStepItme != null)
+            {
+                curStepItme.GuideButton.onClick.RemoveListener(OnButtonClicked);
+            }
             curStep = step;
             ShowNextStep();
             return true;
