@@ -42,7 +42,11 @@ public class HitMonsterRewardUI : IptvPanel
         objGetRewardBtn.SetActive(!_isPreview);
         objCloseBtn.SetActive(_isPreview);
         m_RewardStr = _reward;
-        // Returning early leaves the previous coin and diamond counts and labels in place.
+        m_CoinNum = 0;
+        m_DiamondNum = 0;
+        textCoinNum.text = "x" + m_CoinNum;
+        textDiamondNum.text = "x" + m_DiamondNum;
+        // Returning early leaves the coin and diamond counts and labels at zero.
         if (string.IsNullOrEmpty(m_RewardStr))
         {
             Debug.LogError("奖励为空");
