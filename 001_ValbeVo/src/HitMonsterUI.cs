@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 打怪兽活动
@@ -51,10 +52,13 @@ public class HitMonsterUI : IptvPanel
         get
         {
             string strtime = PlayerUtils.GetString("LAST_KILL_MONSTER", "11/21/2016 5:21:28 PM");
-            // The parse and the ToString in the setter both use the current culture, so a saved
-            // value stays readable only while that culture does not change. The default string is
-            // only used before the first kill is recorded.
-            return DateTime.Parse(strtime);
+            // The setter writes with the current culture. The default string is month-first and is
+            // read with the invariant culture where the current one cannot read it; it is only
+            // used before the first kill is recorded.
+            DateTime time;
+            if (DateTime.TryParse(strtime, out time))
+                return time;
+            return DateTime.Parse(strtime, CultureInfo.InvariantCulture);
         }
         set
         {
