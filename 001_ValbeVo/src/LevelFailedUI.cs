@@ -132,8 +132,8 @@ public class LevelFailedUI : IptvPanel
     }
     
     /// <summary>
-    /// Unlike the other two exits, this path does not check isPreparingPush itself; only the
-    /// Restart path guards it before calling.
+    /// Unlike the other two exits, this path does not check isPreparingPush itself; the
+    /// Restart and Close paths guard it before calling.
     /// </summary>
     static void openChooseLevel(){
         if (DataController.instance.isRandomPackageOnReturnMap())
@@ -153,7 +153,7 @@ public class LevelFailedUI : IptvPanel
         if(backMode==0){
             OpenChooseCharacterUI();
         }
-        if(backMode==1){
+        if(backMode==1 && !this.pushComponent.isPreparingPush){
             openChooseLevel();
         }
         if(backMode==2){
