@@ -784,7 +784,7 @@ public class LevelSuccessUI : IptvPanel
         if (PackageManager.instance != null)
         {
             int index = PackageManager.instance.RandomPush();
-            if (index < 0)
+            if (index < 0 && index != -100)
             {
                 return;
             }
