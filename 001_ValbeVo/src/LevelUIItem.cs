@@ -109,6 +109,7 @@ public class LevelUIItem : Button
 
     protected override void OnDisable()
     {
+        base.OnDisable();
         // Hint icons are not children of this button, so they must be destroyed here by hand or
         // they would stay on screen.
         foreach (GameObject go in CollectItemIconObjs)
