@@ -145,7 +145,9 @@ public class LotteryConfig
 				return item;
 			} else {
 				// A blocked item triggers a re-roll by recursion. If every entry in a pool is
-				// blocked, this never ends.
+				// blocked, the rolled item is returned instead.
+				if (!anyCanGet (FragmentToItem_One, ProbilityList_One))
+					return item;
 				return getRandomItem (type);
 			}
 
@@ -163,6 +165,8 @@ public class LotteryConfig
 			if (isCanGet (FragmentToItem_Ten [itemListIndex])) {
 				return item;
 			} else {
+				if (!anyCanGet (FragmentToItem_Ten, ProbilityList_Ten))
+					return item;
 				return getRandomItem (type);
 			}
         }
@@ -179,11 +183,23 @@ public class LotteryConfig
 			if (isCanGet (FragmentToItem_Ten_Free [itemListIndex])) {
 				return item;
 			} else {
+				if (!anyCanGet (FragmentToItem_Ten_Free, ProbilityList_Ten_Free))
+					return item;
 				return getRandomItem (type);
 			}
 		} else
             return null;
     }
+
+	private bool anyCanGet(List<int> fragments, List<int> probilities)
+	{
+		for (int i = 0; i < fragments.Count; i++) {
+			int weight = probilities [i] - (i > 0 ? probilities [i - 1] : 0);
+			if (weight > 0 && isCanGet (fragments [i]))
+				return true;
+		}
+		return false;
+	}
 
 	/// <summary>
 	/// Fragment id 0 or less means no limit. Otherwise the item can be drawn only while the player
