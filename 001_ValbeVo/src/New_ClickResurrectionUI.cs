@@ -63,7 +63,12 @@ public class New_ClickResurrectionUI : IptvPanel {
     /// </summary>
     public static bool ShowPreDieUI()
     {
-        bool ischarge = int.Parse(DataController.instance.GetDeadGiftBoxDate().Split('_')[1]) > 0;//控制死亡续命界面是否显示
+        string mDeadData = DataController.instance.GetDeadGiftBoxDate();
+        if (string.IsNullOrEmpty(mDeadData) || mDeadData.Split('_').Length < 2)
+        {
+            return false;
+        }
+        bool ischarge = int.Parse(mDeadData.Split('_')[1]) > 0;//控制死亡续命界面是否显示
         if (ischarge)
         {
             ChargeItem mItem = PaymentManager.instance.FindChargeItemByTag(giftTag);
