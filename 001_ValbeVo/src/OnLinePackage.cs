@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ValbeVo.FF;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,7 +33,7 @@ public class OnLinePackage : IptvPanel
             DateTime dt = DateTime.Today;
             // The default is yesterday, so the first ever read grants the gift. The date is stored
             // and parsed as MM/dd/yyyy.
-            if (dt  > DateTime.Parse(PlayerUtils.GetString("OnlinePackageTime", DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy"))))
+            if (dt  > DateTime.ParseExact(PlayerUtils.GetString("OnlinePackageTime", DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy")), "MM/dd/yyyy", CultureInfo.CurrentCulture))
             {
                 PlayerUtils.Save("OnlinePackageTime", DateTime.Today.ToString("MM/dd/yyyy"));
                 return true;
