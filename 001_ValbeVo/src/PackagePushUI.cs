@@ -355,6 +355,10 @@ public class PackagePushUI : IptvPanel
             return;
         }
 
+        if (isClosing)
+        {
+            return;
+        }
         isClosing = true;
         // Stops the opening tween so it cannot fight the close animation.
         if (seq != null && seq.IsPlaying())

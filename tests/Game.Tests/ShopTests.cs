@@ -124,6 +124,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGiftPacksCloseTappedTwiceDuringItsAnimationClosesItOnce()
+        {
+            Start();
+            int calls = 0, closed = 0;
+            PushManager.PackagePushClosedEvent.AddListener((id, bought) => closed++);
+            PackagePushUI.showPackagePushUI(122, Vector3.one * 0.5f, PayPosCustom.VIP_PDMB, false, bought => calls++, true);
+            Host.Player.Wait(1f);
+            Assert.True(Host.Player.Tap(Root + "PackagePushUI(Clone)/CloseButton"));
+            Assert.True(Host.Player.Tap(Root + "PackagePushUI(Clone)/CloseButton"));
+            Host.Player.Wait(2f);
+            Assert.Equal(1, calls);
+            Assert.Equal(1, closed);
+        }
+
+        [Fact]
         public void TheSmallChargeOfferAsksTheSpecialDialogAndWhenPaidGivesDiamondsAndCoins()
         {
             Start();
