@@ -349,8 +349,10 @@ public class PayCostTip : MonoBehaviour
     public void HideAll()
     {
         payInCurrency.ShowItem(-1, 0);
-        payInFragment.ShowItem(-1, 0);
-        payInMoneyText.gameObject.SetActive(false);
+        if (payInFragment != null)
+            payInFragment.ShowItem(-1, 0);
+        if (payInMoneyText != null)
+            payInMoneyText.gameObject.SetActive(false);
     }
 
     /// <summary>
