@@ -249,6 +249,7 @@ public class PushMessage {
                 return PushGiftType.Random;
             }
         } else {//如果不为空，则按照比例来推送相应的内容
+            this.isPushOneKeyUpgrade = false;
             if (pos == PushPos.LEVELDETAILUI) {
                 // The int overload gives 0 to 99, so pro < 12.5 is true for 13 of 100 values. The
                 // role check below uses a fresh roll, and > 87.5 is true for 12 of 100 values.
