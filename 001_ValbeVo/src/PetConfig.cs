@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using ValbeVo.FF;
 using UnityEngine;
 
@@ -22,9 +23,9 @@ public class PetConfig : IPayData
         get {
             string key = "EggBrokenTime" + m_PetId;
             // A missing key defaults to one day ago, so an egg that never started hatching reads
-            // as already past its timer. The stored format must match this pattern or
-            // DateTime.Parse may throw or misread under another culture.
-            return DateTime.Parse(PlayerUtils.GetString(key, DateTime.Now.AddDays(-1f).ToString("MM/dd/yyyy HH:mm:ss")));
+            // as already past its timer. The stored format must match this pattern, read back
+            // with the same culture the setter writes with.
+            return DateTime.ParseExact(PlayerUtils.GetString(key, DateTime.Now.AddDays(-1f).ToString("MM/dd/yyyy HH:mm:ss")), "MM/dd/yyyy HH:mm:ss", CultureInfo.CurrentCulture);
         }
         set
         {
