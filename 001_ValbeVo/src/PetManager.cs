@@ -43,8 +43,9 @@ public class PetManager : MonoBehaviour
 		set{
             //设置的宠物与当前不等，且设置的宠物有模型
 			if(curPetId != value && IsPetHasModel(value) || value == -1){
+			    int oldPetId = curPetId;
 			    PlayerUtils.Save("showPetId",value.ToString());
-				mEquipChangeEvent.Invoke(value,curPetId);
+				mEquipChangeEvent.Invoke(value,oldPetId);
                 // Trial picks never reach the backup, so it keeps the last non-trial pet for
                 // Inditialize to fall back to.
                 if(!is_OnTrial)
