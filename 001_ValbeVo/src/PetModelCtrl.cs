@@ -94,7 +94,7 @@ public class PetModelCtrl : MonoBehaviour
                 curScale = destScale;
                 update = false;
             }
-            mTrans.localScale = Vector3.one;
+            mTrans.localScale = Vector3.one * curScale;
         }
     }
 
@@ -102,9 +102,9 @@ public class PetModelCtrl : MonoBehaviour
 	{
 		//宠物级别生成模型
 		Transform transform=gameObject.transform.GetChild(0);
-		// A non-null array must hold MaxPetLevel entries. Children pet/level1 to level5 must exist
+		// An array shorter than MaxPetLevel is replaced. Children pet/level1 to level5 must exist
 		// under the first child, or Find returns null and this throws.
-		if (LevelModels == null)
+		if (LevelModels == null || LevelModels.Length < MaxPetLevel)
 			LevelModels = new GameObject[MaxPetLevel];
 		for (int i = 0; i < MaxPetLevel; i++)
 		{
