@@ -833,7 +833,7 @@ public class PetUI : IptvPanel
         {
             // Only the first two cost entries are checked for currency. The first short currency
             // found starts a purchase and ends the method.
-            for (int j = 0; j < 2; j++)
+            for (int j = 0; j < 2 && j < fc.items.Length; j++)
             {
                 if (fc.items[j] == (int)ItemID.COIN)
                 {
