@@ -19,7 +19,7 @@ public class PromotionDetailUI : IptvPanel
     {
         this.pos = pos;
         this.data = data;
-        if (img.texture != null)
+        if (data.imgTexture != null)
         {
             img.texture = data.imgTexture;
         }
