@@ -334,7 +334,7 @@ public class PromotionManager : MonoBehaviour
         for (int i = 0; i < data.Length; i++)
         {
             var vo = data[i];
-            if (!vo.isDone) continue;
+            if (vo == null || !vo.isDone) continue;
             bool isOk = false;
             if (type == PromotionType.ICON)
             {
