@@ -326,50 +326,62 @@ public class LevelSuccessUI : IptvPanel
         SkillShowType showType = SkillShowType.NONE;
         int randomId = -1;
         int idCount = 0;
+        // Each category is tried in turn, starting from the random one, until a showable ID is
+        // found.
+        for (int t = 0; t < 4 && randomId == -1; t++, randomNum = randomNum % 4 + 1)
         switch (randomNum)
         {
             case 1:     //角色
                 idCount = RoleManager.instance.getRoleCount();
-                // Each loop draws again until the server control allows the ID, so it only ends if
-                // at least one ID in the range is showable.
-                do
-                {
-                    // Roles draw from Range(1, idCount). With idCount 4 this gives 101 to 103,
-                    // while the other categories start at offset 0.
-                    randomId = 100 + UnityEngine.Random.Range(1, idCount);
-                } while (!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, randomId));
+                // Each category yields -1 when the server control hides all of its IDs. Roles
+                // draw from offset 1, so with idCount 4 this gives 101 to 103, while the other
+                // categories start at offset 0.
+                randomId = PickShowableId(100, 1, idCount, ServerSpecialControlType.角色);
                 showType = SkillShowType.ROLE;
                 break;
             case 2:     //宠物
                 idCount = PetManager.instance.PetCount;
-                do
-                {
-                     randomId = 31 + UnityEngine.Random.Range(0, idCount);
-                }
-                while (!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, randomId));
+                randomId = PickShowableId(31, 0, idCount, ServerSpecialControlType.宠物);
                 showType = SkillShowType.PET;
                 break;
             case 3:    //坐骑
                 idCount = RiderManager.instance.getRiderCount();
-                do
-                {
-                     randomId = 930 + UnityEngine.Random.Range(0, idCount);
-                }
-                while (!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, randomId));
+                randomId = PickShowableId(930, 0, idCount, ServerSpecialControlType.坐骑);
                 showType = SkillShowType.RIDER;
                 break;
             case 4:    //武器
                  idCount = WeaponManager.instance.getWeaponCount();
-                do
-                {
-                     randomId = 1100 + UnityEngine.Random.Range(0, idCount);
-                }
-                while (!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器, randomId));
+                randomId = PickShowableId(1100, 0, idCount, ServerSpecialControlType.武器);
                 showType = SkillShowType.WEAPON;
                 break;
         }
         Debug.LogError("random id =" + randomId);
+        // If every category is hidden by the server control, no item is shown and the buy and
+        // upgrade buttons are hidden.
+        if (randomId == -1)
+        {
+            m_itemID = randomId;
+            m_ShowType = SkillShowType.NONE;
+            objBuyButton.SetActive(false);
+            objFullUpgradeButton.SetActive(false);
+            return;
+        }
         RefreshUI(randomId, showType);
+    }
+
+    private int PickShowableId(int baseId, int first, int count, ServerSpecialControlType controlType)
+    {
+        int span = count - first;
+        if (span <= 0)
+            return -1;
+        int start = UnityEngine.Random.Range(0, span);
+        for (int i = 0; i < span; i++)
+        {
+            int candidate = baseId + first + (start + i) % span;
+            if (ServerSpecialControlManager.instance.IsCanShow(controlType, candidate))
+                return candidate;
+        }
+        return -1;
     }
     private void RefreshUI(int id, SkillShowType type)
     {

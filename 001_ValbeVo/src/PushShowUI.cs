@@ -194,52 +194,60 @@ public class PushShowUI : IptvPanel
         SkillShowType m_ShowType = SkillShowType.NONE;
         int id = -1;
         int count = 0;
+        // Each type is tried in turn, starting from the random one, until a showable id is found.
+        for (int t = 0; t < 4 && id == -1; t++, type = type % 4 + 1)
         switch (type)
         {
             case 1:
                 count = RoleManager.instance.getRoleCount();
-                    // These loops repeat until the server allows the id, so if every id of a type
-                    // is hidden they never end. Roles start at offset 1, so with count 1 the range
-                    // is empty and id is always 100.
-                    do
-                    {
-                        id = 100 + Random.Range(1, count); //角色的基础id为100
-                    }
-                    while (!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, id));
+                    // Each type yields -1 when the server hides all of its ids. Roles start at
+                    // offset 1, so with count 1 the range is empty.
+                    id = PickShowableId(100, 1, count, ServerSpecialControlType.角色); //角色的基础id为100
                     m_ShowType = SkillShowType.ROLE;
                 break;
             case 2:
                 count = PetManager.instance.PetCount;
-                do
-                {
-                    id = 31 + Random.Range(0, count); //宠物的基础id为31
-                }
-                while (!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, id));
+                id = PickShowableId(31, 0, count, ServerSpecialControlType.宠物); //宠物的基础id为31
 
                 m_ShowType = SkillShowType.PET;
                 break;
             case 3:
                 count = RiderManager.instance.getRiderCount();
-                do
-                {
-                    id = 930 + Random.Range(0, count); //坐骑的基础id为930
-                }
-                while (!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, id));
+                id = PickShowableId(930, 0, count, ServerSpecialControlType.坐骑); //坐骑的基础id为930
                 m_ShowType = SkillShowType.RIDER;
                 break;
             case 4:
                 count= WeaponManager.instance.getWeaponCount();
-                do
-                {
-                    id = 1100 + Random.Range(0, count); //武器的基础id为1100
-                }
-                while(!ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器,id));
+                id = PickShowableId(1100, 0, count, ServerSpecialControlType.武器); //武器的基础id为1100
                 m_ShowType = SkillShowType.WEAPON;
                 break;
         }
-        // RefreshUI receives id -1 and NONE only if the switch matches no case, which the 1 to 4
-        // range rules out.
+        // If every type is hidden by the server, no item is shown and the buy and upgrade buttons
+        // are hidden.
+        if (id == -1)
+        {
+            m_itemID = id;
+            this.m_ShowType = SkillShowType.NONE;
+            objBuyButton.SetActive(false);
+            objFullUpgradeButton.SetActive(false);
+            return;
+        }
         RefreshUI(id, m_ShowType);
+    }
+
+    int PickShowableId(int baseId, int first, int count, ServerSpecialControlType controlType)
+    {
+        int span = count - first;
+        if (span <= 0)
+            return -1;
+        int start = Random.Range(0, span);
+        for (int i = 0; i < span; i++)
+        {
+            int candidate = baseId + first + (start + i) % span;
+            if (ServerSpecialControlManager.instance.IsCanShow(controlType, candidate))
+                return candidate;
+        }
+        return -1;
     }
 
     void SetStartBtnPosToMid()
