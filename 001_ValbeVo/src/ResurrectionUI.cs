@@ -509,6 +509,7 @@ public class ResurrectionUI : IptvPanel
                 },
                 ra.getPayConfigIDUnlock()
                 );
+                return;
             }
             else
             {

@@ -262,6 +262,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnTheDeathScreenTheOneStepUpgradeOfAnUnboughtRoleOffersOnlyItsPurchase()
+        {
+            EnterLevel(1, () => RoleManager.instance.curRoleID = 101);
+            TapThroughTheShootingGuide();
+            Host.Player.Wait(25f);
+            Assert.True(Host.Player.Tap(UIRoot + "ResurrectionUI(Clone)/OnekeyUpgradeButton"));
+            Host.Player.Wait(1f);
+            string screen = Host.Player.Show();
+            Assert.Contains(UIRoot + "NeedBuyRoleDialogUI(Clone)", screen);
+            Assert.DoesNotContain(UIRoot + "DialogUI(Clone)", screen);
+        }
+
+        [Fact]
         public void TheVideoReviveButtonResurrectsAfterTheVideo()
         {
             PlayerControl player = EnterLevel();
