@@ -423,7 +423,7 @@ public class PetUI : IptvPanel
 
     /// <summary>
     /// The first pass hides or shows every slot by max exp. The second pass fills slots from the
-    /// cost in order and hides the first slot with no cost item.
+    /// cost in order and hides every slot with no cost item.
     /// </summary>
     void showFeedItems(FeedCost fi)
     {
@@ -445,9 +445,6 @@ public class PetUI : IptvPanel
             else
             {
                 FeedItemComponents[i].transform.parent.gameObject.SetActive(false);
-                // Stops at the first slot without a cost item. Slots after it keep the visibility
-                // set by the first loop.
-                break;
             }
         }
         // If any item is short, a running tween is jumped to its end state.

@@ -391,12 +391,11 @@ public class RiderUI : IptvPanel
 
 		for (int i = 0; i < FeedItemComponents.Length; i++)
 		{
-			// Hides only the first unused slot and stops. Slots after it keep the state set by the
-			// first loop.
+			// Hides every unused slot.
 			if (fi.items.Length <= i)
 			{
                 FeedItemComponents[i].transform.parent.gameObject.SetActive(false);
-				break;
+				continue;
 			}
 			if(!FeedItemComponents[i].ShowItem(fi.items[i], fi.counts[i], -9999, ""))
 			{
@@ -507,7 +506,7 @@ public class RiderUI : IptvPanel
 
         // The carousel index is set before ShowAttribute so the page indicator matches the shown
         // mount.
-        currentShowIndex = RiderManager.instance.getRiderIndex(currentShowRiderId + 1);
+        currentShowIndex = RiderManager.instance.getRiderIndex(currentShowRiderId) + 1;
 		ShowAttribute(currentShowRiderId);
 
         SmallChargeManager.instance.IsShowSmallPushUIByPos(7);
@@ -713,7 +712,7 @@ public class RiderUI : IptvPanel
 		{
 			// Only the first two cost entries are checked for currency, and the first missing
 			// currency found starts a purchase and ends the click.
-			for (int i = 0; i < 2; i++)
+			for (int i = 0; i < 2 && i < fi.items.Length; i++)
 			{
 				if (fi.items[i] == (int)ItemID.钻石)
 				{
