@@ -373,9 +373,9 @@ public class RoleAttr : System.IComparable, IPayData
                     isTryEnd = 1;
                 }
                 // Sets the count to exactly 1 whatever it was before.
-                ItemManager.instance.AddItem(roleId, 1 - (this.Iitem.Count));
+                ItemManager.instance.AddItem(Iitem.itemId, 1 - (this.Iitem.Count));
                 // Buying never lowers an existing level.
-                ItemManager.instance.UpgradeItemTo(roleId, Mathf.Max(toLevel, Iitem.Level));
+                ItemManager.instance.UpgradeItemTo(Iitem.itemId, Mathf.Max(toLevel, Iitem.Level));
                 UIManager.instance.showAlertTip("恭喜您解锁 " + Iitem.name);
                 RoleManager.instance.OnRoleUnlockEvent.Invoke();
                 //解锁机器狗需要一次性把动画模块解锁。
