@@ -33,12 +33,14 @@ public class RoleDialogUI_PushUI : IptvPanel
     }
 
     /// <summary>
-    /// Leaves the panel name from the previous call unchanged, so confirming loads whatever was set
-    /// last.
+    /// Takes the panel name from the third entry when present; otherwise the panel name from the
+    /// previous call stays, so confirming loads whatever was set last.
     /// </summary>
     public static void ShowRoleDialog(string[] DialogStrings_PanelNames, CallBack_Void callback)
     {
         _DialogStrings = DialogStrings_PanelNames;
+        if (DialogStrings_PanelNames.Length > 2)
+            _PanelNames = DialogStrings_PanelNames[2];
         _callback = callback;
         UIManager.instance.ShowPanel(UIPanelNames.RoleDialogUI_PushUI, 0);
     }
