@@ -95,8 +95,7 @@ public class RoleManager  {
     /// </summary>
     private float[] CoinAdd = { 0f, 0.3f, 0.5f, 0.5f, 0.5f };
     /// <summary>
-    /// Indexed by role ID minus 100, so only IDs 100 to 104 are valid. ID 103 gives 0.3 and ID 104
-    /// gives 0.5.
+    /// Indexed by role ID minus 100; IDs past 104 give 0. ID 103 gives 0.3 and ID 104 gives 0.5.
     /// </summary>
     private float[] PropAdd = { 0f, 0f, 0f, 0.3f, 0.5f };
     [HideInInspector]
@@ -262,6 +261,9 @@ public class RoleManager  {
             return 0f;
 
         int id = instance.curRoleID;
+
+        if (id - 100 >= PropAdd.Length)
+            return 0f;
 
         return PropAdd[id - 100];
     }
