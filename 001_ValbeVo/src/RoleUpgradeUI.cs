@@ -232,7 +232,7 @@ public class RoleUpgradeUI : IptvPanel
         // Clicks are ignored while the scale-out animation of the before column is still running.
         if (isPlayAni)
             return;
-        Item item = ItemManager.instance.GetItem(RoleUI.instance.currentShowRoleId);
+        Item item = ItemManager.instance.GetItem(showRoleId);
 
         AldeniaManager.instance.logSender.SendPageLog(false, RoleManager.instance != null ? "人物升级界面" : "死亡复活界面",  "升级按钮", item.name);
         GameHelper.dealPay(RoleManager.instance.getRoleAttrsByItemID(showRoleId), DealReason.UPRADE, RoleManager.instance != null ? PayPosCustom.PP_ROLE_UPRADE : PayPosCustom.PP_ROLE_DEAD, null);
@@ -241,7 +241,7 @@ public class RoleUpgradeUI : IptvPanel
     {
         if (isPlayAni)
             return;
-        Item item = ItemManager.instance.GetItem(RoleUI.instance.currentShowRoleId);
+        Item item = ItemManager.instance.GetItem(showRoleId);
 
         AldeniaManager.instance.logSender.SendPageLog(false, RoleManager.instance != null ? "人物升级界面" : "死亡复活界面", "一键满级按钮", item.name);
         GameHelper.dealPay(RoleManager.instance.getRoleAttrsByItemID(showRoleId), DealReason.UPRADE_ONE, RoleManager.instance != null ? PayPosCustom.PP_ROLE_UPRADE : PayPosCustom.PP_ROLE_DEAD, null);
