@@ -49,17 +49,18 @@ public class RotateTableItem : MonoBehaviour
         //文件路径
         filePath = Application.dataPath + "/Resources/data/RotateTableItem.xml";
         //判断文件是否存在
-        if (File.Exists(filePath))
+        TextAsset xmlAsset = Resources.Load<TextAsset>("data/RotateTableItem");
+        if (xmlAsset != null)
         {
             XmlDataDocument doc = new XmlDataDocument();
             doc.XmlResolver = null;
-            doc.Load(filePath);
-            XmlNodeList itemList = doc.SelectSingleNode("ArrayOfRotateTableItem").ChildNodes;
+            doc.LoadXml(xmlAsset.text);
+            XmlNodeList itemList = doc.SelectSingleNode("ArrayOfRotateTableItemhyj").ChildNodes;
             foreach (XmlElement item in itemList)
             {
                 // The first child of each row is taken as its ID, so element order in the file
                 // matters.
-                if (item.Name == "RotateTableItem" && int.Parse(item.FirstChild.InnerText) == _id)
+                if (item.Name == "RotateTableItemhyj" && int.Parse(item.FirstChild.InnerText) == _id)
                 {
                     foreach (XmlElement childItem in item)
                     {
