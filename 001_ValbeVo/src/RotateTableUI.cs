@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -53,9 +54,18 @@ public class RotateTableUI : MonoBehaviour
 
     void Start()
     {
+        StartCoroutine(LoadWhenDataReady());
+
+    }
+
+    private IEnumerator LoadWhenDataReady()
+    {
+        while (RotateTableDate.instance == null)
+        {
+            yield return null;
+        }
         RotateTableDate.instance.LoadConfig();
         LoadSprite();
-
     }
 
     public static void Show()
