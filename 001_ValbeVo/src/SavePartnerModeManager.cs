@@ -3,6 +3,7 @@ using ValbeVo;
 using ValbeVo.FF;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class SavePartnerModeManager : MonoBehaviour
 {
@@ -21,7 +22,7 @@ public class SavePartnerModeManager : MonoBehaviour
 	public static  DateTime  BossLeaveTime {
 		get{
 			// Throws if nothing was saved yet, because an empty string cannot be parsed.
-			return  DateTime.Parse (MD5Code.Decode (PlayerPrefs.GetString ("SavePartner_BossTime")));
+			return  DateTime.ParseExact (MD5Code.Decode (PlayerPrefs.GetString ("SavePartner_BossTime")), "MM/dd/yyyy HH:mm:ss", CultureInfo.CurrentCulture);
 		}
 		set{ 
 			// Saved in a fixed month/day/year format so it can be parsed back.
@@ -83,7 +84,7 @@ public class SavePartnerModeManager : MonoBehaviour
 			CurMission++;
 			//严格检查
 			if(!(CurMission < SavePartnerMissionManager.getMissionCount())){
-				CurMission -=2;
+				CurMission = SavePartnerMissionManager.getMissionCount() - 1;
 			}
 		}
 
