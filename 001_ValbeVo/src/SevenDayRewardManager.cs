@@ -67,13 +67,14 @@ public class SevenDayRewardManager : MonoBehaviour
     void LoadCfg()
     {
         List<SevenDayRewardData> _list = new List<SevenDayRewardData>();
-        // The callback reloads the config when it updates, and each reload appends to the existing
-        // lists without clearing them, so rows can be duplicated.
+        // The callback reloads the config when it updates, and each reload replaces the existing
+        // rows.
         FileUtil.loadConfig(CONFIGNAME, ref _list, OnCfgUpdateResult, false);
         if (_list != null && _list.Count > 0)
         {
             int _count = _list.Count;
             bool _isVip = false;
+            m_RewardDataMap.Clear();
             for (int i = 0; i < _count; i++)
             {
                 _list[i].Init();
