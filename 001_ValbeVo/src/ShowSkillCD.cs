@@ -58,7 +58,9 @@ public class ShowSkillCD : MonoBehaviour
 
     public float Delay;
 
-    private Sequence s = DOTween.Sequence();
+    private Sequence s;
+
+    private Coroutine effectRoutine;
 
     private bool isDie = false;
     
@@ -290,7 +292,11 @@ public class ShowSkillCD : MonoBehaviour
         if (isGuid)
         {
             isGuid = false;
-            StopCoroutine(playEffect());
+            if (effectRoutine != null)
+            {
+                StopCoroutine(effectRoutine);
+                effectRoutine = null;
+            }
             GuidImage.gameObject.SetActive(false);
         }
 
@@ -399,7 +405,7 @@ public class ShowSkillCD : MonoBehaviour
         GuidImage.transform.DOMove(GuidFormPoint.position, MoveDuration).SetEase(MoveEase).From().OnComplete(
             () =>
             {
-                StartCoroutine(playEffect());
+                effectRoutine = StartCoroutine(playEffect());
             }).SetDelay(BRAREDORInterface.instance.mInf.getPickUpRiderUIEffectDuration());
     }
     /// <summary>
@@ -422,6 +428,7 @@ public class ShowSkillCD : MonoBehaviour
     {
         // Scale and fade start together, both forced to begin at 1, so each pulse starts from full
         // size and full alpha.
+        s = DOTween.Sequence();
         s.Append(GuidImage.transform.DOScale(ScaleToValue, Duration).SetEase(ScaleEase).ChangeStartValue(1))
             .Insert(0, GuidImage.DOFade(0, Duration)
                 .SetEase(FadeEase).ChangeStartValue(1).OnComplete(
@@ -434,7 +441,7 @@ public class ShowSkillCD : MonoBehaviour
                     }));
         yield return new WaitForSeconds(Delay);
         // Starts another pass after Delay seconds, so the pulse repeats.
-        StartCoroutine(playEffect());
+        effectRoutine = StartCoroutine(playEffect());
     }
 
     private void SkillCDEnd()
