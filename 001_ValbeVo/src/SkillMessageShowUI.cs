@@ -149,6 +149,11 @@ public class SkillMessageShowUI : IptvPanel
         // static mode flag.
         StartGameButton.gameObject.SetActive(isShowStartButton);
 
+        SkillLevel.gameObject.SetActive(true);
+        SkillDuration.gameObject.SetActive(true);
+        SkillCdTime.gameObject.SetActive(true);
+        HideArea.SetActive(true);
+
         switch (type)
         {
             case SkillShowType.NONE:
