@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Drives a skill preview: sets up the role and item models, then fires animator parameters at
@@ -185,13 +186,13 @@ public class SkillPreviewControl : MonoBehaviour
                     switch (v.tparm)
                     {
                         case SkillPreviewControlData.parmType.Integer:
-                            v.animator.SetInteger(v.parmName, int.Parse(v.parmValue));
+                            v.animator.SetInteger(v.parmName, int.Parse(v.parmValue, CultureInfo.InvariantCulture));
                             break;
                         case SkillPreviewControlData.parmType.Trigger:
                             v.animator.SetTrigger(v.parmName);
                             break;
                         case SkillPreviewControlData.parmType.Float:
-                            v.animator.SetFloat(v.parmName, float.Parse(v.parmValue));
+                            v.animator.SetFloat(v.parmName, float.Parse(v.parmValue, CultureInfo.InvariantCulture));
                             break;
                         case SkillPreviewControlData.parmType.Bool:
                             v.animator.SetBool(v.parmName, bool.Parse(v.parmValue));
