@@ -113,6 +113,19 @@ public class StoreUI : MonoBehaviour
         if (cfgName == SHOP_CFG_NAME)
         {
             LoadConfig();
+            for (int i = items.Count; i < storeItemList.Count; i++)
+            {
+                storeItemList[i].SetActive(false);
+            }
+            if (curColumnId > ColumnNum - 1)
+            {
+                curColumnId = Mathf.Max(0, ColumnNum - 1);
+            }
+            for (int i = 0; i < m_listNode.Count; i++)
+            {
+                m_listNode[i].gameObject.SetActive(i < ColumnNum);
+            }
+            UpdateGoods();
         }
     }
 
@@ -273,6 +286,7 @@ public class StoreUI : MonoBehaviour
         canClose = false;
         doubleCoinObj.SetActive(true);
         upTime = 0f;
+        pre = 0;
 
         while (upTime < 1f)
         {
