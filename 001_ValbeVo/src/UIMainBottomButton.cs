@@ -40,7 +40,11 @@ public class UIMainBottomButton : MonoBehaviour
                 m_animator.gameObject.SetActive(true);
                 m_animator.Play(0);
                 break;
-            // For Hide, the flag object is still shown but its animator is turned off.
+            case TypeUIMainBottonFlag.Hide:
+                m_objectFlag.SetActive(false);
+                m_animator.gameObject.SetActive(false);
+                break;
+            // Any other type shows the flag object with its animator turned off.
             default:
                 m_animator.gameObject.SetActive(false);
                 break;
