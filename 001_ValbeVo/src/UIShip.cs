@@ -100,7 +100,7 @@ public class UIShip : MonoBehaviour {
         AdditionItem ai = AdditionManager.instance.GetAddition(m_shipConfig.getPropertyInfoByLevel(m_shipConfig.isGet() ? m_shipConfig.Iitem.Level - 1 : m_shipConfig.getMinLevel() - 1, 0));
         m_listProperty[0].text = ai.desc;
 
-         ai = AdditionManager.instance.GetAddition(m_shipConfig.getPropertyInfoByLevel(m_shipConfig.Iitem.Level - 1, 1));
+         ai = AdditionManager.instance.GetAddition(m_shipConfig.getPropertyInfoByLevel(m_shipConfig.isGet() ? m_shipConfig.Iitem.Level - 1 : m_shipConfig.getMinLevel() - 1, 1));
         m_listProperty[1].text = ai.desc;
     }
 
