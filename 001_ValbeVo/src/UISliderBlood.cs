@@ -18,7 +18,7 @@ public class UISliderBlood : MonoBehaviour
 
     public void Awake()
     {
-        m_stringID = "ui_slider_blood_" + System.DateTime.Now.Ticks;
+        m_stringID = "ui_slider_blood_" + GetInstanceID();
     }
 
     public void init(int level, int value, int maxValue, int minValue = 0)

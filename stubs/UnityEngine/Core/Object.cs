@@ -16,6 +16,7 @@ namespace UnityEngine
         public virtual string name { get { return objectName ?? ""; } set { objectName = value; } }
         public HideFlags hideFlags { get; set; }
         public override int GetHashCode() { return instanceId; }
+        public int GetInstanceID() { return instanceId; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && !Alive(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
