@@ -63,9 +63,9 @@ public class UI_SpriteLabel : MonoBehaviour {
             }
             else if (alignment == AlignmentType.center)
             {
-                // Centre offset: with 3 characters the first glyph sits at (0 - 1.75) step widths,
-                // the last at 0.25.
-                comp.transform.localPosition = new Vector3(((i - (CharArray.Length + 0.5f) / 2)) * (xSpace + comp.rectTransform.rect.width), 0, 0);
+                // Centre offset: with 3 characters the first glyph sits at (0 - 1) step widths,
+                // the last at 1.
+                comp.transform.localPosition = new Vector3(((i - (CharArray.Length - 1) / 2f)) * (xSpace + comp.rectTransform.rect.width), 0, 0);
                 
             }
             else if (alignment == AlignmentType.right)
