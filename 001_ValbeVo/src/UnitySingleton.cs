@@ -37,7 +37,7 @@ public class UnitySingleton<T> : MonoBehaviour where T : Component //继承以�
         {
             _instance = this as T;
         }
-        else
+        else if (_instance != this)
         {
             Destroy(this.gameObject);
         }
