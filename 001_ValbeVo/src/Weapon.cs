@@ -86,7 +86,7 @@ public class Weapon : IPayData
     public int getFeedWeaponForceByFeedLevel(bool nextLevel = false)
     {
         int[] forceKeys = FFGameHelper.StringToInts(FeedLevelForce, ',');
-        if (weaponFeedLevel < forceKeys.Length)
+        if (weaponFeedLevel + (nextLevel ? 1 : 0) < forceKeys.Length)
         {
             return forceKeys[weaponFeedLevel + (nextLevel ? 1 : 0)];
         }
