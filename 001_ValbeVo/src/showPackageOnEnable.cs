@@ -36,9 +36,9 @@ public class showPackageOnEnable : MonoBehaviour {
                         if (pagesCounts[splitPackagesAndProbability[i]] >= int.Parse(splitString[3]))
                         {//超过最大弹出次数
 
-                            // return ends the whole loop, so later entries for this page are
-                            // skipped too.
-                            return;
+                            // continue skips only this entry; later entries for this page are
+                            // still checked.
+                            continue;
                         }
                     }
                     if (!pagesCounts.ContainsKey(splitPackagesAndProbability[i]))
