@@ -50,7 +50,7 @@ public class GameDataManager
 			}
 			// -9999 marks that no level has been chosen. ResetInGame only sets HasEnterLevelMode
 			// for a level id of 0 or more.
-			setVal (G_DataType.Game_Level, -9999);
+			mData.data [ (int)G_DataType.Game_Level ].setVal (-9999);
 			CurrentGaming = false;
 		}
 	}
