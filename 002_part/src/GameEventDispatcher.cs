@@ -25,6 +25,7 @@ public class GameEventDispatcher
 		// unsubscribe itself without changing the list mid-loop.
 		if (evt == null) return;
 
+		bool wasDispatching = isDispatching;
 		isDispatching = true;
 		
 		if(events.ContainsKey(evt._TAG)){
@@ -41,7 +42,7 @@ public class GameEventDispatcher
 			}
 		}
 
-		if (cacheRemove.Count > 0) {
+		if (!wasDispatching && cacheRemove.Count > 0) {
 			foreach(KeyValuePair<string ,OnGameEvent> item in cacheRemove)
 			{
 				if(events.ContainsKey(item.Key))	events[item.Key].Remove(item.Value);
@@ -50,7 +51,7 @@ public class GameEventDispatcher
 			cacheRemove.Clear();
 		}
 
-		isDispatching = false;
+		isDispatching = wasDispatching;
 	}
 
 	/// <summary>
@@ -73,7 +74,7 @@ public class GameEventDispatcher
 	/// <param name="tag">事件tag.</param>
 	/// <param name="evt">Evt.</param>
 	public static void removeListener(string tag , OnGameEvent evt){
-		// The removal is deferred while a dispatch runs and applied when that dispatch ends.
+		// The removal is deferred while a dispatch runs and applied when the outermost dispatch ends.
 		if(isDispatching){
 			cacheRemove.Add(new KeyValuePair<string, OnGameEvent >(tag , evt) );
 		}else{

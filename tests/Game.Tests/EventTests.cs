@@ -33,5 +33,20 @@ namespace Game.Tests
             Assert.Equal(1, first);
             Assert.Equal(2, second);
         }
+
+        [Fact]
+        public void AListenerRemovingItselfAndDispatchingAnotherEventLetsTheOthersRun()
+        {
+            int first = 0, second = 0;
+            OnGameEvent a = null;
+            a = (s, e) => { first++; GameEventDispatcher.removeListener("Outer", a); GameEventDispatcher.dispatcherEvent(null, new GameEvent("Inner")); };
+            OnGameEvent b = (s, e) => second++;
+            GameEventDispatcher.addListener("Outer", a);
+            GameEventDispatcher.addListener("Outer", b);
+            GameEventDispatcher.dispatcherEvent(null, new GameEvent("Outer"));
+            GameEventDispatcher.removeListener("Outer", b);
+            Assert.Equal(1, first);
+            Assert.Equal(1, second);
+        }
     }
 }
