@@ -373,6 +373,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 
 	private void CheckRewardResult()
 	{
+		lockPanel = false;
 	}
 
 	private void ShowCard()
