@@ -23,7 +23,7 @@ public class UI_Physical : MonoBehaviour{
 	private void stopUpdatePhysicalMessage(){
 		physicalPoint.text = ConstType.PERMANENT_PHYSICAL;
 		remainTime.text = "";
-		button.gameObject.SetActive(true);
+		button.gameObject.SetActive(false);
 		// The string form is required here, because Unity only stops coroutines started with the
 		// same name.
 		StopCoroutine("showPhysicalMessage");
