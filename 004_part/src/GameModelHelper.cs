@@ -223,20 +223,21 @@ public class GameModelHelper : MonoBehaviour
 
             if (Caching.IsVersionCached(fileName, getVersionByItemID(itemID)))
             {
-                m_assetFromWWW = WWW.LoadFromCacheOrDownload(fileName,getVersionByItemID(itemID));
-                yield return m_assetFromWWW;
+                WWW www = WWW.LoadFromCacheOrDownload(fileName,getVersionByItemID(itemID));
+                m_assetFromWWW = www;
+                yield return www;
                 
-                if (string.IsNullOrEmpty(m_assetFromWWW.error))
+                if (string.IsNullOrEmpty(www.error) && www.assetBundle != null)
                 {
                     if (!m_dicModel.ContainsKey(itemID.ToString()))
                     {
                         m_dicModel.Add(itemID.ToString(), null);
                     }
-                    m_dicModel[itemID.ToString()] = m_assetFromWWW.assetBundle.LoadAsset<GameObject>(getModelFrontName(itemID));
+                    m_dicModel[itemID.ToString()] = www.assetBundle.LoadAsset<GameObject>(getModelFrontName(itemID));
                 }
                 else
                 {
-                    Debug.LogError("LoadFromCache ------->" + fileName + " Error. " + m_assetFromWWW.error);
+                    Debug.LogError("LoadFromCache ------->" + fileName + " Error. " + www.error);
                 }
             }
         }
@@ -373,10 +374,12 @@ public class GameModelHelper : MonoBehaviour
                     break;
                 case "pet":
                     // Values above 2 fall back to variant 1, and 0 uses the base key; HasModel
-                    // checked only the base key, so the variant key must exist as well.
+                    // checked only the base key, so a missing variant falls back to the base key.
                     if (EggStatePrefix > 2)
                         EggStatePrefix = 1;
                     string petID = EggStatePrefix == 0 ? itemID + "" : itemID + "" + "_"+ EggStatePrefix;
+                    if (!m_dicModel.ContainsKey(petID) || m_dicModel[petID] == null)
+                        petID = itemID + "";
                     model = Instantiate(m_dicModel[petID]);
 
                     go = Instantiate(m_prefab);
@@ -472,13 +475,14 @@ public class GameModelHelper : MonoBehaviour
     /// </summary>
     IEnumerator Download(int itemID)
     {
-        m_assetFromWWW = WWW.LoadFromCacheOrDownload(getAssetBundleFileName(itemID),getVersionByItemID(itemID));
+        WWW www = WWW.LoadFromCacheOrDownload(getAssetBundleFileName(itemID),getVersionByItemID(itemID));
+        m_assetFromWWW = www;
 
-        yield return m_assetFromWWW;
+        yield return www;
 
-        if (m_assetFromWWW!=null && string.IsNullOrEmpty(m_assetFromWWW.error))
+        if (www!=null && string.IsNullOrEmpty(www.error))
         {
-            if (m_assetFromWWW.assetBundle == null)
+            if (www.assetBundle == null)
             {
                 if (m_callback != null)
                 {
@@ -491,7 +495,7 @@ public class GameModelHelper : MonoBehaviour
                 {
                     m_dicModel.Add(itemID.ToString(), null);
                 }
-                m_dicModel[itemID.ToString()] = m_assetFromWWW.assetBundle.LoadAsset<GameObject>(getModelFrontName(itemID));
+                m_dicModel[itemID.ToString()] = www.assetBundle.LoadAsset<GameObject>(getModelFrontName(itemID));
                 Resources.UnloadUnusedAssets();
 
                 if (m_callback != null)
@@ -512,7 +516,7 @@ public class GameModelHelper : MonoBehaviour
             {
                 m_callback(-1);
             }
-            Debug.Log("loadFormCache -----> " + getAssetBundleFileName(itemID) + " Error. " + m_assetFromWWW);
+            Debug.Log("loadFormCache -----> " + getAssetBundleFileName(itemID) + " Error. " + www);
         }
     }
 
