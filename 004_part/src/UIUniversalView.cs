@@ -123,6 +123,7 @@ public class UIUniversalView : MonoBehaviour
         }
         else
         {
+            m_labelTitle.transform.parent.gameObject.SetActive(true);
             m_labelTitle.gameObject.SetActive(true);
             m_labelTitle.text = title;
         }
