@@ -82,6 +82,7 @@ public class DortanorSoundChannel
         {
             return playingSoundProp == null ||
                 (playingSoundProp.loop == false &&
+                 (this.loop == null || this.introPlayed) &&
                  this.introFinishedCallback == null &&
                  this.fadeCompleteCallback == null);
         }
@@ -244,7 +245,14 @@ public class DortanorSoundChannel
         // A fading-out sound should not chain into its loop callback; clearing it also keeps the
         // intro callback from firing after the fade Stops the channel.
         this.introFinishedCallback = null;
-        this.mode = SoundChannelMode.FadingOut;
+        if (this.mode == SoundChannelMode.Paused)
+        {
+            this.modePrevPause = SoundChannelMode.FadingOut;
+        }
+        else
+        {
+            this.mode = SoundChannelMode.FadingOut;
+        }
     }
 
     public void FadeIn(float time)
@@ -267,7 +275,14 @@ public class DortanorSoundChannel
         this.fadeDuration = time;
         this.fadeInitialTime = UnityEngine.Time.realtimeSinceStartup;
         this.fadeCompleteCallback = completeCallback;
-        this.mode = SoundChannelMode.FadingIn;
+        if (this.mode == SoundChannelMode.Paused)
+        {
+            this.modePrevPause = SoundChannelMode.FadingIn;
+        }
+        else
+        {
+            this.mode = SoundChannelMode.FadingIn;
+        }
     }
     public void Update()
     {
@@ -290,12 +305,13 @@ public class DortanorSoundChannel
         }
     }
     /// <summary>
-    /// Returns true only when the intro ended with no loop and the channel was stopped, telling
-    /// fade updates not to touch the released channel.
+    /// Returns true when the sound ended and the channel was stopped, telling fade updates not to
+    /// touch the released channel.
     /// </summary>
     private bool UpdatePlaying()
     {
         bool toStop = false;
+        System.Action fadeCallback = this.fadeCompleteCallback;
         if (this.transformToFollow)
         {
             this.audioTransform.position = this.transformToFollow.position;
@@ -335,6 +351,11 @@ public class DortanorSoundChannel
         if (!this.audio.isPlaying)
         {
             Stop();
+            toStop = true;
+        }
+        if (toStop && fadeCallback != null)
+        {
+            fadeCallback();
         }
         return toStop;
     }
