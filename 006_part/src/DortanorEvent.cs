@@ -175,29 +175,34 @@ public class DortanorEvent : DortanorInstanceMono<DortanorEvent>
         List<Action<int , DortanorEventData>> list = eventList[eventTypeInt];
         //发送事件中锁
         isSend = true;
-        //发送给一级标签 对应的二级标签
-        for (int loop = 0; loop < list.Count; loop++)
+        try
         {
-            //如果没执行接收对象的接口，则先跳过
-            if (list[loop] != null)
+            //发送给一级标签 对应的二级标签
+            for (int loop = 0; loop < list.Count; loop++)
             {
-                // Callbacks run in slot order, and one added during the send into a free slot
-                // further on is called in that same send.
-                list[loop](eventTypeInt , eventValue);
+                //如果没执行接收对象的接口，则先跳过
+                if (list[loop] != null)
+                {
+                    // Callbacks run in slot order, and one added during the send into a free slot
+                    // further on is called in that same send.
+                    list[loop](eventTypeInt , eventValue);
+                }
             }
         }
-
-        //解锁
-        isSend = false;
-
-        //如果有之前需要删除的事件
-        while (deleteList.Count > 0)
+        finally
         {
-            KeyValuePair<int , Action<int , DortanorEventData>> temp = deleteList.Last.Value;
-            // Called after isSend is cleared, so these removals take effect at once instead of
-            // being queued again.
-            Remove(temp.Key , temp.Value , false);
-            deleteList.RemoveLast();
+            //解锁
+            isSend = false;
+
+            //如果有之前需要删除的事件
+            while (deleteList.Count > 0)
+            {
+                KeyValuePair<int , Action<int , DortanorEventData>> temp = deleteList.Last.Value;
+                // Called after isSend is cleared, so these removals take effect at once instead of
+                // being queued again.
+                Remove(temp.Key , temp.Value , false);
+                deleteList.RemoveLast();
+            }
         }
     }
 
