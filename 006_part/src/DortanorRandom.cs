@@ -28,12 +28,15 @@ public class DortanorRandom
         // A negative seed sign-extends to a large ulong; it is still stored so Reset can replay
         // the same sequence.
         originalSeed = (ulong)seed;
+        if (originalSeed % M == 0)
+            originalSeed = 1;
         Reset();
     }
 
     ulong NextRandom()
     {
-        // Lehmer step x = 16807 * x mod (2^31 - 1); a seed of 0 or of M yields 0 forever.
+        // Lehmer step x = 16807 * x mod (2^31 - 1); a seed of 0 or of M would yield 0
+        // forever, so Init replaces such a seed with 1.
         seed = (A * seed) % M;
         return seed;
     }
