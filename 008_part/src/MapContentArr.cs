@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [System.Serializable]
 public class MapContentArr
@@ -101,27 +102,27 @@ public class MapContent
             string[] strs2 = strs[1].Split('_');
             mapID = int.Parse(strs2[0]);
             obstacleID = int.Parse(strs2[1]);
-            speed = float.Parse(strs[2]);
+            speed = float.Parse(strs[2], CultureInfo.InvariantCulture);
         }
         else if (strs[0] == "R")
         {
             //随机地图
             type = MapType.随机;
             mapID = int.Parse(strs[1]);
-            speed = float.Parse(strs[2]);
+            speed = float.Parse(strs[2], CultureInfo.InvariantCulture);
         }
         else if (strs[0] == "Z")
         {
             //打组地图
             type = MapType.打组;
             mapID = int.Parse(strs[1]);
-            speed = float.Parse(strs[2]);
+            speed = float.Parse(strs[2], CultureInfo.InvariantCulture);
         }
         else if (strs[0] == "Boss")
         {
             //交易地图
             type = MapType.特殊;
-            speed = float.Parse(strs[1]);
+            speed = float.Parse(strs[1], CultureInfo.InvariantCulture);
         }
     }
 }
