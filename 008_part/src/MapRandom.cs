@@ -367,6 +367,8 @@ public class MapRandom : MonoBehaviour
     public MapConfig SkipMap(int skipNum)
     {
         SceneMapId += skipNum;
+        ArrayMapId = 0;
+        RandomPackMapId = -1;
         return GetNextMapContent();
     }
 
@@ -381,6 +383,8 @@ public class MapRandom : MonoBehaviour
                 {
                     SceneID = sceneId;
                     SceneMapId = mapId - 1;  //当前关卡ID
+                    ArrayMapId = 0;
+                    RandomPackMapId = -1;
                     return GetNextMapContent();
                 }
             }
