@@ -365,7 +365,7 @@ public class BulletInfo : MonoBehaviour
             lightPrismRange = info.lightPrismRange;
             lightPrismDamage = info.lightPrismDamage;
         }
-        else if (bulletType == BulletType.单拐曲线)
+        else if (bulletType == BulletType.曲折移动)
         {
             turnStayTime = info.turnStayTime;
             turnPerTime = info.turnPerTime;

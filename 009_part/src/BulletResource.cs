@@ -218,7 +218,7 @@ public class BulletDataManager : SingletonManagerBase<BulletDataManager, BulletD
             bulletPrefab.lightPrismRange = bulletData.lightPrismRange;
             bulletPrefab.lightPrismDamage = bulletData.lightPrismDamage;
         }
-        else if (bulletPrefab.bulletType == BulletType.单拐曲线)
+        else if (bulletPrefab.bulletType == BulletType.曲折移动)
         {
             bulletPrefab.turnStayTime = bulletData.turnStayTime;
             bulletPrefab.turnPerTime = bulletData.turnPerTime;
