@@ -38,7 +38,7 @@ public class LTBaseBullet : MonoBehaviour
     /// This sentinel, with x below -99999, means there is no previous position yet. hitCheck skips
     /// raycasting until a real position is recorded.
     /// </summary>
-    Vector3 prePosition = new Vector3(-10000, -100000, -100000);
+    Vector3 prePosition = new Vector3(-100000, -100000, -100000);
     public BulletReceiver preReceiver = null;
     Vector3 nowPosition;
 
@@ -245,6 +245,7 @@ public class LTBaseBullet : MonoBehaviour
                 var bulletLogic = newBullet.GetComponent<LTBaseBullet>();
                 bulletLogic.preReceiver = preReceiver;
                 bulletLogic.needMove = true;
+                bulletLogic.sqrtdestoryDistance = sqrtdestoryDistance;
 
                 var circleBullet = newBullet.GetComponent<LTCircleMoveBullet>();
                 if (circleBullet)
