@@ -59,9 +59,9 @@ public class LTMultiShootBullet : LTBaseBullet
             go.transform.parent = ZalviViaManager.instance.transform;
             //新子弹的信息对象
             BulletInfo newInfo = go.GetComponent<BulletInfo>();
-            // The offsets are from 0 to multiRange on each axis, so the scatter only leans toward
-            // positive directions.
-            newInfo.moveDirect = (newInfo.moveDirect + new Vector3(UnityEngine.Random.Range(0, newInfo.multiRange), UnityEngine.Random.Range(0, newInfo.multiRange), UnityEngine.Random.Range(0, newInfo.multiRange))).normalized;
+            // The offsets are from -multiRange to multiRange on each axis, so the scatter spreads
+            // around the aim line.
+            newInfo.moveDirect = (newInfo.moveDirect + new Vector3(UnityEngine.Random.Range(-newInfo.multiRange, newInfo.multiRange), UnityEngine.Random.Range(-newInfo.multiRange, newInfo.multiRange), UnityEngine.Random.Range(-newInfo.multiRange, newInfo.multiRange))).normalized;
         }
     }
 }
