@@ -93,6 +93,7 @@ public class ObstaclesBaseDataFactory : IDataSerializableFactory
     {
         Dictionary<int, string> dic = new Dictionary<int, string>();
         dic[(int) ObstaclesBaseDataType.默认] = "默认";
+        dic[(int) ObstaclesBaseDataType.章鱼Boss] = "章鱼Boss";
         return dic;
     }
 }
