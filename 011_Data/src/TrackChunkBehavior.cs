@@ -180,11 +180,11 @@ public class TrackChunkBehavior : MonoBehaviour
 			// Open-road materials render with otherMaterial instead of material.
 			if (trackMaterial.isOpenRoadMaterial)
 			{
-				AddMesh(trackMesh, trackMaterial.otherMaterial, colliderMesh);
+				AddMesh(trackMesh, trackMaterial.otherMaterial, (trackMaterial.type == TrackMaterialType.Special2) ? colliderMesh : null);
 			}
 			else
 			{
-				AddMesh(trackMesh, trackMaterial.material, colliderMesh);
+				AddMesh(trackMesh, trackMaterial.material, (trackMaterial.type == TrackMaterialType.Special2) ? colliderMesh : null);
 			}
 		}
 		else if (trackMaterial.isOpenRoadMaterial)
@@ -198,9 +198,9 @@ public class TrackChunkBehavior : MonoBehaviour
 		// Shoulders deactivated during this Init are skipped.
 		if (roadShoulder != null && roadShoulder.activeSelf)
 		{
-			for (int k = 0; k < trackMaterial.leftRoadShoulder.Length + trackMaterial.rightRoadShoulder.Length; k++)
+			for (int k = 0; k < roadShoulderMeshFilter.Length; k++)
 			{
-				if (!roadShoulderMeshBuilder[k].IsEmpty())
+				if (k < trackMaterial.leftRoadShoulder.Length + trackMaterial.rightRoadShoulder.Length && !roadShoulderMeshBuilder[k].IsEmpty())
 				{
 					roadShoulderMesh[k] = roadShoulderMeshBuilder[k].GetMesh();
 					AddRoadShoulderMesh(roadShoulderMesh[k], trackMaterial.material, k);
@@ -288,7 +288,10 @@ public class TrackChunkBehavior : MonoBehaviour
 			roadShoulder.transform.localScale = Vector3.one;
 			roadShoulderMeshFilter = new MeshFilter[count];
 			roadShoulderMeshRenderer = new MeshRenderer[count];
-			roadShoulderMeshBuilder = new MeshBuilder[count];
+			if (roadShoulderMeshBuilder == null || roadShoulderMeshBuilder.Length < count)
+			{
+				roadShoulderMeshBuilder = new MeshBuilder[count];
+			}
 			roadShoulderMesh = new Mesh[count];
 			for (int i = 0; i < count; i++)
 			{
@@ -300,7 +303,7 @@ public class TrackChunkBehavior : MonoBehaviour
 				roadShoulderMeshFilter[i] = gameObject.AddComponent<MeshFilter>();
 				roadShoulderMeshRenderer[i] = gameObject.AddComponent<MeshRenderer>();
 				roadShoulderMeshRenderer[i].castShadows = false;
-				roadShoulderMeshBuilder[i] = new MeshBuilder();
+				roadShoulderMeshBuilder[i] = roadShoulderMeshBuilder[i] ?? new MeshBuilder();
 			}
 		}
 		else
