@@ -54,7 +54,7 @@ public class Animal : EnemyBaseQH
         if (blood != null)
         {
             blood.gameObject.SetActive(true);
-            // Runs before OnEnable, so curHp may still be 0 when the bar is set up.
+            // Runs before OnEnable, which sets the bar up again once curHp is refilled.
             blood.init(1, curHp, maxHp, 0);
         }
     }
@@ -64,6 +64,10 @@ public class Animal : EnemyBaseQH
 
         // Reset on every enable, since pooled instances are re-enabled after being put back.
         curHp = maxHp;
+        if (blood != null)
+        {
+            blood.init(1, curHp, maxHp, 0);
+        }
         model.SetActive(true);
         AnimationExpend.SafePlayAnim(mAnim, Ani_State_Idle, true);
 
