@@ -172,7 +172,7 @@ public class AttackEnemyStopBase : MonoBehaviour
         }
         else
         {
-            if (isMoveToStop)
+            if (isMoveToStop && stopCollider != null)
             {
                 temptr = PlayerControl.Instance.trans;
                 // The slide runs at 4 units per second. At 60 fps that is about 0.067 per frame,
