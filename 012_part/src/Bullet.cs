@@ -99,7 +99,7 @@ public class Bullet : MonoBehaviour
                 }
                 
                 float distance = Vector3.Distance(targetPos, transform.position);
-                Vector3 pos = Vector3.zero;
+                Vector3 pos = Vector3.MoveTowards(transform.position, targetPos, speed * Time.deltaTime);
                 curDistance += Vector3.Distance(transform.position, pos);
 
                 // Within 1 unit counts as a hit. Damage is applied only if the target was still
@@ -109,7 +109,7 @@ public class Bullet : MonoBehaviour
                     if (isEnemyVisible)
                     {
                         curEnemy = target.GetComponent<EnemyBase>();
-                        if (curEnemy.CanShoot())
+                        if (curEnemy != null && curEnemy.CanShoot())
                         {
                             if (isSkill && curEnemy is Enemy)
                             {
@@ -138,6 +138,9 @@ public class Bullet : MonoBehaviour
             }
             else
             {
+                Vector3 step = direct.normalized * speed * Time.deltaTime;
+                transform.position += step;
+                curDistance += step.magnitude;
                 if (curDistance >= maxDistance)
                 {
                     PlayHitEffect();
