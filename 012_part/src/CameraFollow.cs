@@ -534,7 +534,7 @@ public class CameraFollow : MonoBehaviour
         else
         {
             if (isFollowTarget)
-                tr.position = tr.InverseTransformPoint(new Vector3(tr.TransformPoint(temppos).x, tr.TransformPoint(tr.position).y, tr.TransformPoint(tr.position).z));
+                tr.position = tr.TransformPoint(new Vector3(tr.InverseTransformPoint(temppos).x, tr.InverseTransformPoint(tr.position).y, tr.InverseTransformPoint(tr.position).z));
         }
 
         UpdateMultiper();
@@ -649,6 +649,7 @@ public class CameraFollow : MonoBehaviour
 
     public void ShowFog(float delay = 0)
     {
+        StopCoroutine("TweenSkyBox");
         StartCoroutine("TweenFog", delay);
 
     }
@@ -683,6 +684,7 @@ public class CameraFollow : MonoBehaviour
 
     public void ShowSkyBox()
     {
+        StopCoroutine("TweenFog");
         StartCoroutine("TweenSkyBox");
     }
 
