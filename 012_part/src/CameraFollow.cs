@@ -632,8 +632,9 @@ public class CameraFollow : MonoBehaviour
 
         if (dollyZoomFx.FxActive)
         {
-            // Stops only when the accelerator time is exactly 0.
-            if (PlayerControl.Instance.character.acceleratorTime == 0)
+            // Stops only when the accelerator time is exactly 0 and no warp has lasted over the
+            // smooth time.
+            if (PlayerControl.Instance.character.acceleratorTime == 0 && PlayerControl.Instance.character.warpTime <= WarpAcceleratorDollyZoomSmoothTime)
             {
                 dollyZoomFx.StopFx();
             }

@@ -393,8 +393,8 @@ public class CameraFollowPlayer : MonoBehaviour
 
         if (dollyZoomFx.FxActive)
         {
-            // Stops only when acceleratorTime is exactly zero.
-            if (player.character.acceleratorTime == 0f)
+            // Stops only when acceleratorTime is exactly zero and no warp has lasted over 0.5 s.
+            if (player.character.acceleratorTime == 0f && player.character.warpTime <= WarpAcceleratorDollyZoomSmoothTime)
             {
                 dollyZoomFx.StopFx();
             }
