@@ -63,7 +63,7 @@ public class CuterItem : MonoBehaviour {
 		destroyThis();
 	}
 	void OnEnable(){
-		destroyThis();
+		if(coinList != null)destroyThis();
 	}
 	
 	public IEnumerator doThrow()
@@ -164,6 +164,7 @@ public class CuterItem : MonoBehaviour {
 	}
 	public void collectAllCoin()
 	{
+		if(coinList == null)return;
 		foreach(GameObject coin in coinList)
 		{
 			coin.GetComponent<PickupSpawn>().startMagnet = true;
