@@ -72,6 +72,12 @@ public class EnemyDeadAttribute
                 alpha = 1 - curTime / duration;
                 UpdateAlphaColor();
             }
+            else
+            {
+                showDeadEffect = false;
+                alpha = 0;
+                UpdateAlphaColor();
+            }
         }
         return !showDeadEffect;
     }
