@@ -100,6 +100,7 @@ public class FishAwardLevelManager : MonoBehaviour
 						return;	
 				}			
 				float dt = Time.deltaTime;				
+				UpdateCheckAward (dt);
 				UpdateLeave (dt);
 
 				if (rewardType == FishRewardType.鱼群) {
