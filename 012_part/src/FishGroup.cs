@@ -152,7 +152,7 @@ public class FishGroup : MonoBehaviour
             FishLevelGroup fishLevelGroup = child.GetComponent<FishLevelGroup>();
             if (fishLevelGroup.obstacleId == obstacleId)
             {
-                child.gameObject.SetActive(true);
+                child.gameObject.SetActive(false);
             }
         }
     }
