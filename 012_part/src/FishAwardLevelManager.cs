@@ -417,7 +417,8 @@ public class FishAwardLevelManager : MonoBehaviour
 				child.transform.localScale = Vector3.one;
 				child.SetActive (true);
 				// The shark round lasts as long as its spline.
-				awardTotalTime = FishSplineManager.instance.GetSplinePointList (shark.curveId).duration;
+				HowinSpline curve = FishSplineManager.instance.GetSplinePointList (shark.curveId);
+				awardTotalTime = curve != null ? curve.duration : 0;
 
 
 				Animation ani = child.GetComponentInChildren<Animation> ();				

@@ -196,6 +196,8 @@ public class FishSplineControl : MonoBehaviour
         float riverHalfWidth = FishSplineManager.instance.riverHalfWidth;
 
         HowinSpline spline = FishSplineManager.instance.GetSplinePointList(splineInd);
+        if (spline == null)
+            return;
         List<HowinSplinePointVO> voList = spline.logic.pointList;
 
         List<HowinSplinePointVO> newVoList = new List<HowinSplinePointVO>();

@@ -47,8 +47,8 @@ public class FishSplineManager : MonoBehaviour
     {
         if (spline.Length == 0 || ind >= spline.Length || spline[ind] == null)
         {
-            ind = -1;
             HowinLog.Error("路径id不存在", ind);
+            return null;
         }
 
         return spline[ind];
