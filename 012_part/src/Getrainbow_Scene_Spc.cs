@@ -33,6 +33,8 @@ public class Getrainbow_Scene_Spc : MonoBehaviour {
 
     private void OnTriggerEnter(Collider other)
     {
+        if (!other.CompareTag("Player"))
+            return;
         //进入虹空间
         this.gameObject.SetActive(false);
         // The object is hidden before entering so it cannot trigger again during the transition.
