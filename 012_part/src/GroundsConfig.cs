@@ -76,6 +76,7 @@ public class GroundsConfig : MonoBehaviour {
                 // following call reads the entry after it.
                 GroundManager.instance.groundType = GroundType.Boss;
                 ID++;
+                ID %= Config.Length;
                 Debug.Log("ID:" + ID + " Enter Boss Scene!!");
             }
         }
