@@ -126,7 +126,7 @@ public class MoveObstacleAttribute
 
         // Offset travelled from the start; for example, Speed 3 and endTime 2 give 6 units toward
         // PointB.
-        keyframeAttribute.position = (PointB - PointA).normalized * Speed * endTime;
+        keyframeAttribute.position = PointB.normalized * Speed * endTime;
         keyframeAttribute.KeyFrameAnimLogic(trans, anim);
     }
 
@@ -389,6 +389,7 @@ public class MoveObstacleAttribute
     {
         // For example, 1 s out of 4 s gives a quarter of PointB, rotated by the child's world
         // rotation.
+        if (Duration == 0f) return Vector3.zero;
         return child.rotation * PointB * moveTimer / Duration;
     }
 }
