@@ -127,7 +127,7 @@ public class MoveObstaclesCtrl : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (!Enabled || boat == null)
+        if (!Enabled || boat == null || target == null)
             return;
         sqrDistance = (boat.position - Self.position).sqrMagnitude;
         // Comparing squared values avoids a square root, so a distance of 50 becomes 2500.
