@@ -128,11 +128,11 @@ public abstract class MovementBehaviour : MonoBehaviour
 
     private Vector3 GetNextDirection(EnemyTrackInfo trackInfo)
     {
-        // Before the last segment this is the current segment's own direction. Only on the last
+        // Before the last segment this is the next segment's direction. Only on the last
         // segment does it come from the next ground's first segment.
         if (trackInfo.trackPoint.curIndex < trackInfo.curGroundNodes.Length - 2)
         {
-            return (trackInfo.curGroundNodes[trackInfo.trackPoint.curIndex + 1].position - trackInfo.curGroundNodes[trackInfo.trackPoint.curIndex].position).normalized;
+            return (trackInfo.curGroundNodes[trackInfo.trackPoint.curIndex + 2].position - trackInfo.curGroundNodes[trackInfo.trackPoint.curIndex + 1].position).normalized;
         }
         else
         {
@@ -167,8 +167,8 @@ public abstract class MovementBehaviour : MonoBehaviour
             if (trackInfo.curGround != null && trackInfo.curGround.nextGround != null)
             {
                 Transform[] nodes = trackInfo.curGround.nextGround.trackNodes[0].nodes;
-                // Uses the next ground's second node, not its first.
-                return nodes[1].rotation;
+                // Uses the next ground's first node.
+                return nodes[0].rotation;
             }
             else
                 return trackInfo.curGroundNodes[trackInfo.curGroundNodes.Length - 1].rotation;
