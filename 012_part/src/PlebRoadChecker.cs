@@ -146,10 +146,10 @@ public class PlebRoadChecker : MonoBehaviour
 					if (oc == null)
 						continue;
 
-					// Same obstacle already recorded for this lane: the whole check ends here, so
-					// no move is made this frame.
+					// Same obstacle already recorded for this lane: this lane is skipped and the
+					// other lanes are still checked.
 					if (roadObsInfo[i].roadObjInfo != null && roadObsInfo[i].roadObjInfo == oc )
-						return ;
+						continue ;
 
 					roadObsInfo[i].roadObjInfo = oc;
 					
