@@ -131,7 +131,7 @@ public class Running : CharacterState
 			}
 			trackNode = GroundManager.instance.curGround.trackNode;
 			dis+=GetGroundDistance(trackNode,curTrackInfo.id)*(curTrackInfo.percent);
-			for(i=0;i<curTrackInfo.id-1;i++)
+			for(i=0;i<curTrackInfo.id;i++)
 			{
 				dis+=GetGroundDistance(trackNode,i);
 			}
@@ -146,7 +146,7 @@ public class Running : CharacterState
 			trackNode = GroundManager.instance.curGround.trackNode;
 			dis+=GetGroundDistance(trackNode,preTrackInfo.id)*(1-preTrackInfo.percent);
 			dis+=GetGroundDistance(trackNode,curTrackInfo.id)*(curTrackInfo.percent);
-			for(i=preTrackInfo.id+1;i<curTrackInfo.id-1;i++)
+			for(i=preTrackInfo.id+1;i<curTrackInfo.id;i++)
 			{
 				dis+=GetGroundDistance(trackNode,i);
 			}
@@ -389,7 +389,7 @@ public class Running : CharacterState
 	{
 		Transform[] trackNode = ground.trackNode;
 		Vector3 pos = Self.position;
-			for (int i = 0; i < trackNode.Length - 1; i++)
+			for (int i = 0; i < trackNode.Length; i++)
 			{
 				float dis= Vector3.Distance(pos ,trackNode[i].transform.position);
 				// The first two nodes always form the starting pair. After that, a node replaces
