@@ -766,8 +766,8 @@ public class Enemy : EnemyBase {
             }
 
             // Random.Range with ints excludes the upper bound, hence the +1 so that maxCount can
-            // be dropped. curLostCoin must match the level given to Init.
-            int lostCoinCount = UnityEngine.Random.Range(curLostCoin.minCount, curLostCoin.maxCount + 1);
+            // be dropped. No coins drop when no lostCoin entry has the level given to Init.
+            int lostCoinCount = curLostCoin == null ? 0 : UnityEngine.Random.Range(curLostCoin.minCount, curLostCoin.maxCount + 1);
             for (int i = 0; i < lostCoinCount; i++)
             {
                 GameObject go = SpawnManager.Instance.GetSpawnObject(SpawnType.收集物, 1);

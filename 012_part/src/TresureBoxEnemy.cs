@@ -576,7 +576,7 @@ public class TresureBoxEnemy : EnemyBase
 
         // The upper bound of the int Random.Range is exclusive, so the +1 makes maxCount
         // reachable.
-        int count = UnityEngine.Random.Range(curLostCoin.minCount, curLostCoin.maxCount + 1);
+        int count = curLostCoin == null ? 0 : UnityEngine.Random.Range(curLostCoin.minCount, curLostCoin.maxCount + 1);
         for (int i = 0; i < count; i++)
         {
             GameObject newObject = SpawnManager.Instance.GetSpawnObject(SpawnType.收集物, 1);
