@@ -90,15 +90,14 @@ internal sealed class AuthResultArgs : EventArgs
         _message = tmp;
     }
     /// <summary>
-    /// Authenticated counts as terminal here although the redirect flows go on to raise another
+    /// Authenticated does not count as terminal here, since the redirect flows go on to raise another
     /// result after it.
     /// </summary>
     public Boolean IsTerminal()
     {
         return GetState() == AuthState.Cancelled ||
             GetState() == AuthState.Failed ||
-            GetState() == AuthState.Success ||
-            GetState() == AuthState.Authenticated;
+            GetState() == AuthState.Success;
     }
 
     public override String ToString()
