@@ -27,10 +27,13 @@ internal sealed class Authenticator : ControllerBase, INotifier, IRealtimeNotifi
         }
         remove
         {
-            // Removing any handler detaches from the session, even while other handlers remain
+            // Detaches from the session only once no handlers remain
             // subscribed.
-            Platform.GetSession().RemoveAuthenticatedHandler(OnSessionAuthenticated);
             Authenticated2 -= value;
+            if (Authenticated2 == null)
+            {
+                Platform.GetSession().RemoveAuthenticatedHandler(OnSessionAuthenticated);
+            }
         }
     }
 
