@@ -516,9 +516,12 @@ internal sealed class CacheEntry : OptionsNode, IDescribable
 				this.PrimaryPayload().SaveTo(session);
 			}
 			((IKeyedBinder)session).BindNamed(StringTable2.Get(-582807139), this.ResolvedName());
-			((IKeyedBinder)session).BindNamed(StringTable2.Get(-582808980), primary.GetIdentifier());
-			// The primary identifier is read before this null check, so a null primary throws
-			// first.
+			if (primary != null)
+			{
+				((IKeyedBinder)session).BindNamed(StringTable2.Get(-582808980), primary.GetIdentifier());
+			}
+			// The primary identifier and the primary itself are written only when a primary is
+			// present.
 			if (includeUsers && primary != null)
 			{
 				((IKeyedBinder)session).UnbindNamed(StringTable2.Get(-582808744));
