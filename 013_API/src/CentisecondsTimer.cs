@@ -7,10 +7,10 @@ internal sealed class CentisecondsTimer : TimeComponentFormatter
     }
 
     /// <summary>
-    /// Rounds milliseconds to the nearest hundredth, e.g. 994 ms gives 99 and 5 ms gives 1.
+    /// Rounds milliseconds to the nearest hundredth, capped at 99, e.g. 994 ms gives 99 and 5 ms gives 1.
     /// </summary>
     protected override int GetComponent(TimeSpan time)
     {
-        return (time.Milliseconds + 5) / 10;
+        return Math.Min((time.Milliseconds + 5) / 10, 99);
     }
 }
