@@ -165,11 +165,14 @@ internal sealed class CompositeKey : AuthenticatorBase, IEquatable<CompositeKey>
     }
 
     /// <summary>
-    /// The hash comes from the base class, not from the three fields used by Equals.
+    /// The hash comes from the three fields used by Equals.
     /// </summary>
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        unchecked
+        {
+            return (GetKind().GetHashCode() * 31 + GetScope().GetHashCode()) * 31 + GetMode().GetHashCode();
+        }
     }
 
     public bool Equals(CompositeKey other)
