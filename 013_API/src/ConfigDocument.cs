@@ -324,9 +324,9 @@ internal sealed class ConfigDocument : IRecordIndexer
 						{
 							throw new FormatException(StringTable2.GetString(-582799075));
 						}
-						// Read moves to the text node; an empty element adds nothing but still
-						// clears the key.
-						if (xmlReader.Read())
+						// Read moves to the text node; an empty element is not read past and adds
+						// an empty string.
+						if (xmlReader.IsEmptyElement || xmlReader.Read())
 						{
 							((IRecordIndexer)stack.Peek()).AddValue(key, xmlReader.Value);
 						}
@@ -409,7 +409,7 @@ internal sealed class ConfigDocument : IRecordIndexer
 						{
 							throw new FormatException(StringTable2.GetString(-582797397));
 						}
-						if (xmlReader.Read())
+						if (xmlReader.IsEmptyElement || xmlReader.Read())
 						{
 							((IRecordIndexer)stack.Peek()).AddValue(key, Convert.FromBase64String(xmlReader.Value));
 						}
