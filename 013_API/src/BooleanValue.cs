@@ -39,8 +39,8 @@ internal sealed class BooleanValue : ScalarValue2
     }
 
     /// <summary>
-    /// False maps to DateTime.MaxValue and true to MinValue; DateTimeValue treats both extremes as
-    /// false, so the mapping does not round-trip.
+    /// False maps to DateTime.MaxValue and true to MinValue; DateTimeValue reads only MaxValue as
+    /// false, so the mapping round-trips.
     /// </summary>
     protected override System.DateTime RawDateTime()
     {

@@ -39,8 +39,8 @@ internal sealed class DateTimeValue : ScalarValue2
 
     protected override bool RawBool()
     {
-        // Only the two DateTime extremes count as false, matching what BooleanValue produces for
-        // false and true.
-        return this.timestamp != System.DateTime.MinValue && this.timestamp != System.DateTime.MaxValue;
+        // Only DateTime.MaxValue counts as false, matching what BooleanValue produces for
+        // false; true maps to DateTime.MinValue.
+        return this.timestamp != System.DateTime.MaxValue;
     }
 }
