@@ -580,11 +580,14 @@ internal sealed class DeviceInfo : NamedObject, IEquatable<DeviceInfo>
 
     static string ComputeInterfaceHash(byte hashType)
     {
-        // The first interface that is up is used, whatever its type, so the result depends on
-        // enumeration order.
+        // The first interface that is up, is not loopback or a tunnel and has a physical address is
+        // used, so the result depends on enumeration order.
         foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
         {
-            if (nic.OperationalStatus == OperationalStatus.Up)
+            if (nic.OperationalStatus == OperationalStatus.Up
+                && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback
+                && nic.NetworkInterfaceType != NetworkInterfaceType.Tunnel
+                && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
             {
                 return HashInterface(nic, hashType);
             }
