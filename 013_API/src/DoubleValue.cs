@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 sealed class DoubleValue : DoubleValue3, IRecordBuilder, IValueBag
 {
@@ -16,14 +17,14 @@ sealed class DoubleValue : DoubleValue3, IRecordBuilder, IValueBag
 
   IRecordBuilder IValueBag.Duplicate()
   {
-    return this;
+    return new DoubleValue(((IValueBag)this).__nbc1cd1113cdeb30ac7da2e22());
   }
 
   #region IRecordBuilder Members
 
   void IRecordBuilder.SetValue(string value)
   {
-    SetValue6(Double.Parse(value));
+    SetValue6(Double.Parse(value, CultureInfo.InvariantCulture));
   }
 
   void IRecordBuilder.SetValue(Int32 value)

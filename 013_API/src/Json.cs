@@ -673,11 +673,11 @@ internal sealed class DecimalValue2 : DecimalValue4, IRecordBuilder, IValueBag {
         return this;
     }
     /// <summary>
-    /// decimal.Parse uses the current culture, so the separators it accepts depend on the device
-    /// locale. It throws on null or badly formed text.
+    /// decimal.Parse uses the invariant culture, so the separators it accepts do not depend on the
+    /// device locale. It throws on null or badly formed text.
     /// </summary>
     void IRecordBuilder.SetValue(string value) {
-        SetValue4(decimal.Parse(value));
+        SetValue4(decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
     }
     void IRecordBuilder.SetValue(int value) {
         SetValue4((decimal)value);
