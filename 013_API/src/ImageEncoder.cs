@@ -43,8 +43,15 @@ internal static class ImageEncoder
         scaledTexture.SetPixels(unscaledTexture2D.GetPixels(x, y, frameWidth, frameHeight));
         scaledTexture.Apply();
 
+        UnityEngine.RenderTexture renderTexture = UnityEngine.RenderTexture.GetTemporary(referenceWidth, referenceHeight);
+        UnityEngine.Graphics.Blit(scaledTexture, renderTexture);
+        UnityEngine.RenderTexture previousActive = UnityEngine.RenderTexture.active;
+        UnityEngine.RenderTexture.active = renderTexture;
         scaledTexture.Resize(referenceWidth, referenceHeight);
+        scaledTexture.ReadPixels(new UnityEngine.Rect(0, 0, referenceWidth, referenceHeight), 0, 0);
         scaledTexture.Apply();
+        UnityEngine.RenderTexture.active = previousActive;
+        UnityEngine.RenderTexture.ReleaseTemporary(renderTexture);
 
         return scaledTexture;
     }
