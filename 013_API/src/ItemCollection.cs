@@ -243,7 +243,10 @@ internal sealed class ItemCollection : ScopedItemBase, INotifier, IDisposableSta
                 SetPages(entityRequest.CurrentOptions());
             }
 
-            SetEntries(EntryCollection.MergeEntries(Pages.WrapPages(), Entries, true));
+            if (Pages != null)
+            {
+                SetEntries(EntryCollection.MergeEntries(Pages.WrapPages(), Entries, true));
+            }
             return;
         }
 
