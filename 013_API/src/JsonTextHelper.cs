@@ -287,6 +287,9 @@ internal static class JsonTextHelper
 				case 'f':
 					target.Append('\f');
 					break;
+				case 'b':
+					target.Append('\b');
+					break;
 				case 'u':
 				case 'U':
 					inUnicode = true;
