@@ -33,7 +33,7 @@ internal sealed class MapValue : MapValueBase, IRecordBuilder, IValueBag
         {
             // Add rather than an indexer is safe here because the source dictionary cannot hold
             // duplicate keys.
-            base.GetDictionary().Add(entry.Key, entry.Value.Duplicate());
+            base.GetDictionary().Add(entry.Key, (entry.Value is MapValue) ? new MapValue((MapValue)entry.Value) : entry.Value.Duplicate());
         }
     }
 
