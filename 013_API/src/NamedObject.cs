@@ -83,8 +83,7 @@ internal abstract class NamedObject : IEquatable<NamedObject>, IComparable<Named
         {
             return false;
         }
-        // Name match ignores case, but GetHashCode uses the case-sensitive string hash, so names
-        // differing only in case compare equal yet may hash differently.
+        // Name match ignores case, and GetHashCode uses a matching case-insensitive hash.
         return object.ReferenceEquals(this, other) || this.NameEquals(other.GetName());
     }
 
@@ -98,14 +97,14 @@ internal abstract class NamedObject : IEquatable<NamedObject>, IComparable<Named
     {
         if (this.GetName() != null)
         {
-            return this.GetName().GetHashCode();
+            return StringComparer.InvariantCultureIgnoreCase.GetHashCode(this.GetName());
         }
         return base.GetHashCode();
     }
 
     /// <summary>
-    /// Any object sorts after null or an unnamed object; two unnamed objects give 1 from either
-    /// side.
+    /// Any object sorts after null, a named object sorts after an unnamed one; two unnamed
+    /// objects compare as 0.
     /// </summary>
     public virtual int CompareTo(NamedObject other)
     {
@@ -115,7 +114,7 @@ internal abstract class NamedObject : IEquatable<NamedObject>, IComparable<Named
         }
         if (other.GetName() == null)
         {
-            return 1;
+            return this.GetName() == null ? 0 : 1;
         }
         if (this.GetName() == null)
         {
