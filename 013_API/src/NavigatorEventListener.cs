@@ -13,6 +13,7 @@ internal sealed class NavigatorEventListener : IDisposable
     private EventHandler<NavigatorEventArgs> _cardHandlers;
     private Thread _thread;
     private AutoResetEvent _channelReady;
+    private bool _stopped;
 
     [DllImport("libbps.so", EntryPoint = "bps_initialize")]
     private static extern int BpsInitialize();
@@ -136,8 +137,9 @@ internal sealed class NavigatorEventListener : IDisposable
 
     public void Stop()
     {
-        if (_thread != null)
+        if (_thread != null && !_stopped)
         {
+            _stopped = true;
             // Waits until the worker has its channel, since the stop event must be pushed onto
             // that channel.
             _channelReady.WaitOne();
@@ -205,6 +207,7 @@ internal sealed class NavigatorEventListener : IDisposable
         }
         catch (Exception)
         {
+            _channelReady.Set();
         }
     }
 
