@@ -25,9 +25,11 @@ internal sealed class NetworkMonitor : IUserSignal
         remove
         {
             this.networkAddressChanged = (EventHandler<ContextEventArgs>) Delegate.Remove(this.networkAddressChanged, value);
-            // Any removal detaches from the system event, even if other handlers remain. Those
-            // handlers stop firing until another handler is added.
-            NetworkChange.NetworkAddressChanged -= this.OnNetworkAddressChanged;
+            // Detaches from the system event only once no handlers remain.
+            if (this.networkAddressChanged == null)
+            {
+                NetworkChange.NetworkAddressChanged -= this.OnNetworkAddressChanged;
+            }
         }
     }
     
