@@ -1,7 +1,7 @@
 using System.Globalization;
 
 /// <summary>
-/// Double and decimal parse with the invariant culture. The int and long forms take no provider, so
+/// Double, decimal, int and long parse with the invariant culture. The unsigned forms take no provider, so
 /// they use the current culture.
 /// </summary>
 internal static class NumberParser
@@ -19,7 +19,7 @@ internal static class NumberParser
 
 	public static bool TryParseInt(string text, out int result)
 	{
-		return int.TryParse(text, out result);
+		return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
 	}
 
 	public static bool TryParseUInt(string text, out uint result)
@@ -29,7 +29,7 @@ internal static class NumberParser
 
 	public static bool TryParseLong(string text, out long result)
 	{
-		return long.TryParse(text, out result);
+		return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
 	}
 
 	public static bool TryParseULong(string text, out ulong result)
