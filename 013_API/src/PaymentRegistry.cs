@@ -147,18 +147,20 @@ internal sealed class PaymentRegistry : IEventSubscriber, IRecordWriter {
     void IRecordWriter.Write(ICommandSession session) {
         IKeyedBinder scope = ((IParameterBinder)session).__n8dafb2a7d53b4bbfbf9d8097();
         try {
-            if (HasPending()) {
-                using (((IParameterBinder)session).__n8dafb2a7d53b4bbfbf9d8097(StringTable2.art(-582811587))) {
-                    foreach (PaymentRecord payment in PendingPayments()) {
-                        payment.Write(session);
+            lock (sync) {
+                if (HasPending()) {
+                    using (((IParameterBinder)session).__n8dafb2a7d53b4bbfbf9d8097(StringTable2.art(-582811587))) {
+                        foreach (PaymentRecord payment in PendingPayments()) {
+                            payment.Write(session);
+                        }
                     }
                 }
-            }
 
-            if (HasFailed()) {
-                using (((IParameterBinder)session).__n8dafb2a7d53b4bbfbf9d8097(StringTable2.art(-582811628))) {
-                    foreach (PaymentRecord payment in FailedPayments()) {
-                        payment.Write(session);
+                if (HasFailed()) {
+                    using (((IParameterBinder)session).__n8dafb2a7d53b4bbfbf9d8097(StringTable2.art(-582811628))) {
+                        foreach (PaymentRecord payment in FailedPayments()) {
+                            payment.Write(session);
+                        }
                     }
                 }
             }
