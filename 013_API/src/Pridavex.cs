@@ -586,7 +586,8 @@ internal sealed class ImageLoader
 		if (source == null) {
 			throw new ArgumentNullException (StringTable2.GetString (-582809688));
 		}
-		// SetPixels32 needs source to have the same pixel count as this texture.
+		// The texture takes the size of source before its pixels are copied.
+		this.GetTexture ().Resize (source.width, source.height);
 		this.GetTexture ().SetPixels32 (source.GetPixels32 ());
 		this.GetTexture ().Apply ();
 		this.description = StringTable2.GetString (-582791743);
