@@ -291,7 +291,7 @@ namespace Pridavex.CoreSocial.API
 		/// <summary>
 		/// The unlocked count check is only a fast path. The batch is swapped under the lock, then
 		/// executed outside it, so a callback can post more work without deadlock; that work runs
-		/// on the next frame. An exception in a callback stops the loop before executing is
+		/// on the next frame. An exception in a callback stops the loop, and executing is still
 		/// cleared.
 		/// </summary>
 		public void Update()
@@ -311,11 +311,17 @@ namespace Pridavex.CoreSocial.API
 			{
 				Monitor.Exit(checkLockObject);
 			}
-			foreach (UnityDispatcher.PendingAction current in this.executing)
+			try
 			{
-				current.Execute();
+				foreach (UnityDispatcher.PendingAction current in this.executing)
+				{
+					current.Execute();
+				}
 			}
-			this.executing.Clear();
+			finally
+			{
+				this.executing.Clear();
+			}
 		}
 
 		private abstract class PendingAction
