@@ -52,17 +52,23 @@ internal sealed class PropertyBag : IMessageHandler, IEnumerable<KeyValuePair<st
 	}
 
 	/// <summary>
-	/// Reads take no lock, so they can run alongside a write from another thread.
+	/// Reads take the same lock as writes, so they do not overlap a write from another thread.
 	/// </summary>
 	public bool Contains(string name)
 	{
-		return values.ContainsKey(name);
+		lock (values)
+		{
+			return values.ContainsKey(name);
+		}
 	}
 
 	public object GetValue(string name)
 	{
 		// Throws KeyNotFoundException for a missing name; the indexers take a default instead.
-		return values[name];
+		lock (values)
+		{
+			return values[name];
+		}
 	}
 
 	public void Remove(string name)
@@ -98,7 +104,12 @@ internal sealed class PropertyBag : IMessageHandler, IEnumerable<KeyValuePair<st
 		get
 		{
 			object value;
-			if (values.TryGetValue(name, out value))
+			bool found;
+			lock (values)
+			{
+				found = values.TryGetValue(name, out value);
+			}
+			if (found)
 			{
 				return Convert.ToString(value);
 			}
@@ -111,7 +122,12 @@ internal sealed class PropertyBag : IMessageHandler, IEnumerable<KeyValuePair<st
 		get
 		{
 			object value;
-			if (values.TryGetValue(name, out value))
+			bool found;
+			lock (values)
+			{
+				found = values.TryGetValue(name, out value);
+			}
+			if (found)
 			{
 				return Convert.ToInt32(value);
 			}
