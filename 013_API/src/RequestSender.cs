@@ -151,8 +151,7 @@ internal class RequestSender : IPridavexSession
             return;
         }
         byte[] data = GetRequestBytes(body);
-        // The body string itself is passed as the method argument here, unlike the byte overloads.
-        Send(path, body, data, data != null ? data.Length : 0, contentType, false, mode);
+        Send(path, StringTable2.art(-582795856), data, data != null ? data.Length : 0, contentType, false, mode);
     }
 
     public void Post(string path, BodyMode mode)
@@ -180,11 +179,11 @@ internal class RequestSender : IPridavexSession
             return;
         }
         byte[] data = GetRequestBytes(body);
-        Send(path, body, data, data != null ? data.Length : 0, contentType, true, mode);
+        Send(path, StringTable2.art(-582795856), data, data != null ? data.Length : 0, contentType, true, mode);
     }
 
     /// <summary>
-    /// Checks run in order: busy, content type, body length, authentication; any failure throws
+    /// Checks run in order: busy, content type, body length; any failure throws
     /// before busy is set, so nothing is dispatched.
     /// </summary>
     public void Send(string path, String method, byte[] body, int bodyLength, string contentType, bool authenticated, BodyMode mode)
@@ -204,11 +203,6 @@ internal class RequestSender : IPridavexSession
         if (body != null && bodyLength > body.Length)
         {
             throw new ArgumentOutOfRangeException(StringTable2.art(-582796013));
-        }
-
-        if (!authenticated)
-        {
-            throw new InvalidOperationException(StringTable2.art(-582796064));
         }
 
         // Headers are written into the shared table, so values set here persist into later
@@ -428,9 +422,9 @@ internal class RequestSender : IPridavexSession
         credential = value;
         if (value != null)
         {
-            // The base64 credential is computed once here with the response encoding; no space is
-            // inserted after the scheme word.
-            authorizationValue = "Basic" + Convert.ToBase64String(responseEncoding.GetBytes(GetCredential().UserName + ":" + GetCredential().Password));
+            // The base64 credential is computed once here with the response encoding; a space
+            // separates it from the scheme word.
+            authorizationValue = "Basic " + Convert.ToBase64String(responseEncoding.GetBytes(GetCredential().UserName + ":" + GetCredential().Password));
         }
         else
         {
