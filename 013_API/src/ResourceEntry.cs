@@ -360,7 +360,8 @@ internal class ResourceEntry : NamedObject
             ((IKeyedBinder) session).BindNamed(StringTable2.Get(-582808126), this.ContentType());
             ((IKeyedBinder) session).BindNamed(StringTable2.Get(-582808700), this.Rights());
             ((IKeyedBinder) session).BindNamed(StringTable2.Get(-582808110), this.Author());
-            ((IKeyedBinder) session).BindNamed(StringTable2.Get(-582808157), string.Join(StringTable2.Get(-582800784), this.Tags()));
+            ((IKeyedBinder) session).BindNamed(StringTable2.Get(-582807980), this.Title());
+            ((IKeyedBinder) session).BindNamed(StringTable2.Get(-582808157), string.Join(StringTable2.Get(-582800784), this.Tags() ?? new string[0]));
             // Only a real modification time is written.
             if ((this.Modified() != DateTime.MaxValue) && (this.Modified() != DateTime.MinValue))
             {
