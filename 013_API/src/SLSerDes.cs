@@ -85,9 +85,10 @@ internal sealed class UIntValue : UIntValueBase, IRecordBuilder, IValueBag {
 		throw new InvalidOperationException();
 	}
 	void IRecordBuilder.SetValue(IValueBag value) {
-		// A null bag stores 0; otherwise the bag's value is unboxed as int, which throws
-		// InvalidCastException when the boxed value is any other type, even uint.
-		SetValue2((uint)(value != null ? (int)value.GetValue() : 0));
+		// A null bag stores 0; otherwise the bag's value is unboxed as uint or int, which throws
+		// InvalidCastException when the boxed value is any other type.
+		object boxed = value != null ? value.GetValue() : 0;
+		SetValue2(boxed is uint ? (uint)boxed : (uint)(int)boxed);
 	}
 	/// <summary>
 	/// The parameterless form resets the value to zero.
@@ -381,9 +382,10 @@ internal sealed class ULongValue : UInt64Value, IRecordBuilder, IValueBag {
 		throw new InvalidOperationException();
 	}
 	void IRecordBuilder.SetValue(IValueBag value) {
-		// A null bag stores 0; otherwise the bag's value must be a boxed long or the unboxing
-		// throws InvalidCastException.
-		SetValue2((ulong)(value != null ? (long)value.GetValue() : 0L));
+		// A null bag stores 0; otherwise the bag's value must be a boxed ulong or long or the
+		// unboxing throws InvalidCastException.
+		object boxed = value != null ? value.GetValue() : 0L;
+		SetValue2(boxed is ulong ? (ulong)boxed : (ulong)(long)boxed);
 	}
 	void IRecordBuilder.SetValue() {
 		SetValue2(0ul);
