@@ -398,14 +398,15 @@ internal sealed class ScoreFormatter : IValueResolver
     }
 
     /// <summary>
-    /// Parses the template for an element once and caches it by key, so later configuration changes
-    /// are not picked up for that key.
+    /// Parses the template for an element once and caches it by element, so later configuration changes
+    /// are not picked up for that element.
     /// </summary>
     IReportWriter IValueResolver.Resolve(DateFormatCode elementId)
     {
         String templateString = idForElement(elementId);
+        String cacheKey = elementId.ToString();
         IReportWriter scoreTemplateElement;
-        if ((_compiledConfigurations != null) && (_compiledConfigurations.TryGetValue(templateString, out scoreTemplateElement)))
+        if ((_compiledConfigurations != null) && (_compiledConfigurations.TryGetValue(cacheKey, out scoreTemplateElement)))
         {
             return scoreTemplateElement;
         }
@@ -432,12 +433,12 @@ internal sealed class ScoreFormatter : IValueResolver
         {
             _compiledConfigurations = new Dictionary<String, IReportWriter>();
         }
-        if (!(_compiledConfigurations.ContainsKey(templateString)))
+        if (!(_compiledConfigurations.ContainsKey(cacheKey)))
         {
-            _compiledConfigurations.Add(templateString, scoreTemplateElement);
+            _compiledConfigurations.Add(cacheKey, scoreTemplateElement);
         } else
         {
-            _compiledConfigurations[templateString] = scoreTemplateElement;
+            _compiledConfigurations[cacheKey] = scoreTemplateElement;
         }
         return scoreTemplateElement;
     }
