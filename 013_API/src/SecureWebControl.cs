@@ -13,6 +13,10 @@ internal sealed class SecureWebControl : ControlBase, IDisposable, IConnectionCh
 
     private Session session;
 
+    private static readonly object certificateCheckLock = new object();
+
+    private static RemoteCertificateValidationCallback certificateCheck;
+
     /// <summary>
     /// The base constructor runs before the null checks below, so its argument guards against null
     /// session and factory. The checks that follow then throw.
@@ -69,11 +73,16 @@ internal sealed class SecureWebControl : ControlBase, IDisposable, IConnectionCh
         // Any failure to hook the callback is swallowed, and the instance still works without it.
         try
         {
-            // The callback is process-wide. Each instance appends one more delegate and none is
-            // removed. A multicast call returns the last delegate's result.
-            ServicePointManager.ServerCertificateValidationCallback =
-                (RemoteCertificateValidationCallback)Delegate.Combine(ServicePointManager.ServerCertificateValidationCallback,
-                                                                  new RemoteCertificateValidationCallback(this.ValidateCertificate));
+            // The callback is process-wide. Each instance replaces the delegate added by the previous
+            // one, so only one is held. A multicast call returns the last delegate's result.
+            lock (certificateCheckLock)
+            {
+                RemoteCertificateValidationCallback check = new RemoteCertificateValidationCallback(this.ValidateCertificate);
+                ServicePointManager.ServerCertificateValidationCallback =
+                    (RemoteCertificateValidationCallback)Delegate.Combine(Delegate.Remove(ServicePointManager.ServerCertificateValidationCallback, certificateCheck),
+                                                                      check);
+                certificateCheck = check;
+            }
         }
         catch (Exception e)
         {
