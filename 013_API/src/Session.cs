@@ -413,7 +413,9 @@ internal sealed class Session : IValueConverter, IResourceLocator, IRecordWriter
             } else {
                 Persist();
             }
-            RaiseEvent<SessionUserChangedEventArgs>(gameChanged, new SessionUserChangedEventArgs(this, previousGame, value));
+            if (value != null) {
+                RaiseEvent<SessionUserChangedEventArgs>(gameChanged, new SessionUserChangedEventArgs(this, previousGame, value));
+            }
         }
     }
 
@@ -489,7 +491,11 @@ internal sealed class Session : IValueConverter, IResourceLocator, IRecordWriter
         // Auto-save is switched back on before SetStatus, so the transition into Authenticated
         // writes the loaded state once instead of once per setter.
         SetAutoSave(true);
+        bool alreadyAuthenticated = IsAuthenticated();
         SetStatus(Pridavex.CoreSocial.API.Model.SessionStatus.Authenticated);
+        if (alreadyAuthenticated) {
+            Persist();
+        }
     }
 
     CompositeKey[] IQueryBuilder.GetDescriptors() {
@@ -893,6 +899,7 @@ internal sealed class SessionReporter : System.IDisposable {
     }
 
     private void OnSessionNotified(object sender, SessionEventArgs e) {
+        platform.GetSessionService().remove_Notified(new System.EventHandler<SessionEventArgs>(this.OnSessionNotified));
         this.SendAsyncReport(false);
     }
 
@@ -929,6 +936,7 @@ internal sealed class SessionReporter : System.IDisposable {
     }
 
     private void OnSessionNotifiedForSync(object sender, SessionEventArgs e) {
+        platform.GetSessionService().remove_Notified(new System.EventHandler<SessionEventArgs>(this.OnSessionNotifiedForSync));
         SendSyncReport(false);
     }
 
