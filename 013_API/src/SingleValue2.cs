@@ -30,8 +30,8 @@ internal sealed class SingleValue2 : SingleValue, IRecordBuilder, IValueBag
 
 	void IRecordBuilder.SetValue(string stringValue)
 	{
-		// Single.Parse uses the current culture and throws on null or bad text.
-		this.WriteValue(Single.Parse(stringValue));
+		// Single.Parse uses the invariant culture and throws on null or bad text.
+		this.WriteValue(Single.Parse(stringValue, System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	void IRecordBuilder.SetValue(int int32Value)
