@@ -727,13 +727,14 @@ internal sealed partial class ShareComposer : ScopedItemBase, INotifier, IDispos
     /// <summary>
     /// Posts a message to the social provider for the current user.
     /// 
-    /// At least one of the message, the caption and the picture has to be specified.
+    /// At least one of the message, the caption, the picture and the signature has to be specified.
     /// </summary>
     public void Post(string @as, string by, string @do, SignatureInfo id)
     {
-        // Throws only when message, caption and picture are all null or empty; the signature alone
-        // does not count, so SendLink always reaches this throw.
-        if (string.IsNullOrEmpty(@as) && string.IsNullOrEmpty(by) && string.IsNullOrEmpty(@do))
+        // Throws only when message, caption and picture are all null or empty and no signature is
+        // given; a signature alone is enough for SendLink.
+        if (string.IsNullOrEmpty(@as) && string.IsNullOrEmpty(by) && string.IsNullOrEmpty(@do)
+            && (object.Equals(id, null) || object.Equals(id, SignatureInfo.None)))
         {
             throw new ArgumentException(StringTable2.Get(-582787175));
         }
