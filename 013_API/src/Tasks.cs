@@ -33,7 +33,7 @@ internal sealed class RootTask : EntityListRequest
     {
         if (e.IsFinished())
         {
-            var request = (AchievementListRequest)e.GetState();
+            var request = (AchievementListRequest)e.GetSource();
             // The handler is removed once it has run, so a later success of the same request does
             // not set the options again.
             request.RemoveSucceededHandler(new EventHandler<SessionWrapper>(OnAchievementListLoaded));
