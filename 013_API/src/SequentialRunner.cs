@@ -241,7 +241,10 @@ internal sealed class SequentialRunner : IListManager
     {
       var failure = new OperationFailure(this, task, exc);
       EventRaiser.Raise<OperationFailure>(_taskErrorEventHandler, this, failure);
-      failure.IsHandled();
+      if (!failure.IsHandled())
+      {
+        throw;
+      }
     }
   }
 

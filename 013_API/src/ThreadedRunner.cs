@@ -493,7 +493,10 @@ internal sealed class ThreadedRunner : IListManager
       var failure = new OperationFailure(this, task, exc);
       EventRaiser.Raise<OperationFailure>(_taskErrorEventHandler, this, failure);
 
-      failure.IsHandled();
+      if (!failure.IsHandled())
+      {
+        throw;
+      }
     }
   }
 
