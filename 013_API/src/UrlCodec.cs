@@ -23,8 +23,8 @@ internal static class UrlCodec
 
 	/// <summary>
 	/// Returns null for null or empty input, and the same string when every char is already
-	/// unreserved. Space becomes '+', other unsafe chars become '%' plus the byte value formatted
-	/// by the looked-up format string.
+	/// unreserved. Space becomes '+', other unsafe chars become '%' plus each UTF-8 byte value
+	/// formatted by the looked-up format string.
 	/// </summary>
 	public static string UrlEncode(string value)
 	{
@@ -45,9 +45,13 @@ internal static class UrlCodec
 			}
 			else if (IsUnsafe(value[i]))
 			{
-				// The cast to byte keeps only the low 8 bits, so a char above 255 is written as
-				// its low byte alone.
-				stringBuilder.Append('%').Append(((byte)value[i]).ToString(StringTable2.Get(-582787236)));
+				// The char is written as its UTF-8 bytes; a surrogate pair is encoded together.
+				int len = (char.IsHighSurrogate(value[i]) && i + 1 < value.Length && char.IsLowSurrogate(value[i + 1])) ? 2 : 1;
+				foreach (byte b in Encoding.UTF8.GetBytes(value.Substring(i, len)))
+				{
+					stringBuilder.Append('%').Append(b.ToString(StringTable2.Get(-582787236)));
+				}
+				i += len - 1;
 			}
 			else
 			{
