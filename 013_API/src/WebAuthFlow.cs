@@ -208,11 +208,11 @@ internal sealed class WebAuthFlow : OperationBase
         // result.
         if (Session() != null)
         {
-            _requestToken = response.GetQueryValue("oauth_verifier");
+            _requestToken = response.GetQueryValue("oauth_token");
             _requestTokenSecret = response.GetQueryValue(StringTable2.art(-582791163));
             var newParameters = new Dictionary<String, String>();
-            newParameters.Add("oauth_verifier", UrlCodec.EscapeUrl(_requestToken));
-            newParameters.Add("oauth_token", UrlCodec.EscapeUrl(AllowedPrefixes()[0]));
+            newParameters.Add("oauth_token", UrlCodec.EscapeUrl(_requestToken));
+            newParameters.Add("oauth_callback", UrlCodec.EscapeUrl(AllowedPrefixes()[0]));
             ChangeState(AuthState.Authenticating);
             Session().Navigate(BuildQuery(GetTokenUrl(), newParameters));
         }
@@ -230,10 +230,10 @@ internal sealed class WebAuthFlow : OperationBase
             Dictionary<String, String> query = ParseQuery(e.Target().Query);
             String denied = query.ContainsKey(StringTable2.art(-582789129)) ? query[StringTable2.art(-582789129)] : null;
             String token = query.ContainsKey(StringTable2.art(-582789173)) ? query[StringTable2.art(-582789173)] : null;
-            // A denial value, or a returned token equal to the request token ignoring case, is
-            // reported as Cancelled rather than continuing.
+            // A denial value, or a returned token that differs from the request token ignoring case,
+            // is reported as Cancelled rather than continuing.
             if (denied == StringTable2.art(-582789164) || _requestToken != null && token != null
-                && String.Compare(_requestToken, token, StringComparison.InvariantCultureIgnoreCase) == 0)
+                && String.Compare(_requestToken, token, StringComparison.InvariantCultureIgnoreCase) != 0)
             {
                 RaiseStateChanged(new AuthResultArgs(Owner(), AuthState.Cancelled, StringTable2.art(-582789205)));
                 return;
@@ -296,7 +296,7 @@ internal sealed class WebAuthFlow : OperationBase
             RaiseStateChanged(response.GetResult());
             return;
         }
-        _token = response.GetQueryValue("oauth_verifier");
+        _token = response.GetQueryValue("oauth_token");
         _tokenSecret = response.GetQueryValue(StringTable2.art(-582791163));
         _verifier = response.GetQueryValue(StringTable2.art(-582807130));
         // The refresh step runs only when a refresh address exists and the reply held no verifier.
@@ -440,7 +440,7 @@ internal sealed class WebAuthFlow : OperationBase
         parameters.Add(StringTable2.art(-582789513), StringTable2.art(-582797638));
         if (!String.IsNullOrEmpty(token))
         {
-            parameters.Add("oauth_verifier", token);
+            parameters.Add("oauth_token", token);
         }
         return parameters;
     }
