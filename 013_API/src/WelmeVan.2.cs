@@ -273,9 +273,16 @@ internal abstract partial class PurchaseControllerBase : ControllerBase, INotifi
     }
     ProjectHeaderRequest request = new ProjectHeaderRequest(Platform.GetGame(),
     Platform.GetUser(), record, Platform.GetConnection());
-    // Only success is observed; a failed status request raises none of this controller's events.
+    // Success dispatches the returned state; a failed status request is reported as unresolved.
     request.AddSucceededHandler(new System.EventHandler<TaskStatusEventArgs>(OnRequestSucceeded));
+    request.StateChanged += new System.EventHandler<TaskStatusEventArgs>(OnRequestStateChanged);
     CancelOperation((RequestBase) request);
+  }
+
+  private void OnRequestStateChanged(object sender, TaskStatusEventArgs args) {
+    if (args.GetStatus() == JobState.FinishedWithFailure) {
+      RaiseUnresolved();
+    }
   }
 
   private void OnRequestSucceeded(object sender, TaskStatusEventArgs args) {
@@ -827,10 +834,11 @@ internal abstract class RequestBase : Element, IRecordNode {
       == JobState.FinishedWithSuccess) {
         return;
       }
-      // Cancelling is set before the Executing check below, so State can no longer equal Executing
-      // there and GetExecutor().Cancel() is not reached on this path.
+      // The Executing state is read before Cancelling is set, so a running operation is cancelled
+      // on the executor.
+      bool wasExecuting = State == JobState.Executing;
       SetState(JobState.Cancelling);
-      if (State == JobState.Executing) {
+      if (wasExecuting) {
         GetExecutor().Cancel();
       }
       if (children != null) {
