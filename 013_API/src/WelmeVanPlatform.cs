@@ -669,6 +669,7 @@ internal sealed class WelmeVanPlatform : IDisposable, IServiceProvider, IDispatc
                 AuthenticationTask authentication = new AuthenticationTask(GetRequestContext(), GetSession().GetDevice(), GetConnection());
                 authentication.AddChild(connect);
                 authentication.AddSucceededHandler(new EventHandler<SessionWrapper>(AuthenticationFinished));
+                authentication.AddSucceededHandler(new EventHandler<SessionWrapper>(DeviceAuthenticated));
 
                 FallbackTask fallback = new FallbackTask(GetRequestContext(), GetSession().GetDevice(), GetSession().GetDevice(), GetConnection());
                 fallback.AddChild(authentication);
@@ -1446,19 +1447,17 @@ internal sealed class WelmeVanPlatform : IDisposable, IServiceProvider, IDispatc
 
     void ISocialPlatform.ReportProgress(String id, double progress, Action<bool> callback)
     {
-        // Ids with no matching page throw. With no callback the check still runs, but nothing is
-        // reported.
+        // Ids with no matching page throw. With no callback the progress is still reported.
         if (GetGameInfo().GetPageByName(id) == null)
         {
             throw new ArgumentOutOfRangeException("id", StringTable2.Get(-582782740));
         }
 
-        if (callback != null)
         {
             AchievementHelper achv = new AchievementHelper(this, null);
             achv.id = id;
             achv.percentCompleted = progress;
-            achv.ReportProgress(callback);
+            achv.ReportProgress(callback ?? delegate(bool ok) { });
         }
     }
 
