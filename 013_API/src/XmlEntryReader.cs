@@ -131,7 +131,7 @@ internal static class XmlEntryReader
                                 if (@"Type" == xmlReader.Name && xmlReader.HasAttributes && xmlReader.MoveToAttribute(@"xml:lang") && xmlReader.ReadAttributeValue() 
                                     && locale != null && 0 == string.Compare(xmlReader.Value, locale, StringComparison.InvariantCultureIgnoreCase))
                                 {
-                                    if (xmlReader.Read())
+                                    if (xmlReader.MoveToElement() && !xmlReader.IsEmptyElement && xmlReader.Read())
                                     {
                                         validated = String.Compare(@"true", xmlReader.Value, StringComparison.InvariantCultureIgnoreCase) == 0;
                                     }
@@ -195,7 +195,7 @@ internal static class XmlEntryReader
 
     private static String ReadOrDefault(XmlReader xmlReader)
     {
-        if (xmlReader.Read())
+        if (!xmlReader.IsEmptyElement && xmlReader.Read())
         {
             return xmlReader.Value;
         }
