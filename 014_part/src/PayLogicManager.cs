@@ -251,6 +251,13 @@ public class PayLogicManager
                         ItemManager.instance.UpgradeItemTo(itemId, toLevel);
                     }
                     break;
+                case DealPayReason.购买物品:
+                    // A store payment (force with a money price) has granted the item already.
+                    if (!force || payItem.priceInMoney <= 0)
+                    {
+                        ItemManager.instance.AddItem(itemId, buyCount);
+                    }
+                    break;
                 case DealPayReason.一键满级:
                     // Full upgrade always upgrades to toLevel without comparing the current level.
                     ItemManager.instance.UpgradeItemTo(itemId, toLevel);
