@@ -98,9 +98,9 @@ namespace HutongGames.PlayMaker.Actions
 				self = Fsm.GetOwnerDefaultTarget(gameObject).transform;
 			}
 
-			// On the first entry nothing is cached, so the object tagged Player is used. Later
-			// entries take targetObject instead.
-			if(targetTrans == null)
+			// When targetObject is not set, the object tagged Player is used. Otherwise
+			// targetObject is used.
+			if(targetObject.Value == null)
 			{
 				targetTrans = GameObject.FindGameObjectWithTag("Player").transform;
 
