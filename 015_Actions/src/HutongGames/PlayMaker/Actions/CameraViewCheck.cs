@@ -43,7 +43,7 @@ namespace HutongGames.PlayMaker.Actions
 		{
 			targetObj = Fsm.GetOwnerDefaultTarget(target);
 			// Without a Renderer every check returns early and no event is ever sent.
-			targetRender = targetObj.GetComponent<Renderer>();
+			targetRender = targetObj != null ? targetObj.GetComponent<Renderer>() : null;
 
 			// 获取相机，写死的，只能是主场景相机
 			camera = Camera.main;
