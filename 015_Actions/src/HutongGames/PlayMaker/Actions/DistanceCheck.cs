@@ -53,7 +53,7 @@ namespace HutongGames.PlayMaker.Actions
 		{
 			selfObj = Fsm.GetOwnerDefaultTarget(gameObject);
 			// The target is captured on entry, but its position is re-read on every check.
-			targetTrans = targetObject.Value.transform;
+			targetTrans = (targetObject != null && targetObject.Value != null) ? targetObject.Value.transform : null;
 
 			DoDistanceCheck();
 			if (!everyFrame)
@@ -72,7 +72,7 @@ namespace HutongGames.PlayMaker.Actions
 
 		void DoDistanceCheck()
 		{
-			if (selfObj == null)
+			if (selfObj == null || targetTrans == null)
 			{
 				return;
 			}
