@@ -232,7 +232,7 @@ public class TaskManager : MonoBehaviour
             mOnCompleteEvt.task = task;
             GameEventDispatcher.dispatcherEvent(OnTaskCompleteEvent.EVT_TAG, mOnCompleteEvt);
             // During a game, finished tasks only pile up in the queue. onGameOver shows them.
-            if (!isGaming)
+            if (!isGaming && completedTaskList.Count == 1)
             {
                 this.showTaskCompleteTips();
             }
@@ -384,6 +384,7 @@ public class TaskManager : MonoBehaviour
             {
                 setTaskProgress((int)TaskGroupType.每日任务, this.dailyTaskList[dailyTaskRandom[i]].taskId, 0, true);
                 gotTaskAward((int)TaskGroupType.每日任务, this.dailyTaskList[dailyTaskRandom[i]].taskId, true);
+                PlayerPrefs.SetString("task_isComplete_" + (int)TaskGroupType.每日任务 + "_" + this.dailyTaskList[dailyTaskRandom[i]].taskId, MD5Code.Encode("0"));
             }
         }
     }
@@ -641,8 +642,8 @@ public class TaskManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Completion is only ever set to "1" here. Clearing daily tasks resets progress and award, but
-    /// not this flag.
+    /// Completion is only ever set to "1" here. Clearing daily tasks resets progress, award and
+    /// this flag.
     /// </summary>
     void taskComplete(int taskGroup, int taskId)
     {
@@ -745,12 +746,16 @@ public class TaskSystemUtils
     {
         System.Random RNum = new System.Random(unchecked((int)DateTime.Now.Ticks));
         int[] arrResult = new int[num];
+        for (int j = 0; j < num; j++)
+        {
+            arrResult[j] = min - 1;
+        }
         int arrTmp = 0;
         for (int i = 0; i < num; i++)
         {
-            // This slot is overwritten two lines down. The check in getRandomNum still sees the
-            // Unity draw in this slot while it compares.
-            arrResult[i] = UnityEngine.Random.Range(min, max);
+            // This slot is overwritten two lines down. Until then it holds a value outside the
+            // range, so the check in getRandomNum ignores it.
+            arrResult[i] = min - 1;
             arrTmp = RNum.Next(min, max);
             arrResult[i] = getRandomNum(arrResult, arrTmp, min, max, RNum);
         }

@@ -77,6 +77,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DailyTasksDoneOnAnEarlierDayAreOpenAgainOnANewDay()
+        {
+            Menu();
+            TaskManager tasks = TaskManager.instance;
+            foreach (MainTaskModel t in tasks.curDailyTaskList)
+                PlayerPrefs.SetString("task_isComplete_" + (int)TaskGroupType.每日任务 + "_" + t.taskId, MD5Code.Encode("1"));
+            PlayerPrefs.SetString("lastLoginData", MD5Code.Encode("0-0-0"));
+            tasks.init();
+            Assert.DoesNotContain(tasks.curDailyTaskList, t => t.isComplete);
+        }
+
+        [Fact]
         public void TheOnlineGiftsBundleIsBoughtWithItsPriceOnlyWhenAffordable()
         {
             Menu();
