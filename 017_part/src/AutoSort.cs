@@ -183,25 +183,25 @@ public class SortItem : IComparable<SortItem>
                 {
                     return -1;
                 }
-                return 1;
+                return this.obj.transform.localPosition.y > item.obj.transform.localPosition.y ? 1 : 0;
             case SortDirect.TopToBottm:
                 if (this.obj.transform.localPosition.y > item.obj.transform.localPosition.y)
                 {
                     return -1;
                 }
-                return 1;
+                return this.obj.transform.localPosition.y < item.obj.transform.localPosition.y ? 1 : 0;
             case SortDirect.LeftToRight:
                 if (this.obj.transform.localPosition.x < item.obj.transform.localPosition.x)
                 {
                     return -1;
                 }
-                return 1;
+                return this.obj.transform.localPosition.x > item.obj.transform.localPosition.x ? 1 : 0;
             case SortDirect.RightToLeft:
                 if (this.obj.transform.localPosition.x > item.obj.transform.localPosition.x)
                 {
                     return -1;
                 }
-                return 1;
+                return this.obj.transform.localPosition.x < item.obj.transform.localPosition.x ? 1 : 0;
             default:
                 return 0;
         }
