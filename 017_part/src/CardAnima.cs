@@ -54,7 +54,7 @@ public class CardAnima : LTAnimation
             // tick the angle snaps to half.
             if (tempAngle >= rotateAngle / 2)
             {
-                mCurAngle = rotateAngle / 2;
+                mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle / 2;
                 if (mHalfEvent != null)
                 {
                     mHalfEvent(1);
