@@ -76,9 +76,9 @@ public class LTAlphaAnima : LTAnimation
         mDeltaTime = Time.deltaTime;
         speed += accelerate * mDeltaTime;
 
-        // The value is read back from color.a, but CrossFadeAlpha does not change color.a. The
-        // step therefore starts from the colour's own alpha.
-        mCurAlpha = this.widget.color.a;
+        // The value is read back from the canvas renderer alpha, which CrossFadeAlpha sets. The
+        // step therefore continues from the last alpha shown.
+        mCurAlpha = this.widget.canvasRenderer.GetAlpha();
         mCurAlpha += mDeltaTime * speed;
 
         widget.CrossFadeAlpha(mCurAlpha, 0, true);

@@ -8,6 +8,12 @@ using UnityEngine.EventSystems;
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    /// <summary>The renderer of a Graphic: its alpha is the one that CrossFadeAlpha moves.</summary>
+    public sealed class CanvasRenderer : Component
+    {
+        public float GetAlpha() { UI.Graphic g = GetComponent<UI.Graphic>(); return g == null ? 1f : g.rendererAlpha; }
+    }
 }
 
 namespace UnityEngine.UI
@@ -22,6 +28,7 @@ namespace UnityEngine.UI
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public virtual Material material { get { return m_Material; } set { m_Material = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
+        public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
         /// <summary>Its place in its canvas's drawing order (hierarchy order of the canvas's active graphics), -1 when not drawn.</summary>
         public int depth
         {
