@@ -128,7 +128,7 @@ public abstract class LTAnimation : MonoBehaviour
     void OnDisable()
     {
         //播放Outro动画
-        if (this.startOnDisable && autoEnabled)
+        if (this.startOnDisable && autoEnabled && this.gameObject.activeInHierarchy)
         {
             startOutro();
         }
