@@ -232,6 +232,7 @@ public class LTPbBarSprite : MonoBehaviour
             }
             else
             {
+                curAmount = targetAmount;
                 progress.fillAmount = targetAmount;
                 //1.发送消息
                 if (onEnd != null)
@@ -259,6 +260,7 @@ public class LTPbBarSprite : MonoBehaviour
             }
             else
             {
+                curAmount = targetAmount;
                 progress.fillAmount = targetAmount;
 
                 //1.发送消息
@@ -272,7 +274,7 @@ public class LTPbBarSprite : MonoBehaviour
 
 
         }
-        // Runs even on the finishing frame, so the fill ends at curAmount rather than the
+        // Runs even on the finishing frame, where curAmount has been set to the
         // targetAmount written just above.
         progress.fillAmount = curAmount;
     }
