@@ -336,22 +336,22 @@ public class LevelSuccessUI : IptvPanel
                 // Each category yields -1 when the server control hides all of its IDs. Roles
                 // draw from offset 1, so with idCount 4 this gives 101 to 103, while the other
                 // categories start at offset 0.
-                randomId = PickShowableId(100, 1, idCount, ServerSpecialControlType.角色);
+                randomId = PushShowUI.PickShowableId(100, 1, idCount, ServerSpecialControlType.角色);
                 showType = SkillShowType.ROLE;
                 break;
             case 2:     //宠物
                 idCount = PetManager.instance.PetCount;
-                randomId = PickShowableId(31, 0, idCount, ServerSpecialControlType.宠物);
+                randomId = PushShowUI.PickShowableId(31, 0, idCount, ServerSpecialControlType.宠物);
                 showType = SkillShowType.PET;
                 break;
             case 3:    //坐骑
                 idCount = RiderManager.instance.getRiderCount();
-                randomId = PickShowableId(930, 0, idCount, ServerSpecialControlType.坐骑);
+                randomId = PushShowUI.PickShowableId(930, 0, idCount, ServerSpecialControlType.坐骑);
                 showType = SkillShowType.RIDER;
                 break;
             case 4:    //武器
                  idCount = WeaponManager.instance.getWeaponCount();
-                randomId = PickShowableId(1100, 0, idCount, ServerSpecialControlType.武器);
+                randomId = PushShowUI.PickShowableId(1100, 0, idCount, ServerSpecialControlType.武器);
                 showType = SkillShowType.WEAPON;
                 break;
         }
@@ -369,20 +369,6 @@ public class LevelSuccessUI : IptvPanel
         RefreshUI(randomId, showType);
     }
 
-    private int PickShowableId(int baseId, int first, int count, ServerSpecialControlType controlType)
-    {
-        int span = count - first;
-        if (span <= 0)
-            return -1;
-        int start = UnityEngine.Random.Range(0, span);
-        for (int i = 0; i < span; i++)
-        {
-            int candidate = baseId + first + (start + i) % span;
-            if (ServerSpecialControlManager.instance.IsCanShow(controlType, candidate))
-                return candidate;
-        }
-        return -1;
-    }
     private void RefreshUI(int id, SkillShowType type)
     {
         m_itemID = id;

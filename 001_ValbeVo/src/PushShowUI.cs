@@ -235,7 +235,9 @@ public class PushShowUI : IptvPanel
         RefreshUI(id, m_ShowType);
     }
 
-    int PickShowableId(int baseId, int first, int count, ServerSpecialControlType controlType)
+    /// <summary>A random id from baseId + first to baseId + count - 1 that the server control lets show, tried in turn from
+    /// a random start; -1 when it hides them all. LevelSuccessUI's random item uses it too.</summary>
+    internal static int PickShowableId(int baseId, int first, int count, ServerSpecialControlType controlType)
     {
         int span = count - first;
         if (span <= 0)
