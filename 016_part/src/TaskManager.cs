@@ -384,7 +384,7 @@ public class TaskManager : MonoBehaviour
             {
                 setTaskProgress((int)TaskGroupType.每日任务, this.dailyTaskList[dailyTaskRandom[i]].taskId, 0, true);
                 gotTaskAward((int)TaskGroupType.每日任务, this.dailyTaskList[dailyTaskRandom[i]].taskId, true);
-                PlayerPrefs.SetString("task_isComplete_" + (int)TaskGroupType.每日任务 + "_" + this.dailyTaskList[dailyTaskRandom[i]].taskId, MD5Code.Encode("0"));
+                taskComplete((int)TaskGroupType.每日任务, this.dailyTaskList[dailyTaskRandom[i]].taskId, true);
             }
         }
     }
@@ -642,12 +642,12 @@ public class TaskManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Completion is only ever set to "1" here. Clearing daily tasks resets progress, award and
-    /// this flag.
+    /// isReset writes "0", as clearing daily tasks does with progress and award. Otherwise it
+    /// writes "1".
     /// </summary>
-    void taskComplete(int taskGroup, int taskId)
+    void taskComplete(int taskGroup, int taskId, bool isReset = false)
     {
-        PlayerPrefs.SetString("task_isComplete_" + taskGroup + "_" + taskId, MD5Code.Encode("1"));
+        PlayerPrefs.SetString("task_isComplete_" + taskGroup + "_" + taskId, MD5Code.Encode(isReset ? "0" : "1"));
     }
     bool isTaskComplete(int taskGroup, int taskId)
     {
