@@ -45,9 +45,8 @@ public class LTPopUpAnimation : LTAnimation
             destScale = endScale;
             if (useTarget && mTarget != null)
             {
-                // worldToLocalMatrix of mTarget applied to its own position, which is not
-                // converted into this object's space.
-                oriPos = mTarget.worldToLocalMatrix * mTarget.position;
+                // mTarget's world position converted into this object's local space.
+                oriPos = targetLocalPos();
             }
             else
             {
@@ -69,7 +68,7 @@ public class LTPopUpAnimation : LTAnimation
             oriPos = endPos;
             if (useTarget && mTarget != null)
             {
-                destPos = mTarget.worldToLocalMatrix * mTarget.position;
+                destPos = targetLocalPos();
             }
             else
             {
@@ -86,6 +85,12 @@ public class LTPopUpAnimation : LTAnimation
 
         mTrans.localPosition = oriPos;
         mTrans.localScale = oriScale;
+    }
+
+    private Vector3 targetLocalPos()
+    {
+        Transform parent = mTrans.parent;
+        return parent != null ? parent.InverseTransformPoint(mTarget.position) : mTarget.position;
     }
 
     private float temp1;
