@@ -41,7 +41,7 @@ public class CardAnima : LTAnimation
         // the same tick as the halfway event.
         if (tempAngle > rotateAngle)
         {
-            mCurAngle = rotateAngle;
+            mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle;
             if (mHalfEvent != null)
             {
                 mHalfEvent(2);
@@ -64,9 +64,9 @@ public class CardAnima : LTAnimation
         }
 
         target.transform.localEulerAngles = mCurAngle * direct;
-        // Only a positive angle reaches this test, so a negative speed (an outro) clamps to a
-        // positive rotateAngle through the Abs branch above before it stops.
-        if (mCurAngle >= rotateAngle)
+        // The angle keeps its sign, so a negative speed, as in an outro, stops at a negative
+        // rotateAngle.
+        if (Mathf.Abs(mCurAngle) >= rotateAngle)
         {
             stop();
         }

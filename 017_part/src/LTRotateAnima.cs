@@ -19,15 +19,15 @@ public class LTRotateAnima : LTAnimation
 
         mCurSpeed += accelerate * mDeltaTime;
         mCurAngle += mCurSpeed * mDeltaTime;
-        // The angle snaps to a positive rotateAngle even when the speed is negative, as in an
-        // outro.
+        // The angle snaps to rotateAngle keeping its sign, so a negative speed, as in an
+        // outro, ends at a negative rotateAngle.
         if (Mathf.Abs(mCurAngle)> rotateAngle)
         {
-            mCurAngle = rotateAngle;
+            mCurAngle = Mathf.Sign(mCurAngle) * rotateAngle;
         }
 
         target.transform.localEulerAngles = mCurAngle * direct;
-        if (mCurAngle >= rotateAngle)
+        if (Mathf.Abs(mCurAngle) >= rotateAngle)
         {
             stop();
         }
