@@ -34,7 +34,7 @@ public class LTRotateGUI : MonoBehaviour
 
     public void RotateTo(float angle)
     {
-        RotateTo(angle, Speed);
+        RotateTo(angle, Speed != 0 ? Speed : origSpeed);
     }
 
     public void RotateTo(float angle, float newSpeed)
@@ -47,7 +47,7 @@ public class LTRotateGUI : MonoBehaviour
         maxAngle = 360;
 
         // When the start angle is already past the target in the direction of travel, greater
-        // delays the stop check until rotatedAngle passes back under the target.
+        // delays the stop check until angle wraps and passes back under the target.
         if ((Speed > 0 && this.angle > toAngle) || (Speed < 0 && this.angle < toAngle))
             greater = true;
     }
@@ -96,12 +96,12 @@ public class LTRotateGUI : MonoBehaviour
         {
             if (greater)
             {
-                // The stop test uses rotatedAngle, which counts from 0 at the call, while the
-                // final snap sets the absolute angle to toAngle.
-                if ((Speed > 0 && rotatedAngle < toAngle) || (Speed < 0 && rotatedAngle > toAngle))
+                // The stop test uses the absolute angle, matching the final snap of angle to
+                // toAngle.
+                if ((Speed > 0 && angle < toAngle) || (Speed < 0 && angle > toAngle))
                     greater = false;
             }
-            else if ((Speed > 0 && rotatedAngle >= toAngle) || (Speed < 0 && rotatedAngle <= toAngle))
+            else if ((Speed > 0 && angle >= toAngle) || (Speed < 0 && angle <= toAngle))
             {
                 Speed = 0;
 
