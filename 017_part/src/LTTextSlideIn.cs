@@ -30,6 +30,7 @@ public class LTTextSlideIn : MonoBehaviour
 	private float  distance;
 	private Graphic widget;
 	private float speed;
+	private bool starting;
 	
 	public enum SLIDEMODE
 	{
@@ -59,9 +60,8 @@ public class LTTextSlideIn : MonoBehaviour
 		
 		switch (mSlideMode) {
 			case SLIDEMODE.TIME:
-				// In TIME mode this is a per-frame growth factor, not a physical acceleration:
-				// speed is multiplied by (1 + this) every frame. ACCELERATE mode leaves it at
-				// zero.
+				// In TIME mode this is the rate per second at which speed rises from startSpeed
+				// towards maxSpeed over timeCount. ACCELERATE mode leaves it at zero.
 				slideAcceleration = (maxSpeed - startSpeed) / timeCount;
 			break;
 			case SLIDEMODE.DISTANCE:
@@ -81,7 +81,7 @@ public class LTTextSlideIn : MonoBehaviour
 		if (startOnEnable) {
 			startIntro ();
 		}
-		else{
+		else if (!starting){
 			// Without startOnEnable the component switches itself off so Update does not run until
 			// startIntro or startOnEnable.
 			enabled = false;
@@ -130,7 +130,7 @@ public class LTTextSlideIn : MonoBehaviour
 			float pos_rate;
 			
 			if (mSlideMode == SLIDEMODE.TIME){
-				speed *= (1f + slideAcceleration); //加速度要计算，否则速度为线性
+				speed += slideAcceleration * deltaTimeInFrame; //加速度要计算，否则速度为线性
 				pos_rate = speed * deltaTime / timeCount;
 				
 			}else{
@@ -143,8 +143,8 @@ public class LTTextSlideIn : MonoBehaviour
 			out_vect = Vector3.Lerp (oriPos, destPos, pos_rate);
 			out_alpha = Mathf.Lerp (oriAlpha, destAlpha, pos_rate);
 			
-			// Abs lets the outro, which starts with a negative speed, also finish; the element is
-			// snapped exactly onto the target because the rate may overshoot 1.
+			// Abs also covers a negative rate; the element is snapped exactly onto the target
+			// because the rate may overshoot 1.
 			if (Mathf.Abs (pos_rate) >= 1){
 				transform.localPosition = destPos;
 				
@@ -174,7 +174,9 @@ public class LTTextSlideIn : MonoBehaviour
 	
 	public void startIntro ()
 	{
+		starting = true;
 		enabled = true;
+		starting = false;
 		mStatus = STATUS.Intro;
 		
 		deltaTime = 0;
@@ -195,7 +197,9 @@ public class LTTextSlideIn : MonoBehaviour
 	
 	public void startOutro ()
 	{
+		starting = true;
 		enabled = true;
+		starting = false;
 		mStatus = STATUS.Outro;
 		
 		deltaTime = 0;
@@ -203,8 +207,8 @@ public class LTTextSlideIn : MonoBehaviour
 		destAlpha = startAlpha;
 		oriPos = endPos;
 		oriAlpha = endAlpha;
-		// Origin and destination are swapped for the outro and speed begins negated at maxSpeed.
-		speed = -maxSpeed;
+		// Origin and destination are swapped for the outro and speed begins at maxSpeed.
+		speed = maxSpeed;
 		different = destPos - oriPos;
 		transform.localPosition = oriPos;
 		
