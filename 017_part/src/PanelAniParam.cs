@@ -150,6 +150,12 @@ public class PanelAniParam {
         // Clears the shake flag. Only ValidateProperty sets it again, and only for the shake
         // types.
         isShake = false;
+        fromPos = null;
+        fromScale = null;
+        fromRot = null;
+        toPos = null;
+        toScale = null;
+        toRot = null;
         _type = type;
         _target = targetTrans;
         _targetPos = targetPos;
@@ -271,12 +277,12 @@ public class PanelAniParam {
         if (panel == null) return;
         //缓存目标面板
         TAG = Tag;
-        mOnAniResult = OnAniResult;
         this.panel = panel;
         //缓存动画对象
         SetTarget(panel.transform);
         //当动画已经在执行时，强制结束之前的动画
         ForceAniEnd(true);
+        mOnAniResult = OnAniResult;
 
         //设置终点状态
         bool _keepState = isAniState && keepStateInAniState;
@@ -585,8 +591,8 @@ public class PanelAniParam {
         param._Duration = _Duration;
         param.ease = ease;
         param.isShake = isShake;
-        // The clone gets its own outer sequence, which contains this one's transition.
-        param._Sequence = DOTween.Sequence().Append(_Sequence);
+        // The clone refers to the same transition as this one.
+        param._Sequence = _Sequence;
         param.fromPos = fromPos;
         param.fromScale = fromScale;
         param.fromRot = fromRot;
