@@ -147,15 +147,7 @@ public class PanelAniParam {
     /// <param name="targetPos"></param>
     /// <param name="duration"></param>
     private void SetAniType(PanelAniType type, Transform targetTrans, Vector3 targetPos, float duration) {
-        // Clears the shake flag. Only ValidateProperty sets it again, and only for the shake
-        // types.
-        isShake = false;
-        fromPos = null;
-        fromScale = null;
-        fromRot = null;
-        toPos = null;
-        toScale = null;
-        toRot = null;
+        ClearValidatedState();
         _type = type;
         _target = targetTrans;
         _targetPos = targetPos;
@@ -258,14 +250,22 @@ public class PanelAniParam {
         operatorStack.Clear();
         _type = PanelAniType.自定义;
         _Sequence = null;
+        ClearValidatedState();
+        return this;
+    }
+
+    /// <summary>
+    /// Clears the from/to states and the shake flag. ValidateProperty sets them again, the shake
+    /// flag only for the shake types; InitProperty can fix a from/to pair before that.
+    /// </summary>
+    private void ClearValidatedState() {
+        isShake = false;
         fromPos = null;
         fromScale = null;
         fromRot = null;
         toPos = null;
         toScale = null;
         toRot = null;
-        isShake = false;
-        return this;
     }
 
     /// <summary>
