@@ -1,5 +1,5 @@
 // Stand-in for PlayMaker's Fsm, FsmStateAction and ComponentAction<T> (HutongGames.PlayMaker), written from the calls of
-// 015_Actions' actions and their tests, not the plug-in. A state is a list of actions: entering it calls OnEnter on each,
+// the game's FSM actions and their tests, not the plug-in. A state is a list of actions: entering it calls OnEnter on each,
 // then each frame OnUpdate on each not finished. Every event sent is kept; one that Transitions names enters that next
 // state once the action that sent it returns. The states were drawn in scenes that do not ship: the caller gives them.
 using System;

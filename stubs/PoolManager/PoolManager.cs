@@ -1,5 +1,5 @@
 // Stand-in for PoolManager (namespace PathologicalGames). The game only imports the namespace
-// (012_part/src/CameraFollow.cs) and calls none of its members, so the namespace is all that stands here.
+// (src/CameraFollow.cs) and calls none of its members, so the namespace is all that stands here.
 namespace PathologicalGames
 {
     internal static class NamespaceMarker { }

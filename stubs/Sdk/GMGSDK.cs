@@ -1,4 +1,4 @@
-// Stand-in for the GMG promotion/ads SDK facade (the API that 005_part's Push forwards): videos play blank and are watched to their end; promotion needs the network and finds none.
+// Stand-in for the GMG promotion/ads SDK facade (the API that Push forwards): videos play blank and are watched to their end; promotion needs the network and finds none.
 using System;
 using System.Collections.Generic;
 using Impy;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>015_Actions' FSM actions, run in FSM states on a monster as the plug-in runs them.</summary>
+    /// <summary>The game's FSM actions, run in FSM states on a monster as the plug-in runs them.</summary>
     public class ActionTests
     {
         /// <summary>Takes the OnHurt that a melee attack sends up the player's hierarchy.</summary>

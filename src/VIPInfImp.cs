@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// VIPManager（018_part EasyVIP）用到的界面接口的实现
+/// VIPManager（EasyVIP.cs）用到的界面接口的实现
 /// </summary>
 public class VIPInfImp : VIPInf
 {
