@@ -47,7 +47,7 @@ namespace Host
             // then the lifted finger clicks, as the event system reports it.
             Camera main = UnityEngine.Object.FindObjectsOfType<Camera>().LastOrDefault(c => c.enabled && c.CompareTag("MainCamera")); // the latest scene's
             bool world = target != null && target.GetComponentInParent<Canvas>() == null && main != null;
-            Engine.Touch(world ? main.WorldToScreenPoint(target.transform.position) : (Vector2?)null);
+            Engine.Touch(world ? main.WorldToScreenPoint(target.transform.position) : null);
             Engine.Frame();
             bool handled = target != null && ExecuteEvents.Tap(target);
             Engine.Frame();

@@ -5,8 +5,8 @@ public enum AssignItem
 {
     MechaBear = -100,
     熔焰麟 = 34,
-    MoWangBear = (int)ItemIDCustom.Role6,
+    MoWangBear = ItemIDCustom.Role6,
     MoWangWeapon = 1105,
 
-    GTQ = (int)ItemIDCustom.Role4,
+    GTQ = ItemIDCustom.Role4,
 }

@@ -532,7 +532,7 @@ public class BRAREDORInterface : MonoBehaviour
         // vipResurrectCount 1 give 3 × 5 = 15, then the DataController maximum caps it.
         int resurrectNum = GameDataManager.getVali(G_DataType.resurrectNum) + 1 - vipResurrectCount;
         int totalCost = resurrectNum *5;
-        totalCost = (int)Mathf.Min(totalCost, DataController.instance.GetResurrectMax((int)G_DataType.resurrectNum));
+        totalCost = Mathf.Min(totalCost, DataController.instance.GetResurrectMax((int)G_DataType.resurrectNum));
         return totalCost;
     }
 
@@ -603,7 +603,7 @@ public class BRAREDORInterface : MonoBehaviour
             {
                 Debug.LogError("try to buy what ????");
             }
-            BuyDiamondUI.Show((int)-1, buyFrom);
+            BuyDiamondUI.Show(-1, buyFrom);
         }
     }
 

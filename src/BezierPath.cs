@@ -54,7 +54,7 @@ public class BezierPath : MonoBehaviour
         float f = 0;
         while(f < 1)
         {
-            t = GameObject.Instantiate(getPrefab()) as GameObject;
+            t = GameObject.Instantiate(getPrefab());
             t.transform.parent = getPathParents().transform;
             t.transform.localScale = Vector3.one;
             t.transform.localPosition = getBezierPoint(f);

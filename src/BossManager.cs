@@ -12,7 +12,7 @@ public class BossManager
         GameObject prefab = Resources.Load(BOSS_RESOURCE_PATH + id) as GameObject;
         if (prefab == null)
             return null;
-        GameObject boss = Object.Instantiate(prefab) as GameObject;
+        GameObject boss = Object.Instantiate(prefab);
         boss.SetActive(true);
         return boss;
     }

@@ -14,7 +14,7 @@ public class BuildGroup : MonoBehaviour
             return;
         for (int i = 0; i < data.buildIds.Length; i++)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Build/" + data.buildIds[i]));
+            GameObject go = Instantiate(Resources.Load<GameObject>("Build/" + data.buildIds[i]));
             go.transform.parent = transform;
             go.transform.localPosition = data.localPositions != null && i < data.localPositions.Length ? data.localPositions[i] : Vector3.zero;
             go.transform.localRotation = data.localRotations != null && i < data.localRotations.Length ? data.localRotations[i] : Quaternion.identity;

@@ -26,12 +26,12 @@ public class ButtonBreathEffect : MonoBehaviour {
         // minScale, then OutDuration back.
         image.transform.localScale = new Vector3(maxScale, maxScale, maxScale);
 
-        twn = (Tweener)image.transform.DOScale(new Vector3(minScale, minScale, minScale), InDuration).OnComplete(() =>
+        twn = image.transform.DOScale(new Vector3(minScale, minScale, minScale), InDuration).OnComplete(() =>
         {
             image.transform.localScale = new Vector3(minScale, minScale, minScale);
         });
         s.Append(twn);
-        twn = (Tweener)image.transform.DOScale(new Vector3(maxScale, maxScale, maxScale), OutDuration).OnComplete(() =>
+        twn = image.transform.DOScale(new Vector3(maxScale, maxScale, maxScale), OutDuration).OnComplete(() =>
         {
             image.transform.localScale = new Vector3(maxScale, maxScale, maxScale);
         });

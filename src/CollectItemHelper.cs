@@ -22,7 +22,7 @@ public class CollectItemHelper {
 			var i = new Item();
 			dic.TryGetValue(collectItemIndex,out i.itemId);
 			if(count == -1)
-				i.Count = (int)GameDataManager.getVali(G_DataType.CollectDayArray,collectItemIndex);
+				i.Count = GameDataManager.getVali(G_DataType.CollectDayArray,collectItemIndex);
 			else 
 				i.Count =count;
 		}

@@ -78,7 +78,7 @@ public class CompetitionUI : MonoBehaviour
 				itemList[i].GetComponent<RankUserInfoItem> ().RefreshItem (Cur_Data.otherRankInfos [i]);
 				itemList[i].gameObject.SetActive(true);
 			} else {
-				item = GameObject.Instantiate (itemPrefab.gameObject) as GameObject;
+				item = GameObject.Instantiate (itemPrefab.gameObject);
 				if (item != null) {
 					item.SetActive (true);
 					item.name = "item_" + (i + 1);

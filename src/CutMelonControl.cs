@@ -66,7 +66,7 @@ public class CutMelonControl : MonoBehaviour {
 	{
 		// Cleared first so Update cannot throw again on a later frame.
 		IsCanThrow = false;
-		curWeapon = (Instantiate(CuterPrefab, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<CuterItem>();
+		curWeapon = Instantiate(CuterPrefab, Vector3.zero, Quaternion.identity).GetComponent<CuterItem>();
 		// The item starts at this object's origin with zero rotation.
 		curWeapon.transform.parent = mTrans;
 		curWeapon.transform.localPosition = Vector3.zero;

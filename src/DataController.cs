@@ -402,7 +402,7 @@ public class DataController : MonoBehaviour, UIInf
 
     public GameObject InitializeObj(GameObject obj)
     {
-        return Instantiate(obj) as GameObject;
+        return Instantiate(obj);
     }
     
     public void TestPropGift()

@@ -44,7 +44,7 @@ public class EnemyControl : MonoBehaviour
     {
         if (enemyPrefab == null)
             return null;
-        GameObject obj = Instantiate(enemyPrefab, transform.position, transform.rotation) as GameObject;
+        GameObject obj = Instantiate(enemyPrefab, transform.position, transform.rotation);
         obj.SetActive(true);
         EnemyBase enemy = obj.GetComponent<EnemyBase>();
         if (enemy == null)

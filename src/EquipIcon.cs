@@ -29,7 +29,7 @@ public class EquipIcon : MonoBehaviour
 
 		// Every Init makes a new effect, and OnDisable destroys it, so a re-enabled icon shows
 		// none until Init runs again.
-		Effect = GameObject.Instantiate(surroundEffectObj) as GameObject;
+		Effect = GameObject.Instantiate(surroundEffectObj);
 
 		GameHelper.SetLayer(Effect , LayerMask.NameToLayer("UI"));
 
@@ -84,7 +84,7 @@ public class EquipIcon : MonoBehaviour
     {
         ItemCountChangeEvent Event = evt as ItemCountChangeEvent;
         // Any count change for this id hides the lock. Nothing here locks it again.
-        if ((int)Event.itemId == ItemID)
+        if (Event.itemId == ItemID)
         {
             if (LockImage != null)
             {

@@ -150,7 +150,7 @@ public class EquipmentUI : IptvPanel
            if (i >= m_listNode.Count)
            {
                // Extra nodes are cloned from the first one and kept for later refreshes.
-               Image nodeNew = (Image)GameObject.Instantiate(m_listNode[0]);
+               Image nodeNew = GameObject.Instantiate(m_listNode[0]);
                m_listNode.Add(nodeNew);
                nodeNew.transform.parent = m_listNode[0].transform.parent;
                nodeNew.transform.localScale = m_listNode[0].transform.localScale;
@@ -481,7 +481,7 @@ public class EquipmentUI : IptvPanel
         {
             if (i >= m_listBottomButton.Count)
             {
-                UIBottomButton btn = GameObject.Instantiate(m_listBottomButton[0], Vector3.zero, Quaternion.identity) as UIBottomButton;
+                UIBottomButton btn = GameObject.Instantiate(m_listBottomButton[0], Vector3.zero, Quaternion.identity);
                 btn.transform.parent = m_listBottomButton[0].transform.parent;
                 btn.transform.localScale = Vector3.one;
                 m_listBottomButton.Add(btn);

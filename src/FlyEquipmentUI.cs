@@ -331,7 +331,7 @@ public class FlyEquipmentUI : IptvPanel
     private void OnItemCountChangeEvent(object sender, GameEvent evt)
     {
         ItemCountChangeEvent e = (ItemCountChangeEvent)evt;
-        if ((int)e.itemId == cur_FlyEquipmentItem.itemId)
+        if (e.itemId == cur_FlyEquipmentItem.itemId)
         {
             // Any change in the count of the shown gear ends trial mode before the panel is
             // redrawn.
@@ -343,7 +343,7 @@ public class FlyEquipmentUI : IptvPanel
     private void OnItemUpgradechangeEvent(object sender, GameEvent evt)
     {
         ItemUpgradeEvent ee = (ItemUpgradeEvent)evt;
-        if ((int)ee.itemId == cur_FlyEquipmentItem.itemId)
+        if (ee.itemId == cur_FlyEquipmentItem.itemId)
         {
             Refresh(false);
         }

@@ -125,7 +125,7 @@ public class HitMonsterUI : IptvPanel
             objHammer.SetActive(true);
             ResetInjured();
             cur_MonsterHP = cur_MonsterAttr.m_MonsterHP;
-            m_SliderProgress.value = cur_MonsterHP / (float)cur_MonsterAttr.m_MonsterHP;
+            m_SliderProgress.value = cur_MonsterHP / cur_MonsterAttr.m_MonsterHP;
             textProgress.text = cur_MonsterHP + "/" + cur_MonsterAttr.m_MonsterHP;
             imgMonster.gameObject.SetActive(true);
             imgQuestionMark.gameObject.SetActive(false);
@@ -162,7 +162,7 @@ public class HitMonsterUI : IptvPanel
                     objMonsterInfo.SetActive(true);
                     objHammer.SetActive(true);
                     ResetInjured();
-                    m_SliderProgress.value = cur_MonsterHP / (float)cur_MonsterAttr.m_MonsterHP;
+                    m_SliderProgress.value = cur_MonsterHP / cur_MonsterAttr.m_MonsterHP;
                     textProgress.text = cur_MonsterHP + "/" + cur_MonsterAttr.m_MonsterHP;
                     imgMonster.gameObject.SetActive(true);
                     imgQuestionMark.gameObject.SetActive(false);
@@ -287,7 +287,7 @@ public class HitMonsterUI : IptvPanel
         m_MonsterDoTween.DOPlay();
         if (cur_MonsterHP > 0)
         {
-            m_SliderProgress.value = cur_MonsterHP / (float)cur_MonsterAttr.m_MonsterHP;
+            m_SliderProgress.value = cur_MonsterHP / cur_MonsterAttr.m_MonsterHP;
             textProgress.text = cur_MonsterHP + "/" + cur_MonsterAttr.m_MonsterHP;
             SetInjured();
         }

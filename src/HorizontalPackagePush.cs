@@ -25,7 +25,7 @@ public class HorizontalPackagePush : MonoBehaviour
     void OnItemChange(object sender, GameEvent evt)
     {
         ItemCountChangeEvent ee = evt as ItemCountChangeEvent;
-        GiftPackageConfig gpc = PackageManager.instance.getItemInWitchPackage((int)(ee).itemId);
+        GiftPackageConfig gpc = PackageManager.instance.getItemInWitchPackage((ee).itemId);
         // The check requires config to be set, since events may arrive before InitPackage runs.
         if (gpc != null && config!=null)
         {

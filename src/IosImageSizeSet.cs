@@ -58,7 +58,7 @@ public class IosImageSizeSet : MonoBehaviour {
     {
         // Width over height; e.g. 1024x768 gives 1.33, inside 1.3 to 1.7, so the iPad values
         // apply, while 1920x1080 gives 1.78 and takes the normal values.
-        float AimScale = (float)Screen.width / (float)Screen.height;
+        float AimScale = Screen.width / (float)Screen.height;
         if (AimScale >= 1.3f && AimScale < 1.7f)
         {//4:3
             rectImage.transform.localScale = m_IPadScale;
@@ -82,7 +82,7 @@ public class IosImageSizeSet : MonoBehaviour {
     void SetSizeVertical()
     {
         // Height over width, so a portrait 768x1024 screen also gives 1.33.
-        float AimScale = (float)Screen.height / (float)Screen.width;
+        float AimScale = Screen.height / (float)Screen.width;
         if (AimScale >= 1.3f && AimScale < 1.7f)
         {//4:3
             rectImage.transform.localScale = m_IPadScale;

@@ -239,7 +239,7 @@ public class LTBaseBullet : MonoBehaviour
             {
                 // The clone copies this bullet's current state, including needHitCheck and m_info
                 // values. Only the fields set below are changed.
-                var newBullet = GameObject.Instantiate(gameObject) as GameObject;
+                var newBullet = GameObject.Instantiate(gameObject);
                 newBullet.transform.parent = ZalviViaManager.instance.transform;
                 newBullet.SetActive(true);
                 var bulletLogic = newBullet.GetComponent<LTBaseBullet>();

@@ -106,7 +106,7 @@ public class LTFlashChainBullet : LTBaseBullet
             }
             else
             {
-                var newBullet = GameObject.Instantiate(gameObject) as GameObject;
+                var newBullet = GameObject.Instantiate(gameObject);
                 if (newBullet.GetComponent<LTBaseBullet>())
                 {
                     // The clone's bullet script is removed, and addBulletScript is expected to add

@@ -82,8 +82,8 @@ public class LTLightBullet : LTBaseBullet
         List<BulletReceiver> brs = ZalviViaManager.instance.getEnmemysInRange(m_info.targetPos, m_info.lightPrismNum, m_info.lightPrismRange, preReceiver);
         for(int i = 0;i<brs.Count;i++)
         {
-            GameObject go = Instantiate(bulletRender.gameObject) as GameObject;
-            GameObject goEffect = Instantiate(m_info.objHitEffect) as GameObject;
+            GameObject go = Instantiate(bulletRender.gameObject);
+            GameObject goEffect = Instantiate(m_info.objHitEffect);
             go.transform.parent = transform;
             goEffect.transform.parent = transform;
             go.SetActive(true);

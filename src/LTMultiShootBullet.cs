@@ -55,7 +55,7 @@ public class LTMultiShootBullet : LTBaseBullet
         m_info.multiNum = 0;
         for (int i = 0; i < nextCount; i++)
         {
-            GameObject go = Instantiate(gameObject) as GameObject;
+            GameObject go = Instantiate(gameObject);
             go.transform.parent = ZalviViaManager.instance.transform;
             //新子弹的信息对象
             BulletInfo newInfo = go.GetComponent<BulletInfo>();

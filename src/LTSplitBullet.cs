@@ -60,7 +60,7 @@ public class LTSplitBullet : LTBaseBullet
         }
         for (int i = 0; i < num; i++)
         {
-            GameObject go = Instantiate(m_info.splitBullet.gameObject) as GameObject;
+            GameObject go = Instantiate(m_info.splitBullet.gameObject);
             go.transform.parent = ZalviViaManager.instance.transform;
             go.SetActive(true);
             BulletInfo newInfo = go.GetComponent<BulletInfo>();

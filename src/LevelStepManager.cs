@@ -49,7 +49,7 @@ public class LevelStepManager : MonoBehaviour
 	/// </summary>
 	public GameObject CreateFinger(Transform pParent)
 	{
-		GameObject obj = GameObject.Instantiate(fingerPre)as GameObject;
+		GameObject obj = GameObject.Instantiate(fingerPre);
 		obj.transform.parent = pParent.parent;
 		obj.transform.localPosition = pParent.localPosition;
 		obj.transform.localScale = new Vector3(1,1,1);

@@ -99,7 +99,7 @@ public class LevelSuccessUI : IptvPanel
     void OnItemCountChange(object sender, GameEvent evt)
     {
         ItemCountChangeEvent countChangeEvent = (ItemCountChangeEvent)evt;
-        if ((int)countChangeEvent.itemId == 1105)
+        if (countChangeEvent.itemId == 1105)
         {
             if (ItemManager.instance.GetItem(105).Count <= 0)
             {
@@ -239,19 +239,19 @@ public class LevelSuccessUI : IptvPanel
                 // manager's count. For example, with PetCount 5, IDs 31 to 35 are pets. If no
                 // range matches or the server control rejects the ID, pushType keeps the value
                 // PushResult was built with.
-                if ((int)push.itemId >= 31 && (int)push.itemId < 31 + PetManager.instance.PetCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, (int)push.itemId))
+                if (push.itemId >= 31 && push.itemId < 31 + PetManager.instance.PetCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, push.itemId))
                 {
                     push.pushType = PushGiftType.Pet;
                 }
-                else if ((int)push.itemId >= 930 && (int)push.itemId < 930 + RiderManager.instance.RiderCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, (int)push.itemId))
+                else if (push.itemId >= 930 && push.itemId < 930 + RiderManager.instance.RiderCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, push.itemId))
                 {
                     push.pushType = PushGiftType.Rider;
                 }
-                else if ((int)push.itemId >= 1100 && (int)push.itemId < 1100 + WeaponManager.instance.WeaponCount  && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器,(int)push.itemId))
+                else if (push.itemId >= 1100 && push.itemId < 1100 + WeaponManager.instance.WeaponCount  && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器,push.itemId))
                 {
                     push.pushType = PushGiftType.Weapon;
                 }
-                else if ((int)push.itemId >= 100 && (int)push.itemId < 100 + RoleManager.instance.getRoleCount() && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, (int)push.itemId))
+                else if (push.itemId >= 100 && push.itemId < 100 + RoleManager.instance.getRoleCount() && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, push.itemId))
                 {
                     push.pushType = PushGiftType.Role;
                 }

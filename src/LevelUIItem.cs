@@ -187,7 +187,7 @@ public class LevelUIItem : Button
         }
         if (LevelChooseUI.instance.objBossPrefabs[_bossId] != null)
         {
-            m_BossModel = GameObject.Instantiate(LevelChooseUI.instance.objBossPrefabs[_bossId]) as GameObject;
+            m_BossModel = GameObject.Instantiate(LevelChooseUI.instance.objBossPrefabs[_bossId]);
             m_BossModel.transform.parent = transBossModelFather;
             m_BossModel.transform.localPosition = Vector3.zero;
             m_BossModel.transform.localScale = Vector3.one;

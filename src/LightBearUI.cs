@@ -261,9 +261,9 @@ public class LightBearUI : MonoBehaviour
 				if ( PlayerUtils.GetInt( PlayerUtilsKeyControl.gongfuBearTime,0) < advertisingNum)
                 {
                     GMGSDKAssist.AndroidPlayVideoHyj(-15, (int)ItemID.LightBear_100, 1);
-					PlayerUtils.Save(PlayerUtilsKeyControl.gongfuBearTime, ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_100)).Count);
-					residueDegree.text = (advertisingNum - ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_100)).Count).ToString();
-					Debug.LogError(ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_100)).Count);
+					PlayerUtils.Save(PlayerUtilsKeyControl.gongfuBearTime, ItemManager.instance.GetItem(ItemID.LightBear_100).Count);
+					residueDegree.text = (advertisingNum - ItemManager.instance.GetItem(ItemID.LightBear_100).Count).ToString();
+					Debug.LogError(ItemManager.instance.GetItem(ItemID.LightBear_100).Count);
                 }
 				else if (PlayerUtils.GetInt(PlayerUtilsKeyControl.gongfuBearTime,0) == advertisingNum)
                 {
@@ -274,9 +274,9 @@ public class LightBearUI : MonoBehaviour
 				if (PlayerUtils.GetInt(PlayerUtilsKeyControl.birthdayBearTime,0) < advertisingNum)
                 {
 					GMGSDKAssist.AndroidPlayVideoHyj(-15, (int)ItemID.LightBear_101, 1);
-					PlayerUtils.Save(PlayerUtilsKeyControl.birthdayBearTime, ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_101)).Count);
-					residueDegree.text = (advertisingNum - ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_101)).Count).ToString();				
-					Debug.LogError(ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_101)).Count);
+					PlayerUtils.Save(PlayerUtilsKeyControl.birthdayBearTime, ItemManager.instance.GetItem(ItemID.LightBear_101).Count);
+					residueDegree.text = (advertisingNum - ItemManager.instance.GetItem(ItemID.LightBear_101).Count).ToString();				
+					Debug.LogError(ItemManager.instance.GetItem(ItemID.LightBear_101).Count);
                 }
 				else if ( PlayerUtils.GetInt( PlayerUtilsKeyControl.birthdayBearTime,0)== advertisingNum)
                 {
@@ -361,7 +361,7 @@ public class LightBearUI : MonoBehaviour
 		// per ad; GetChild throws if fewer exist.
 		for (int i = 0; i < advertisingNum; ++i)
 		{
-			if (i < ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_101)).Count)
+			if (i < ItemManager.instance.GetItem(ItemID.LightBear_101).Count)
 				LightBearObj [1].transform.GetChild (0).GetChild (i).gameObject.SetActive (true);
 			else
 				LightBearObj [1].transform.GetChild (0).GetChild (i).gameObject.SetActive (false);	
@@ -369,7 +369,7 @@ public class LightBearUI : MonoBehaviour
 
 		for (int i = 0; i < advertisingNum; ++i)
 		{
-			if (i < ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_100)).Count)
+			if (i < ItemManager.instance.GetItem(ItemID.LightBear_100).Count)
 				LightBearObj [0].transform.GetChild (0).GetChild (i).gameObject.SetActive (true);
 			else
 				LightBearObj [0].transform.GetChild (0).GetChild (i).gameObject.SetActive (false);	
@@ -384,16 +384,16 @@ public class LightBearUI : MonoBehaviour
 	{
 		if (roleNameNum == RoleNameEnum.warBear)
 		{
-			residueDegree.text = (advertisingNum - ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_100)).Count).ToString();		
+			residueDegree.text = (advertisingNum - ItemManager.instance.GetItem(ItemID.LightBear_100).Count).ToString();		
 		}
 		else if (roleNameNum == RoleNameEnum.tirger)
 		{	
-			residueDegree.text = (advertisingNum - ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_101)).Count).ToString();	
+			residueDegree.text = (advertisingNum - ItemManager.instance.GetItem(ItemID.LightBear_101).Count).ToString();	
 		}
 
 		for (int i = 0; i < advertisingNum; ++i)
 		{
-			if (i < ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_101)).Count)
+			if (i < ItemManager.instance.GetItem(ItemID.LightBear_101).Count)
 				LightBearObj [1].transform.GetChild (0).GetChild (i).gameObject.SetActive (true);
 			else
 				LightBearObj [1].transform.GetChild (0).GetChild (i).gameObject.SetActive (false);	
@@ -401,7 +401,7 @@ public class LightBearUI : MonoBehaviour
 
 		for (int i = 0; i < advertisingNum; ++i)
 		{
-			if (i < ItemManager.instance.GetItem((ItemID)(ItemID.LightBear_100)).Count)
+			if (i < ItemManager.instance.GetItem(ItemID.LightBear_100).Count)
 				LightBearObj [0].transform.GetChild (0).GetChild (i).gameObject.SetActive (true);
 			else
 				LightBearObj [0].transform.GetChild (0).GetChild (i).gameObject.SetActive (false);	

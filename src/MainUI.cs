@@ -311,7 +311,7 @@ public class MainUI : IptvPanel {
     private void OnItemCountChange(object sender, GameEvent evt)
     {
         ItemCountChangeEvent e = (ItemCountChangeEvent)evt;
-        switch ((int)e.itemId)
+        switch (e.itemId)
         {
             case 122:       //解锁所有角色
                 int roleCount = RoleManager.instance.getRoleCount();

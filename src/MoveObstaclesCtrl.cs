@@ -150,7 +150,7 @@ public class MoveObstaclesCtrl : MonoBehaviour
             // 0.2 s.
             if (child.position.y - target.position.y < 0 && flyTime > 0.2f && splash == null && waterSplash != null)
             {
-                splash = GameObject.Instantiate(waterSplash, child.position, Quaternion.identity) as GameObject;
+                splash = GameObject.Instantiate(waterSplash, child.position, Quaternion.identity);
             }
             if (flyTime > 1 + 0)
                 this.OnEnable();

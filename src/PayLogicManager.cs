@@ -19,7 +19,7 @@ public class PayLogicManager
         {
             return;
         }
-        LogSender.SaveIntentPayInfo(PayReason.Buy, (int)uniqueId, 1, -1, pos, "");
+        LogSender.SaveIntentPayInfo(PayReason.Buy, uniqueId, 1, -1, pos, "");
         _callback = callback;
         // -1 asks for the second confirmation and -999 skips it; the same convention is used by
         // every Start call below.
@@ -39,11 +39,11 @@ public class PayLogicManager
         {
             return;
         }
-        LogSender.SaveIntentPayInfo(PayReason.Buy, (int)itemId, 1, -1, pos, "");
+        LogSender.SaveIntentPayInfo(PayReason.Buy, itemId, 1, -1, pos, "");
         if (payItem == null)
         {
             payItem = new PayConfigItem();
-            payItem.priceInMoney = PaymentManager.FindItemBuyMoney((int)itemId, buyCount);
+            payItem.priceInMoney = PaymentManager.FindItemBuyMoney(itemId, buyCount);
         }
         // toLevel -1 marks a plain purchase with no level target.
         dealPay(payItem, (ItemID)itemId, -1, buyCount, DealPayReason.购买物品, callback, false, needCheckSecondSure);
@@ -135,7 +135,7 @@ public class PayLogicManager
         _callback = callback;
         _buyCount = buyCount;
         // 判断是否能支付钻石或金币
-        ItemID buyLessItemId = (ItemID)0;
+        ItemID buyLessItemId = 0;
         int buyLessPrice = 0;
         bool isSuccess = false;
         // do/while(false) lets each payment path break out as soon as one succeeds.
@@ -182,7 +182,7 @@ public class PayLogicManager
                 }
             }
 
-            if (buyLessItemId != (ItemID)0)
+            if (buyLessItemId != 0)
             {
                 if (ItemManager.instance.UseItem(buyLessItemId, buyLessPrice))
                 {
@@ -211,7 +211,7 @@ public class PayLogicManager
                         PaymentManager.instance.StartBuyItem(needCheckSecondSure ? -1 : -999, (int)itemId, buyCount, OnPayResult);
                         break;
                     case DealPayReason.升级:
-                        PaymentManager.instance.StartUpgrade(needCheckSecondSure ? -1 : -999, (int)toLevel, (int)itemId, OnPayResult);
+                        PaymentManager.instance.StartUpgrade(needCheckSecondSure ? -1 : -999, toLevel, (int)itemId, OnPayResult);
                         break;
                     case DealPayReason.一键满级:
                         PaymentManager.instance.StartOneUpgrade(needCheckSecondSure ? -1 : -999, (int)itemId, OnPayResult);

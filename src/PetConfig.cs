@@ -40,7 +40,7 @@ public class PetConfig : IPayData
             // Stored codes do not follow a simple order: 1 is Egg, 2 BrokenEgg, 0 Hatched, 3
             // Hatching; unknown codes fall back to Egg. The setter writes the enum's int value, so
             // these codes must stay in line with the EggState values.
-            int state = (int)PlayerUtils.GetInt("curEggStateLocal" + m_PetId, 1);
+            int state = PlayerUtils.GetInt("curEggStateLocal" + m_PetId, 1);
             switch (state)
             {
                 case 1:

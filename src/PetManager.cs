@@ -396,7 +396,7 @@ public class PetManager : MonoBehaviour
 			return true;
 		} else {
 			for (int i = 0; i < count; i++) {
-                if (ItemManager.instance.GetItem((ItemID)(ItemID.PET_1 + i)).Count <= 0) {
+                if (ItemManager.instance.GetItem(ItemID.PET_1 + i).Count <= 0) {
 					return false;
 				}
 			}
@@ -409,7 +409,7 @@ public class PetManager : MonoBehaviour
         int count = PetCount - 1;
         for (int i = 0; i < count; i++)
         {
-            if (ItemManager.instance.GetItem((ItemID)(ItemID.PET_1 + i)).Count <= 0)
+            if (ItemManager.instance.GetItem(ItemID.PET_1 + i).Count <= 0)
             {
                 return false;
             }
@@ -424,7 +424,7 @@ public class PetManager : MonoBehaviour
         int num = count;
         for (int i = 0; i < count; i++)
         {
-            if (ItemManager.instance.GetItem((ItemID)(ItemID.PET_1 + i)).Count > 0)
+            if (ItemManager.instance.GetItem(ItemID.PET_1 + i).Count > 0)
             {
                 num = num - 1;
             }
@@ -450,7 +450,7 @@ public class PetManager : MonoBehaviour
     public void UnlockAllPet() {
         int count = PetCount;
         for (int i = 0; i < count; i++) {
-            Item item = ItemManager.instance.GetItem((ItemID)(ItemID.PET_1 + i));
+            Item item = ItemManager.instance.GetItem(ItemID.PET_1 + i);
 			if (item.Count <= 0) {
 				ItemManager.instance.AddItem (item.itemId);
 			}
@@ -462,7 +462,7 @@ public class PetManager : MonoBehaviour
     }
     public bool isAllMaxGrade() {
         for (int i = 0; i < PetCount; i++) {
-            Item item = ItemManager.instance.GetItem((ItemID)(ItemID.PET_1 + i));
+            Item item = ItemManager.instance.GetItem(ItemID.PET_1 + i);
             PetAttribute pb = GetPetAttribute(item.itemId);
             if (item.Level < pb.m_Config.m_MaxLevel){
                 return false;

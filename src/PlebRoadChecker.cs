@@ -101,14 +101,14 @@ public class PlebRoadChecker : MonoBehaviour
 			rayDis = Mathf.Max(1,npcCtrl.currentSpeed * AIWatchDistance);
 			if(showRayLine)
 				Debug.DrawRay(mTrans.position - mTrans.right *
-					(float)npcCtrl.character.trackId * npcCtrl.roadWidth +
+					npcCtrl.character.trackId * npcCtrl.roadWidth +
 					(i-1) * npcCtrl.roadWidth * mTrans.right + mTrans.up * 0.5f, mTrans.forward * rayDis, Color.yellow);
 
 			// Origin is the current lane's centre (position minus trackId lane widths) shifted to
 			// lane i-1, raised 0.5 up. Example: roadWidth 2, trackId 1, i 0 gives position minus 4
 			// along right.
 			if (Physics.Raycast(mTrans.position - mTrans.right *
-				(float)npcCtrl.character.trackId * npcCtrl.roadWidth +
+				npcCtrl.character.trackId * npcCtrl.roadWidth +
 				(i-1) * npcCtrl.roadWidth * mTrans.right + mTrans.up * 0.5f, mTrans.forward, out hit, rayDis, obstacleLayerMask))
 			{
 				if (hit.collider.gameObject.layer == LayerMask.NameToLayer("Enemy"))
@@ -264,12 +264,12 @@ public class PlebRoadChecker : MonoBehaviour
 	/// </summary>
 	void getNextPath()
 	{
-		if (Mathf.FloorToInt((float)npcCtrl.character.trackId) == targetPath)
+		if (Mathf.FloorToInt(npcCtrl.character.trackId) == targetPath)
 			return;
 		// Moves one lane per call toward targetPath.
 		nextPath =
-			targetPath > Mathf.FloorToInt((float)npcCtrl.character.trackId) ?
-			Mathf.FloorToInt((float)npcCtrl.character.trackId) + 1 : Mathf.FloorToInt((float)npcCtrl.character.trackId) - 1;
+			targetPath > Mathf.FloorToInt(npcCtrl.character.trackId) ?
+			Mathf.FloorToInt(npcCtrl.character.trackId) + 1 : Mathf.FloorToInt(npcCtrl.character.trackId) - 1;
 
 		if (nextPath > npcCtrl.character.trackId)
 		{

@@ -240,7 +240,7 @@ public class PushRoleUpgradeUI : IptvPanel
         // The cast assumes every "ItemUpgradeEvent" carries an ItemUpgradeEvent. Upgrades of other
         // items are ignored.
         ItemUpgradeEvent itemUpgradeEvent = (ItemUpgradeEvent)evt;
-        if ((int)itemUpgradeEvent.itemId == this.cur_RoleItem.itemId)
+        if (itemUpgradeEvent.itemId == this.cur_RoleItem.itemId)
         {
             this.RefreshRoleData();
             this.Refresh();

@@ -432,14 +432,14 @@ public class PushShowUI : IptvPanel
     void OnItemCountChange(object sender,GameEvent evt)
     {
         ItemCountChangeEvent e = (ItemCountChangeEvent)evt;
-        if ((int)e.itemId == 1105)
+        if (e.itemId == 1105)
         {
             if (ItemManager.instance.GetItem(105).Count <= 0)
             {
                 ItemManager.instance.AddItem(105, 1);
             }
         }
-        if ((int)e.itemId == 105)
+        if (e.itemId == 105)
         {
             if (ItemManager.instance.GetItem(1105).Count <= 0)
             {

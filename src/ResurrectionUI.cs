@@ -291,7 +291,7 @@ public class ResurrectionUI : IptvPanel
             }
             else
             {
-                ResurrectionButton.GetComponent<PayCostTip>().setPayCost((int)PayReson.ResurrectionUI_Resurrection);
+                ResurrectionButton.GetComponent<PayCostTip>().setPayCost(PayReson.ResurrectionUI_Resurrection);
             }
 
             // 复活界面推荐礼包

@@ -783,7 +783,7 @@ public class RiderUI : IptvPanel
 		// in flight.
 		for (int i = 0; i < this.FeedItemImages.Length; i++)
 		{
-			GameObject obj = GameObject.Instantiate(this.FeedAniPrefab, this.FeedItemImages[i].transform.position, this.FeedItemImages[i].transform.rotation) as GameObject;
+			GameObject obj = GameObject.Instantiate(this.FeedAniPrefab, this.FeedItemImages[i].transform.position, this.FeedItemImages[i].transform.rotation);
 
 			ItemForAni.Add(obj);
 

@@ -1192,7 +1192,7 @@ public class RoleUI : IptvPanel
         ItemCountChangeEvent itemCountEvent = (ItemCountChangeEvent)evt;
 
         // Item 803 hides the VIP button once it is obtained.
-        if ((int)itemCountEvent.itemId == 803)
+        if (itemCountEvent.itemId == 803)
         {
             VIPButton.gameObject.SetActive(false);
         }

@@ -23,7 +23,7 @@ public class ShipsControl : MonoBehaviour
     {
         if (coat == null && coatPrefab != null)
         {
-            coat = Instantiate(coatPrefab, transform) as GameObject;
+            coat = Instantiate(coatPrefab, transform);
         }
         if (coat != null)
         {

@@ -180,7 +180,7 @@ public class ShootInputManager : MonoBehaviour {
     #region 数据初始化区
     private void ShootPointDataInit(bool isInit = true) {
         if (isInit) {
-            float projectScreenRatio = (float)Screen.width / (float)Screen.height;
+            float projectScreenRatio = Screen.width / (float)Screen.height;
             //初始化Canvas相关数据
             if (isMatchWidth) {
                 // Matching width keeps the reference width and derives the height from the aspect

@@ -62,7 +62,7 @@ public class SkillPreviewControl : MonoBehaviour
             Transform tf;
             foreach (var v in toLoadPrefabList)
             {
-                tf = (Instantiate(v.obj) as GameObject).transform;
+                tf = Instantiate(v.obj).transform;
                 tf.parent = this.transform;
                 tf.localPosition = v.pos;
                 tf.localRotation = Quaternion.Euler(v.rotation);

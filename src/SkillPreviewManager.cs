@@ -32,7 +32,7 @@ public class SkillPreviewManager : MonoBehaviour {
         }
         // Loads prefab "SkillPreview_" plus the id, so id 31 loads "SkillPreview_31"; a missing
         // prefab makes Instantiate fail.
-        GameObject prefabObj = (Object)Resources.Load("SkillPreview_" + _id) as GameObject;
+        GameObject prefabObj = Resources.Load("SkillPreview_" + _id) as GameObject;
         objModel = Instantiate(prefabObj);
         objModel.transform.parent = transModelFather;
         objModel.transform.localPosition = Vector3.zero;

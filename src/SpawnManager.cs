@@ -57,7 +57,7 @@ public class SpawnManager : MonoBehaviour
         }
         if (go == null)
         {
-            go = (GameObject)Instantiate(Resources.Load<GameObject>(key));
+            go = Instantiate(Resources.Load<GameObject>(key));
             keys[go] = key;
         }
         go.transform.parent = null;

@@ -78,7 +78,7 @@ public class SpawnManagerA : MonoBehaviour {
 			// If sceneId is not 1, 2 or 3, the counts from the previous load are reused.
 			for (int j = 0; j < curPrefabNumArr[i]; j++)
 			{
-				GameObject obj = (GameObject)Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity);
+				GameObject obj = Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity);
 				PutbackSpawnObject(obj);
 				// Spawns one instance per frame to spread the cost. The callback fires only after
 				// every instance is pooled.
@@ -103,7 +103,7 @@ public class SpawnManagerA : MonoBehaviour {
 		{
 			for (int j = 0; j < curPrefabNumArr[i]; j++)
 			{
-				GameObject obj = (GameObject)Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity);
+				GameObject obj = Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity);
 				PutbackSpawnObject(obj);
 			}
 			
@@ -137,7 +137,7 @@ public class SpawnManagerA : MonoBehaviour {
 			}
 		}
 		// With an empty pool, a new instance is made. It only joins the pool once put back.
-		obj = (GameObject)Instantiate(prefabs[(int)type], new Vector3(0, 1000, 0), Quaternion.identity);
+		obj = Instantiate(prefabs[(int)type], new Vector3(0, 1000, 0), Quaternion.identity);
 		Debug.Log("Instantiate : "+obj);
 		return obj;
 	}

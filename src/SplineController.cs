@@ -72,7 +72,7 @@ public class SplineController : MonoBehaviour
         // A closed path adds a segment back to the first point, so it divides by N instead of N-1.
         // With Duration 3 and 4 points: closed gives step 0.75, open gives 1. An open path needs
         // at least two points.
-        float timeStep = AutoClose ? (Duration / (float)(trans.Length)) : (Duration / (float)((trans.Length) - 1));
+        float timeStep = AutoClose ? (Duration / trans.Length) : (Duration / ((trans.Length) - 1));
 
         int i = 0;
         for (; i < trans.Length; i++)

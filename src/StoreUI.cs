@@ -179,7 +179,7 @@ public class StoreUI : MonoBehaviour
         {
             if (i >= m_listNode.Count)
             {
-                Image obj = Instantiate(m_listNode[0], Vector3.zero, Quaternion.identity) as Image;
+                Image obj = Instantiate(m_listNode[0], Vector3.zero, Quaternion.identity);
                 obj.transform.parent = m_listNode[0].transform.parent;
                 obj.transform.localScale = m_listNode[0].transform.localScale;
                 m_listNode.Add(obj);
@@ -207,7 +207,7 @@ public class StoreUI : MonoBehaviour
             if (i >= storeItemList.Count)
             {
                 // Clones of the first card are reparented and placed below like the rest.
-                GameObject obj = Instantiate(storeItemList[0], Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject obj = Instantiate(storeItemList[0], Vector3.zero, Quaternion.identity);
                 storeItemList.Add(obj);
             }
             good = items[i];

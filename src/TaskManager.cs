@@ -684,17 +684,17 @@ public class TaskManager : MonoBehaviour
             TaskManager.instance.onTaskProgress(TaskType.拥有角色数量, 0, 1);
             // param is the item id minus a fixed offset. The result is compared with the task's
             // taskTargetValue as an id.
-            TaskManager.instance.onTaskProgress(TaskType.拥有指定角色, (int)eItem.itemId - 100, 1);
+            TaskManager.instance.onTaskProgress(TaskType.拥有指定角色, eItem.itemId - 100, 1);
         }
         else if (item.tag == "pet")
         {
             TaskManager.instance.onTaskProgress(TaskType.获得宠物数量, 0, 1);
-            TaskManager.instance.onTaskProgress(TaskType.获得指定宠物, (int)eItem.itemId - 31, 1);
+            TaskManager.instance.onTaskProgress(TaskType.获得指定宠物, eItem.itemId - 31, 1);
         }
         else if (item.tag == "rider")
         {
             TaskManager.instance.onTaskProgress(TaskType.获得坐骑数量, 0, 1);
-            TaskManager.instance.onTaskProgress(TaskType.获得指定坐骑, (int)eItem.itemId - 31, 1);
+            TaskManager.instance.onTaskProgress(TaskType.获得指定坐骑, eItem.itemId - 31, 1);
         }
         else if (item.tag == "skin")
         {

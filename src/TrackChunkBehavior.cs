@@ -100,7 +100,7 @@ public class TrackChunkBehavior : MonoBehaviour
 					{
 						colliderMeshBuilder.CreateNewMesh();
 					}
-					((TrackMeshGeneratorDefault)chunk.trackMeshGenerator).SetColliderMeshCollider(colliderMeshBuilder);
+					chunk.trackMeshGenerator.SetColliderMeshCollider(colliderMeshBuilder);
 				}
 				chunk.trackMeshGenerator.GenerateMesh(meshBuilder, trackPoints, trackMaterial, chunk, lastChunk);
 			}
@@ -125,14 +125,14 @@ public class TrackChunkBehavior : MonoBehaviour
 				for (int i = 0; i < trackMaterial.leftRoadShoulder.Length; i++)
 				{
 					float angle = trackMaterial.leftRoadShoulder[i].angle;
-					((RoadShoulderMeshGeneratorDefult)chunk.roadShoulderMeshGenerator).SetRoadShoulderAttribute(true, leftOffset, i);
+					chunk.roadShoulderMeshGenerator.SetRoadShoulderAttribute(true, leftOffset, i);
 					leftOffset += trackMaterial.leftRoadShoulder[i].shoulderWidth * new Vector2(Mathf.Cos((float)Math.PI / 180f * angle), Mathf.Sin((float)Math.PI / 180f * angle));
 					chunk.roadShoulderMeshGenerator.GenerateMesh(roadShoulderMeshBuilder[builderIndex++], trackPoints, trackMaterial, chunk, lastChunk);
 				}
 				for (int j = 0; j < trackMaterial.rightRoadShoulder.Length; j++)
 				{
 					float angle2 = trackMaterial.rightRoadShoulder[j].angle;
-					((RoadShoulderMeshGeneratorDefult)chunk.roadShoulderMeshGenerator).SetRoadShoulderAttribute(false, rightOffset, j);
+					chunk.roadShoulderMeshGenerator.SetRoadShoulderAttribute(false, rightOffset, j);
 					rightOffset += trackMaterial.rightRoadShoulder[j].shoulderWidth * new Vector2(Mathf.Cos((float)Math.PI / 180f * angle2), Mathf.Sin((float)Math.PI / 180f * angle2));
 					chunk.roadShoulderMeshGenerator.GenerateMesh(roadShoulderMeshBuilder[builderIndex++], trackPoints, trackMaterial, chunk, lastChunk);
 				}

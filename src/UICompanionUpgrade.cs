@@ -264,7 +264,7 @@ public class UICompanionUpgrade : MonoBehaviour
 	{
 		ItemUpgradeEvent itemUpgradeEvent = (ItemUpgradeEvent)evt;
 		// Upgrades of other items are ignored.
-		if ((int)itemUpgradeEvent.itemId == this.m_companionConfig.itemID)
+		if (itemUpgradeEvent.itemId == this.m_companionConfig.itemID)
 		{
 			this.Refresh();
 		}

@@ -422,7 +422,7 @@ public class UIMain : MonoBehaviour
     {
         ItemUpgradeEvent param = (ItemUpgradeEvent)evt;
         // Only an upgrade of the role currently shown triggers a full refresh and the effect.
-        if ((int)param.itemId == m_roleItem.itemId)
+        if (param.itemId == m_roleItem.itemId)
         {
             // 修改按钮状态
             Refresh();

@@ -117,7 +117,7 @@ public class UIShipUpgrade : MonoBehaviour {
     public void OnItemUpgradeEvent (object sender, GameEvent evt) {
         ItemUpgradeEvent itemUpgradeEvent = (ItemUpgradeEvent)evt;
         // Only upgrades of this ship refresh the panel; other items are ignored.
-        if((int)itemUpgradeEvent.itemId == m_shipConfig.itemID) {
+        if(itemUpgradeEvent.itemId == m_shipConfig.itemID) {
             Refresh();
         }
     }

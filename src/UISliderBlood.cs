@@ -50,7 +50,7 @@ public class UISliderBlood : MonoBehaviour
         m_IValue = Mathf.Max(m_IValue - hurt, m_minValue);
         // Fill fraction, e.g. value 50 in a range of 0 to 100 gives 0.5; init needs maxValue above
         // minValue.
-        float fEnd = (m_IValue - m_minValue) / (float)(m_maxValue - m_minValue);
+        float fEnd = (m_IValue - m_minValue) / (m_maxValue - m_minValue);
         DOTween.Pause(m_stringID);
         DOTween.To((float value) =>
         {
@@ -68,7 +68,7 @@ public class UISliderBlood : MonoBehaviour
 
     private void RefreshBar()
     {
-        float value = (m_IValue - m_minValue) / (float)(m_maxValue - m_minValue);
+        float value = (m_IValue - m_minValue) / (m_maxValue - m_minValue);
         m_transformScale.localScale = new Vector3(value, 1, 1);
     }
 

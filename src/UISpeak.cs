@@ -265,19 +265,19 @@ public class UISpeak : MonoBehaviour
         else if (m_item.tag.Equals("equipment"))
         {
             // Equipment, rider and role configs are looked up by the item's itemId cast to int.
-            EquipmentConfig equipment = EquipmentManage.instance.getEquipmentByItemID((int)m_item.itemId);
+            EquipmentConfig equipment = EquipmentManage.instance.getEquipmentByItemID(m_item.itemId);
             
             ImageUtil.SetSprite(m_spriteGrade, equipment.gradeSprite);
             refreshEquipment();
         }
         else if (m_item.tag.Equals("rider"))
         {
-            Rider rider = RiderManager.instance.getRider((int)m_item.itemId);
+            Rider rider = RiderManager.instance.getRider(m_item.itemId);
             ImageUtil.SetSprite(m_spriteGrade, rider.gradeSpriteName);
         }
         else if (m_item.tag.Equals("role"))
         {
-            RoleAttr config = RoleManager.instance.getRoleAttr((int)m_item.itemId);
+            RoleAttr config = RoleManager.instance.getRoleAttr(m_item.itemId);
             ImageUtil.SetSprite(m_spriteGrade, config.gradeSpriteName);
             refreshRole();
         }
@@ -312,7 +312,7 @@ public class UISpeak : MonoBehaviour
     void refreshRole()
     {
         m_spriteItem.gameObject.SetActive(false);
-        RoleAttr config = RoleManager.instance.getRoleAttr((int)m_item.itemId);
+        RoleAttr config = RoleManager.instance.getRoleAttr(m_item.itemId);
     }
     /// <summary>
     /// 刷新装备
@@ -320,7 +320,7 @@ public class UISpeak : MonoBehaviour
     void refreshEquipment()
     {
         m_spriteItem.gameObject.SetActive(false);
-        EquipmentConfig equipment = EquipmentManage.instance.getEquipmentByItemID((int)m_item.itemId);
+        EquipmentConfig equipment = EquipmentManage.instance.getEquipmentByItemID(m_item.itemId);
     }
     /// <summary>
     /// ui点击下一个

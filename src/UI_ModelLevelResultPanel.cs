@@ -121,13 +121,13 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 		Item item = ItemManager.instance.GetItem(2007);
 		// Adds the difference, so the count ends equal to the argument. Example: count 7, argument
 		// 10 adds 3; argument 4 adds -3.
-		ItemManager.instance.AddItem(item.itemId, (int)(callsName - item.Count));
+		ItemManager.instance.AddItem(item.itemId, callsName - item.Count);
 	}
 
 	public void setRedPaperNumber(int redName)
 	{
 		Item item = ItemManager.instance.GetItem(2008);
-		ItemManager.instance.AddItem(item.itemId, (int)(redName - item.Count));
+		ItemManager.instance.AddItem(item.itemId, redName - item.Count);
 	}
 
 	private IEnumerator PlayAddScoreAnia(int cout)
@@ -467,7 +467,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 			{
 				// Amount is count × (1 + rate) + numic, truncated. Example: count 10, rate 0.5,
 				// numic 2 gives X17.
-				text = text + "X" + (int)((float)item.Count * (1f + ModelLevelUIController.ModelLevelImpl.getRewardRate()) + ModelLevelUIController.ModelLevelImpl.getRewardNumic());
+				text = text + "X" + (int)(item.Count * (1f + ModelLevelUIController.ModelLevelImpl.getRewardRate()) + ModelLevelUIController.ModelLevelImpl.getRewardNumic());
 				ImageUtil.SetSprite(starReward[i].Find("spLogo").GetComponent<Image>(), item.spriteName);
 			}
 			int num = starReward.Length;
@@ -612,7 +612,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 	{
 		ItemCountChangeEvent itemCountChangeEvent = (ItemCountChangeEvent)evt;
 		// 2008 is the item setRedPaperNumber writes. The title is rebuilt when its count changes.
-		if ((int)itemCountChangeEvent.itemId == 2008)
+		if (itemCountChangeEvent.itemId == 2008)
 		{
 			refreshTitleString();
 		}
@@ -621,7 +621,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 	public void OnItemUpgradeEvent(object sender, GameEvent evt)
 	{
 		ItemUpgradeEvent itemUpgradeEvent = (ItemUpgradeEvent)evt;
-		if ((int)itemUpgradeEvent.itemId == 803)
+		if (itemUpgradeEvent.itemId == 803)
 		{
 			return;
 		}

@@ -89,7 +89,7 @@ public class UI_ModelLevelShowPanel : MonoBehaviour
 				list[i][j].gameObject.SetActive(true);
 				// Entries are spaced from the first one. Example: m_intervalX 90 puts the third
 				// entry 180 to the right.
-				list[i][j].transform.localPosition = list[i][0].transform.localPosition + new Vector3((float)j * m_intervalX, 0f);
+				list[i][j].transform.localPosition = list[i][0].transform.localPosition + new Vector3(j * m_intervalX, 0f);
 				list[i][j].init(message.Star_Reward[i][j], m_stringRewardFormat, false);
 			}
 			// Entries left over from an earlier level with more rewards are hidden, not destroyed.

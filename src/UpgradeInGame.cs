@@ -138,7 +138,7 @@ public class UpgradeInGame : MonoBehaviour
         else if (priceItem.priceInMoney > 0)
         {
             itemId = ItemID.NONE;
-            count = (int)priceItem.priceInMoney;
+            count = priceItem.priceInMoney;
         }
         else
         {
@@ -254,7 +254,7 @@ public class UpgradeInGame : MonoBehaviour
     {
         ItemUpgradeEvent e = (ItemUpgradeEvent)evt;
         // The page refreshes only for this role, but the sound below plays for any upgraded item.
-        if ((int)e.itemId == roleId)
+        if (e.itemId == roleId)
         {
             RefreshPage();
         }

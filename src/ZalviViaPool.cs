@@ -97,7 +97,7 @@ public class ZalviViaPool : MonoBehaviour {
                 }
             }
             //创建并清除前后缀
-            obj = (GameObject)Instantiate(prefab, new Vector3(0, 1000, 0), Quaternion.identity);
+            obj = Instantiate(prefab, new Vector3(0, 1000, 0), Quaternion.identity);
             // Strips the "(Clone)" suffix so the object returns to the same pool key.
             obj.name = prefab.name;
             return obj;

@@ -71,7 +71,7 @@ namespace ValbeVo
         private void OnItemUpgradeEvent(object sender, GameEvent _evt)
         {
             ItemUpgradeEvent itemEvent = (ItemUpgradeEvent)_evt;
-            if ((int)itemEvent.itemId == m_PetId)
+            if (itemEvent.itemId == m_PetId)
             {
                 CheckPetSkin();
             }

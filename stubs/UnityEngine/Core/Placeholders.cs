@@ -185,7 +185,7 @@ namespace UnityEngine.StandIn
                 if (path.StartsWith("/")) PrefabFile.NamesSceneObject = true;
                 Transform target = path.StartsWith("/") ? Engine.FindPath(path)?.transform : path == "" || path == "." ? root.transform : root.transform.Find(path);
                 if (target == null) throw new InvalidDataException("No child " + path + " in " + root.name);
-                return t == typeof(GameObject) ? (object)target.gameObject : target.gameObject.GetComponent(t);
+                return t == typeof(GameObject) ? target.gameObject : target.gameObject.GetComponent(t);
             }
             if (IsPlain(t) && v.ValueKind == JsonValueKind.Object)
             {

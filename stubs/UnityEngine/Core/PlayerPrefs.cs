@@ -22,7 +22,7 @@ namespace UnityEngine
             {
                 string kind = p.Value[0].GetString();
                 JsonElement v = p.Value[1];
-                values[p.Key] = kind == "i" ? v.GetInt32() : kind == "f" ? (object)v.GetSingle() : v.GetString();
+                values[p.Key] = kind == "i" ? v.GetInt32() : kind == "f" ? v.GetSingle() : v.GetString();
             }
         }
 

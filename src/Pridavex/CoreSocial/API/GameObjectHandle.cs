@@ -71,7 +71,7 @@ internal sealed class GameObjectHandle : IDisposable
         // An owned target is never destroyed here, only released.
         if (this.IsOwned())
         {
-            this.SetTarget((object) null);
+            this.SetTarget(null);
         }
         else
         {
@@ -81,7 +81,7 @@ internal sealed class GameObjectHandle : IDisposable
             {
                 UnityEngine.Object.Destroy(this.GetGameObject());
             }
-            this.SetTarget((object) null);
+            this.SetTarget(null);
         }
     }
     

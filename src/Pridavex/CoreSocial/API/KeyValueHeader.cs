@@ -24,7 +24,7 @@ internal sealed class KeyValueHeader : PayloadWriter
     
     internal override void Write(ICommandSession session)
     {
-        ((IKeyedBinder)session).BindNamed(StringTable2.art(-582787456), this.key);
-        ((IKeyedBinder)session).BindNamed(StringTable2.art(-582787433), this.value);
+        session.BindNamed(StringTable2.art(-582787456), this.key);
+        session.BindNamed(StringTable2.art(-582787433), this.value);
     }
 }

@@ -189,7 +189,7 @@ internal static partial class StringTable2 {
 				// The stream offset depends on both id and key, so a different key seeks to a
 				// different place.
 				int position = id ^ -1331899810 ^ key;
-				reader.GetStream ().Position = (long)position;
+				reader.GetStream ().Position = position;
 				if (sharedKey != null) {
 					keyBytes = sharedKey;
 				} else {
