@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Resources;
 
-// The rest of the partial StringTable2 (StringTable2.cs, moved out of Pridavex.cs, holds the declared part): the
-// accessor names its callers use, the caller flags, and the cache and reader helpers that GetString calls. The
-// encrypted resource is absent, so the reader has nothing to read.
+// The rest of the partial StringTable2 (StringTable2.cs holds the declared part): the accessor names its callers
+// use, the caller flags, and the cache and reader helpers that GetString calls. The encrypted resource is absent, so
+// the reader has nothing to read.
 internal static partial class StringTable2 {
 	[Flags]
 	internal enum CallerFlags {

@@ -1,5 +1,5 @@
-// The rest of the partial AssemblyFingerprint (AssemblyFingerprint.cs, moved out of Pridavex.cs, holds the declared
-// part): the stored value and the marker's token that ComputeFingerprint uses.
+// The rest of the partial AssemblyFingerprint (AssemblyFingerprint.cs holds the declared part): the stored value
+// and the marker's token that ComputeFingerprint uses.
 internal static partial class AssemblyFingerprint {
 	private sealed partial class FingerprintState {
 		internal long GetValue ()
