@@ -54,18 +54,18 @@ public class Pet
     /// </summary>
     public void Init()
     {
-        int _sysinfo_1 = 0;
-        int _sysinfo_2 = 0;
+        int petLevelId = 0;
+        int petIdCount = 0;
 
         string[] _petIds = petLevelIdStrs.Split(',');
-        _sysinfo_2 = _petIds.Length;
-        for (int i = 0; i < _sysinfo_2; i++)
+        petIdCount = _petIds.Length;
+        for (int i = 0; i < petIdCount; i++)
         {
             // Entries that fail to parse, including the single empty entry an empty string gives,
             // are skipped without error.
-            if (System.Int32.TryParse(_petIds[i], out _sysinfo_1))
+            if (System.Int32.TryParse(_petIds[i], out petLevelId))
             {
-                petLevelIds.Add(_sysinfo_1);
+                petLevelIds.Add(petLevelId);
             }
         }
     }

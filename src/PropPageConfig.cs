@@ -49,33 +49,33 @@ public class PropPageConfig
         // duplicates the pack contents.
         if (!string.IsNullOrEmpty(message))
         {
-            string _sysinfo_1 = message;
-            string[] _sysinfo_2;
-            int _sysinfo_3 = 0;
-            string _sysinfo_4 = "";
-            int _sysinfo_5 = 0;
-            string[] _sysinfo_6;
-            int _sysinfo_7 = 0;
-            int _sysinfo_8 = 0;
-            Item _sysinfo_9;
-            _sysinfo_2 = _sysinfo_1.Split(',');
-            _sysinfo_3 = _sysinfo_2.Length;
-            for (_sysinfo_5 = 0; _sysinfo_5 < _sysinfo_3; _sysinfo_5++)
+            string content = message;
+            string[] entries;
+            int entryCount = 0;
+            string entry = "";
+            int index = 0;
+            string[] parts;
+            int itemId = 0;
+            int number = 0;
+            Item item;
+            entries = content.Split(',');
+            entryCount = entries.Length;
+            for (index = 0; index < entryCount; index++)
             {
-                _sysinfo_4 = _sysinfo_2[_sysinfo_5];
+                entry = entries[index];
                 // Each entry is "itemId_number", e.g. "32_1" gives item 32, count 1. Parts after
                 // the second '_' are ignored.
-                _sysinfo_6 = _sysinfo_4.Split('_');
-                _sysinfo_7 = 0;
-                _sysinfo_8 = 0;
+                parts = entry.Split('_');
+                itemId = 0;
+                number = 0;
                 // Entries without '_' or with a non-numeric part are dropped silently, so a bad
                 // entry only shrinks the pack.
-                if (_sysinfo_6 != null && _sysinfo_6.Length > 1)
+                if (parts != null && parts.Length > 1)
                 {
-                    if (int.TryParse(_sysinfo_6[0], out _sysinfo_7) && int.TryParse(_sysinfo_6[1], out _sysinfo_8))
+                    if (int.TryParse(parts[0], out itemId) && int.TryParse(parts[1], out number))
                     {
-                        _sysinfo_9 = ItemManager.instance.CloneItem(_sysinfo_7, _sysinfo_8);
-                        items.Add(_sysinfo_9);
+                        item = ItemManager.instance.CloneItem(itemId, number);
+                        items.Add(item);
                     }
                 }
             }
@@ -91,16 +91,16 @@ public class PropPageConfig
         // Packs with type 0 always stay valid, whatever the player owns.
         if (type == 0)
             return true;
-        int _sysinfo_1 = items.Count;
-        Item _sysinfo_2;
-        for (int i = 0; i < _sysinfo_1; i++)
+        int itemCount = items.Count;
+        Item item;
+        for (int i = 0; i < itemCount; i++)
         {
-            _sysinfo_2 = items[i];
+            item = items[i];
             // Only role, pet and rider items are checked. Owning any one of them, with a count
             // above zero, invalidates the pack, so such a gift is not offered twice.
-            if (_sysinfo_2.tag == "role" || _sysinfo_2.tag == "pet" || _sysinfo_2.tag == "rider")
+            if (item.tag == "role" || item.tag == "pet" || item.tag == "rider")
             {
-                if (ItemManager.instance.GetItem(_sysinfo_2.itemId).Count > 0)
+                if (ItemManager.instance.GetItem(item.itemId).Count > 0)
                 {
                     return false;
                 }
