@@ -101,9 +101,9 @@ public class LevelSuccessUI : IptvPanel
         ItemCountChangeEvent countChangeEvent = (ItemCountChangeEvent)evt;
         if (countChangeEvent.itemId == 1105)
         {
-            if (ItemManager.instance.GetItem(105).Count <= 0)
+            if (ItemManager.instance.GetItem(ItemIDCustom.Role6).Count <= 0)
             {
-                ItemManager.instance.AddItem(105, 1);
+                ItemManager.instance.AddItem(ItemIDCustom.Role6, 1);
             }
         }
         if (countChangeEvent.itemId == (int)ItemID.Hammer)
@@ -239,19 +239,19 @@ public class LevelSuccessUI : IptvPanel
                 // manager's count. For example, with PetCount 5, IDs 31 to 35 are pets. If no
                 // range matches or the server control rejects the ID, pushType keeps the value
                 // PushResult was built with.
-                if (push.itemId >= 31 && push.itemId < 31 + PetManager.instance.PetCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, push.itemId))
+                if (push.itemId >= (int)ItemIDCustom.Pet && push.itemId < (int)ItemIDCustom.Pet + PetManager.instance.PetCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, push.itemId))
                 {
                     push.pushType = PushGiftType.Pet;
                 }
-                else if (push.itemId >= 930 && push.itemId < 930 + RiderManager.instance.RiderCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, push.itemId))
+                else if (push.itemId >= (int)ItemIDCustom.Rider && push.itemId < (int)ItemIDCustom.Rider + RiderManager.instance.RiderCount && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, push.itemId))
                 {
                     push.pushType = PushGiftType.Rider;
                 }
-                else if (push.itemId >= 1100 && push.itemId < 1100 + WeaponManager.instance.WeaponCount  && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器,push.itemId))
+                else if (push.itemId >= (int)ItemIDCustom.Weapon && push.itemId < (int)ItemIDCustom.Weapon + WeaponManager.instance.WeaponCount  && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器,push.itemId))
                 {
                     push.pushType = PushGiftType.Weapon;
                 }
-                else if (push.itemId >= 100 && push.itemId < 100 + RoleManager.instance.getRoleCount() && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, push.itemId))
+                else if (push.itemId >= (int)ItemIDCustom.Role && push.itemId < (int)ItemIDCustom.Role + RoleManager.instance.getRoleCount() && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, push.itemId))
                 {
                     push.pushType = PushGiftType.Role;
                 }

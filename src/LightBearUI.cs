@@ -330,13 +330,13 @@ public class LightBearUI : MonoBehaviour
             if (roleNameNum == RoleNameEnum.warBear)
             {
                 // Item 1 with 120 or 100 is added alongside the role deal for IDs 105 and 102.
-                ItemManager.instance.AddItem(1, 120);
-                GameHelper.dealPay(RoleManager.instance.getRoleAttrsByItemID(105), DealReason.Pvp);
+                ItemManager.instance.AddItem(ItemID.Diamond, 120);
+                GameHelper.dealPay(RoleManager.instance.getRoleAttrsByItemID((int)ItemIDCustom.Role6), DealReason.Pvp);
             }
             else if (roleNameNum == RoleNameEnum.tirger)
             {
-                ItemManager.instance.AddItem(1, 100);
-                GameHelper.dealPay(RoleManager.instance.getRoleAttrsByItemID(102), DealReason.Pvp);
+                ItemManager.instance.AddItem(ItemID.Diamond, 100);
+                GameHelper.dealPay(RoleManager.instance.getRoleAttrsByItemID((int)ItemIDCustom.Role3), DealReason.Pvp);
             }
             // Closes the panel and rebuilds it for the other character; this re-enters
             // freeofchargeTextControl through LightInterfaceChangeControl.

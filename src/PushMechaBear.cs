@@ -39,7 +39,7 @@ public class PushMechaBear : MonoBehaviour
     private void RefreshPage()
     {
         // Role 105 (the one IsBuyMechaBear checks) is the role this page sells; its unlock price config sets the shown cost.
-        cur_RoleAttr = RoleManager.instance.getRoleAttr(105);
+        cur_RoleAttr = RoleManager.instance.getRoleAttr((int)ItemIDCustom.Role6);
         PayConfigItem config = PayConfigManager.getPayConfig(cur_RoleAttr.unlockPayConfigId);
         m_Price.setPayCost(config);
     }

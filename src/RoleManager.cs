@@ -552,7 +552,7 @@ public class RoleManager  {
     public bool IsBuyMechaBear()
     {
         // True when item 105 is owned.
-        Item item = ItemManager.instance.GetItem(105);
+        Item item = ItemManager.instance.GetItem(ItemIDCustom.Role6);
         if (item.Count > 0)
         {
             return true;

@@ -893,14 +893,14 @@ public class RoleUI : IptvPanel
             if (WeaponManager.instance.curWeaponId == 1105)
             {
 
-                if (RoleManager.instance.curRoleID != 105)
+                if (RoleManager.instance.curRoleID != (int)ItemIDCustom.Role6)
                 {
-                    WeaponManager.instance.curWeaponId = 1100;
+                    WeaponManager.instance.curWeaponId = (int)ItemID.野蛮掌;
                 }
 
             }
 
-            if (RoleManager.instance.curRoleID == 105)
+            if (RoleManager.instance.curRoleID == (int)ItemIDCustom.Role6)
             {
                 WeaponManager.instance.curWeaponId = 1105;
             }

@@ -221,9 +221,9 @@ public class Weapon : IPayData
 				UIManager.instance.showAlertTip("恭喜您解锁 " + Iitem.name);
 				if(itemId==1105)
 				{
-					Item tmp1 = ItemManager.instance.GetItem(105);
+					Item tmp1 = ItemManager.instance.GetItem(ItemIDCustom.Role6);
 					ItemManager.instance.AddItem(tmp1.itemId, 1-tmp1.Count);
-					RoleManager.instance.curRoleID = 105;
+					RoleManager.instance.curRoleID = (int)ItemIDCustom.Role6;
 				}
 				break;
 
