@@ -364,8 +364,8 @@ public class BRAREDORInterface : MonoBehaviour
 		// does not carry it into the menu.
 		Time.timeScale = 1;
         // Adding the negated count brings items 2007 and 2008 to zero; a count of 12 gets -12.
-        ItemManager.instance.AddItem(2007, -ItemManager.instance.GetItem(2007).Count);
-        ItemManager.instance.AddItem(2008, -ItemManager.instance.GetItem(2008).Count);
+        ItemManager.instance.AddItem(ItemIDCustom.话费, -ItemManager.instance.GetItem(ItemIDCustom.话费).Count);
+        ItemManager.instance.AddItem(ItemIDCustom.红包, -ItemManager.instance.GetItem(ItemIDCustom.红包).Count);
         AudioListenerControl.instnace.EnableAudioListener();
 		StartCoroutine(LoadMenuScene(isWin));
 	}

@@ -1166,7 +1166,7 @@ public class GameUI : IptvPanel
 	{
 		InitSetPetSkillCD();
 
-		Item itm=ItemManager.instance.GetItem(1150);
+		Item itm=ItemManager.instance.GetItem(ItemIDCustom.GameLevel);
 		if (itm.Count < m_PetSkillLevelLock - 1 || GameDataManager.getVali(G_DataType.HaveBattleSkipCount) == 1)
 		{
 			objPetSkillBtn.SetActive(false);
@@ -1423,7 +1423,7 @@ public class GameUI : IptvPanel
 	/// <param name="_setPushId"> 若为 -1则随机展示  其他则展示相应的id的坐骑 </param>
 	public void CheckPushRider(int _setPushId = -1)
 	{
-		Item itm = ItemManager.instance.GetItem(1150);
+		Item itm = ItemManager.instance.GetItem(ItemIDCustom.GameLevel);
 		// The rider push is also hidden on level 3 and when a rider is already owned.
 		if (itm.Count < m_PetSkillLevelLock - 1 || GameDataManager.getVali(G_DataType.HaveBattleSkipCount) == 1 || ModelLevelManager.instance.CurLevelID == 3 || RiderManager.instance.curRiderId > 0)
 		{

@@ -89,6 +89,6 @@ internal class InitGame : MonoBehaviour
     public void unlock()
     {
         // Adds LevelNum of item 1150, which this menu uses to unlock levels.
-        ItemManager.instance.AddItem(1150, LevelNum);
+        ItemManager.instance.AddItem(ItemIDCustom.GameLevel, LevelNum);
     }
 }

@@ -156,7 +156,7 @@ public class ModeTipDialog : MonoBehaviour {
     {
         // Free tries count only when the player holds at least five of item 1150. VIP adds one
         // more if it was not used today.
-        if (ItemManager.instance.GetItem(1150).Count >= 5)
+        if (ItemManager.instance.GetItem(ItemIDCustom.GameLevel).Count >= 5)
             return SavePartnerModeManager.LeftChallengeTime+(VIPManager.HasVip() ? (VIPManager.isTodayUsedFreeSavePartner() ? 0 : 1):0);
         return 0;
     }

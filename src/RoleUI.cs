@@ -626,7 +626,7 @@ public class RoleUI : IptvPanel
         {
             // A random unlockable role is shown only on non-operator, non-iOS builds, when coming
             // from the main menu with item 1150 held.
-            if (isFromMainMenu && DataController.instance.IsRandomRole() && ItemManager.instance.GetItem(1150).Count >= 1)
+            if (isFromMainMenu && DataController.instance.IsRandomRole() && ItemManager.instance.GetItem(ItemIDCustom.GameLevel).Count >= 1)
             {
                 isFromMainMenu = false;
                 currentShowRoleId = RoleManager.instance.getUnlockRoleID();
@@ -1192,7 +1192,7 @@ public class RoleUI : IptvPanel
         ItemCountChangeEvent itemCountEvent = (ItemCountChangeEvent)evt;
 
         // Item 803 hides the VIP button once it is obtained.
-        if (itemCountEvent.itemId == 803)
+        if (itemCountEvent.itemId == (int)ItemIDCustom.VIP)
         {
             VIPButton.gameObject.SetActive(false);
         }

@@ -118,7 +118,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 
 	public void setCallsNumber(int callsName)
 	{
-		Item item = ItemManager.instance.GetItem(2007);
+		Item item = ItemManager.instance.GetItem(ItemIDCustom.话费);
 		// Adds the difference, so the count ends equal to the argument. Example: count 7, argument
 		// 10 adds 3; argument 4 adds -3.
 		ItemManager.instance.AddItem(item.itemId, callsName - item.Count);
@@ -126,7 +126,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 
 	public void setRedPaperNumber(int redName)
 	{
-		Item item = ItemManager.instance.GetItem(2008);
+		Item item = ItemManager.instance.GetItem(ItemIDCustom.红包);
 		ItemManager.instance.AddItem(item.itemId, redName - item.Count);
 	}
 
@@ -612,7 +612,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 	{
 		ItemCountChangeEvent itemCountChangeEvent = (ItemCountChangeEvent)evt;
 		// 2008 is the item setRedPaperNumber writes. The title is rebuilt when its count changes.
-		if (itemCountChangeEvent.itemId == 2008)
+		if (itemCountChangeEvent.itemId == (int)ItemIDCustom.红包)
 		{
 			refreshTitleString();
 		}
@@ -621,7 +621,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
 	public void OnItemUpgradeEvent(object sender, GameEvent evt)
 	{
 		ItemUpgradeEvent itemUpgradeEvent = (ItemUpgradeEvent)evt;
-		if (itemUpgradeEvent.itemId == 803)
+		if (itemUpgradeEvent.itemId == (int)ItemIDCustom.VIP)
 		{
 			return;
 		}
