@@ -121,9 +121,9 @@ public class FlyEquipmentManager
     public FlyEquipmentData GetFlyEquipmentData(int _itemId)
     {
         // Accepts either a 0-based index or a full item id, e.g. 3 and 2503 find the same entry.
-        if (_itemId < 2500)
+        if (_itemId < (int)ItemIDCustom.FlyEquipment)
         {
-            _itemId += 2500;
+            _itemId += (int)ItemIDCustom.FlyEquipment;
         }
         if (m_FlyEquipmentMap.ContainsKey(_itemId))
         {
@@ -142,10 +142,10 @@ public class FlyEquipmentManager
         for (int i = 0; i < _flyEquipCount; i++)
         {
             // Item ids are assumed to run contiguously from 2500, one for each config entry.
-            _item = ItemManager.instance.GetItem(i + 2500);
+            _item = ItemManager.instance.GetItem(i + (int)ItemIDCustom.FlyEquipment);
             if (_item.Count <= 0)
             {
-                _notBuyList.Add(i + 2500);
+                _notBuyList.Add(i + (int)ItemIDCustom.FlyEquipment);
             }
         }
         return _notBuyList;
@@ -158,7 +158,7 @@ public class FlyEquipmentManager
 
         for (int i = 0; i < _flyEquipCount; i++)
         {
-            _item = ItemManager.instance.GetItem(i + 2500);
+            _item = ItemManager.instance.GetItem(i + (int)ItemIDCustom.FlyEquipment);
             if (_item.Count <= 0)
             {
                 return false;

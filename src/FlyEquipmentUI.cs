@@ -126,7 +126,7 @@ public class FlyEquipmentUI : IptvPanel
 
     private void RefreshData()
     {
-        cur_FlyEquipmentItem = ItemManager.instance.GetItem(2500 + cur_FlyEquipIndex);
+        cur_FlyEquipmentItem = ItemManager.instance.GetItem((int)ItemIDCustom.FlyEquipment + cur_FlyEquipIndex);
         cur_FlyEquipmentData = FlyEquipmentManager.instance.GetFlyEquipmentData(cur_FlyEquipmentItem.itemId);
     }
 

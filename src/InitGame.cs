@@ -51,7 +51,7 @@ internal class InitGame : MonoBehaviour
     void resetWeapon()
     {
         // Weapon ids start at 1100, with the current weapon cleared to -1.
-        for (int i = 1100; i < WeaponManager.instance.getWeaponCount() + 1100; ++i)
+        for (int i = (int)ItemIDCustom.Weapon; i < WeaponManager.instance.getWeaponCount() + (int)ItemIDCustom.Weapon; ++i)
         {
             ItemManager.instance.UpgradeItemTo(i, 1);
             ItemManager.instance.UseItem(i, 1);
@@ -63,7 +63,7 @@ internal class InitGame : MonoBehaviour
     void resetRider()
     {
         // Mount ids start at 930, each set back to level 1 with its feed experience cleared.
-        for (int i = 930; i < RiderManager.instance.RiderCount + 930; ++i)
+        for (int i = (int)ItemIDCustom.Rider; i < RiderManager.instance.RiderCount + (int)ItemIDCustom.Rider; ++i)
         {
             ItemManager.instance.UpgradeItemTo(i, 1);
             ItemManager.instance.UseItem(i, 1);

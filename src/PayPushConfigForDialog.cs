@@ -37,9 +37,9 @@ public class PushMessage {
         for (int i = 0; i < roleCount; i++) {
             // Role ids start at 100, pet ids at 31, rider ids at 930 and weapon ids at 1100. Each
             // list keeps unowned items the server allows to be shown.
-            if (ItemManager.instance.GetItem((ItemID)(100 + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, 100 + i)) {
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Role + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, (int)ItemIDCustom.Role + i)) {
                 isRoleMax = false;
-                roles.Add(100 + i);
+                roles.Add((int)ItemIDCustom.Role + i);
             }
         }
         int petCount = PetManager.SharedPetManager().PetCount;
@@ -47,12 +47,12 @@ public class PushMessage {
 
         bool isPetMax = true;
         for (int i = 0; i < petCount; i++) {
-            if (ItemManager.instance.GetItem((ItemID)(31 + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, 31 + i)) {
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Pet + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, (int)ItemIDCustom.Pet + i)) {
                 //如果宠物孵化状态为已孵化，并且宠物模型已经下载
-                if (PetManager.instance.getPetAttributeByItemID(31 + i).m_Config.getPetEggState() == EggState.Hatched) {
-                    if (PetManager.instance.IsPetHasModel(31 + i)) {
+                if (PetManager.instance.getPetAttributeByItemID((int)ItemIDCustom.Pet + i).m_Config.getPetEggState() == EggState.Hatched) {
+                    if (PetManager.instance.IsPetHasModel((int)ItemIDCustom.Pet + i)) {
                         isPetMax = false;
-                        pets.Add(31 + i);
+                        pets.Add((int)ItemIDCustom.Pet + i);
                     }
                 }
             }
@@ -62,18 +62,18 @@ public class PushMessage {
         List<int> riders = new List<int>();
         bool isRiderMax = true;
         for (int i = 0; i < riderCount; i++) {
-            if (ItemManager.instance.GetItem((ItemID)(930 + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, 930 + i)) {
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Rider + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, (int)ItemIDCustom.Rider + i)) {
                 isRiderMax = false;
-                riders.Add(930 + i);
+                riders.Add((int)ItemIDCustom.Rider + i);
             }
         }
         int weaponCount = WeaponManager.instance.getWeaponCount();
         List<int> weapons = new List<int>();
         bool isWeaponMax = true;
         for (int i = 0; i < weaponCount; i++) {
-            if (ItemManager.instance.GetItem((ItemID)(1100 + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器, 1100 + i)) {
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Weapon + i)).Count <= 0 && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器, (int)ItemIDCustom.Weapon + i)) {
                 isWeaponMax = false;
-                weapons.Add(1100 + i);
+                weapons.Add((int)ItemIDCustom.Weapon + i);
             }
         }
 
@@ -190,8 +190,8 @@ public class PushMessage {
 
                 List<int> roleIds = new List<int>();
                 for (int i = 0; i < roleCount; i++) {
-                    if (!RoleManager.instance.getRoleAttr(100 + i).isMaxLevel() && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, 100 + i)) {
-                        roleIds.Add(100 + i);
+                    if (!RoleManager.instance.getRoleAttr((int)ItemIDCustom.Role + i).isMaxLevel() && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色, (int)ItemIDCustom.Role + i)) {
+                        roleIds.Add((int)ItemIDCustom.Role + i);
                     }
                 }
                 // Role 100 is never offered for one-key upgrade.
@@ -205,10 +205,10 @@ public class PushMessage {
                 }
                 List<int> petIds = new List<int>();
                 for (int i = 0; i < petCount; i++) {
-                    if (!PetManager.instance.GetPetAttribute(31 + i).m_Config.isMaxExp && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, 31 + i)) {
-                        if (PetManager.instance.getPetAttributeByItemID(31 + i).m_Config.getPetEggState() == EggState.Hatched) {
-                            if (PetManager.instance.IsPetHasModel(31 + i)) {
-                                petIds.Add(31 + i);
+                    if (!PetManager.instance.GetPetAttribute((int)ItemIDCustom.Pet + i).m_Config.isMaxExp && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.宠物, (int)ItemIDCustom.Pet + i)) {
+                        if (PetManager.instance.getPetAttributeByItemID((int)ItemIDCustom.Pet + i).m_Config.getPetEggState() == EggState.Hatched) {
+                            if (PetManager.instance.IsPetHasModel((int)ItemIDCustom.Pet + i)) {
+                                petIds.Add((int)ItemIDCustom.Pet + i);
                             }
                         }
                     }
@@ -220,8 +220,8 @@ public class PushMessage {
 
                 List<int> riderIds = new List<int>();
                 for (int i = 0; i < riderCount; i++) {
-                    if (!RiderManager.instance.getRider(930 + i).isMaxExp && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, 930 + i)) {
-                        riderIds.Add(930 + i);
+                    if (!RiderManager.instance.getRider((int)ItemIDCustom.Rider + i).isMaxExp && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.坐骑, (int)ItemIDCustom.Rider + i)) {
+                        riderIds.Add((int)ItemIDCustom.Rider + i);
                     }
                 }
                 if (riderIds.Count > 0) {
@@ -230,8 +230,8 @@ public class PushMessage {
                 }
                 List<int> weaponIds = new List<int>();
                 for (int i = 0; i < weaponCount; i++) {
-                    if (!WeaponManager.instance.getWeapon(1100 + i).isMaxExp && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器, 1100 + i)) {
-                        weaponIds.Add(1100 + i);
+                    if (!WeaponManager.instance.getWeapon((int)ItemIDCustom.Weapon + i).isMaxExp && ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.武器, (int)ItemIDCustom.Weapon + i)) {
+                        weaponIds.Add((int)ItemIDCustom.Weapon + i);
                     }
                 }
                 if (weaponIds.Count > 0) {

@@ -48,7 +48,7 @@ public class RoleManager  {
     {
         List<int> ls1 = new List<int>();
         List<int> ls2 = new List<int>();
-        for (int i = 100; i < 100 + mRoleAttrs.Count; i++)
+        for (int i = (int)ItemIDCustom.Role; i < (int)ItemIDCustom.Role + mRoleAttrs.Count; i++)
         {
             Item Item = ItemManager.instance.GetItem(i);
             if (ServerSpecialControlManager.instance.IsCanShow(ServerSpecialControlType.角色,i))
@@ -415,7 +415,7 @@ public class RoleManager  {
         }
         for (int i = 0; i < all; ++i)
         {
-            if (ItemManager.instance.GetItem((ItemID)(100 + i)).Count <= 0)
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Role + i)).Count <= 0)
             {
                 return false;
             }
@@ -431,7 +431,7 @@ public class RoleManager  {
         int num_item = getRoleCount();
         for (int i = 0; i < num_item; ++i)
         {
-            if (ItemManager.instance.GetItem((ItemID)(100 + i)).Count <= 0)
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Role + i)).Count <= 0)
             {
                 return false;
             }
@@ -445,7 +445,7 @@ public class RoleManager  {
         int unGot = all;
         for (int i = 0; i < all; ++i)
         {
-            if (ItemManager.instance.GetItem((ItemID)(100 + i)).Count > 0)
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Role + i)).Count > 0)
             {
                 unGot--;
             }
@@ -464,7 +464,7 @@ public class RoleManager  {
         Item roleit;
         for (int i = 0; i < all_count; ++i)
         {
-            roleit = ItemManager.instance.GetItem((ItemID)(100 + i));
+            roleit = ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Role + i));
             if (roleit.Count <= 0)
             {
                 ItemManager.instance.AddItem(roleit.itemId, 1);

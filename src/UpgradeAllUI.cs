@@ -73,7 +73,7 @@ public class UpgradeAllUI : MonoBehaviour
         int equipId = EquipmentManage.instance.getCurEquipmentForShow();
         // Rider item ids start at 930. A lower id means there is no current rider, so the rider
         // manager's id is used instead.
-        if (riderId < 930)
+        if (riderId < (int)ItemIDCustom.Rider)
         {
             riderId = RiderManager.instance.curRiderId;
         }
@@ -88,11 +88,11 @@ public class UpgradeAllUI : MonoBehaviour
             List<int> roleIDs = new List<int>();
             for (int i = 0; i < cnt; i++)
             {
-                Item iitem = ItemManager.instance.GetItem((ItemID)(100 + i));
+                Item iitem = ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Role + i));
                 RoleAttr roleAttr = RoleManager.instance.getRoleAttr(iitem.itemId);
                 if (iitem.Count < 0 || iitem.Level < roleAttr.maxLevel)
                 {
-                    roleIDs.Add(100 + i);
+                    roleIDs.Add((int)ItemIDCustom.Role + i);
                 }
             }
             if (roleIDs.Count > 0)
@@ -107,15 +107,15 @@ public class UpgradeAllUI : MonoBehaviour
         int riderCnt = RiderManager.instance.RiderCount;
         // Uses the same rule for riders (ids 930 + index). It also runs when no current rider was
         // found.
-        if (riderId < 930 || ItemManager.instance.GetItem(riderId).Level >= RiderManager.instance.getRider(riderId).maxLevel)
+        if (riderId < (int)ItemIDCustom.Rider || ItemManager.instance.GetItem(riderId).Level >= RiderManager.instance.getRider(riderId).maxLevel)
         {
             for (int i = 0; i < riderCnt; i++)
             {
-                Rider rider = RiderManager.instance.getRider(930 + i);
-                Item iitem = ItemManager.instance.GetItem((ItemID)(930 + i));
+                Rider rider = RiderManager.instance.getRider((int)ItemIDCustom.Rider + i);
+                Item iitem = ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Rider + i));
                 if (iitem.Level < rider.maxLevel)
                 {
-                    riderIDs.Add(930 + i);
+                    riderIDs.Add((int)ItemIDCustom.Rider + i);
                 }
             }
             if (riderIDs.Count > 0)
@@ -125,8 +125,8 @@ public class UpgradeAllUI : MonoBehaviour
         }
 
         // Falls back to the first rider when no unmaxed rider exists.
-        if (riderId < 930)
-            riderId = 930;
+        if (riderId < (int)ItemIDCustom.Rider)
+            riderId = (int)ItemIDCustom.Rider;
 
         int skillId = -1;
         Dictionary<int, PlayerSkill>.KeyCollection skillKeys = DataController.instance.playerSkills.Keys;

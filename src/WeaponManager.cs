@@ -84,9 +84,9 @@ public class WeaponManager
     public Weapon getWeapon(int weaponId)
     {
         // Ids below 1100 are treated as offsets: 5 looks up 1105. Unknown ids give null.
-        if (weaponId < 1100)
+        if (weaponId < (int)ItemIDCustom.Weapon)
         {
-            weaponId += 1100;
+            weaponId += (int)ItemIDCustom.Weapon;
         }
         if (weaponMap.ContainsKey(weaponId))
         {
@@ -104,7 +104,7 @@ public class WeaponManager
         // Ids are taken as contiguous from 1100 up to 1100 + WeaponCount - 1.
         for (int i = 0; i < maxWeaponCount; i++)
         {
-            if (ItemManager.instance.GetItem((ItemID)(1100 + i)).Count <= 0)
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Weapon + i)).Count <= 0)
             {
                 return false;
             }
@@ -118,7 +118,7 @@ public class WeaponManager
         int maxWeaponCount = WeaponManager.instance.WeaponCount;
         for (int i = 0; i < maxWeaponCount; i++)
         {
-            if (ItemManager.instance.GetItem((ItemID)(1100 + i)).Count <= 0)
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Weapon + i)).Count <= 0)
             {
                 return false;
             }
@@ -132,7 +132,7 @@ public class WeaponManager
         int weaponNum = maxWeaponCount;
         for (int i = 0; i < maxWeaponCount; i++)
         {
-            if (ItemManager.instance.GetItem((ItemID)(1100 + i)).Count > 0)
+            if (ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Weapon + i)).Count > 0)
             {
                 weaponNum -= 1;
             }
@@ -154,7 +154,7 @@ public class WeaponManager
         int maxWeaponCount = WeaponManager.instance.WeaponCount;
         for (int i = 0; i < maxWeaponCount; i++)
         {
-            Item weapon = ItemManager.instance.GetItem((ItemID)(1100 + i));
+            Item weapon = ItemManager.instance.GetItem((ItemID)((int)ItemIDCustom.Weapon + i));
             if (weapon.Count <= 0)
             {
                 ItemManager.instance.AddItem(weapon.itemId, 1);
