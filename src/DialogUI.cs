@@ -13,7 +13,7 @@ public class PushConfirmUI : MonoBehaviour
 
         UIManager.instance.showAlertTip("恭喜获得" + 10 + "钻石");
 
-        ItemManager.instance.AddItem(1, 10);
+        ItemManager.instance.AddItem(ItemID.Diamond, 10);
 
         DestroyImmediate(gameObject);
     }
@@ -223,7 +223,7 @@ public class DialogUI : IptvPanel
     /// </summary>
     private void CheckIsShowIosVideoBtn()
     {
-        if (GameHelperManager.instance.bearUIInf.IsIOS() && m_BuyItemId == 1)
+        if (GameHelperManager.instance.bearUIInf.IsIOS() && m_BuyItemId == (int)ItemID.Diamond)
         {
             objVideoBtn.SetActive(true);
             objTopRightCloseBtn.SetActive(true);
@@ -231,7 +231,7 @@ public class DialogUI : IptvPanel
 
             ButtonCancel.gameObject.SetActive(false);
             buttonConfirm2.transform.localPosition = m_IosConfirmPos;
-        }else if (GameHelperManager.instance.bearUIInf.IsUU() && m_BuyItemId == 1)
+        }else if (GameHelperManager.instance.bearUIInf.IsUU() && m_BuyItemId == (int)ItemID.Diamond)
         {
             objUUVideoBtn.SetActive(true);
             objVideoBtn.SetActive(false);
@@ -283,7 +283,7 @@ public class DialogUI : IptvPanel
                 {
                     UIManager.instance.showAlertTip("恭喜获得十钻石");
 
-                    ItemManager.instance.AddItem(1, 10);
+                    ItemManager.instance.AddItem(ItemID.Diamond, 10);
                     OnButtonCancelClicked();
                 }
             });

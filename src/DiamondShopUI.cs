@@ -305,7 +305,7 @@ public class DiamondShopUI : IptvPanel
             {
                 if (result)
                 {
-                    ItemManager.instance.AddItem(1, 10);
+                    ItemManager.instance.AddItem(ItemID.Diamond, 10);
                 }
                 else
                 {

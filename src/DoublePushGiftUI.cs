@@ -153,7 +153,7 @@ public class DoublePushGiftUI : IptvPanel
         /*
          * 获取 金币，香蕉，葡萄 奖励
          */
-        ItemManager.instance.AddItem(2,100);
+        ItemManager.instance.AddItem(ItemID.Coin,100);
         ItemManager.instance.AddItem(2202,1);
         ItemManager.instance.AddItem(2208,1);
 

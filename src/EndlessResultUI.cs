@@ -44,20 +44,20 @@ public class EndlessResultUI : MonoBehaviour {
 	    if(tCoinCount > 0)
         {
 	        Item tCoinItem = new Item();
-		    tCoinItem.itemId = 2;
+		    tCoinItem.itemId = (int)ItemID.Coin;
 		    tCoinItem.Count = tCoinCount;
 		    tRewardList.Add(tCoinItem);
-		    ItemManager.instance.AddItem(2,tCoinCount);
+		    ItemManager.instance.AddItem(ItemID.Coin,tCoinCount);
 	    }
 
         //加入游戏中获得的钻石
         if (tDiamondCount > 0)
         {
             Item tDiamondItem = new Item();
-            tDiamondItem.itemId = 1;
+            tDiamondItem.itemId = (int)ItemID.Diamond;
             tDiamondItem.Count = tDiamondCount;
             tRewardList.Add(tDiamondItem);
-            ItemManager.instance.AddItem(1, tDiamondCount);
+            ItemManager.instance.AddItem(ItemID.Diamond, tDiamondCount);
 
             // Banks this run's diamonds toward the daily cap that EndlessManager checks.
             UnitySingleton<EndlessManager>.Instance.diamondTodayCount += tDiamondCount;

@@ -342,7 +342,7 @@ public class GameUI : IptvPanel
 	/// </summary>
 	public bool RandomSkill()
 	{
-		Item firstItem = ItemManager.instance.GetItem(1);
+		Item firstItem = ItemManager.instance.GetItem(ItemID.Diamond);
 		if (!BRAREDORInterface.instance.mInf.IsGameRunState())
 			return false;
 		if (skillBtns.Count <= 0)

@@ -596,7 +596,7 @@ public class LevelChooseUI : IptvPanel {
 
   public void OnPushTriggleButtonClick() {
     if (DataController.instance.IsFirstGetDiamond) {
-      ItemManager.instance.AddItem(1, 1);
+      ItemManager.instance.AddItem(ItemID.Diamond, 1);
       UIManager.instance.showAlertTip("恭喜获得钻石 x1 ");
     } else {
       Canvas canvas = this.transform.GetComponent<Canvas>();

@@ -112,8 +112,8 @@ public class MainUI : IptvPanel {
         {
             PlayerUtils.Save("IsFirstTimeEnterGame", 0);
 
-            ItemManager.instance.AddItem(2, 1000);     //金币
-            ItemManager.instance.AddItem(1, 10);       //钻石
+            ItemManager.instance.AddItem(ItemID.Coin, 1000);     //金币
+            ItemManager.instance.AddItem(ItemID.Diamond, 10);       //钻石
             UIManager.instance.showAlertTip("恭喜获得\n金币x1000\n钻石x10");
         }
         RoleUI.isFromMainMenu = true;

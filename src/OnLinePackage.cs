@@ -46,7 +46,7 @@ public class OnLinePackage : IptvPanel
     {
         if (isCanGet)
         {
-            ItemManager.instance.AddItem(2, 500);
+            ItemManager.instance.AddItem(ItemID.Coin, 500);
             UIManager.instance.showAlertTip("成功领取金币x500!");
         }
         else {

@@ -64,11 +64,11 @@ public class OnlineGiftUI : IptvPanel {
         ImageUtil.SetSprite(cost, costType.spriteName);
         // Moves the currency icon depending on whether the cost item id is 1 or 2. Other ids leave
         // the icon where it was.
-        if(costType.itemId == 1)
+        if(costType.itemId == (int)ItemID.Diamond)
         {
             cost.transform.localPosition = new Vector3(-35, 14, 0);
         }
-        else if(costType.itemId == 2)
+        else if(costType.itemId == (int)ItemID.Coin)
         {
             cost.transform.localPosition = new Vector3(-81, 14, 0);
         }

@@ -50,7 +50,7 @@ public class ShowVideoAdBtn : MonoBehaviour {
             {
                 // Item 1 is diamonds, as in EndlessResultUI. The count must match the tip text
                 // below.
-                ItemManager.instance.AddItem(1, 10);
+                ItemManager.instance.AddItem(ItemID.Diamond, 10);
 
                 string tip = "Congras! You get 10 Diamonds";
                 UIManager.instance.showAlertTip(tip);
