@@ -122,7 +122,7 @@ public class DemoSceneManager : MonoBehaviour {
         {
             // The message argument is built from the role ID, for example role 102 gives
             // "102_0_0_3".
-            m_UIModelHelper.m_model.SendMessage("playSelectRoleAni", cur_RoleId + "_0_0_" + (cur_RoleId - 100 + 1), SendMessageOptions.DontRequireReceiver);
+            m_UIModelHelper.m_model.SendMessage("playSelectRoleAni", cur_RoleId + "_0_0_" + (cur_RoleId - (int)ItemIDCustom.Role + 1), SendMessageOptions.DontRequireReceiver);
         }
         if (m_WeaponModelHelp.m_model != null)
         {
@@ -153,9 +153,9 @@ public class DemoSceneManager : MonoBehaviour {
             m_WeaponModelHelp.init(cur_WeaponId, false, false, false, 0);
             // The position table is indexed by role ID minus 100, so role 102 reads entry 2. There
             // must be an entry for every role shown.
-            m_WeaponModelHelp.m_model.transform.localPosition = m_WeaponPosInfo[RoleManager.instance.curRoleID - 100].pos;
-            m_WeaponModelHelp.m_model.transform.localScale = m_WeaponPosInfo[RoleManager.instance.curRoleID - 100].size * Vector3.one;
-            m_WeaponModelHelp.m_model.transform.localRotation = Quaternion.Euler(m_WeaponPosInfo[RoleManager.instance.curRoleID - 100].rotate);
+            m_WeaponModelHelp.m_model.transform.localPosition = m_WeaponPosInfo[RoleManager.instance.curRoleID - (int)ItemIDCustom.Role].pos;
+            m_WeaponModelHelp.m_model.transform.localScale = m_WeaponPosInfo[RoleManager.instance.curRoleID - (int)ItemIDCustom.Role].size * Vector3.one;
+            m_WeaponModelHelp.m_model.transform.localRotation = Quaternion.Euler(m_WeaponPosInfo[RoleManager.instance.curRoleID - (int)ItemIDCustom.Role].rotate);
             m_UIModelHelper.m_model.SendMessage("PlayEquipWeaponRoleIdle",SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -202,7 +202,7 @@ public class DemoSceneManager : MonoBehaviour {
         else if (cur_PushItem.tag.CompareTo("flyequipment") == 0)
         {
             // The list is indexed by fly equipment ID minus 2500, so ID 2503 reads entry 3.
-            ShowFlyEquipment(_id, m_FlyShowRoleId[_id - 2500]);
+            ShowFlyEquipment(_id, m_FlyShowRoleId[_id - (int)ItemIDCustom.FlyEquipment]);
             
             m_FightUIShowType = FightUIShowType.RoleWithFly;
         }
@@ -231,13 +231,13 @@ public class DemoSceneManager : MonoBehaviour {
 
         FlyEquipmentFatherControl animFather = m_FlyEquipmentModelHelp.m_model.transform.GetComponentInChildren<FlyEquipmentFatherControl>();
         // The animation number is the ID in the 2500 range minus 2499, so ID 2500 or 0 plays animation 1.
-        m_FlyEquipmentModelHelp.PlayRoleUIFlyAnimation((_flyEquipmentId < 2500 ? _flyEquipmentId : _flyEquipmentId - 2500) + 1);
+        m_FlyEquipmentModelHelp.PlayRoleUIFlyAnimation((_flyEquipmentId < (int)ItemIDCustom.FlyEquipment ? _flyEquipmentId : _flyEquipmentId - (int)ItemIDCustom.FlyEquipment) + 1);
 
         // IDs below 2500 are moved into the 2500 range before the model loads, for example 3
         // becomes 2503.
-        if(_flyEquipmentId<2500)
+        if(_flyEquipmentId<(int)ItemIDCustom.FlyEquipment)
         {
-            _flyEquipmentId = _flyEquipmentId + 2500;
+            _flyEquipmentId = _flyEquipmentId + (int)ItemIDCustom.FlyEquipment;
         }
         m_UIModelHelper.init(_flyEquipmentId, false, false, true, -100);
 

@@ -80,7 +80,7 @@ public class EndlessResultUI : MonoBehaviour {
 
         curRoleid = RoleManager.instance.curRoleID;
         // Role IDs are taken to start at 100: role 100 maps to "role1", 101 to "role2".
-        string roleImgName = "role" + (curRoleid - 100 + 1);
+        string roleImgName = "role" + (curRoleid - (int)ItemIDCustom.Role + 1);
         ImageUtil.SetSprite(RoleImamge,roleImgName);
 
 	}

@@ -58,17 +58,17 @@ public class EquipIconsList : MonoBehaviour
                 HighID = RoleManager.instance.getRoleCount();
                 break;
             case EquipType.宠物:
-                LowID = 31;
+                LowID = (int)ItemIDCustom.Pet;
                 ItemID = 123;
                 HighID = PetManager.instance.getPetAttributeCount();
                 break;
             case EquipType.坐骑:
-                LowID = 930;
+                LowID = (int)ItemIDCustom.Rider;
                 ItemID = 130;
                 HighID = RiderManager.instance.getRiderCount();
                 break;
             case EquipType.装备:
-                LowID = 1100;
+                LowID = (int)ItemIDCustom.Weapon;
                 ItemID = 131;
                 HighID = WeaponManager.instance.getWeaponCount();
                 break;

@@ -89,7 +89,7 @@ public class FlyEquipmentUI : IptvPanel
         if (_sprcialId != -1)
         {
             // A special id is a full item id and is turned into a 0-based index here.
-            instance.cur_FlyEquipIndex = _sprcialId - 2500;
+            instance.cur_FlyEquipIndex = _sprcialId - (int)ItemIDCustom.FlyEquipment;
         }
         else
         {
@@ -111,11 +111,11 @@ public class FlyEquipmentUI : IptvPanel
         {
             // When everything is already owned, the equipped gear is shown; if nothing is equipped
             // (-1) the index becomes -2501.
-            cur_FlyEquipIndex = FlyEquipmentManager.instance.CurFlyEquipment - 2500;
+            cur_FlyEquipIndex = FlyEquipmentManager.instance.CurFlyEquipment - (int)ItemIDCustom.FlyEquipment;
             return;
         }
         _words = UnityEngine.Random.Range(0,_notBuyList.Count);
-        cur_FlyEquipIndex = _notBuyList[_words] - 2500;
+        cur_FlyEquipIndex = _notBuyList[_words] - (int)ItemIDCustom.FlyEquipment;
     }
 
     private int cur_FlyEquipIndex = 0;
@@ -215,7 +215,7 @@ public class FlyEquipmentUI : IptvPanel
     private void RefreshModel()
     {
         // Looks up which role displays this gear by its 0-based index.
-        m_DemoSceneManager.ShowFlyEquipment(cur_FlyEquipmentItem.itemId, DemoSceneManager.instance.m_FlyShowRoleId[cur_FlyEquipmentItem.itemId - 2500]);
+        m_DemoSceneManager.ShowFlyEquipment(cur_FlyEquipmentItem.itemId, DemoSceneManager.instance.m_FlyShowRoleId[cur_FlyEquipmentItem.itemId - (int)ItemIDCustom.FlyEquipment]);
     }
 
     private void HideModel()

@@ -515,8 +515,8 @@ public class GameDataManager
 		int val = getVali(G_DataType.Rider_ID);
 		if (val < 0)
 						return -1;
-		if (val >= 930)
-				return val - 930;
+		if (val >= (int)ItemIDCustom.Rider)
+				return val - (int)ItemIDCustom.Rider;
 		return val;
 	}
 	/// <summary>
@@ -527,8 +527,8 @@ public class GameDataManager
 		int val = getVali(G_DataType.Rider_ID);
 		if (val < 0)
 						return -1;
-		if (val < 930)
-			return val + 930;
+		if (val < (int)ItemIDCustom.Rider)
+			return val + (int)ItemIDCustom.Rider;
 		return val;
 	}
 

@@ -403,7 +403,7 @@ public class GameModelHelper : MonoBehaviour
 
                     model.name = "Driver";
 
-                    go.SendMessage("Init", (itemID - 930), SendMessageOptions.DontRequireReceiver);
+                    go.SendMessage("Init", (itemID - (int)ItemIDCustom.Rider), SendMessageOptions.DontRequireReceiver);
                     if (nextLevel)
                         go.SendMessage("UpdateSkin", item.Level + 1, SendMessageOptions.DontRequireReceiver);
                     else
@@ -419,7 +419,7 @@ public class GameModelHelper : MonoBehaviour
 
                     model.name = "Weapon";
 
-                    go.SendMessage("Init", (itemID - 1100), SendMessageOptions.DontRequireReceiver);
+                    go.SendMessage("Init", (itemID - (int)ItemIDCustom.Weapon), SendMessageOptions.DontRequireReceiver);
                     if (nextLevel)
                         go.SendMessage("UpdateSkin", item.Level + 1, SendMessageOptions.DontRequireReceiver);
                     else
@@ -453,16 +453,16 @@ public class GameModelHelper : MonoBehaviour
             switch (item.tag)
             {
                 case "role":
-                    modelInfo.spriteObj = Resources.Load<Sprite>("Players/playerpic/player_" + (itemID - 100 + 1));
+                    modelInfo.spriteObj = Resources.Load<Sprite>("Players/playerpic/player_" + (itemID - (int)ItemIDCustom.Role + 1));
                     break;
                 case "pet":
-                    modelInfo.spriteObj = Resources.Load<Sprite>("Pets/petpic/pet_" + (itemID - 31 + 1));
+                    modelInfo.spriteObj = Resources.Load<Sprite>("Pets/petpic/pet_" + (itemID - (int)ItemIDCustom.Pet + 1));
                     break;
                 case "rider":
-                    modelInfo.spriteObj = Resources.Load<Sprite>("Drivers/driverpic/Driver_" + (itemID - 930 + 1));
+                    modelInfo.spriteObj = Resources.Load<Sprite>("Drivers/driverpic/Driver_" + (itemID - (int)ItemIDCustom.Rider + 1));
                     break;
                 case "weapon":
-                    modelInfo.spriteObj = Resources.Load<Sprite>("Weapon/WeaponPic/weapon_" + (itemID - 1100 + 1));
+                    modelInfo.spriteObj = Resources.Load<Sprite>("Weapon/WeaponPic/weapon_" + (itemID - (int)ItemIDCustom.Weapon + 1));
                     break;
             }
         }

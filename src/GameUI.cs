@@ -385,7 +385,7 @@ public class GameUI : IptvPanel
 					res= BRAREDORInterface.instance.mInf.CanUsePetSkill();
 					break;
 				case 2:
-					res= BRAREDORInterface.instance.mInf.CanUseDriverSkill(RiderManager.instance.curRiderId-930);
+					res= BRAREDORInterface.instance.mInf.CanUseDriverSkill(RiderManager.instance.curRiderId-(int)ItemIDCustom.Rider);
 					break;
 				case 3:
 					if (FlyEquipmentManager.instance.CurFlyEquipment < 0) break;

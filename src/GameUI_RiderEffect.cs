@@ -40,9 +40,9 @@ public class GameUI_RiderEffect : MonoBehaviour
     {
         // Ids of 930 and above are taken as offsets from 930 to index Attributes. The index must
         // be within the array.
-        if (RiderId >= 930)
+        if (RiderId >= (int)ItemIDCustom.Rider)
         {
-            RiderId -= 930;
+            RiderId -= (int)ItemIDCustom.Rider;
         }
         RiderEffectArea.SetActive(true);
         RiderImage.sprite = Attributes[RiderId].RiderLogo;

@@ -743,7 +743,7 @@ public class LevelChooseUI : IptvPanel {
       // ends.
       do
       {
-        m_ShowPetID = 31 + UnityEngine.Random.Range(0, count);
+        m_ShowPetID = (int)ItemIDCustom.Pet + UnityEngine.Random.Range(0, count);
       }
       while (!PetManager.instance.IsPetHasModel(m_ShowPetID));
     }

@@ -655,7 +655,7 @@ public class RiderUI : IptvPanel
         {
             refreshMinIndex();
             currentShowIndex = 1;
-            currentShowRiderId = 930;
+            currentShowRiderId = (int)ItemIDCustom.Rider;
             ShowAttribute(currentShowRiderId);
             return;
         }

@@ -483,14 +483,14 @@ public class RoleManager  {
             id += 100;
 
         // For example, a roleId of 103 gives 4.
-        return mRoleAttrs[id].roleId - 100 + 1;
+        return mRoleAttrs[id].roleId - (int)ItemIDCustom.Role + 1;
     }
 
     public bool isAllStarPackage()
     {
         // The loop starts at 101, so role 100 is not checked. Returns true when every all-star
         // role in range is owned.
-        for (int i = 101; i < 100 + getRoleCount(); ++i)
+        for (int i = 101; i < (int)ItemIDCustom.Role + getRoleCount(); ++i)
         {
             Item roleit = ItemManager.instance.GetItem(i);
             RoleAttr rolead = instance.getRoleAttr(roleit.itemId);

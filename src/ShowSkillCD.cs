@@ -303,7 +303,7 @@ public class ShowSkillCD : MonoBehaviour
         var s = false;
         if (isDie)
         {
-            if (BRAREDORInterface.instance.mInf.UseDriver(RiderManager.instance.curRiderId - 930))
+            if (BRAREDORInterface.instance.mInf.UseDriver(RiderManager.instance.curRiderId - (int)ItemIDCustom.Rider))
             {
                 isDie = false;
                 // Restores the skill icon and skill cooldown after the revive, then starts a full

@@ -93,7 +93,7 @@ public class SkillMessageShowUI : IptvPanel
     [ContextMenu("坐骑")]
     public void Debug_ShowRider()
     {
-        m_itemID = 930;
+        m_itemID = (int)ItemIDCustom.Rider;
         m_ShowType = SkillShowType.RIDER;
         RefreshUI(m_itemID, m_ShowType);
     }
@@ -101,7 +101,7 @@ public class SkillMessageShowUI : IptvPanel
     [ContextMenu("武器")]
     public void Debug_ShowWeapon()
     {
-        m_itemID = 1100;
+        m_itemID = (int)ItemIDCustom.Weapon;
         m_ShowType = SkillShowType.WEAPON;
         RefreshUI(m_itemID, m_ShowType);
     }

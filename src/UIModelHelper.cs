@@ -804,12 +804,12 @@ public class UIModelHelper : MonoBehaviour {
                     // The argument is "slot_rider_hasWeapon". For example, item 103 with state 932
                     // and a weapon gives "4_2_1", where the slot is itemId minus 99 and the rider
                     // is the state minus 930.
-                    m_model.SendMessage("playEquipedRoleIdle", (m_item.itemId - 100 + 1) + "_" + (m_isWithEquip - 930) + "_" + (WeaponManager.instance.curWeaponId > 0 ? 1 : 0), SendMessageOptions.DontRequireReceiver);
+                    m_model.SendMessage("playEquipedRoleIdle", (m_item.itemId - (int)ItemIDCustom.Role + 1) + "_" + (m_isWithEquip - (int)ItemIDCustom.Rider) + "_" + (WeaponManager.instance.curWeaponId > 0 ? 1 : 0), SendMessageOptions.DontRequireReceiver);
                 }
                 else
                 {
                     // For example, item 101 sends "101_0_0_2". The last field is itemId minus 99.
-                    m_model.SendMessage(roleAniName, m_item.itemId + "_0_0_" + (m_item.itemId - 100 + 1), SendMessageOptions.DontRequireReceiver);
+                    m_model.SendMessage(roleAniName, m_item.itemId + "_0_0_" + (m_item.itemId - (int)ItemIDCustom.Role + 1), SendMessageOptions.DontRequireReceiver);
                 }
                 m_model.SendMessage("hideWaterParticle", SendMessageOptions.DontRequireReceiver);
                 Debug.Log("RefreshAnimation:  playSelectRoleAni  hideWaterParticle");
@@ -902,16 +902,16 @@ public class UIModelHelper : MonoBehaviour {
                 case "role":
                     // Each offset turns an item id into a 1-based index within its range. For
                     // example, role 100 gives 1 and rider 931 gives 2. Other tags send 0.
-                    idleAni = m_item.itemId - 100 + 1;
+                    idleAni = m_item.itemId - (int)ItemIDCustom.Role + 1;
                     break;
                 case "pet":
-                    idleAni = m_item.itemId - 31 + 1;
+                    idleAni = m_item.itemId - (int)ItemIDCustom.Pet + 1;
                     break;
                 case "rider":
-                    idleAni = m_item.itemId - 930 + 1;
+                    idleAni = m_item.itemId - (int)ItemIDCustom.Rider + 1;
                     break;
                 case "weapon":
-                    idleAni = m_item.itemId - 1100 + 1;
+                    idleAni = m_item.itemId - (int)ItemIDCustom.Weapon + 1;
                     break;
             }
             m_model.SendMessage("playIdleAni", idleAni, SendMessageOptions.DontRequireReceiver);
