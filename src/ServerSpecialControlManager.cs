@@ -387,19 +387,19 @@ public class ServerSpecialControlManager : MonoBehaviour {
     /// </summary>
     private void CheckGiftsIsShow()
     {
-        if (!IsCanShow(ServerSpecialControlType.礼包, 122))
+        if (!IsCanShow(ServerSpecialControlType.礼包, (int)ItemIDCustom.RolePackage))
         {
             Is_RoleGiftCanShow = false;
         }
-        if (!IsCanShow(ServerSpecialControlType.礼包, 123))
+        if (!IsCanShow(ServerSpecialControlType.礼包, (int)ItemIDCustom.PetPackage))
         {
             Is_PetGiftCanShow = false;
         }
-        if (!IsCanShow(ServerSpecialControlType.礼包, 131))
+        if (!IsCanShow(ServerSpecialControlType.礼包, (int)ItemIDCustom.WeaponPackage))
         {
             Is_WeaponGiftCanShow = false;
         }
-        if (!IsCanShow(ServerSpecialControlType.礼包, 130))
+        if (!IsCanShow(ServerSpecialControlType.礼包, (int)ItemIDCustom.RiderPackage))
         {
             Is_RiderGiftCanShow = false;
         }
@@ -407,11 +407,11 @@ public class ServerSpecialControlManager : MonoBehaviour {
         {
             Is_MechaBearCanShow = false;
         }
-        if (!IsCanShow(ServerSpecialControlType.礼包, 132))
+        if (!IsCanShow(ServerSpecialControlType.礼包, (int)ItemIDCustom.TimeLimitedPackage))
         {
             Is_LimitGiftCanShow = false;
         }
-        if (!IsCanShow(ServerSpecialControlType.礼包, 134))
+        if (!IsCanShow(ServerSpecialControlType.礼包, (int)ItemIDCustom.FlyEquipmentPackage))
         {
             Is_FlyGiftCanShow = false;
         }
