@@ -135,8 +135,7 @@ public class BRAREDORInterface : MonoBehaviour
         int hour = runTime/3600;
         int min = (runTime%3600)/60;
         int second = runTime%60;
-        string resultStr = string.Format("{0:d2}:{1:d2}:{2:d2}",hour,min,second);
-        return resultStr;
+        return string.Format("{0:d2}:{1:d2}:{2:d2}",hour,min,second);
     }
 
     //RunScore

@@ -296,8 +296,7 @@ public class GameDataManager
 
 	public static G_Data getData(G_DataType type)
 	{
-		G_Data data = mData.data[ (int)type ];
-		return data;
+		return mData.data[ (int)type ];
 	}
 
 	public static void setVal (G_DataType type, int index, float num)

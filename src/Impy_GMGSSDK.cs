@@ -35,8 +35,7 @@ public class Impy_GMGSSDK : SDKCallback
     public string GetUserData()
     {
         // Fixed comma-separated list of underscore-joined triples returned to the SDK.
-        var stringBuilder = "100_1_5,101_1_3,102_1_1,103_0_0,104_0_0";
-        return stringBuilder;
+        return "100_1_5,101_1_3,102_1_1,103_0_0,104_0_0";
     }
 
 

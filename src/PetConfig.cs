@@ -213,8 +213,7 @@ public class PetConfig : IPayData
     /// <returns></returns>
     public SkillV2 getSkill()
     {
-        var skill = SkillConfigManager.getSkill(m_SkillId);
-        return skill;
+        return SkillConfigManager.getSkill(m_SkillId);
     }
     public int m_SkillId = 0;
     public float petExp

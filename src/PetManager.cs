@@ -593,8 +593,7 @@ public class PetManager : MonoBehaviour
 
     public Item CloneItem(int itemId, int num = 0)
     {
-        Item item = ItemManager.instance.CloneItem(itemId, num);
-        return item;
+        return ItemManager.instance.CloneItem(itemId, num);
     }
 
 

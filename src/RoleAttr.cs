@@ -15,8 +15,7 @@ public class RoleAttr : System.IComparable, IPayData
 
     public SkillV2 getSkill()
     {
-        SkillV2 skill = SkillConfigManager.getSkill(m_SkillId);
-        return skill;
+        return SkillConfigManager.getSkill(m_SkillId);
     }
     public int roleId = 100;
     public int unlockPayConfigId = 0;

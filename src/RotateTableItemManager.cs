@@ -19,7 +19,6 @@ public class RotateTableItemManager : MonoBehaviour
     /// </summary>
     public RotateTableItem GetItem(int itemId)
     {
-        RotateTableItem instance = new RotateTableItem(itemId);
-        return instance;
+        return new RotateTableItem(itemId);
     }
 }

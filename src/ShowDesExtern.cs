@@ -39,8 +39,7 @@ public static class ShowDesExtern
     {
         if (pMsg.description.StartsWith("ML"))
         {
-			string pValue = SimpleLanguageManager.Instance.GetContentByKey(pMsg.description);
-			return pValue;
+			return SimpleLanguageManager.Instance.GetContentByKey(pMsg.description);
         }
         return pMsg.description;
     }

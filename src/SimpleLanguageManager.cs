@@ -47,8 +47,7 @@ public class SimpleLanguageManager : MonoBehaviour
 	{
 		if (languageDatas.ContainsKey(pKey))
 		{
-			var pVal = languageDatas[pKey].Replace("\\n", "\n");
-			return pVal;
+			return languageDatas[pKey].Replace("\\n", "\n");
 		}
 		else
 		{

@@ -24,8 +24,7 @@ namespace ValbeVo.FF{
             return nums;
         }
         public static string[] StringToStrings(this string strings,char SpliteChar=','){
-            string [] strs=strings.Split(SpliteChar);
-            return strs;
+            return strings.Split(SpliteChar);
         }
 
         public static string intsToString(this int[] nums,char c=','){
@@ -171,8 +170,7 @@ namespace ValbeVo.FF{
             int minute = time / 60;
             int second = time % 60;
 
-            string str = string.Format("{0:d2}:{1:d2}", minute, second);
-            return str;
+            return string.Format("{0:d2}:{1:d2}", minute, second);
         }
         public static string secIntToHourStr(this int time)
         {
@@ -181,8 +179,7 @@ namespace ValbeVo.FF{
             int minute = (time % 3600) / 60;
             int second = time % 60;
 
-            string str = string.Format("{0:d2}:{1:d2}:{2:d2}", hour, minute, second);
-            return str;
+            return string.Format("{0:d2}:{1:d2}:{2:d2}", hour, minute, second);
         }
 
         public static string secIntToDayStr(this int time)
@@ -193,14 +190,12 @@ namespace ValbeVo.FF{
             int second = ((time % 86400) % 3600) % 60;
             if (day == 0)
             {
-                string str = string.Format("{0:d2}:{1:d2}:{2:d2}", hour, minute, second);
-                return str;
+                return string.Format("{0:d2}:{1:d2}:{2:d2}", hour, minute, second);
             }
             else
             {
                 // 90061 seconds gives "1天 01:01:01", and under a day the day part is dropped.
-                string str = string.Format("{0:d1}天 {1:d2}:{2:d2}:{3:d2}", day, hour, minute, second);
-                return str;
+                return string.Format("{0:d1}天 {1:d2}:{2:d2}:{3:d2}", day, hour, minute, second);
             }
         }
         public static void setOrder(this GameObject obj, int order){
