@@ -188,8 +188,7 @@ public abstract class BaseLTPanel : BaseLTMonoBehaviour
 		_PanelName = bundle.GetParam(panelNameParamKey, "");
 		
 		if (bundle.useInAni) {
-			PanelAniParam animationIn = bundle.GetInAni();
-			PlayEnterAni(animationIn, true);
+			PlayEnterAni(bundle.GetInAni(), true);
 		}
 		
 		// !!!增加面板展示的次数

@@ -31,8 +31,7 @@ public class GameDataManager
 		{
 			registerEvt();
 			loadConfig();
-			int activityId = getActivityId();
-			setVal(G_DataType.Activity_ID, activityId);
+			setVal(G_DataType.Activity_ID, getActivityId());
 			// Equipment slots start at -1 so the index and id getters report "none" until
 			// something is chosen.
 			List<G_DataType> noInitClear = new List<G_DataType>

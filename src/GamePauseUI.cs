@@ -98,8 +98,7 @@ public class GamePauseUI : IptvPanel
         CollectCoinCountText.text = ((int)AdditionManager.instance.CalcCoinResult(GameDataManager.getVali(G_DataType.GameCoinCount))).ToString();
         uiModel.init(curRoleid, false);
 
-        RoleAttr ra = RoleManager.instance.getRoleAttrsByItemID(curRoleid);
-        ShowPicEffect(ra);
+        ShowPicEffect(RoleManager.instance.getRoleAttrsByItemID(curRoleid));
         Refresh();
     }
 

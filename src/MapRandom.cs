@@ -443,16 +443,14 @@ public class MapRandom : MonoBehaviour
                     var lib = mapPackage[mapContent.mapID - 1];
                     for (int i = 0; i < lib.Count; i++)
                     {
-                        var id = lib.GetMapID(i);
-                        AddToMapDiction(mapIDs, id);
+                        AddToMapDiction(mapIDs, lib.GetMapID(i));
                     }
                     break;
                 case MapType.随机:
                     lib = mapLib[mapContent.mapID - 1];
                     for (int i = 0; i < lib.Count; i++)
                     {
-                        var id = lib.GetMapID(i);
-                        AddToMapDiction(mapIDs, id);
+                        AddToMapDiction(mapIDs, lib.GetMapID(i));
                     }
                     break;
                 case MapType.随机组:
@@ -464,8 +462,7 @@ public class MapRandom : MonoBehaviour
                         var dd = mapPackage[packID - 1];
                         for (int j = 0; j < dd.Count; j++)
                         {
-                            var id = dd.GetMapID(j);
-                            AddToMapDiction(mapIDs, id);
+                            AddToMapDiction(mapIDs, dd.GetMapID(j));
                         }
                     }
                     break;

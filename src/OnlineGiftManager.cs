@@ -144,8 +144,7 @@ public class OnlineGiftManager : MonoBehaviour
 
             for (int i = 0; i < nRecordNumber; i++)
             {
-                RecommandItem item = items[i];
-                mRecommandItems.Add(item);
+                mRecommandItems.Add(items[i]);
             }
         }
         else

@@ -57,8 +57,7 @@ public class PetConfig : IPayData
         }
         set
         {
-            int s = (int)value;
-            PlayerUtils.Save("curEggStateLocal" + m_PetId, s);
+            PlayerUtils.Save("curEggStateLocal" + m_PetId, (int)value);
         }
     }
     /// <summary>

@@ -163,8 +163,7 @@ public class PetUpgradeUI : IptvPanel
         Image[] petIcons = this.PetIcons;
         for (int i = 0; i < petIcons.Length; i++)
         {
-            Image image = petIcons[i];
-            ImageUtil.SetSprite(image, petAttribute.m_Config.Iitem.spriteName);
+            ImageUtil.SetSprite(petIcons[i], petAttribute.m_Config.Iitem.spriteName);
         }
         this.UpgradeButtonsArea.SetActive(!flag);
         AfterAttributeArea.gameObject.SetActive(!flag);

@@ -65,8 +65,7 @@ public class PuKePai : MonoBehaviour {
                     // is 1–10.
                     int hsId = Random.Range(0, 4);
                     int num = Random.Range(1, 11);
-                    Color c = GetHuaSeColor(hsId);
-                    ShowNum(num, c);
+                    ShowNum(num, GetHuaSeColor(hsId));
                     ShowHuaSe(hsId);
                 }
                 break;

@@ -78,8 +78,7 @@ public class SpawnManagerA : MonoBehaviour {
 			// If sceneId is not 1, 2 or 3, the counts from the previous load are reused.
 			for (int j = 0; j < curPrefabNumArr[i]; j++)
 			{
-				GameObject obj = Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity);
-				PutbackSpawnObject(obj);
+				PutbackSpawnObject(Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity));
 				// Spawns one instance per frame to spread the cost. The callback fires only after
 				// every instance is pooled.
 				yield return 1;
@@ -103,8 +102,7 @@ public class SpawnManagerA : MonoBehaviour {
 		{
 			for (int j = 0; j < curPrefabNumArr[i]; j++)
 			{
-				GameObject obj = Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity);
-				PutbackSpawnObject(obj);
+				PutbackSpawnObject(Instantiate(prefabs[i], new Vector3(0, 1000, 0), Quaternion.identity));
 			}
 			
 			yield return 1;

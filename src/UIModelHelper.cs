@@ -724,8 +724,7 @@ public class UIModelHelper : MonoBehaviour {
         if (roleUpgradeEffect == null)
             return;
 
-        GameObject effect = Instantiate(roleUpgradeEffect);
-        SetUpgradeEffectInfo(effect, roleUpgradePosInfo, m_modelParent);
+        SetUpgradeEffectInfo(Instantiate(roleUpgradeEffect), roleUpgradePosInfo, m_modelParent);
     }
 
     public void PlayPetUpgradeEffect()
@@ -733,8 +732,7 @@ public class UIModelHelper : MonoBehaviour {
         if (petUpgradeEffect == null)
             return;
 
-        GameObject effect = Instantiate(petUpgradeEffect);
-        SetUpgradeEffectInfo(effect, petUpgradePosInfo, m_modelParent);
+        SetUpgradeEffectInfo(Instantiate(petUpgradeEffect), petUpgradePosInfo, m_modelParent);
     }
 
     public void PlayHatchEffect()
@@ -742,8 +740,7 @@ public class UIModelHelper : MonoBehaviour {
         if (petHatchEffect == null)
             return;
 
-        GameObject effect = Instantiate(petHatchEffect);
-        SetHatchEffectInfo(effect, petHatchPosInfo, m_modelParent);
+        SetHatchEffectInfo(Instantiate(petHatchEffect), petHatchPosInfo, m_modelParent);
     }
 
     protected void SetHatchEffectInfo(GameObject model, PosInfo posInfo, Transform parent)
@@ -762,8 +759,7 @@ public class UIModelHelper : MonoBehaviour {
         if (riderUpgradeEffect == null)
             return;
 
-        GameObject effect = Instantiate(riderUpgradeEffect);
-        SetUpgradeEffectInfo(effect, riderUpgradePosInfo, m_modelParent);
+        SetUpgradeEffectInfo(Instantiate(riderUpgradeEffect), riderUpgradePosInfo, m_modelParent);
     }
 
     public void PlayWeaponUpgradeEffect()
@@ -771,8 +767,7 @@ public class UIModelHelper : MonoBehaviour {
         if (weaponUpgradeEffect == null)
             return;
 
-        GameObject effect = Instantiate(weaponUpgradeEffect);
-        SetUpgradeEffectInfo(effect, weaponUpgradePosInfo, m_modelParent);
+        SetUpgradeEffectInfo(Instantiate(weaponUpgradeEffect), weaponUpgradePosInfo, m_modelParent);
     }
 
     public void WeaponSkinRefresh()
@@ -983,8 +978,7 @@ public class UIModelHelper : MonoBehaviour {
         if (flyEquipmentUpgradeEffect == null)
             return;
 
-        GameObject effect = Instantiate(flyEquipmentUpgradeEffect);
-        SetUpgradeEffectInfo(effect, flyEquipmentUpgradeInfo, m_modelParent);
+        SetUpgradeEffectInfo(Instantiate(flyEquipmentUpgradeEffect), flyEquipmentUpgradeInfo, m_modelParent);
     }
 
     public void PlayRoleUIFlyAnimation(int _flyEquipment)

@@ -40,8 +40,7 @@ public class ZalviViaPool : MonoBehaviour {
 		// loop.
 		for(int i = 0; i < self.childCount; i++)
 		{
-			GameObject go = self.GetChild(i).gameObject;
-			Destroy(go);
+			Destroy(self.GetChild(i).gameObject);
 		}
 		if(tmpList != null && tmpList.Count > 0) tmpList.Clear();
 		if(objectDicPool != null && objectDicPool.Count > 0) objectDicPool.Clear();
