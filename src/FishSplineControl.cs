@@ -530,7 +530,7 @@ public class FishSplineControl : MonoBehaviour
     /// </summary>
     public bool Catch()
     {
-        FishConfig config = FishManager.instance.getFishConfigByItemID(1200 + fishId - 1);
+        FishConfig config = FishManager.instance.getFishConfigByItemID(GameConstant.ID_1200 + fishId - 1);
 
         // Every accepted hit pays coins. In a bonus level the fish is removed only when curHP
         // lands exactly on 0, which relies on HP ≥ 1.
@@ -570,7 +570,7 @@ public class FishSplineControl : MonoBehaviour
     /// </summary>
     public bool CatchTouch(Vector3 worldPosition)
     {
-        FishConfig config = FishManager.instance.getFishConfigByItemID(1200 + fishId - 1);
+        FishConfig config = FishManager.instance.getFishConfigByItemID(GameConstant.ID_1200 + fishId - 1);
         if ((GameRunUI.instance && GameRunUI.instance.m_fishUI.game_catchFish(fishId, Camera.main.WorldToScreenPoint(worldPosition), config.coinNumberShow)) ||
             GameControl.instance.isRunFromGame)
         {

@@ -85,7 +85,7 @@ public class ShipManager {
 
     public int getCurrentShip() {
         // Falls back to 1300 when nothing has been saved yet.
-        return PlayerUtils.GetInt ("ship__current_itemID", 1300);
+        return PlayerUtils.GetInt ("ship__current_itemID", (int)ItemID.ShipStartID);
     }
 
     public void setCurrentShipByItemID(int itemID) {
