@@ -32,7 +32,7 @@ public class SkillPreviewControl : MonoBehaviour
     [DortanorInspectorLabel("人物拿武器的骨骼名称")]
     public string WeaponBoneOnRole;
 
-    [DortanorInspectorButton("初始化运行","Testtttttttttttt")]
+    [DortanorInspectorButton("初始化运行","InitAndRun")]
     public bool ForDebug = false;
 
     public float resetTime = 10;
@@ -48,7 +48,7 @@ public class SkillPreviewControl : MonoBehaviour
     public GameObject bulletAudiosParent;      //粒子音效父类，音效Path名和抓取的AudiosourceMixer里名字的包含关系
     public GameObject monsterAudiosParent;     //同上 怪物的
 
-    void Testtttttttttttt()
+    void InitAndRun()
     {
         Init(this.otherID, this.roleID == -1 ? RoleManager.instance.curRoleID : this.roleID);
     }
