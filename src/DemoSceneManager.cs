@@ -230,15 +230,14 @@ public class DemoSceneManager : MonoBehaviour {
         m_FlyEquipmentModelHelp.init(_roleId, false, false, false, -100);
 
         FlyEquipmentFatherControl animFather = m_FlyEquipmentModelHelp.m_model.transform.GetComponentInChildren<FlyEquipmentFatherControl>();
-        // The animation number is the ID in the 2500 range minus 2499, so ID 2500 or 0 plays animation 1.
-        m_FlyEquipmentModelHelp.PlayRoleUIFlyAnimation((_flyEquipmentId < (int)ItemIDCustom.FlyEquipment ? _flyEquipmentId : _flyEquipmentId - (int)ItemIDCustom.FlyEquipment) + 1);
-
-        // IDs below 2500 are moved into the 2500 range before the model loads, for example 3
-        // becomes 2503.
+        // IDs below 2500 are moved into the 2500 range first, for example 3 becomes 2503.
         if(_flyEquipmentId<(int)ItemIDCustom.FlyEquipment)
         {
             _flyEquipmentId = _flyEquipmentId + (int)ItemIDCustom.FlyEquipment;
         }
+        // The animation number is the ID minus 2499, so ID 2500 plays animation 1.
+        m_FlyEquipmentModelHelp.PlayRoleUIFlyAnimation(_flyEquipmentId - (int)ItemIDCustom.FlyEquipment + 1);
+
         m_UIModelHelper.init(_flyEquipmentId, false, false, true, -100);
 
         // The loaded model must carry FlyEquipmentModelControl on its first child.
