@@ -746,6 +746,8 @@ public class TaskSystemUtils
     {
         System.Random RNum = new System.Random(unchecked((int)DateTime.Now.Ticks));
         int[] arrResult = new int[num];
+        // Every slot starts outside the range, so the check in getRandomNum ignores the slots not
+        // drawn yet.
         for (int j = 0; j < num; j++)
         {
             arrResult[j] = min - 1;
@@ -753,9 +755,6 @@ public class TaskSystemUtils
         int arrTmp = 0;
         for (int i = 0; i < num; i++)
         {
-            // This slot is overwritten two lines down. Until then it holds a value outside the
-            // range, so the check in getRandomNum ignores it.
-            arrResult[i] = min - 1;
             arrTmp = RNum.Next(min, max);
             arrResult[i] = getRandomNum(arrResult, arrTmp, min, max, RNum);
         }
