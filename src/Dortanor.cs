@@ -245,14 +245,7 @@ public class DortanorSoundChannel
         // A fading-out sound should not chain into its loop callback; clearing it also keeps the
         // intro callback from firing after the fade Stops the channel.
         this.introFinishedCallback = null;
-        if (this.mode == SoundChannelMode.Paused)
-        {
-            this.modePrevPause = SoundChannelMode.FadingOut;
-        }
-        else
-        {
-            this.mode = SoundChannelMode.FadingOut;
-        }
+        SetFadeMode(SoundChannelMode.FadingOut);
     }
 
     public void FadeIn(float time)
@@ -275,13 +268,20 @@ public class DortanorSoundChannel
         this.fadeDuration = time;
         this.fadeInitialTime = UnityEngine.Time.realtimeSinceStartup;
         this.fadeCompleteCallback = completeCallback;
+        SetFadeMode(SoundChannelMode.FadingIn);
+    }
+    /// <summary>
+    /// A paused channel stays paused: the fade mode is the one that Resume restores.
+    /// </summary>
+    private void SetFadeMode(SoundChannelMode fadeMode)
+    {
         if (this.mode == SoundChannelMode.Paused)
         {
-            this.modePrevPause = SoundChannelMode.FadingIn;
+            this.modePrevPause = fadeMode;
         }
         else
         {
-            this.mode = SoundChannelMode.FadingIn;
+            this.mode = fadeMode;
         }
     }
     public void Update()
