@@ -264,7 +264,7 @@ public class UISpeak : MonoBehaviour
         }
         else if (m_item.tag.Equals("equipment"))
         {
-            // Equipment, rider and role configs are looked up by the item's itemId cast to int.
+            // Equipment, rider and role configs are looked up by the item's itemId.
             EquipmentConfig equipment = EquipmentManage.instance.getEquipmentByItemID(m_item.itemId);
             
             ImageUtil.SetSprite(m_spriteGrade, equipment.gradeSprite);
