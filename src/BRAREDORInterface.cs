@@ -164,8 +164,8 @@ public class BRAREDORInterface : MonoBehaviour
     {
         // Role indices below 100 become item ids by adding 100 (3 becomes 103), so callers may
         // pass either form.
-        if (roleId < 100)
-            roleId += 100;
+        if (roleId < (int)ItemIDCustom.Role)
+            roleId += (int)ItemIDCustom.Role;
 
         ItemManager.instance.AddItem(roleId, 1);
 
@@ -186,8 +186,8 @@ public class BRAREDORInterface : MonoBehaviour
 
     public bool IsRoleUnlock(int roleId)
     {
-        if (roleId < 100)
-            roleId += 100;
+        if (roleId < (int)ItemIDCustom.Role)
+            roleId += (int)ItemIDCustom.Role;
         return (ItemManager.instance.GetItem(roleId).Count) > 0;
     }
 
@@ -203,8 +203,8 @@ public class BRAREDORInterface : MonoBehaviour
 
 	public void UpgradeMax(int roleId)
 	{
-        if (roleId < 100)
-            roleId += 100;
+        if (roleId < (int)ItemIDCustom.Role)
+            roleId += (int)ItemIDCustom.Role;
         
         ItemManager.instance.UpgradeItemTo(roleId, GetRoleMaxLevel());
 		// The road and role are rebuilt only inside a run, so the upgraded level shows up at once.
@@ -214,8 +214,8 @@ public class BRAREDORInterface : MonoBehaviour
 
     public void UpgradeRole(int roleId)
     {
-        if (roleId < 100)
-            roleId += 100;
+        if (roleId < (int)ItemIDCustom.Role)
+            roleId += (int)ItemIDCustom.Role;
         ItemManager.instance.UpgradeItem(roleId, 1);
 		if (IsRowing ())
 			mInf.createRoadAndRole (true);

@@ -53,7 +53,7 @@ public class EquipIconsList : MonoBehaviour
             case EquipType.人物:
                 // Icon IDs run from LowID upward, one per counted item; five roles give IDs 100 to
                 // 104.
-                LowID = 100;
+                LowID = (int)ItemIDCustom.Role;
                 ItemID = 122;
                 HighID = RoleManager.instance.getRoleCount();
                 break;

@@ -218,9 +218,9 @@ public class EquipmentManage
 	/// </summary>
 	public int getEquipmentStream(int role)
 	{
-		if (role < 100)
+		if (role < (int)ItemIDCustom.Role)
 		{
-			role += 100;
+			role += (int)ItemIDCustom.Role;
 		}
 		int num = 0;
 		foreach (KeyValuePair<int, EquipmentConfig> current in this.equimentMap)
@@ -278,9 +278,9 @@ public class EquipmentManage
 	/// </summary>
 	public int getEquipmentItemID(int role)
 	{
-		if (role < 100)
+		if (role < (int)ItemIDCustom.Role)
 		{
-			role += 100;
+			role += (int)ItemIDCustom.Role;
 		}
 		int result = -1;
 		foreach (KeyValuePair<int, EquipmentConfig> current in this.equimentMap)
@@ -303,9 +303,9 @@ public class EquipmentManage
 
 	public int getEquipmentItemIDTeach(int role)
 	{
-		if (role < 100)
+		if (role < (int)ItemIDCustom.Role)
 		{
-			role += 100;
+			role += (int)ItemIDCustom.Role;
 		}
 		int result = -1;
 		foreach (KeyValuePair<int, EquipmentConfig> current in this.equimentMap)

@@ -567,16 +567,16 @@ public class GameDataManager
 	/// </summary>
 	public static int getCurrentPetIndex(){
 		int val = getVali(G_DataType.Pet_ID);
-		if(val < 31) return val;
-		return val - 31;
+		if(val < (int)ItemIDCustom.Pet) return val;
+		return val - (int)ItemIDCustom.Pet;
 	}
 	
 	public static int getCurrentPetId(){
 		int val = getVali(G_DataType.Pet_ID);
 		if (val < 0)
 						return -1;
-		if (val < 31)
-				return val + 31;
+		if (val < (int)ItemIDCustom.Pet)
+				return val + (int)ItemIDCustom.Pet;
 		return val;
 	}
 

@@ -387,7 +387,7 @@ public class GameModelHelper : MonoBehaviour
                     model.transform.localPosition = Vector3.zero;
                     modelInfo.modelObj = go;
                     model.name = "Pet";
-                    go.SendMessage("Init", (itemID - 31), SendMessageOptions.DontRequireReceiver);
+                    go.SendMessage("Init", (itemID - (int)ItemIDCustom.Pet), SendMessageOptions.DontRequireReceiver);
                     if (nextLevel)
                         go.SendMessage("UpdateSkin", item.Level + 1, SendMessageOptions.DontRequireReceiver);
                     else

@@ -336,22 +336,22 @@ public class LevelSuccessUI : IptvPanel
                 // Each category yields -1 when the server control hides all of its IDs. Roles
                 // draw from offset 1, so with idCount 4 this gives 101 to 103, while the other
                 // categories start at offset 0.
-                randomId = PushShowUI.PickShowableId(100, 1, idCount, ServerSpecialControlType.角色);
+                randomId = PushShowUI.PickShowableId((int)ItemIDCustom.Role, 1, idCount, ServerSpecialControlType.角色);
                 showType = SkillShowType.ROLE;
                 break;
             case 2:     //宠物
                 idCount = PetManager.instance.PetCount;
-                randomId = PushShowUI.PickShowableId(31, 0, idCount, ServerSpecialControlType.宠物);
+                randomId = PushShowUI.PickShowableId((int)ItemIDCustom.Pet, 0, idCount, ServerSpecialControlType.宠物);
                 showType = SkillShowType.PET;
                 break;
             case 3:    //坐骑
                 idCount = RiderManager.instance.getRiderCount();
-                randomId = PushShowUI.PickShowableId(930, 0, idCount, ServerSpecialControlType.坐骑);
+                randomId = PushShowUI.PickShowableId((int)ItemIDCustom.Rider, 0, idCount, ServerSpecialControlType.坐骑);
                 showType = SkillShowType.RIDER;
                 break;
             case 4:    //武器
                  idCount = WeaponManager.instance.getWeaponCount();
-                randomId = PushShowUI.PickShowableId(1100, 0, idCount, ServerSpecialControlType.武器);
+                randomId = PushShowUI.PickShowableId((int)ItemIDCustom.Weapon, 0, idCount, ServerSpecialControlType.武器);
                 showType = SkillShowType.WEAPON;
                 break;
         }

@@ -202,23 +202,23 @@ public class PushShowUI : IptvPanel
                 count = RoleManager.instance.getRoleCount();
                     // Each type yields -1 when the server hides all of its ids. Roles start at
                     // offset 1, so with count 1 the range is empty.
-                    id = PickShowableId(100, 1, count, ServerSpecialControlType.角色); //角色的基础id为100
+                    id = PickShowableId((int)ItemIDCustom.Role, 1, count, ServerSpecialControlType.角色); //角色的基础id为100
                     m_ShowType = SkillShowType.ROLE;
                 break;
             case 2:
                 count = PetManager.instance.PetCount;
-                id = PickShowableId(31, 0, count, ServerSpecialControlType.宠物); //宠物的基础id为31
+                id = PickShowableId((int)ItemIDCustom.Pet, 0, count, ServerSpecialControlType.宠物); //宠物的基础id为31
 
                 m_ShowType = SkillShowType.PET;
                 break;
             case 3:
                 count = RiderManager.instance.getRiderCount();
-                id = PickShowableId(930, 0, count, ServerSpecialControlType.坐骑); //坐骑的基础id为930
+                id = PickShowableId((int)ItemIDCustom.Rider, 0, count, ServerSpecialControlType.坐骑); //坐骑的基础id为930
                 m_ShowType = SkillShowType.RIDER;
                 break;
             case 4:
                 count= WeaponManager.instance.getWeaponCount();
-                id = PickShowableId(1100, 0, count, ServerSpecialControlType.武器); //武器的基础id为1100
+                id = PickShowableId((int)ItemIDCustom.Weapon, 0, count, ServerSpecialControlType.武器); //武器的基础id为1100
                 m_ShowType = SkillShowType.WEAPON;
                 break;
         }
@@ -261,7 +261,7 @@ public class PushShowUI : IptvPanel
     [ContextMenu("宠物")]
     public void Debug_ShowPet()
     {
-        m_itemID = 31;
+        m_itemID = (int)ItemIDCustom.Pet;
         m_ShowType = SkillShowType.PET;
         RefreshUI(m_itemID, m_ShowType);
     }

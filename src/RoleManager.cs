@@ -262,10 +262,10 @@ public class RoleManager  {
 
         int id = instance.curRoleID;
 
-        if (id - 100 >= PropAdd.Length)
+        if (id - (int)ItemIDCustom.Role >= PropAdd.Length)
             return 0f;
 
-        return PropAdd[id - 100];
+        return PropAdd[id - (int)ItemIDCustom.Role];
     }
     /// <summary>
     /// IDs below 100 are treated as offsets, so 3 becomes 103. An unknown ID logs an error and
@@ -273,9 +273,9 @@ public class RoleManager  {
     /// </summary>
     public RoleAttr getRoleAttr(int id)
     {
-        if (id < 100)
+        if (id < (int)ItemIDCustom.Role)
         {
-            id += 100;
+            id += (int)ItemIDCustom.Role;
         }
         if (mRoleAttrs.ContainsKey(id))
         {
@@ -479,8 +479,8 @@ public class RoleManager  {
 
     public int getOldRoleID(int id)
     {
-        if (id < 100) 
-            id += 100;
+        if (id < (int)ItemIDCustom.Role) 
+            id += (int)ItemIDCustom.Role;
 
         // For example, a roleId of 103 gives 4.
         return mRoleAttrs[id].roleId - (int)ItemIDCustom.Role + 1;

@@ -85,7 +85,7 @@ public class SkillMessageShowUI : IptvPanel
     [ContextMenu("宠物")]
     public void Debug_ShowPet()
     {
-        m_itemID = 31;
+        m_itemID = (int)ItemIDCustom.Pet;
         m_ShowType = SkillShowType.PET;
         RefreshUI(m_itemID, m_ShowType);
     }
