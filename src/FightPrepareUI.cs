@@ -561,13 +561,13 @@ public class FightPrepareUI : IptvPanel
         {
             int gitId = PackageManager.instance.RandomPush();
 
-            if (gitId < 0 && gitId != -100)
+            if (gitId < 0 && gitId != (int)AssignItem.MechaBear)
             {
                 UIManager.instance.showAlertTip("暂无优惠活动！");
                 return;
             }
             // The generic negative check above skips -100, so that id reaches PushMechaBear here.
-            if (gitId == -100)
+            if (gitId == (int)AssignItem.MechaBear)
             {
                 PushMechaBear.Show();
             }

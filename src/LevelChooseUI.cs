@@ -529,10 +529,10 @@ public class LevelChooseUI : IptvPanel {
     if (PackageManager.instance != null) {
       int id = PackageManager.instance.RandomPush();
       // A negative id other than -100 returns here; -100 reaches the PushMechaBear branch below.
-      if(id < 0 && id != -100){
+      if(id < 0 && id != (int)AssignItem.MechaBear){
           return;
       }
-      if(id == -100){
+      if(id == (int)AssignItem.MechaBear){
           PushMechaBear.Show((bool result)=>{
             if(result){
               CheckActivityBtn();

@@ -782,12 +782,12 @@ public class LevelSuccessUI : IptvPanel
         if (PackageManager.instance != null)
         {
             int index = PackageManager.instance.RandomPush();
-            if (index < 0 && index != -100)
+            if (index < 0 && index != (int)AssignItem.MechaBear)
             {
                 return;
             }
 
-            if (index == -100)
+            if (index == (int)AssignItem.MechaBear)
             {
                 PushMechaBear.Show(RefreshPreviewWindow);
             }
