@@ -55,6 +55,9 @@ public class UIManager : MonoBehaviour
         // The last instance to wake replaces any earlier one.
         instance = this;
         showUIList = new List<GameObject>();
+        // Created here, not in Start, so a panel shown or hidden by another script's Awake or Start
+        // finds the pool.
+        PanelsPool = new Dictionary<string, GameObject>();
         DontDestroyOnLoad(gameObject);
         // The tip panel is kept separately so tips survive scene loads too.
         DontDestroyOnLoad(AlertTipPanel);
@@ -115,12 +118,6 @@ public class UIManager : MonoBehaviour
     {
         ImageUtil.LoadAll();
         yield return 1;
-    }
-
-    void Start()
-    {
-        // Created in Start, so any ShowPanel or HidePanel called before Start hits a null pool.
-        PanelsPool = new Dictionary<string, GameObject>();
     }
 
     void Update()
@@ -269,8 +266,9 @@ public class UIManager : MonoBehaviour
             tmpCurObject.SetActive(isEnable);
             PanelsPool.Add(panelName, tmpCurObject);
 
-            //保存进大栈
-            AddStack(tmpCurObject);
+            //保存进大栈 (a panel prepared inactive stays off the stack)
+            if (isEnable)
+                AddStack(tmpCurObject);
         }
 
         if (isEnable)
@@ -282,7 +280,7 @@ public class UIManager : MonoBehaviour
         }
 
         // Indexing here throws if the prefab failed to load, but that path has already returned.
-        if (PanelsPool[panelName] != null)
+        if (isEnable && PanelsPool[panelName] != null)
         {
             AddStack(PanelsPool[panelName]);
         }
@@ -344,6 +342,7 @@ public class UIManager : MonoBehaviour
             PanelsPool.Add(panelName, panelObject);
             if (isDestroy)
             {
+                PanelsPool.Remove(panelName);
                 Destroy(panelObject);
             }
         }
@@ -579,8 +578,9 @@ public class UIManager : MonoBehaviour
                 tmpCurObject.SetActive(isEnable);
                 PanelsPool.Add(panelName, tmpCurObject);
 
-                //保存进大栈
-                AddStack(tmpCurObject);
+                //保存进大栈 (a panel shown inactive stays off the stack)
+                if (isEnable)
+                    AddStack(tmpCurObject);
             }
         }
 
@@ -629,7 +629,7 @@ public class UIManager : MonoBehaviour
             }
         }
 
-        if (PanelsPool[panelName] != null)
+        if (isEnable && PanelsPool[panelName] != null)
         {
             AddStack(PanelsPool[panelName]);
         }
@@ -695,6 +695,7 @@ public class UIManager : MonoBehaviour
                     baseLtPanel.OnFinish();
                 }
 
+                PanelsPool.Remove(panelName);
                 Destroy(panelObject);
             }
         }

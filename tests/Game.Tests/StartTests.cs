@@ -47,5 +47,25 @@ namespace Game.Tests
             Host.Player.Wait(3f);
             Assert.DoesNotContain(MainUI + "/Tip", Host.Player.Show());
         }
+
+        [Fact]
+        public void ThePanelPoolTakesPanelsBeforeItsFirstFrameForgetsDestroyedOnesAndKeepsPreparedOnesOffTheStack()
+        {
+            Fresh.Boot();
+            UIManager ui = UIManager.instance;
+            // before the first frame, so before UIManager's Start, as a boot object's Awake or Start may
+            ui.ShowPanel(UIPanelNames.AboutUI);
+            Host.Player.Wait(3f);
+            Assert.Contains("UIManager/UIRoot/AboutUI(Clone)", Host.Player.Show());
+            // A panel that lies under the root without the pool, hidden and destroyed, loads anew when shown again.
+            new GameObject("NoNetworkAlertView").transform.SetParent(ui.UIRoot);
+            ui.HidePanel("NoNetworkAlertView", true);
+            Host.Player.Wait(0.1f);
+            ui.ShowPanel("NoNetworkAlertView");
+            Assert.Contains("UIManager/UIRoot/NoNetworkAlertView(Clone)/ConfirmButton", Host.Player.Show());
+            GameObject top = ui.GetTopPanel();
+            ui.PrefarePanel(UIPanelNames.BetAddRewardUI);
+            Assert.Same(top, ui.GetTopPanel());
+        }
     }
 }
