@@ -152,9 +152,8 @@ public class BulletFactory:MonoBehaviour
         
         bullet.transform.parent = ZalviViaManager.instance.transform;
         bullet.SetActive(true);
-        // Stats are computed once per pooled object and cached; a reused bullet keeps the bonuses
-        // and damage it had on first use, so later setAddInfo, setAddDamage or damageMult changes
-        // reach only new objects. ClearPool in setFactoryBulletInfo does not clear this cache.
+        // The component is looked up once per pooled object and cached; its stats are set anew on
+        // every shot, so a reused bullet takes the current setAddInfo, setAddDamage and damageMult.
         if (bulletInfoDic.ContainsKey(bullet)==true)
         {
             curBulletInfo = bulletInfoDic[bullet];
@@ -162,17 +161,17 @@ public class BulletFactory:MonoBehaviour
         else
         {
             curBulletInfo = bullet.GetComponent<BulletInfo>();
-            curBulletInfo.SetInfo(curBulletPrefabInfo);
-            if (addInfo != null)
-            {
-                curBulletInfo.add(addInfo);
-            }
-            // Order matters: flat damage is added before the multiplier. Example: base 10,
-            // addDamage 5, damageMult 2 gives 30, not 25.
-            curBulletInfo.damage += addDamage;
-            curBulletInfo.damage *= damageMult;
             bulletInfoDic.Add(bullet, curBulletInfo);
         }
+        curBulletInfo.SetInfo(curBulletPrefabInfo);
+        if (addInfo != null)
+        {
+            curBulletInfo.add(addInfo);
+        }
+        // Order matters: flat damage is added before the multiplier. Example: base 10,
+        // addDamage 5, damageMult 2 gives 30, not 25.
+        curBulletInfo.damage += addDamage;
+        curBulletInfo.damage *= damageMult;
         if (curBulletInfo == null)
         {
             Debug.LogError("子弹工厂产生的子弹没有挂在子弹信息脚本");
@@ -209,7 +208,7 @@ public class BulletFactory:MonoBehaviour
             return;
         }
 
-        // This path always instantiates a new object and never uses the pool or the stat cache,
+        // This path always instantiates a new object and never uses the pool or its component cache,
         // and it does not call SetInfo, so the prefab's own stats are used.
         GameObject bullet = Instantiate(bulletPrefab);
         bullet.transform.parent = ZalviViaManager.instance.transform;

@@ -323,9 +323,9 @@ public class BulletInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Copies only the fields that BulletDataManager.setBulletInfo fills, plus the type-gated ones;
-    /// startWaitTime, positions and rotation keep this object's values. A null info leaves
-    /// everything unchanged.
+    /// Copies the fields that BulletDataManager.setBulletInfo fills, the type-gated ones and
+    /// startWaitTime, so a reused bullet drops the bonuses that add gave it before; positions and
+    /// rotation keep this object's values. A null info leaves everything unchanged.
     /// </summary>
     public void SetInfo(BulletInfo info)
     {
@@ -335,6 +335,7 @@ public class BulletInfo : MonoBehaviour
         speed = info.speed;
         if (needAddProperty)
         {
+            startWaitTime = info.startWaitTime;
             stunChance = info.stunChance;
             stunTime = info.stunTime;
             critChance = info.critChance;

@@ -166,6 +166,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABulletTakenBackFromThePoolHitsWithTheDamageOfItsOwnShot()
+        {
+            PlayerControl player = EnterLevel();
+            var damage = new System.Collections.Generic.List<float>();
+            ZalviViaManager.instance.EnemyHurtEvent.AddListener((receiver, info) => damage.Add(info.damage));
+            for (int shot = 0; shot < 2; shot++)
+            {
+                for (float t = 0; t < 20f && !EnemyManager.instance.EnemyList.Any(e => !e.CheckDead() && e.transform.position.z - player.transform.position.z < 20f); t += 0.1f) RunDodging(player, 0.1f);
+                EnemyBase enemy = EnemyManager.instance.EnemyList.First(e => !e.CheckDead() && e.transform.position.z - player.transform.position.z < 20f);
+                enemy.name = "Target" + shot; // a tap finds it by name, and the killed one keeps the same clone name
+                Host.Player.Tap(enemy.name);
+                Host.Player.Wait(1f);
+                // as the shooting mode's crazy time does
+                player.GetComponentInChildren<BulletFactory>().damageMult = 2f;
+            }
+            Assert.Single(ZalviViaPool.Instance.objectDicPool.Values.SelectMany(l => l));
+            Assert.Equal(new[] { 10f, 20f }, damage);
+        }
+
+        [Fact]
         public void AUsePropLevelCountsEachPropMetAndUsedToItsThirdStarAndOpensTheNext()
         {
             PlayerControl player = EnterLevel(4, () => ItemManager.instance.AddItem(1150, 3));
