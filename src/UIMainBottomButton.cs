@@ -74,10 +74,10 @@ public class UIMainBottomButton : MonoBehaviour
                 m_animator.gameObject.SetActive(false);
                 m_objectNormalUpgrade.SetActive(true);
                 break;
-            // Normal and any other type show the upgrade marker the same way Upgrade does.
+            // Normal (usable, not upgradable) and any other type hide the upgrade marker.
             default:
                 GameHelper.SetSpriteCustom(m_button, m_spriteNameUnequiped);
-                m_objectNormalUpgrade.SetActive(true);
+                m_objectNormalUpgrade.SetActive(false);
                 m_animator.gameObject.SetActive(false);
                 break;
         }
