@@ -15,10 +15,12 @@ public class RotateTableItemManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Creates a new object on every call and reads the XML file each time.
+    /// Adds a new item component to this object on every call and reads the XML file each time.
     /// </summary>
     public RotateTableItem GetItem(int itemId)
     {
-        return new RotateTableItem(itemId);
+        RotateTableItem item = gameObject.AddComponent<RotateTableItem>();
+        item.ReadXml(itemId);
+        return item;
     }
 }
