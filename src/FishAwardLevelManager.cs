@@ -279,6 +279,8 @@ public class FishAwardLevelManager : MonoBehaviour
 						hitInd = probList.Length - 1;
 				}
 				awardCurrTime = 0;
+				// The picked map's total time is the formation round's length.
+				awardTotalTime = probList [hitInd].time;
 				return probList [hitInd].mapName;
 		}
 
