@@ -208,9 +208,10 @@ internal sealed class ConfigDocument : IRecordIndexer
 		{
 			XmlReaderSettings xmlReaderSettings = new XmlReaderSettings();
 			// DTDs are allowed because the written format emits a DOCTYPE; a null resolver stops
-			// external entities from being fetched.
+			// external entities from being fetched, and the cap bounds what entities expand to.
 			xmlReaderSettings.ProhibitDtd = false;
 			xmlReaderSettings.XmlResolver = null;
+			xmlReaderSettings.MaxCharactersFromEntities = 10000000L;
 			xmlReaderSettings.IgnoreComments = true;
 			xmlReaderSettings.IgnoreProcessingInstructions = true;
 			xmlReaderSettings.IgnoreWhitespace = true;

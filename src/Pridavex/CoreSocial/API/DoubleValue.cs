@@ -7,12 +7,9 @@ sealed class DoubleValue : DoubleValue3, IRecordBuilder, IValueBag
   {
   }
 
-  bool IValueBag.Contains
+  bool IValueBag.Contains()
   {
-    get
-    {
-      return true;
-    }
+    return true;
   }
 
   IRecordBuilder IValueBag.Duplicate()

@@ -6,17 +6,14 @@ sealed class IntegerValue : IntegerValue3, IRecordBuilder, IValueBag
   {
   }
 
-  bool IValueBag.Contains
+  bool IValueBag.Contains()
   {
-    get
-    {
-      return true;
-    }
+    return true;
   }
 
   IRecordBuilder IValueBag.Duplicate()
   {
-    return this;
+    return new IntegerValue(((IValueBag)this).__nbc1cd1113cdeb30ac7da2e22());
   }
 
   #region IRecordBuilder Members

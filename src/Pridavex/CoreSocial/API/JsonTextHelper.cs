@@ -234,14 +234,14 @@ internal static class JsonTextHelper
 		{
 			hexDigits = new StringBuilder();
 		}
-		line = source.IsEmpty();
-		column = source.AtEnd();
+		line = source.Line;
+		column = source.Column;
 		while (true)
 		{
 			if (!inUnicode)
 			{
-				line = source.IsEmpty();
-				column = source.AtEnd();
+				line = source.Line;
+				column = source.Column;
 			}
 			char c = source.IsEmpty();
 			if (source.AtEnd())

@@ -358,20 +358,21 @@ internal sealed class AchievementAdapter : PlatformObject, IAchievement
 
 	public void ReportProgress (Action<bool> callback)
 	{
-		if (this.GetContext ().GetGameInfo ().GetAchievementInfo (this.id) == null) {
+		RankEntry info = this.GetContext ().GetGameInfo ().GetAchievementInfo (this.id);
+		if (info == null) {
 			throw new InvalidOperationException (StringTable2.GetString (-582791581));
 		}
 		ArchiveItem record = this.GetContext ().GetUserService ().GetAchievement (this.id);
-		if (record.IsComplete ()) {
+		if (record != null && record.IsComplete ()) {
 			if (callback != null) {
 				callback (true);
 			}
 			return;
 		}
-		// Maps the percentage onto the record's bounds. With lower 10, upper 110 and 25 percent:
-		// 10 + 25 × 100 / 100 = 35.
-		uint upper = record.Record ().GetUpperBound ();
-		uint lower = record.Record ().GetLowerBound ();
+		// Maps the percentage onto the achievement's bounds, which a user with no record yet has
+		// too. With lower 10, upper 110 and 25 percent: 10 + 25 × 100 / 100 = 35.
+		uint upper = info.GetUpperBound ();
+		uint lower = info.GetLowerBound ();
 		uint value = lower + (uint)(this.progress * (double)(upper - lower) / 100.0);
 		IRecordStore store = this.GetContext ().GetMessageService ();
 		store.ReadRecordAt (this.id, value);

@@ -16,11 +16,10 @@ internal sealed class UIntValue : UIntValueBase, IRecordBuilder, IValueBag {
 	}
 
 	/// <summary>
-	/// Returns the same instance rather than a copy, so edits through the returned builder change
-	/// this value.
+	/// Returns a new copy, so edits through the returned builder leave this value as it is.
 	/// </summary>
 	IRecordBuilder IValueBag.Duplicate() {
-		return this;
+		return new UIntValue(GetValue());
 	}
 
 	void IRecordBuilder.SetValue(string value) {
@@ -334,7 +333,7 @@ internal sealed class ULongValue : UInt64Value, IRecordBuilder, IValueBag {
 	}
 
 	IRecordBuilder IValueBag.Duplicate() {
-		return this;
+		return new ULongValue(GetValue());
 	}
 
 	void IRecordBuilder.SetValue(string value) {

@@ -881,7 +881,7 @@ internal sealed class SessionReporter : System.IDisposable {
         this.CheckIntegration();
         if (platform.GetAchievementService().UsesProgressSession()) {
             ISessionNotifier progress = platform.GetAchievementProgressService();
-            // A handler is added on every call.
+            // A handler is added on every call; OnProgressSessionReset removes it.
             progress.AddSessionResetHandler(new System.EventHandler<ContextArgs<ISessionNotifier>>(this.OnProgressSessionReset));
             progress.OpenSession();
             progress.ResetSession();
@@ -904,6 +904,7 @@ internal sealed class SessionReporter : System.IDisposable {
     }
 
     private void OnProgressSessionReset(object sender, ContextArgs<ISessionNotifier> e) {
+        platform.GetAchievementProgressService().RemoveSessionResetHandler(new System.EventHandler<ContextArgs<ISessionNotifier>>(this.OnProgressSessionReset));
         this.SendAsyncReport(false);
     }
 

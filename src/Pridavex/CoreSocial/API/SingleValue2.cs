@@ -21,11 +21,11 @@ internal sealed class SingleValue2 : SingleValue, IRecordBuilder, IValueBag
 	}
 
 	/// <summary>
-	/// Returns this same instance, so writes through the result change this value.
+	/// Returns a new writable copy, so writes through the result leave this value as it is.
 	/// </summary>
 	IRecordBuilder IValueBag.Duplicate()
 	{
-		return this;
+		return new SingleValue2(this.ReadValue());
 	}
 
 	void IRecordBuilder.SetValue(string stringValue)

@@ -16,7 +16,7 @@ internal sealed class ValueWriter : TextValue, IRecordBuilder, IValueBag {
 
     IRecordBuilder IValueBag.Duplicate()
     {
-        return this;
+        return new ValueWriter(this.GetValue());
     }
 
     void IRecordBuilder.SetValue(string value)

@@ -435,14 +435,14 @@ internal static class ValueConverter
 {
     public static bool ParseBool(string value)
     {
-        if ((value == null) || (value == "not set"))
+        if ((value == null) || (value == "not set") || (value == "false"))
         {
-            return true;
+            return false;
         }
         
         if ((value == "true") || (value == "on"))
         {
-            return false;
+            return true;
         }
         
         throw new System.FormatException("Expected 'true', 'on', 'false' or 'not set', got " + value + ".");
